@@ -1,0 +1,472 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using SollaRo.ScannedDocumentManager.Controls;
+using SollaRo.SharePoint.Api;
+
+namespace SollaRo.ScannedDocumentManager
+{
+    /// <summary>
+    /// Interaction logic for MainWindowF.xaml
+    /// </summary>
+    public partial class MainWindowF : Window
+    {
+        #region Form Delegates
+
+        private delegate void SetFilteredClientListContextCallback(
+            FilteredClientList cbo,
+            List<CommonServicesReference.CommonClasses.Client> list);
+
+        private void SetFilteredClientListContext(FilteredClientList cbo,
+            List<CommonServicesReference.CommonClasses.Client> list)
+        {
+            // Runs on the UI thread; background callers are marshalled with a blocking Invoke, so
+            // they wait until the list and search length are applied.
+            if (!cbo.Dispatcher.CheckAccess())
+            {
+                SetFilteredClientListContextCallback d = SetFilteredClientListContext;
+                Dispatcher.Invoke(d, cbo, list);
+            }
+            else
+            {
+                cbo.ClientsBeforeFilter = list;
+
+                // Adjust length of characters to type to enable searching
+                if (list.Count > 10000)
+                {
+                    cbo.MinimumSearchLength = 4;
+                    cbo.SetMessage("Enter 4 characters to search...");
+                }
+                else
+                {
+                    cbo.MinimumSearchLength = 3;
+                    cbo.SetMessage("Enter 3 characters to search...");
+                }
+            }
+        }
+
+
+        private delegate void ShowErrorMessageCallback(bool show, string text);
+
+        private void ShowErrorMessage(bool show, string text)
+        {
+            // The access check goes through one control but Invoke uses the window dispatcher;
+            // both belong to the same UI thread.
+            if (!ImageProgress.Dispatcher.CheckAccess())
+            {
+                ShowErrorMessageCallback d = ShowErrorMessage;
+                Dispatcher.Invoke(d, show, text);
+            }
+            else
+            {
+                if (show)
+                {
+                    // Text must not be null when show is true, because GetCustomErrorText calls
+                    // Contains on it.
+                    var updatedFrenchText = GetCustomErrorText(text);
+                    BorderError.Visibility = Visibility.Visible;
+                    LabelErrorMessage.Text = updatedFrenchText;
+                    LabelErrorMessage.ToolTip = updatedFrenchText;
+                }
+                else
+                {
+                    // Hidden rather than Collapsed keeps the error border's layout space, so the
+                    // window does not shift when errors come and go.
+                    BorderError.Visibility = Visibility.Hidden;
+                    LabelErrorMessage.Text = "";
+                    LabelErrorMessage.ToolTip = "";
+                }
+            }
+        }
+
+        private string GetCustomErrorText(string text)
+        {
+            // Matches on the exception text, so only messages that carry this exact prefix are
+            // replaced; all other text is shown unchanged.
+            if (text.Contains("An error occurred: System.Xml.XmlException"))
+                return "There are illegal characters in your data. Please check the logs and contact support@vendor.example";
+
+            return text;
+        }
+
+        private delegate void FreezeUiCallback(bool freezeMe);
+
+        /// <summary>
+        /// freezeMe true disables the connection area, header and preferences together; pass false
+        /// to re-enable all three.
+        /// </summary>
+        private void FreezeUi(bool freezeMe)
+        {
+            if (!BorderConnection.Dispatcher.CheckAccess())
+            {
+                FreezeUiCallback d = FreezeUi;
+                Dispatcher.Invoke(d, freezeMe);
+            }
+            else
+            {
+                // Disabling a parent also disables its children, so no child control needs its own
+                // handling.
+                BorderConnection.IsEnabled = !freezeMe;
+                GridHeader.IsEnabled = !freezeMe;
+                GridPreferenceSettings.IsEnabled = !freezeMe;
+            }
+        }
+
+        private delegate void SetLabelTextCallback(Label label, string content);
+
+        private void SetLabelText(Label label, string content)
+        {
+            // Label and visibility helpers check access on LabelSharePointFolderConfig, not on the
+            // target, so they assume the target shares the window's thread.
+            if (!LabelSharePointFolderConfig.Dispatcher.CheckAccess())
+            {
+                SetLabelTextCallback d = SetLabelText;
+                Dispatcher.Invoke(d, label, content);
+            }
+            else
+            {
+                label.Content = content;
+            }
+        }
+
+        private delegate void ShowUiElementCallback(UIElement element, bool show);
+
+        private void ShowUiElement(UIElement element, bool show)
+        {
+            if (!LabelSharePointFolderConfig.Dispatcher.CheckAccess())
+            {
+                ShowUiElementCallback d = ShowUiElement;
+                Dispatcher.Invoke(d, element, show);
+            }
+            else
+            {
+                if (show)
+                {
+                    element.Visibility = Visibility.Visible;
+                }
+                else
+                {
+                    // Collapsed releases the element's layout space, unlike the Hidden used for
+                    // the error border.
+                    element.Visibility = Visibility.Collapsed;
+                }
+            }
+        }
+
+        /// <summary>
+        /// An unrecognised skin leaves the relative Uri empty and no theme colours set; the setting
+        /// is still saved and the logo still made visible.
+        /// </summary>
+        private void SetBaseSkinAndTheme(string skin)
+        {
+            // Default is an empty relative Uri, so the logo image has no usable source unless a
+            // case matches.
+            var logoSource = new Uri("", UriKind.Relative);
+            switch (skin)
+            {
+                case "OnePractice":
+                    {
+                        logoSource = new Uri("\\ImagesX\\sollaro-logo.png", UriKind.Relative);
+
+                        AppSettingsF.Skin = "OnePractice";
+
+                        _formIcon = Properties.Resources.ScannerIconDark;
+                        var light = ColorConverter.ConvertFromString("#FF33A3DC");
+                        var dark = ColorConverter.ConvertFromString("#FF2680ae");
+                        SetThemeColours(light, dark);
+                        break;
+                    }
+                case "CCH":
+                    {
+                        logoSource = new Uri("\\ImagesX\\cchlogo.png", UriKind.Relative);
+
+                        AppSettingsF.Skin = "CCH";
+
+                        Icon = new BitmapImage(new Uri("Images/ScannerIconCCH.ico", UriKind.Relative));
+                        _formIcon = Properties.Resources.ScannerIconCCH;
+                        var light = ColorConverter.ConvertFromString("#FF7AC143");
+                        var dark = ColorConverter.ConvertFromString("#FF42711D");
+                        SetThemeColours(light, dark);
+                        break;
+                    }
+            }
+
+            // Saved even when no case matched, so an unknown skin name still rewrites the stored
+            // settings.
+            AppSettingsF.Save();
+
+            var logo = new BitmapImage(logoSource);
+
+            ImageLogo.Source = logo;
+            ImageLogo.Visibility = Visibility.Visible;
+        }
+
+        private delegate void SetSkinCallback(string skin);
+
+        /// <summary>
+        /// Unlike SetBaseSkinAndTheme, the fallback logo here is the sollaro logo, the form icon is
+        /// not changed, and ConnectedPractice is handled; an unknown skin keeps the previous
+        /// HelpUrl and colours.
+        /// </summary>
+        private void SetSkin(string skin)
+        {
+            if (!LabelSharePointFolderConfig.Dispatcher.CheckAccess())
+            {
+                SetSkinCallback d = SetSkin;
+                Dispatcher.Invoke(d, skin);
+            }
+            else
+            {
+                var logoSource = new Uri("\\ImagesX\\sollaro-logo.png", UriKind.Relative);
+                switch (skin)
+                {
+                    case "OnePractice":
+                        {
+                            logoSource = new Uri("\\ImagesX\\sollaro-logo.png", UriKind.Relative);
+
+                            AppSettingsF.Skin = "OnePractice";
+                            HelpUrl = "https://www.vendor.example/onepractice-scans-userguide";
+
+                            var light = ColorConverter.ConvertFromString("#FF33A3DC");
+                            var dark = ColorConverter.ConvertFromString("#FF2680ae");
+                            SetThemeColours(light, dark);
+                            break;
+                        }
+                    case "ConnectedPractice":
+                        {
+                            logoSource = new Uri("\\ImagesX\\asilogo.png", UriKind.Relative);
+
+                            AppSettingsF.Skin = "ConnectedPractice";
+                            HelpUrl = "https://www.vendor.example/onepractice-scans-userguide";
+
+
+                            var light = ColorConverter.ConvertFromString("#FF33A3DC");
+                            var dark = ColorConverter.ConvertFromString("#FF2680ae");
+                            SetThemeColours(light, dark);
+                            break;
+                        }
+                    case "CCH":
+                        {
+                            logoSource = new Uri("\\ImagesX\\cchlogo.png", UriKind.Relative);
+                            // Only the CCH skin swaps the window icon; switching back to another
+                            // skin does not restore it.
+                            Icon = new BitmapImage(new Uri("Images/ScannerIconCCH.ico", UriKind.Relative));
+
+                            AppSettingsF.Skin = "CCH";
+                            HelpUrl = "https://software.vendor.example/cchhelp";
+
+                            var light = ColorConverter.ConvertFromString("#FF7AC143");
+                            var dark = ColorConverter.ConvertFromString("#FF42711D");
+                            SetThemeColours(light, dark);
+                            break;
+                        }
+                }
+
+                // Persisted on every call, including for skins no case handles.
+                AppSettingsF.Save();
+
+                var logo = new BitmapImage(logoSource);
+
+                ImageLogo.Source = logo;
+                ImageLogo.Visibility = Visibility.Visible;
+            }
+        }
+
+        private delegate void SetThemeColoursCallback(object light, object dark);
+
+        /// <summary>
+        /// The objects must be boxed Color values as returned by ColorConverter.ConvertFromString;
+        /// any other type makes the cast below throw, and as async void that exception is raised on
+        /// the dispatcher rather than to the caller.
+        /// </summary>
+        private async void SetThemeColours(object light, object dark)
+        {
+            if (!LabelSharePointFolderConfig.Dispatcher.CheckAccess())
+            {
+                SetThemeColoursCallback d = SetThemeColours;
+                await Dispatcher.BeginInvoke(d, light, dark);
+            }
+            else
+            {
+                // Replaces the brush only when one already resolves under this key, so a missing
+                // PrimaryColorX resource leaves the theme unchanged instead of adding one.
+                var myBrushLight = (SolidColorBrush)TryFindResource("PrimaryColorX");
+                if (myBrushLight != null)
+                {
+                    var color = (Color)light;
+                    var themeBrush = new SolidColorBrush(color);
+
+                    // Assigning a new brush into Application.Current.Resources updates every
+                    // DynamicResource reference across all windows; StaticResource references keep
+                    // the old brush.
+                    Application.Current.Resources["PrimaryColorX"] = themeBrush;
+                }
+
+                var myBrushDark = (SolidColorBrush)TryFindResource("PrimaryColorXDark");
+                if (myBrushDark != null)
+                {
+                    var color = (Color)dark;
+                    var themeBrush = new SolidColorBrush(color);
+
+                    Application.Current.Resources["PrimaryColorXDark"] = themeBrush;
+                }
+            }
+        }
+
+        private delegate void SetRowHeightCallback(RowDefinition row, GridLength height);
+
+        private void SetRowHeight(RowDefinition row, GridLength height)
+        {
+            if (!row.Dispatcher.CheckAccess())
+            {
+                SetRowHeightCallback d = SetRowHeight;
+                Dispatcher.Invoke(d, row, height);
+            }
+            else
+            {
+                row.Height = height;
+            }
+        }
+
+        private delegate void SetButtonVisibilityCallback(Border button, Visibility visible);
+
+        private void SetButtonVisibility(Border button, Visibility visible)
+        {
+            if (!button.Dispatcher.CheckAccess())
+            {
+                SetButtonVisibilityCallback d = SetButtonVisibility;
+                Dispatcher.Invoke(d, button, visible);
+            }
+            else
+            {
+                button.Visibility = visible;
+            }
+        }
+
+        private delegate void SetComboBoxCallback(ComboBox cbo, string content);
+
+        private void SetComboBox(ComboBox cbo, string content)
+        {
+            if (!cbo.Dispatcher.CheckAccess())
+            {
+                SetComboBoxCallback d = SetComboBox;
+                Dispatcher.Invoke(d, cbo, content);
+            }
+            else
+            {
+                cbo.SelectedValue = content;
+            }
+        }
+
+        private delegate void SetItemsSourceCallback(ListBox listbox, ObservableCollection<CommonServicesReference.CommonClasses.Client> source);
+
+        private void SetItemsSource(ListBox listbox, ObservableCollection<CommonServicesReference.CommonClasses.Client> source)
+        {
+            if (!listbox.Dispatcher.CheckAccess())
+            {
+                SetItemsSourceCallback d = SetItemsSource;
+                Dispatcher.Invoke(d, listbox, source);
+            }
+            else
+            {
+                listbox.ItemsSource = source;
+            }
+        }
+
+        private delegate void SetItemsSourceListViewCallback(ListView listview, ObservableCollection<CheckableItem<string>> source);
+
+        private void SetItemsSourceListView(ListView listview, ObservableCollection<CheckableItem<string>> source)
+        {
+            if (!listview.Dispatcher.CheckAccess())
+            {
+                SetItemsSourceListViewCallback d = SetItemsSourceListView;
+                Dispatcher.Invoke(d, listview, source);
+            }
+            else
+            {
+                listview.ItemsSource = source;
+            }
+        }
+
+        private string GetTextBoxText(TextBox textBox)
+        {
+            // Invoke blocks the calling thread until the UI thread reads the value, so calling
+            // this while the UI thread waits on the caller would deadlock.
+            var text = textBox.Dispatcher.Invoke(() => textBox.Text);
+            return text;
+        }
+
+        private string GetPasswordBoxText(PasswordBox textBox)
+        {
+            // Returns the plain password string, read on the UI thread in the same blocking way.
+            var text = textBox.Dispatcher.Invoke(() => textBox.Password);
+            return text;
+        }
+
+        private delegate void ClearListViewCallback(ListView listview);
+
+        private void ClearListView(ListView listview)
+        {
+            if (!listview.Dispatcher.CheckAccess())
+            {
+                ClearListViewCallback d = ClearListView;
+                Dispatcher.Invoke(d, listview);
+            }
+            else
+            {
+                // Items.Clear throws if the ListView has an ItemsSource, so this fits only lists
+                // filled through Items.
+                listview.Items.Clear();
+            }
+        }
+
+        private delegate void ClearStackPanelCallback(StackPanel panel);
+
+        private void ClearStackPanel(StackPanel panel)
+        {
+            if (!panel.Dispatcher.CheckAccess())
+            {
+                ClearStackPanelCallback d = ClearStackPanel;
+                Dispatcher.Invoke(d, panel);
+            }
+            else
+            {
+                panel.Children.Clear();
+            }
+        }
+
+        private delegate void AddFindReplaceControlToStackPanelCallback(StackPanel panel, WordFindReplace child);
+
+        private void AddFindReplaceControlToStackPanel(StackPanel panel, WordFindReplace child)
+        {
+            if (!panel.Dispatcher.CheckAccess())
+            {
+                AddFindReplaceControlToStackPanelCallback d = AddFindReplaceControlToStackPanel;
+                Dispatcher.Invoke(d, panel, child);
+            }
+            else
+            {
+                panel.Children.Add(child);
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// Disposes background workers and the folder dialog only when called with disposing true;
+        /// those fields must be set by then or this throws.
+        /// </summary>
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _backgroundWorkerConnectToSharePoint.Dispose();
+                _backgroundWorkerProcessDocuments.Dispose();
+                _folderBrowserDialog.Dispose();
+            }
+        }
+    }
+}
