@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CommonClasses;
+using SollaRo.CommonServicesReference.CommonClasses;
 
 namespace SollaRo.CommonServicesReference
 {
