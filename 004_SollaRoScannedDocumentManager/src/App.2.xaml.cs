@@ -366,10 +366,12 @@ namespace SollaRo.ScannedDocumentManager
           
 
             // The dictionary is published as an application resource under "ToolTips" at the end
-            // of OnStartup. This happens only after every entry has been added. The StartupUri
-            // window is created after OnStartup returns, so its lookups of this resource find the
+            // of OnStartup. This happens only after every entry has been added. The main
+            // window is created after it, so its lookups of this resource find the
             // complete set.
             System.Windows.Application.Current.Resources["ToolTips"] = ToolTips;
+
+            new MainWindowF().Show();
         }
     }
 }

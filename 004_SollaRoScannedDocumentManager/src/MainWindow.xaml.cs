@@ -24,6 +24,11 @@ namespace SollaRo.ScannedDocumentManager
     public partial class MainWindowF : Window
     {
         /// <summary>
+        /// The scan file types the watcher handles, the same ones GetFilesForUpload picks up.
+        /// </summary>
+        private readonly string[] extensions = { ".pdf", ".docx", ".docm", ".xlsx", ".xlsm", ".csv" };
+
+        /// <summary>
         /// Creates and starts the scan folder watcher.
         /// </summary>
         [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]

@@ -20,7 +20,6 @@ using System.Windows.Media.Animation;
 using SollaRo.Licensing;
 using System.Reflection;
 using System.Windows.Threading;
-using static SollaRo.ScannedDocumentManager.Constants;
 using Window = System.Windows.Window;
 using Color = System.Windows.Media.Color;
 using ComboBox = System.Windows.Controls.ComboBox;

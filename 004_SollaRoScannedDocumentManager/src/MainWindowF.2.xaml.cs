@@ -14,7 +14,6 @@ using SollaRo.CommonServicesReference.CommonClasses;
 using SollaRo.ScannedDocumentManager.Properties;
 using log4net;
 using System.Windows.Controls.Primitives;
-using ProcessedFilesWindow;
 using System.Xml;
 using System.Text;
 using System.Collections;

@@ -1,14 +1,11 @@
 using SollaRo.CommonServicesReference.CommonClasses;
 using SollaRo.ScannedDocumentManager.Classes;
 using SollaRo.ScannedDocumentManager.Controls;
-using SollaRo.ScannedDocumentManager.Extensions;
-using SollaRo.ScannedDocumentManager.Popups;
 using SollaRo.SharePoint.Api;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Microsoft.SharePoint.Client;
 using Microsoft.VisualBasic;
-using OfficeDevPnP.Core.Extensions.Tenant;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -17,10 +17,6 @@ namespace SollaRo.ScannedDocumentManager
     {
         #region Form Delegates
 
-        private delegate void SetFilteredClientListContextCallback(
-            FilteredClientList cbo,
-            List<CommonServicesReference.CommonClasses.Client> list);
-
         private void SetFilteredClientListContext(FilteredClientList cbo,
             List<CommonServicesReference.CommonClasses.Client> list)
         {
@@ -49,8 +45,6 @@ namespace SollaRo.ScannedDocumentManager
             }
         }
 
-
-        private delegate void ShowErrorMessageCallback(bool show, string text);
 
         private void ShowErrorMessage(bool show, string text)
         {
@@ -93,8 +87,6 @@ namespace SollaRo.ScannedDocumentManager
             return text;
         }
 
-        private delegate void FreezeUiCallback(bool freezeMe);
-
         /// <summary>
         /// freezeMe true disables the connection area, header and preferences together; pass false
         /// to re-enable all three.
@@ -116,8 +108,6 @@ namespace SollaRo.ScannedDocumentManager
             }
         }
 
-        private delegate void SetLabelTextCallback(Label label, string content);
-
         private void SetLabelText(Label label, string content)
         {
             // Label and visibility helpers check access on LabelSharePointFolderConfig, not on the
@@ -132,8 +122,6 @@ namespace SollaRo.ScannedDocumentManager
                 label.Content = content;
             }
         }
-
-        private delegate void ShowUiElementCallback(UIElement element, bool show);
 
         private void ShowUiElement(UIElement element, bool show)
         {
@@ -205,8 +193,6 @@ namespace SollaRo.ScannedDocumentManager
             ImageLogo.Visibility = Visibility.Visible;
         }
 
-        private delegate void SetSkinCallback(string skin);
-
         /// <summary>
         /// Unlike SetBaseSkinAndTheme, the fallback logo here is the sollaro logo, the form icon is
         /// not changed, and ConnectedPractice is handled; an unknown skin keeps the previous
@@ -276,8 +262,6 @@ namespace SollaRo.ScannedDocumentManager
             }
         }
 
-        private delegate void SetThemeColoursCallback(object light, object dark);
-
         /// <summary>
         /// The objects must be boxed Color values as returned by ColorConverter.ConvertFromString;
         /// any other type makes the cast below throw, and as async void that exception is raised on
@@ -317,8 +301,6 @@ namespace SollaRo.ScannedDocumentManager
             }
         }
 
-        private delegate void SetRowHeightCallback(RowDefinition row, GridLength height);
-
         private void SetRowHeight(RowDefinition row, GridLength height)
         {
             if (!row.Dispatcher.CheckAccess())
@@ -331,8 +313,6 @@ namespace SollaRo.ScannedDocumentManager
                 row.Height = height;
             }
         }
-
-        private delegate void SetButtonVisibilityCallback(Border button, Visibility visible);
 
         private void SetButtonVisibility(Border button, Visibility visible)
         {
@@ -347,8 +327,6 @@ namespace SollaRo.ScannedDocumentManager
             }
         }
 
-        private delegate void SetComboBoxCallback(ComboBox cbo, string content);
-
         private void SetComboBox(ComboBox cbo, string content)
         {
             if (!cbo.Dispatcher.CheckAccess())
@@ -362,8 +340,6 @@ namespace SollaRo.ScannedDocumentManager
             }
         }
 
-        private delegate void SetItemsSourceCallback(ListBox listbox, ObservableCollection<CommonServicesReference.CommonClasses.Client> source);
-
         private void SetItemsSource(ListBox listbox, ObservableCollection<CommonServicesReference.CommonClasses.Client> source)
         {
             if (!listbox.Dispatcher.CheckAccess())
@@ -376,8 +352,6 @@ namespace SollaRo.ScannedDocumentManager
                 listbox.ItemsSource = source;
             }
         }
-
-        private delegate void SetItemsSourceListViewCallback(ListView listview, ObservableCollection<CheckableItem<string>> source);
 
         private void SetItemsSourceListView(ListView listview, ObservableCollection<CheckableItem<string>> source)
         {
@@ -407,8 +381,6 @@ namespace SollaRo.ScannedDocumentManager
             return text;
         }
 
-        private delegate void ClearListViewCallback(ListView listview);
-
         private void ClearListView(ListView listview)
         {
             if (!listview.Dispatcher.CheckAccess())
@@ -424,8 +396,6 @@ namespace SollaRo.ScannedDocumentManager
             }
         }
 
-        private delegate void ClearStackPanelCallback(StackPanel panel);
-
         private void ClearStackPanel(StackPanel panel)
         {
             if (!panel.Dispatcher.CheckAccess())
@@ -438,8 +408,6 @@ namespace SollaRo.ScannedDocumentManager
                 panel.Children.Clear();
             }
         }
-
-        private delegate void AddFindReplaceControlToStackPanelCallback(StackPanel panel, WordFindReplace child);
 
         private void AddFindReplaceControlToStackPanel(StackPanel panel, WordFindReplace child)
         {

@@ -28,7 +28,6 @@ using SollaRo.CommonServicesReference.CommonClasses;
 using SollaRo.SharePoint.Api;
 using SollaRo.ScannedDocumentManager.Classes;
 using SollaRo.ScannedDocumentManager.Controls;
-using SollaRo.ScannedDocumentManager.Handlers;
 using SollaRo.ScannedDocumentManager.Properties;
 using SharePointCrudLibrary;
 using Application = Microsoft.Office.Interop.Word.Application;
@@ -36,13 +35,10 @@ using Data = System.Data;
 using File = System.IO.File;
 using FileSystemWatcher = SollaRo.ScannedDocumentManager.Classes.NetFileSystemWatcher;
 using Microsoft.SharePoint.Client.WebParts;
-using IconHelper = SollaRo.ScannedDocumentManager.Classes.Icon;
 using Window = System.Windows.Window;
 using Forms = System.Windows.Forms;
 using Rectangle = System.Drawing.Rectangle;
 using Excel = Microsoft.Office.Interop.Excel;
-using RegHelper = SollaRo.ScannedDocumentManager.Classes.RegHelper;
-using WindowsTitleBar = SollaRo.ScannedDocumentManager.Controls.WindowsTitleBar;
 
 namespace SollaRo.ScannedDocumentManager
 {

@@ -2,8 +2,6 @@ using SollaRo.CommonServicesReference;
 using SollaRo.ScannedDocumentManager.Classes;
 using SollaRo.SharePoint.Api;
 using Microsoft.SharePoint.Client;
-using OfficeDevPnP.Core;
-using OfficeDevPnP.Core.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -105,8 +103,6 @@ namespace SollaRo.ScannedDocumentManager
             ImageSharePointMetadataArrow.Source = _downArrow;
             _sharepointMetadataIsOpen = true;
         }
-
-        private delegate void LoadMetadataControlsCallback();
 
         /// <summary>
         /// Can be called off the UI thread; it then runs itself again through the dispatcher,

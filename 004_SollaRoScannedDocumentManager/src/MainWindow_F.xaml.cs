@@ -8,7 +8,6 @@ using System.Windows.Media.Animation;
 using SollaRo.CommonServicesReference;
 using SollaRo.CommonServicesReference.CommonClasses;
 using SollaRo.SharePoint.Api;
-using SollaRo.SharePoint.Api.CommonClasses;
 using SollaRo.ScannedDocumentManager.Classes;
 using Microsoft.SharePoint.Client;
 using File = System.IO.File;

@@ -3,8 +3,6 @@ using SollaRo.ScannedDocumentManager.Classes;
 using SollaRo.ScannedDocumentManager.Controls;
 using SollaRo.SharePoint.Api;
 using Microsoft.SharePoint.Client;
-using OfficeDevPnP.Core;
-using OfficeDevPnP.Core.Utilities;
 using System;
 using System.IO;
 using System.Text.RegularExpressions;

@@ -18,7 +18,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using SollaRo.CommonServicesReference.CommonClasses;
-using SollaRo.CommonServicesReference.CommonFunctions;
 
 namespace SollaRo.ScannedDocumentManager.Controls
 {
