@@ -547,6 +547,39 @@ namespace SollaRo.SharePoint.Api
             }
         }
 
+        // Creates the folder as CreateSharePointFolder does, but names it through a resource path,
+        // so a name holding % or # is kept as it is
+        public static Folder CreateSharePointFolderWithResourcePath(ClientContext context, Folder parentFolder, string folderName, bool allowAmpersands)
+        {
+            try
+            {
+                folderName = FormatForSharePoint(folderName, allowAmpersands);
+
+                var folders = parentFolder.Folders;
+                context.Load(folders);
+                context.ExecuteQuery();
+
+                var existing = folders.ToList().FirstOrDefault(c => c.Name == folderName);
+                if (existing != null)
+                {
+                    return existing;
+                }
+
+                FolderCopyCount++;
+
+                Folder newFolder = folders.AddUsingPath(ResourcePath.FromDecodedUrl(folderName));
+                context.Load(newFolder);
+                context.ExecuteQuery();
+
+                return newFolder;
+            }
+            catch (Exception exception)
+            {
+                if (LogFileDirectoryLocation != null) LogFileError("CreateSharePointFolderWithResourcePath", exception.Message, LogFileDirectoryLocation, folderName);
+                return null;
+            }
+        }
+
         public static async Task CopyFolderToSharePoint(string logFilePath, ClientContext context, string sourceFolder, Folder destFolder, string folderName, string sharePointAddress, bool retainOriginalDates, bool allowAmpersands)
         {
             LogFilePath = logFilePath;

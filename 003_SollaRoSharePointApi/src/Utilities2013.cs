@@ -142,7 +142,7 @@ namespace SollaRo.SharePoint.Api
         /// <param name="ctx">Client context</param>
         /// <param name="fileLocationUrl">File location url</param>
         /// <returns>File object if found, null otherwise</returns>
-        public static File GetSharePointFile(ClientContext ctx, string fileLocationUrl)
+        public static Microsoft.SharePoint.Client.File GetSharePointFile(ClientContext ctx, string fileLocationUrl)
         {
             try
             {
