@@ -169,6 +169,28 @@ namespace SollaRo.ScannedDocumentManager
             _backgroundWorkerConnectToSharePoint.RunWorkerAsync();
 
         }
+        private ClientContext LoginToSharePoint()
+        {
+            _clientContext = Utilities.LoginToSharePoint(false, AppSettingsF.SharePointAddress, AppSettingsF.SharePointUser, AppSettingsF.SharePointPassword);
+            if (_clientContext != null)
+            {
+                _loginExpires = DateTime.Now;
+                SetLabelText(LabelLoggedInAs, AppSettingsF.SharePointUser);
+            }
+            return _clientContext;
+        }
+
+        /// <summary>
+        /// The same sign-in with the saved credentials; the signed-in user is kept for the activity
+        /// log.
+        /// </summary>
+        private ClientContext LoginToSharePointMFA()
+        {
+            AppSettingsF.MFAUser = AppSettingsF.SharePointUser;
+            AppSettingsF.Save();
+            return LoginToSharePoint();
+        }
+
         /// <summary>
         /// Processes the PDF document.
         /// </summary>

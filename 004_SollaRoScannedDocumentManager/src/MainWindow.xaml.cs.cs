@@ -726,6 +726,23 @@ namespace SollaRo.ScannedDocumentManager
             _dragDropOpen = false;
         }
 
+        private void OpenConnection(bool showImportButton = true)
+        {
+            if (!BorderConnection.Dispatcher.CheckAccess())
+            {
+                OpenConnectionCallback d = OpenConnection;
+                Dispatcher.Invoke(d, showImportButton);
+            }
+            else
+            {
+                CloseAllPanels();
+                ButtonHeaderConnect.Style = (Style)FindResource("BorderSelectedStyle");
+                ButtonImportExistingSettingsFile.Visibility = showImportButton ? Visibility.Visible : Visibility.Collapsed;
+                RowConnection.Height = GridLength.Auto;
+                _connOpen = true;
+            }
+        }
+
         private void CloseAllSettingsPanels()
         {
             PanelSettingsProcessing.Visibility = Visibility.Collapsed;
@@ -741,6 +758,11 @@ namespace SollaRo.ScannedDocumentManager
             _settingsClientMatchOpen = false;
             _settingsFileRenameOpen = false;
             _settingsSharePointOpen = false;
+        }
+
+        private void ShowMessage(string text)
+        {
+            ShowMessage(text, false);
         }
 
         private void ShowMessage(string text, bool showProgressBar)

@@ -141,6 +141,8 @@ namespace SollaRo.ScannedDocumentManager
 
         }
 
+        private int tryFixXmlOnce;
+
         private void LoadClientsFromCache()
         {
             try
@@ -320,6 +322,11 @@ namespace SollaRo.ScannedDocumentManager
             SetLabelText(LabelLastRefreshDate, "Last refresh: " + AppSettingsF.ClientListLastRefresh);
         }
 
+        private void ButtonHeaderRefresh_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            RefreshConnection();
+        }
+
         private void ButtonForceRefresh_Click(object sender, RoutedEventArgs e)
         {
             // Passing null event args is acceptable only if the refresh handler does not read
@@ -463,7 +470,7 @@ namespace SollaRo.ScannedDocumentManager
             od.Filter = "Xml files (*.xml)|*.xml";
             od.FilterIndex = 2;
             od.RestoreDirectory = true;
-            if (od.ShowDialog() == DialogResult.OK)
+            if (od.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 try
                 {
@@ -685,7 +692,7 @@ namespace SollaRo.ScannedDocumentManager
             saveFileDialog1.FileName = "SollaRoOnePracticeScansSettings";
             saveFileDialog1.Title = "SollaRo OnePractice Scans Settings";
 
-            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+            if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 xmlDoc.Save(saveFileDialog1.FileName);
             }
@@ -746,6 +753,30 @@ namespace SollaRo.ScannedDocumentManager
             if (AppSettingsF.SharePointUser != "") TextSettingsSharePointUserName.Text = AppSettingsF.SharePointUser;
             if (AppSettingsF.SharePointPassword != "") TextSettingsSharePointPassword.Password = AppSettingsF.SharePointPassword;
             if (AppSettingsF.ScanFolder != "") TextSettingsScansFolder.Text = AppSettingsF.ScanFolder;
+        }
+
+        private void ButtonConnectToSharePoint_Click(object sender, RoutedEventArgs e)
+        {
+            if (!ConnectionSettingsValid()) return;
+            // Address and scan folder were only changed in memory while typing; they are saved
+            // here before connecting.
+            AppSettingsF.Save();
+            ShowErrorMessage(false, "");
+            ShowMessage("Connecting to SharePoint...", true);
+            _backgroundWorkerConnectToSharePoint.RunWorkerAsync();
+        }
+
+        private void ButtonLogout365_Click(object sender, RoutedEventArgs e)
+        {
+            new Logout365 { Owner = this }.Show();
+            _fileSystemWatcher?.Dispose();
+            _fileSystemWatcher = null;
+            _clientContext = null;
+            AppSettingsF.MFAUser = "";
+            AppSettingsF.Save();
+            LabelLoggedInAs.Content = "";
+            ShowConnectedToSharePointAndProcessing(false);
+            OpenConnection(true);
         }
 
         private bool ConnectionSettingsValid()
@@ -850,7 +881,7 @@ namespace SollaRo.ScannedDocumentManager
         private void ButtonBrowse_Click(object sender, RoutedEventArgs e)
         {
             DialogResult result = _folderBrowserDialog.ShowDialog();
-            if (result == DialogResult.OK)
+            if (result == System.Windows.Forms.DialogResult.OK)
             {
                 _folderName = _folderBrowserDialog.SelectedPath;
                 TextSettingsScansFolder.Text = _folderName;

@@ -137,6 +137,8 @@ namespace SollaRo.ScannedDocumentManager
             BuildCurrentFileRenameRule();
         }
 
+        private int _wordRenameOptionsCount;
+
         private void AppendWordsToFileNameControl_AddAnotherWordFindReplaceHandlerEvent(object sender, WordFindReplace.AddAnotherWordFindReplaceEventArgs e)
         {
             _wordRenameOptionsCount++;

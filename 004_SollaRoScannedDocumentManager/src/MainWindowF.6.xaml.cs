@@ -217,6 +217,7 @@ namespace SollaRo.ScannedDocumentManager
         internal Grid ButtonClientRefreshFrequency = new Grid();
         internal Image ImageClientRefreshFrequencyArrow = new Image();
         internal Label LabelClientRefreshFrequency = new Label();
+        internal ComboBox ComboClientListRefreshFrequency = new ComboBox();
         internal Grid GridDocumentHeaderMatchOptions = new Grid();
         internal NumberControl NumericUpDownHeaderSearchWords = new NumberControl();
         internal CheckBox CheckBoxFuzzySearch = new CheckBox();
@@ -615,11 +616,18 @@ namespace SollaRo.ScannedDocumentManager
             AddToRow(grid, 7, GridClientExclusionOptions);
 
             AddChildren(ButtonClientRefreshFrequency, Horizontal(ImageClientRefreshFrequencyArrow, LabelClientRefreshFrequency));
-            // The refresh header sits at row 8 and the header-word search controls at row 9.
+            // The refresh header sits at row 8 and the frequency choice at row 9; the header-word
+            // search controls are the advanced matching options, at row 5.
             AddToRow(grid, 8, ButtonClientRefreshFrequency);
 
+            // Each item's Tag is the refresh frequency in days, 0 meaning manual refresh only.
+            foreach (var days in new[] { 0, 1, 7, 30 })
+                ComboClientListRefreshFrequency.Items.Add(new ComboBoxItem { Content = days == 0 ? "Manual" : "Every " + days + " day(s)", Tag = days });
+            ComboClientListRefreshFrequency.SelectionChanged += ComboClientListRefreshFrequency_SelectionChanged;
+            AddToRow(grid, 9, ComboClientListRefreshFrequency);
+
             AddChildren(GridDocumentHeaderMatchOptions, Horizontal(NumericUpDownHeaderSearchWords, CheckBoxFuzzySearch, ToolTipHeaderWordSearchCount, ImageWtfHeaderWordSearchCount));
-            AddToRow(grid, 9, GridDocumentHeaderMatchOptions);
+            AddToRow(grid, 5, GridDocumentHeaderMatchOptions);
 
             AddChildren(ButtonClientCache, Horizontal(ImageClientCacheArrow, LabelClientCache));
             AddToRow(grid, 10, ButtonClientCache);

@@ -17,6 +17,7 @@ using ListItem = Microsoft.SharePoint.Client.ListItem;
 using SollaRo.ScannedDocumentManager.Controls;
 using System.Text;
 using System.Windows.Markup;
+using System.Xml.Linq;
       
 namespace SollaRo.ScannedDocumentManager
 {

@@ -206,6 +206,8 @@ namespace SollaRo.ScannedDocumentManager
             }
         }
 
+        private int _customFileSaveDestinationsCount;
+
         private void CustomSaveToTargetsControl_AddAnotherCustomSaveDestinationHandlerEvent(object sender, CustomSaveDestination.AddAnotherCustomSaveDestinationEventArgs e)
         {
             // The count only moves up here and down on remove; it is not used to build the list.
