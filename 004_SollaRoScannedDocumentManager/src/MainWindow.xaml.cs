@@ -175,6 +175,7 @@ namespace SollaRo.ScannedDocumentManager
             if (_clientContext != null)
             {
                 _loginExpires = DateTime.Now;
+                _sharePointCrud = null;
                 SetLabelText(LabelLoggedInAs, AppSettingsF.SharePointUser);
             }
             return _clientContext;

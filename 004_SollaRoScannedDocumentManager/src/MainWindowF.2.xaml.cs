@@ -772,6 +772,7 @@ namespace SollaRo.ScannedDocumentManager
             _fileSystemWatcher?.Dispose();
             _fileSystemWatcher = null;
             _clientContext = null;
+            _sharePointCrud = null;
             AppSettingsF.MFAUser = "";
             AppSettingsF.Save();
             LabelLoggedInAs.Content = "";
