@@ -65,12 +65,9 @@ namespace SollaRo.ScannedDocumentManager
         /// <param name="e"></param>
         private void WatcherRenamed(object sender, RenamedEventArgs e)
         {
-            var file = new FileInfo(e.FullPath);
-            while (!IsFileReady(e.FullPath))
-            {
-
-            }
-
+            // A file renamed to a scan name (e.g. saved under a temporary name first) is handled
+            // as a new scan.
+            WatcherCreated(sender, e);
         }
 
         /// <summary>
@@ -209,8 +206,8 @@ namespace SollaRo.ScannedDocumentManager
                 ShowMessage("Processing " + doc.Name, true);
 
                 // The extracted text is trimmed before the checks below, so text that is only
-                // whitespace counts as empty.
-                var pdfText = LocalUtilsF.ExtractText(doc.FullName).Trim();
+                // whitespace, or none from a file that cannot be read, counts as empty.
+                var pdfText = (LocalUtilsF.ExtractText(doc.FullName) ?? "").Trim();
 
                 // A result starting with "ERROR:" signals that extraction failed. That text
                 // becomes the error reason and nothing is uploaded.
@@ -256,7 +253,7 @@ namespace SollaRo.ScannedDocumentManager
                     matchClient = LocalUtilsF.FindClientMatch(out matchedOnField, out matchedOnValue, pdfText, ClientsList, ClientsListExcluded.ToList(), AllowAmpersands);
                 }
 
-                if (matchClient != null)
+                if (matchClient != null && !customSaveTargetIsActive)
                 {
                     // Each pair of spaces becomes one space in a single pass, so three spaces
                     // become two rather than one. This changes the Client object held in
@@ -286,8 +283,11 @@ namespace SollaRo.ScannedDocumentManager
                     return;
                 }
 
-                //Drop off library
-                ret = UploadDropOffLibraryDocument(doc, pdfText);
+                //Drop off library, or the active custom save-to target, which takes every scan. Its
+                //setting holds the full URL; the upload wants the folder's server-relative URL.
+                ret = customSaveTargetIsActive
+                    ? UploadDocumentToCustomTargetFolder(doc, pdfText, Uri.UnescapeDataString(new Uri(AppSettingsF.CustomSaveDestinationFolderSelected).AbsolutePath), matchClient)
+                    : UploadDropOffLibraryDocument(doc, pdfText);
                 var fileToUrl = "DropOffLibrary";
                 if (ret)
                 {
@@ -533,7 +533,7 @@ namespace SollaRo.ScannedDocumentManager
                 // character of the client name, in upper case. Digits share one folder: "acme"
                 // goes under "A" and "3D Ltd" goes under "0-9". An empty client name would fail on
                 // [0].
-                if (AppSettingsF.EvdelixFolderConfig.ToLower() == "alphanumeric")
+                if (AppSettingsF.MppFolderConfig.ToLower() == "alphanumeric")
                 {
                     string filepathAlphaNumericFolderTarget = _clientContext.Web.ServerRelativeUrl + "/Documents/Clients";
                     string alphaNumericFolderName = clientMatch.Name[0].ToString(CultureInfo.InvariantCulture).ToUpper();
@@ -692,7 +692,7 @@ namespace SollaRo.ScannedDocumentManager
 
                     string ActivityApp = "SharePoint";
                     // The log records filepath, which is the name before any timestamp suffix.
-                    Utilities2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress().ToString(), "Auto process: scan " + _newlyUploadedFileName + " for client " + clientMatch.Name + " to url " + filepath, ActivityApp, AppSettingsF.Skin, "");
+                    Utilities2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, IpAddress, "Auto process: scan " + _newlyUploadedFileName + " for client " + clientMatch.Name + " to url " + filepath, ActivityApp, AppSettingsF.Skin, "");
                 }
 
 
@@ -816,9 +816,9 @@ namespace SollaRo.ScannedDocumentManager
                         }
                     }
 
-                    // clientMatch must be non-null whenever any of these flags is on.
-                    if (AppSettingsF.PopulateClientMetadataField == "True" || AppSettingsF.PopulateGroupMetadataField == "True" ||
-                        AppSettingsF.PopulateManagerMetadataField == "True" || AppSettingsF.PopulatePartnerMetadataField == "True")
+                    // A scan that matched no client gets no client columns.
+                    if (clientMatch != null && (AppSettingsF.PopulateClientMetadataField == "True" || AppSettingsF.PopulateGroupMetadataField == "True" ||
+                        AppSettingsF.PopulateManagerMetadataField == "True" || AppSettingsF.PopulatePartnerMetadataField == "True"))
                     {
                         var clientItem = Utilities2015.GetOnePracticeClient(_clientContext, Convert.ToInt32(clientMatch.ID));
 
