@@ -7,9 +7,12 @@ namespace SollaRo.ScannedDocumentManager
     {
         public Logout365()
         {
-            // Must run first; it assigns WebBrowserLogout365, used on the next line.
+            // Must run first; it assigns WebBrowserLogout365, used below.
             InitializeComponent();
-            WebBrowserLogout365.Navigate("");
+            // The logout page's address is blank in this copy, and Navigate("") throws, so the
+            // browser only goes there when there is an address.
+            var logoutAddress = "";
+            if (logoutAddress != "") WebBrowserLogout365.Navigate(logoutAddress);
         }
     }
 }

@@ -774,6 +774,11 @@ namespace SollaRo.ScannedDocumentManager
             _clientContext = null;
             _sharePointCrud = null;
             AppSettingsF.MFAUser = "";
+            // The stored credentials go too, so the next connect signs in afresh.
+            TextSettingsSharePointUserName.Text = "";
+            TextSettingsSharePointPassword.Password = "";
+            AppSettingsF.SharePointUser = "";
+            AppSettingsF.SharePointPassword = "";
             AppSettingsF.Save();
             LabelLoggedInAs.Content = "";
             ShowConnectedToSharePointAndProcessing(false);

@@ -142,10 +142,12 @@ namespace SollaRo.ScannedDocumentManager
         private void AppendWordsToFileNameControl_AddAnotherWordFindReplaceHandlerEvent(object sender, WordFindReplace.AddAnotherWordFindReplaceEventArgs e)
         {
             _wordRenameOptionsCount++;
-            var wordFindReplace = new WordFindReplace("", "", true,310,260, 0);
+            // Ranked by its place at the end of the list, so it shows its move-up arrow.
+            var wordFindReplace = new WordFindReplace("", "", true,310,260, StackPanelAppendWordsToFileName.Children.Count);
             wordFindReplace.AddAnotherWordFindReplaceHandlerEvent += AppendWordsToFileNameControl_AddAnotherWordFindReplaceHandlerEvent;
             wordFindReplace.RemoveAnotherWordFindReplaceHandlerEvent += AppendWordsToFileNameControl_RemoveAnotherWordFindReplaceHandlerEvent;
             wordFindReplace.WordFindReplaceChangedHandlerEvent += AppendWordsToFileNameControl_WordFindReplaceChangedHandlerEvent;
+            wordFindReplace.MoveItemRankingHandlerEvent += WordFindReplace_MoveItemRankingHandlerEvent;
 
             StackPanelAppendWordsToFileName.Children.Add(wordFindReplace);
             ScrollViewerAppendWordToFileName.ScrollToEnd();
@@ -165,6 +167,7 @@ namespace SollaRo.ScannedDocumentManager
                 _appendWordsToFileNameControl = new WordFindReplace("", "", false, 310, 260,0);
                 _appendWordsToFileNameControl.AddAnotherWordFindReplaceHandlerEvent += AppendWordsToFileNameControl_AddAnotherWordFindReplaceHandlerEvent;
                 _appendWordsToFileNameControl.WordFindReplaceChangedHandlerEvent += AppendWordsToFileNameControl_WordFindReplaceChangedHandlerEvent;
+                _appendWordsToFileNameControl.MoveItemRankingHandlerEvent += WordFindReplace_MoveItemRankingHandlerEvent;
                 StackPanelAppendWordsToFileName.Children.Add(_appendWordsToFileNameControl);
             }
         }
@@ -469,11 +472,14 @@ namespace SollaRo.ScannedDocumentManager
                 {
                     CheckBoxRulesAppendClientName.IsChecked = true;
                 }
+                // After an import or a factory reset the boxes must show the cleared options too.
+                else CheckBoxRulesAppendClientName.IsChecked = false;
 
                 if (AppSettingsF.AppendDateTimeStampToFileName == "True")
                 {
                     CheckBoxRulesAppendDateStampToFileName.IsChecked = true;
                 }
+                else CheckBoxRulesAppendDateStampToFileName.IsChecked = false;
                 
             }
             BuildCurrentFileRenameRule();
@@ -555,6 +561,7 @@ namespace SollaRo.ScannedDocumentManager
                                 AppendWordsToFileNameControl_RemoveAnotherWordFindReplaceHandlerEvent;
                             wordFindReplace.WordFindReplaceChangedHandlerEvent +=
                                 AppendWordsToFileNameControl_WordFindReplaceChangedHandlerEvent;
+                            wordFindReplace.MoveItemRankingHandlerEvent += WordFindReplace_MoveItemRankingHandlerEvent;
 
                             StackPanelAppendWordsToFileName.Children.Add(wordFindReplace);
                         }

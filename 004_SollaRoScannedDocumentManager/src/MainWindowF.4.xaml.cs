@@ -117,6 +117,7 @@ namespace SollaRo.ScannedDocumentManager
                             WordEquivalentsControl_RemoveAnotherWordFindReplaceHandlerEvent;
                         wordFindReplaceControl.WordFindReplaceChangedHandlerEvent +=
                             WordEquivalentsControl_WordFindReplaceChangedHandlerEvent;
+                        wordFindReplaceControl.MoveItemRankingHandlerEvent += WordFindReplace_MoveItemRankingHandlerEvent;
 
                         AddFindReplaceControlToStackPanel(StackPanelWordEquivalents, wordFindReplaceControl);
                     }
@@ -160,6 +161,7 @@ namespace SollaRo.ScannedDocumentManager
             wordFindReplaceControl.RemoveAnotherWordFindReplaceHandlerEvent +=
                 WordEquivalentsControl_RemoveAnotherWordFindReplaceHandlerEvent;
             wordFindReplaceControl.WordFindReplaceChangedHandlerEvent += WordEquivalentsControl_WordFindReplaceChangedHandlerEvent;
+            wordFindReplaceControl.MoveItemRankingHandlerEvent += WordFindReplace_MoveItemRankingHandlerEvent;
 
             StackPanelWordEquivalents.Children.Add(wordFindReplaceControl);
             ScrollViewerWordEquivalents.ScrollToEnd();
@@ -179,6 +181,22 @@ namespace SollaRo.ScannedDocumentManager
             // The row is removed first so that the save below no longer includes it.
             StackPanelWordEquivalents.Children.Remove((WordFindReplace)sender);
             SaveWordEquivalentOptions();
+        }
+
+        /// <summary>
+        /// Moves a word equivalent or an append/prepend word row one place up or down in its list,
+        /// then saves that list in its new order, the order the renaming and matching use.
+        /// </summary>
+        private void WordFindReplace_MoveItemRankingHandlerEvent(object sender, WordFindReplace.MoveItemDirectionArgs e)
+        {
+            var row = (WordFindReplace)sender;
+            var panel = (StackPanel)row.Parent;
+            int index = panel.Children.IndexOf(row) + (e.Direction == "Up" ? -1 : 1);
+            if (index < 0 || index >= panel.Children.Count) return;
+            panel.Children.Remove(row);
+            panel.Children.Insert(index, row);
+            if (panel == StackPanelWordEquivalents) SaveWordEquivalentOptions();
+            else SaveWordFindAppendOptions();
         }
         #endregion
 

@@ -198,7 +198,7 @@ namespace SollaRo.ScannedDocumentManager
                 foreach (Field f in list.Fields)
                 {
                     var properties = ParseSchemaXml(f.SchemaXml);
-                    if (properties["SourceID"] != "https://schemas.microsoft.com/sharepoint/v3" && f.CanBeDeleted)
+                    if (properties["SourceID"] != "http://schemas.microsoft.com/sharepoint/v3" && f.CanBeDeleted)
                     {
                         switch (f.FieldTypeKind.ToString())
                         {

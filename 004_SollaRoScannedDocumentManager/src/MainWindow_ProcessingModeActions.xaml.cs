@@ -201,7 +201,8 @@ namespace SollaRo.ScannedDocumentManager
             else //no custom save to targets yet, just draw the blank control
             {
                 // With nothing saved, one blank destination is drawn so there is always something
-                // to fill in.
+                // to fill in. Rows shown before (an import of an empty list) are dropped first.
+                StackPanelCustomSaveTargets.Children.Clear();
                 AddDefaultCustomSaveToFolder();
             }
         }

@@ -129,8 +129,8 @@ namespace SollaRo.ScannedDocumentManager.Controls
             }
 
         /// <summary>
-        /// Not wired in this code-behind, so name and URL changes are reported only on LostFocus
-        /// unless the XAML attaches this.
+        /// Wired in the XAML, so each change, including the text a loaded destination is given,
+        /// re-checks the row and is reported.
         /// </summary>
         private void Text_TextChanged(object sender, TextChangedEventArgs e)
             {
@@ -141,8 +141,8 @@ namespace SollaRo.ScannedDocumentManager.Controls
         private void EnableCheckBox()
         {
             // A row can be selected only with a non-empty name and a URL that LocalUtilsF.IsUrl
-            // accepts. The border starts disabled in XAML, so a destination built with a valid URL
-            // stays unselectable until a field loses focus.
+            // accepts. The border starts disabled in XAML until a text change or lost focus enables
+            // it.
             if (this.TextBoxName.Text != "" && this.TextBoxUrl.Text != "" && LocalUtilsF.IsUrl(this.TextBoxUrl.Text))
             {
                 this.BorderTargetOnHost.IsEnabled = true;

@@ -16,10 +16,13 @@ namespace SollaRo.ScannedDocumentManager.Controls
 
 
         /// <summary>
-        /// Skips InitializeComponent, so the named controls are null and the window has no content.
+        /// Builds the content; Heading and Text set afterwards show through the XAML bindings.
         /// </summary>
         public Dialog()
         {
+            InitializeComponent();
+            ButtonYes.Click += ButtonYes_Click;
+            ButtonCancel.Click += ButtonCancel_Click;
         }
 
         /// <summary>

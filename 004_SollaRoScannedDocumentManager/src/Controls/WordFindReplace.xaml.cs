@@ -83,14 +83,13 @@ namespace SollaRo.ScannedDocumentManager.Controls
         }
 
         /// <summary>
-        /// SetRankingDisplay runs before MyRanking is assigned, so it always sees 0 and always
-        /// hides the up arrow whatever ranking is passed.
+        /// SetRankingDisplay runs once MyRanking is assigned, so only the row ranked 0 loses its up
+        /// arrow.
         /// </summary>
         public WordFindReplace(string wordToFind, string wordToReplace, bool showRemoveButton, double width1, double width2, int ranking)
         {
             InitializeComponent();
             SetEvents();
-            SetRankingDisplay();
             MyWordToFind = wordToFind;
             MyWordToReplace = wordToReplace;
             ButtonRemove.Visibility = showRemoveButton ? Visibility.Visible : Visibility.Collapsed;
@@ -102,6 +101,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
             MyWidth2 = width2;
             SetWidths();
             MyRanking = ranking;
+            SetRankingDisplay();
         }
 
         /// <summary>
@@ -112,13 +112,13 @@ namespace SollaRo.ScannedDocumentManager.Controls
         {
             InitializeComponent();
             SetEvents();
-            SetRankingDisplay();
             MyWordToFind = wordToFind;
             MyWordToReplace = wordToReplace;
             ButtonRemove.Visibility = showRemoveButton ? Visibility.Visible : Visibility.Collapsed;
             TextBoxWordToFind.Text = wordToFind;
             TextBoxWordAppend.Text = wordToReplace;
             MyRanking = ranking;
+            SetRankingDisplay();
             SetWidths();
         }
 
