@@ -488,7 +488,7 @@ namespace SollaRo.ScannedDocumentManager.Properties {
         }
         
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Date (Newest - Oldest)")]
         public string SortProcessHistoryBy {
             get {
                 return ((string)(this["SortProcessHistoryBy"]));
