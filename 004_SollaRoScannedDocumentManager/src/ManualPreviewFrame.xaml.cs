@@ -336,6 +336,8 @@ namespace SollaRo.ScannedDocumentManager
                 {
                     MultiSelectedWindows.Remove(currentWindow);
                     MultiSelectedItems.Remove(doc);
+                    // The tabs left show batch mode only while more than one is still selected
+                    Dispatcher.Invoke(() => SetWindowForMultipleSelection(MultiSelectedItems.Count > 1));
                 }
 
                 Windows.Remove(currentWindow);

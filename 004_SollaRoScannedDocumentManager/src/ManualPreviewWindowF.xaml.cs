@@ -82,8 +82,8 @@ namespace SollaRo.ScannedDocumentManager
         public List<ManualPreviewWindowF> MultiSelectedWindows { get; set; }
         public Folder DocumentsFolder { get; set; }
         /// <summary>
-        /// Parent folder used for client folders when MppFolderConfig is not "alphanumeric"; the
-        /// host must supply it before a client upload in that mode.
+        /// Parent folder used for client folders when MppFolderConfig is not "alphanumeric"; when
+        /// the host leaves it null, the upload looks up Documents/Clients itself.
         /// </summary>
         public Folder ClientsFolder { get; set; }
         public List<FileInfo> MultiSelectedItems { get; set; }
@@ -228,8 +228,8 @@ namespace SollaRo.ScannedDocumentManager
         }
 
         /// <summary>
-        /// WPF can raise Loaded again when the control is re-added to the visual tree, and each
-        /// time it repeats the full setup and ProcessDocument. TheDocument, TheDocumentPath,
+        /// WPF raises Loaded again each time the tab is reselected; the setup and ProcessDocument
+        /// run only the first time, so the user's choices stay. TheDocument, TheDocumentPath,
         /// TheDocumentName and MyHostFrame must already be set by the host.
         /// </summary>
         private async void ManualPreviewWindow_Loaded(object sender, RoutedEventArgs e)
@@ -239,6 +239,7 @@ namespace SollaRo.ScannedDocumentManager
             RowFuzzy.Height = AppSettingsF.FuzzySearch ? new GridLength(32) : new GridLength(0);
             if (!IsPreload)
             {
+                Loaded -= ManualPreviewWindow_Loaded;
                 await CloseAllGrids();
                 GridShowProcessing.Visibility = Visibility.Visible;
                 LoadMetadataControls();
@@ -641,7 +642,7 @@ namespace SollaRo.ScannedDocumentManager
                    RecycleOption.SendToRecycleBin);
             }
             var liveOrTestFolder = "SharePoint";
-            Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress().ToString(), "Manual process for scan: " + _newlyUploadedFileName + " - scan deleted (not processed). ", liveOrTestFolder, AppSettingsF.Skin, "");
+            Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process for scan: " + _newlyUploadedFileName + " - scan deleted (not processed). ", liveOrTestFolder, AppSettingsF.Skin, "");
         }
 
         /// <summary>
@@ -651,6 +652,8 @@ namespace SollaRo.ScannedDocumentManager
         private void ButtonProcessLater_Click(object sender, RoutedEventArgs e)
         {
             ClosePreviewFile();
+            // In batch mode every selected scan is put off, as the button's caption says.
+            _laterDocs = MultiSelectedItems != null && MultiSelectedItems.Any() ? MultiSelectedItems.ToList() : new List<FileInfo> { TheDocument };
             _backgroundWorkerDoNotProcess = new BackgroundWorker();
             _backgroundWorkerDoNotProcess.DoWork += _backgroundWorkerDoNotProcess_DoWork;
             _backgroundWorkerDoNotProcess.RunWorkerCompleted += _backgroundWorkerDoNotProcess_RunWorkerCompleted;
@@ -658,17 +661,20 @@ namespace SollaRo.ScannedDocumentManager
         }
 
         private BackgroundWorker _backgroundWorkerDoNotProcess;
+        private List<FileInfo> _laterDocs;
         private void _backgroundWorkerDoNotProcess_DoWork(object sender, DoWorkEventArgs e)
         {
             // throw event and call to ManualScanProcess
-            ManualModeDocDoNotProcessStartedEvent?.Invoke(this, new ManualModeDocDoNotProcessEventArgs(TheDocument));
+            foreach (var doc in _laterDocs)
+                ManualModeDocDoNotProcessStartedEvent?.Invoke(this, new ManualModeDocDoNotProcessEventArgs(doc));
         }
 
         private void _backgroundWorkerDoNotProcess_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // call to handle subsequent documents
-            ManualModeDocDoNotProcessCompletedEvent?.Invoke(this,
-                    new ManualModeDocDoNotProcessEventArgs(TheDocument));
+            foreach (var doc in _laterDocs)
+                ManualModeDocDoNotProcessCompletedEvent?.Invoke(this,
+                    new ManualModeDocDoNotProcessEventArgs(doc));
         }
 
         private delegate void ShowSubFoldersButtonCallback();
@@ -742,10 +748,21 @@ namespace SollaRo.ScannedDocumentManager
 
         /// <summary>
         /// Setting _clientMatch to null is what makes DoWork choose UploadDropOffLibraryDocument.
-        /// The preview is closed first so the file can be read.
+        /// The preview is closed first so the file can be read. In batch mode each peer window is
+        /// saved this way.
         /// </summary>
         private void ButtonSaveToDropOff_Click(object sender, RoutedEventArgs e)
         {
+            if (MultiSelectedItems != null && MultiSelectedItems.Any())
+            {
+                foreach (ManualPreviewWindowF window in MultiSelectedWindows)
+                {
+                    window.ClosePreviewFile();
+                    window._clientMatch = null;
+                    window.SaveThisDocument();
+                }
+                return;
+            }
             ClosePreviewFile();
             _clientMatch = null;
             SaveThisDocument();
@@ -1284,8 +1301,8 @@ namespace SollaRo.ScannedDocumentManager
         /// every caller passes _clientMatch. "alphanumeric" gives web path +
         /// /Documents/Clients/&lt;first letter upper-cased&gt;/&lt;name&gt;, with a leading digit
         /// mapped to "0-9", so "3D Co" goes under ".../Clients/0-9/3D Co". Other layouts give web
-        /// path + /Clients/&lt;name&gt;. Web.ServerRelativeUrl must already be loaded in
-        /// ClientContext, since no query runs here.
+        /// path + /Documents/Clients/&lt;name&gt;, where the upload puts it. Web.ServerRelativeUrl
+        /// must already be loaded in ClientContext, since no query runs here.
         /// </summary>
         private void SetWillSaveToText(Client clientMatch)
         {
@@ -1304,7 +1321,7 @@ namespace SollaRo.ScannedDocumentManager
             }
             else
             {
-                var baseUrl = ClientContext.Web.ServerRelativeUrl + "/" + "Clients";
+                var baseUrl = ClientContext.Web.ServerRelativeUrl + "/" + "Documents" + "/" + "Clients";
                 url = baseUrl + "/" + clientMatch.Name;
             }
 
@@ -1462,7 +1479,7 @@ namespace SollaRo.ScannedDocumentManager
                         ClientContext.RequestTimeout = 999999999;
                         // SaveBinaryDirect sends the stream in its own request; it is not batched
                         // with ExecuteQuery.
-                        Microsoft.SharePoint.Client.File.SaveBinaryDirect(ClientContext, newUrl, sourceStream, false);
+                        Microsoft.SharePoint.Client.File.SaveBinaryDirect(ClientContext, newUrl, sourceStream, true);
                     }
                     success = true;
 
@@ -1499,7 +1516,8 @@ namespace SollaRo.ScannedDocumentManager
                     }
                     else
                     {
-                        clientsFolder = ClientsFolder;
+                        // Documents/Clients, as the automatic upload finds it, when the host gave none.
+                        clientsFolder = ClientsFolder ?? Utils.GetSharePointFolder(ClientContext, Utils.GetSharePointFolder(ClientContext, folders, "Documents").Folders, "Clients");
                     }
                     // When no clients folder or client folder is obtained, nothing is uploaded and
                     // success stays false.
@@ -1544,7 +1562,7 @@ namespace SollaRo.ScannedDocumentManager
                 }
 
                 var liveOrTestFolder = "SharePoint";
-                Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress().ToString(), "Manual process for scan: " + _newlyUploadedFileName + " for client " + _clientMatch.Name + " to url " + uploadLocation + ". ", liveOrTestFolder, AppSettingsF.Skin, "");
+                Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process for scan: " + _newlyUploadedFileName + " for client " + _clientMatch.Name + " to url " + uploadLocation + ". ", liveOrTestFolder, AppSettingsF.Skin, "");
 
                 // Client fields are fetched only when at least one populate setting is "True",
                 // using the full client record loaded by ID. Add throws if the user already
@@ -1697,7 +1715,7 @@ namespace SollaRo.ScannedDocumentManager
                 success = true;
 
                 var liveOrTestFolder = "SharePoint";
-                Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress().ToString(), "Manual process to DropOff library for scan: " + _newlyUploadedFileName + " to url " + uploadLocation, liveOrTestFolder, AppSettingsF.Skin, "");
+                Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process to DropOff library for scan: " + _newlyUploadedFileName + " to url " + uploadLocation, liveOrTestFolder, AppSettingsF.Skin, "");
                 CheckFileIn(ClientContext, folder, _newlyUploadedFileName, "None", "None");
 
             }

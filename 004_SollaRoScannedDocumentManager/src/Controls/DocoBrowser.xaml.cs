@@ -1,7 +1,7 @@
 /*
  * Previews an Office file by converting it on a thread-pool thread into an HTML file in the temp
- * folder and then pointing the embedded web browser at it. LoadDocument sends .xlsx files to the
- * Excel converter and every other extension to the Word converter, starting the chosen one with
+ * folder and then pointing the embedded web browser at it. LoadDocument sends .xlsx and .xlsm files
+ * to the Excel converter and every other extension to the Word converter, starting the chosen one with
  * the delegate's BeginInvoke. The completion callback moves back to the UI thread to navigate.
  * _tempFileName is the state these steps share: a converter sets it, ShowDocInBrowser navigates to
  * it, and the Navigated handler raises LoadFinishedHandlerEvent, deletes the file and clears the
@@ -106,7 +106,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
             // fileName gives a null extension, which takes the Word path.
             var ext = Path.GetExtension(fileName)?.ToLower();
 
-            if (ext == ".xlsx")
+            if (ext == ".xlsx" || ext == ".xlsm")
             {
                 var c = new ConvertDocumentDelegate(ConvertDocumentXls);
                 // The conversion runs on a thread-pool thread, and DocumentConversionComplete is
@@ -114,7 +114,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 c.BeginInvoke(fileName, DocumentConversionComplete, null);
             }
 
-            if (ext != ".xlsx")
+            if (ext != ".xlsx" && ext != ".xlsm")
             {
                 var c = new ConvertDocumentDelegate(ConvertDocument);
                 c.BeginInvoke(fileName, DocumentConversionComplete, null);

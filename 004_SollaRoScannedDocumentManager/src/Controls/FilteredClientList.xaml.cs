@@ -94,7 +94,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
         public FilteredClientList()
         {
             InitializeComponent();
-            _searchWorker = new BackgroundWorker();
+            _searchWorker = new BackgroundWorker { WorkerSupportsCancellation = true };
 
             _searchWorker.DoWork += _searchWorker_DoWork;  // assign handler for when user types input
             _searchWorker.RunWorkerCompleted += _searchWorker_RunWorkerCompleted;  // assign handler for when results are ready
@@ -214,13 +214,21 @@ namespace SollaRo.ScannedDocumentManager.Controls
             // while the worker thread fills this one.
             ClientsFiltered = new List<Client>();
             SearchClients(_query);
+            e.Cancel = _searchWorker.CancellationPending;
         }
 
         //fires when search worker is finished searching
         private void _searchWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Runs on the UI thread, because the worker was started from the key handler, so it
-            // can set ItemsSource and IsDropDownOpen directly.
+            // can set ItemsSource and IsDropDownOpen directly. A search cancelled by later typing
+            // is run again for the text now in the box.
+            if (e.Cancelled)
+            {
+                _found = false;
+                _searchWorker.RunWorkerAsync();
+                return;
+            }
             if (!_found)
             {
                 ComboResults.ItemsSource = null;
@@ -272,10 +280,11 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 {
                     SetMessage("Searching...");
                     StateChecker checker = () => { return _searchWorker.IsBusy; };
+                    // A busy search is cancelled, and its completion handler starts the new one:
+                    // the worker stays busy until that handler has run on this thread.
                     if (_searchWorker.IsBusy)
                     {
                         _searchWorker.CancelAsync();
-                        while ((bool)Dispatcher.Invoke(checker, null)) Thread.Sleep(16);
                     }
                     // RunWorkerAsync is only called when the worker is idle, because calling it on
                     // a busy BackgroundWorker throws.
