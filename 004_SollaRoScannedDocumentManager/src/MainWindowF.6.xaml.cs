@@ -342,11 +342,38 @@ namespace SollaRo.ScannedDocumentManager
             PanelDragDrop.Children.Add(BorderDragDropImage);
             BorderDragDrop.Child = PanelDragDrop;
             AddToRow(LayoutRoot, 4, BorderDragDrop);
+            PanelDragDrop.AllowDrop = true;
+            PanelDragDrop.PreviewDragOver += PanelDragDrop_PreviewDragOver;
+            PanelDragDrop.DragOver += PanelDragDrop_DragOver;
+            PanelDragDrop.DragEnter += PanelDragDrop_DragEnter;
+            PanelDragDrop.DragLeave += PanelDragDrop_DragLeave;
+            PanelDragDrop.Drop += PanelDragDrop_Drop;
 
             BorderError.Child = Horizontal(LabelErrorMessage, ImageLogs);
             AddToRow(LayoutRoot, 5, BorderError);
+            ImageLogs.MouseDown += ImageLogs_MouseDown;
 
             BuildFooter();
+
+            // Each help border's Tag is its key in App's ToolTips resource, which WtfTip shows.
+            foreach (var (tip, key) in new[]
+            {
+                (ToolTipDocCenterUrl, "DocCenterUrl"), (ToolTipUserName, "SharePointUser"), (ToolTipScansFolder, "ScansFolder"),
+                (ToolTipProcessingMode, "ProcessingMode"), (ToolTipCustomSaveTo, "CustomSaveTo"),
+                (ToolTipSharepointFolderConfig, "SharePointCommonSettingFolderConfig"), (ToolTipAllowAmpersands, "SharePointCommonSettingAllowAmpersands"),
+                (ToolTipUseSharePointLists, "SharePointCommonSettingListsDataSource"),
+                (ToolTipPopulateClientMetadata, "SharePointCommonSettingPopulateClientMetadata"), (ToolTipPopulateClientCodeMetadata, "SharePointCommonSettingPopulateClientCodeMetadata"),
+                (ToolTipPopulateGroupMetadata, "SharePointCommonSettingPopulateGroupMetadata"), (ToolTipPopulateManagerMetadata, "SharePointCommonSettingPopulateManagerMetadata"),
+                (ToolTipPopulatePartnerMetadata, "SharePointCommonSettingPopulatePartnerMetadata"), (ToolTipSharePointCommonSettingClientRefresh, "SharePointCommonSettingClientRefresh"),
+                (ToolTipSharePointMetadata, "SharePointMetadata"), (ToolTipClientMatchFields, "ClientMatchFields"), (ToolTipCustomMatchFields, "CustomMatchFields"),
+                (ToolTipClientNameWordMatch, "ClientNameWordMatchOptions"), (ToolTipClientExclusion, "ClientExclusion"), (ToolTipHeaderWordSearchCount, "HeaderWordSearchCount"),
+                (ToolTipClientSearchMinChars, "ClientSearchMinChars"), (ToolTipClientCache, "ClientListCache"), (ToolTipFileRenaming, "FileRenamingRules")
+            })
+            {
+                tip.Tag = key;
+                tip.MouseDown += ShowToolTip;
+                tip.MouseLeave += HideToolTip;
+            }
 
             Content = LayoutRoot;
         }
@@ -382,6 +409,45 @@ namespace SollaRo.ScannedDocumentManager
             AddToColumn(GridHeader, 7, ButtonHeaderConnect);
             AddToColumn(GridHeader, 8, ButtonHeaderHelpMode);
 
+            // Refresh docs processes the scans waiting in the folder; refresh and request sync
+            // reconnect and read the clients list afresh. The panel buttons open their row, as
+            // OpenConnection does, or close it when it is open.
+            ButtonHeaderRefreshDocs.MouseDown += (s, e) => RunDocumentProcessing();
+            ButtonHeaderRefresh.MouseDown += ButtonHeaderRefresh_MouseDown;
+            ButtonHeaderRequestSync.MouseDown += ButtonHeaderRefresh_MouseDown;
+            ButtonHeaderConnect.MouseDown += (s, e) =>
+            {
+                if (_connOpen) CloseAllPanels(); else OpenConnection();
+            };
+            ButtonHeaderSettings.MouseDown += (s, e) =>
+            {
+                var open = !_settingsOpen;
+                CloseAllPanels();
+                if (!open) return;
+                ButtonHeaderSettings.Style = (Style)FindResource("BorderSelectedStyle");
+                RowSettings.Height = GridLength.Auto;
+                _settingsOpen = true;
+            };
+            ButtonHeaderViewProcessed.MouseDown += (s, e) =>
+            {
+                var open = !_viewSavedOpen;
+                CloseAllPanels();
+                if (!open) return;
+                ButtonHeaderViewProcessed.Style = (Style)FindResource("BorderSelectedStyle");
+                RowViewSavedDocuments.Height = GridLength.Auto;
+                _viewSavedOpen = true;
+            };
+            ButtonHeaderDragDrop.MouseDown += (s, e) =>
+            {
+                var open = !_dragDropOpen;
+                CloseAllPanels();
+                if (!open) return;
+                ButtonHeaderDragDrop.Style = (Style)FindResource("BorderSelectedStyle");
+                RowDragDrop.Height = GridLength.Auto;
+                _dragDropOpen = true;
+            };
+            ButtonHeaderHelpMode.MouseDown += ButtonHeaderHelpMode_MouseDown;
+
             BorderTopHeader.Child = GridHeader;
             AddToRow(LayoutRoot, 0, BorderTopHeader);
         }
@@ -410,6 +476,15 @@ namespace SollaRo.ScannedDocumentManager
             // Subscribed here, so running this method a second time would attach the handler
             // twice. That cannot happen, because the re-parenting would throw first.
             ButtonLogout365.Click += ButtonLogout365_Click;
+            ButtonConnectToSharePoint.Click += ButtonConnectToSharePoint_Click;
+            ButtonImportExistingSettingsFile.Click += ButtonImportExistingSettingsFile_Click;
+            ButtonBrowse.Click += ButtonBrowse_Click;
+            TextSettingsSharePointAddress.TextChanged += TextSettingsSharePointAddress_TextChanged;
+            TextSettingsSharePointAddress.MouseDoubleClick += TextSettingsSharePointAddress_MouseDoubleClick;
+            TextSettingsSharePointUserName.TextChanged += TextSettingsSharePointUserName_TextChanged;
+            TextSettingsSharePointPassword.PasswordChanged += TextSettingsSharePointPassword_PasswordChanged;
+            TextSettingsScansFolder.TextChanged += TextSettingsScansFolder_TextChanged;
+            TextSettingsScansFolder.MouseDoubleClick += TextSettingsScansFolder_MouseDoubleClick;
 
             BorderConnection.Child = grid;
             AddToRow(LayoutRoot, 1, BorderConnection);
@@ -437,6 +512,13 @@ namespace SollaRo.ScannedDocumentManager
             AddToColumn(GridPreferenceSettingsButtons, 2, ButtonSettingsImport);
             AddToColumn(GridPreferenceSettingsButtons, 3, ButtonSettingsExport);
             AddToColumn(GridPreferenceSettingsButtons, 4, ButtonSettingsClear);
+            ButtonSettingsProcessing.MouseDown += ButtonSettingsProcessing_MouseDown;
+            ButtonSettingsClientMatchRules.MouseDown += ButtonSettingsClientMatchRules_MouseDown;
+            ButtonSettingsFileNameRules.MouseDown += ButtonSettingsFileNameRules_MouseDown;
+            ButtonSettingsSharePoint.MouseDown += ButtonSettingsSharePoint_MouseDown;
+            ButtonSettingsImport.MouseDown += ButtonSettingsImport_MouseDown;
+            ButtonSettingsExport.MouseDown += ButtonSettingsExport_MouseDown;
+            ButtonSettingsClear.MouseDown += ButtonSettingsClear_MouseDown;
             BorderPreferenceSettingsButtons.Child = GridPreferenceSettingsButtons;
 
             // Row 0 holds the tab strip and row 1 holds whichever settings panel is shown. A
@@ -479,15 +561,18 @@ namespace SollaRo.ScannedDocumentManager
 
             AddChildren(ButtonProcessingMode, Horizontal(ImageProcessingModeArrow, LabelProcessingMode));
             AddToRow(grid, 0, ButtonProcessingMode);
+            ButtonProcessingMode.MouseDown += ButtonProcessingMode_MouseDown;
 
             // The count control is wrapped in its own panel, which is placed once inside the
             // Horizontal row. The control itself must not be added anywhere else.
             NumericUpDownDocCountPanel.Children.Add(NumericUpDownDocCount);
             AddChildren(GridProcessingMode, Horizontal(PanelPdfProcessingMode, NumericUpDownDocCountPanel, ToolTipProcessingMode, ImageWtfProcessingMode));
             AddToRow(grid, 1, GridProcessingMode);
+            NumericUpDownDocCount.ValueChanged += NumericUpDownDocCount_ValueChanged;
 
             AddChildren(ButtonCustomSaveTo, Horizontal(ImageCustomSaveToArrow, LabelCustomSaveTo));
             AddToRow(grid, 2, ButtonCustomSaveTo);
+            ButtonCustomSaveTo.MouseDown += ButtonCustomSaveTo_MouseDown;
 
             // The targets panel becomes the ScrollViewer's content, not a child. That is what
             // allows it to scroll when it grows past the row height.
@@ -499,9 +584,11 @@ namespace SollaRo.ScannedDocumentManager
             AddChildren(customSaveTo, Horizontal(TextBoxCustomTargetActiveHours, TextBlockClock, ToolTipCustomSaveTo, ImageWtfCustomSaveTo), PanelCustomSaveTo);
             AddChildren(GridCustomSaveTo, customSaveTo);
             AddToRow(grid, 3, GridCustomSaveTo);
+            TextBoxCustomTargetActiveHours.TextChanged += TextBoxCustomTargetActiveHours_TextChanged;
 
             AddChildren(ButtonSollaRoCommonAppSettings, Horizontal(ImageSollaRoCommonAppSettingsArrow, LabelSollaRoCommonAppSettings));
             AddToRow(grid, 4, ButtonSollaRoCommonAppSettings);
+            ButtonSollaRoCommonAppSettings.MouseDown += ButtonSollaRoCommonAppSettings_MouseDown;
 
             // The refresh-settings grid is filled first, so it can be passed as the last stacked
             // item of the common settings below.
@@ -522,6 +609,7 @@ namespace SollaRo.ScannedDocumentManager
 
             AddChildren(ButtonSharePointMetadata, Horizontal(ImageSharePointMetadataArrow, LabelSharePointMetadata));
             AddToRow(grid, 6, ButtonSharePointMetadata);
+            ButtonSharePointMetadata.MouseDown += ButtonSharePointMetadata_MouseDown;
 
             // Row 0 is the apply panel and row 1 is the list, which uses the named
             // RowMetadataControls so its height can be set separately.
@@ -547,6 +635,7 @@ namespace SollaRo.ScannedDocumentManager
 
             PanelClientRulesNoConnection.Children.Add(TextBlockOpenEssentialConnection);
             AddToRow(outer, 0, PanelClientRulesNoConnection);
+            TextBlockOpenEssentialConnection.MouseDown += TextBlockOpenEssentialConnection_MouseDown;
 
             var grid = new Grid();
             grid.RowDefinitions.Add(RowClientMatchingHeader);
@@ -564,6 +653,7 @@ namespace SollaRo.ScannedDocumentManager
 
             AddChildren(ButtonClientMatchingOptions, Horizontal(ImageClientMatchingArrow, LabelClientMatching));
             AddToRow(grid, 0, ButtonClientMatchingOptions);
+            ButtonClientMatchingOptions.MouseDown += ButtonClientMatchingOptions_MouseDown;
 
             // Each list gets its own template so that a click on a field goes to the handler for
             // that list.
@@ -580,6 +670,7 @@ namespace SollaRo.ScannedDocumentManager
 
             AddChildren(ButtonWordEquivalencyOptions, Horizontal(ImageWordEquivalencyArrow, LabelWordEquivalency));
             AddToRow(grid, 2, ButtonWordEquivalencyOptions);
+            ButtonWordEquivalencyOptions.MouseDown += ButtonWordEquivalencyOptions_MouseDown;
 
             ScrollViewerWordEquivalents.Content = StackPanelWordEquivalents;
             var wordMatch = new StackPanel();
@@ -589,17 +680,23 @@ namespace SollaRo.ScannedDocumentManager
 
             AddChildren(ButtonAdvancedMatchingOptions, Horizontal(ImageAdvancedMatchingArrow, LabelAdvancedMatching));
             AddToRow(grid, 4, ButtonAdvancedMatchingOptions);
+            ButtonAdvancedMatchingOptions.MouseDown += ButtonAdvancedMatchingOptions_MouseDown;
 
             // The exclusion header uses row 6 and its body row 7, following the definition order
             // above.
             AddChildren(ButtonClientExclusionOptions, Horizontal(ImageClientExclusionArrow, LabelClientExclusion));
             AddToRow(grid, 6, ButtonClientExclusionOptions);
+            ButtonClientExclusionOptions.MouseDown += ButtonClientExclusionOptions_MouseDown;
 
             // Double-click and keyboard focus share one handler. The preview mouse event tunnels,
             // so it runs before the TextBox processes the click itself.
             TextBoxFindClientToExclude.MouseDoubleClick += SelectAddress;
             TextBoxFindClientToExclude.GotKeyboardFocus += SelectAddress;
             TextBoxFindClientToExclude.PreviewMouseLeftButtonDown += SelectivelyIgnoreMouseButton;
+            TextBoxFindClientToExclude.KeyDown += TextBoxFindClientToExclude_KeyDown;
+            TextBoxFindClientToExclude.GotFocus += TextBoxFindClientToExclude_GotFocus;
+            TextBoxFindClientToExclude.MouseDown += TextBoxFindClientToExclude_MouseDown;
+            ImageSearchClient.MouseDown += ImageSearchClient_MouseDown;
             // The search results and the excluded list share the button template but with
             // different handlers. A click on a result calls the select handler, and a click on an
             // excluded entry calls the cancel handler.
@@ -619,6 +716,7 @@ namespace SollaRo.ScannedDocumentManager
             // The refresh header sits at row 8 and the frequency choice at row 9; the header-word
             // search controls are the advanced matching options, at row 5.
             AddToRow(grid, 8, ButtonClientRefreshFrequency);
+            ButtonClientRefreshFrequency.MouseDown += ButtonClientRefreshFrequency_MouseDown;
 
             // Each item's Tag is the refresh frequency in days, 0 meaning manual refresh only.
             foreach (var days in new[] { 0, 1, 7, 30 })
@@ -628,9 +726,13 @@ namespace SollaRo.ScannedDocumentManager
 
             AddChildren(GridDocumentHeaderMatchOptions, Horizontal(NumericUpDownHeaderSearchWords, CheckBoxFuzzySearch, ToolTipHeaderWordSearchCount, ImageWtfHeaderWordSearchCount));
             AddToRow(grid, 5, GridDocumentHeaderMatchOptions);
+            NumericUpDownHeaderSearchWords.ValueChanged += NumericUpDownHeaderSearchWords_ValueChanged;
+            CheckBoxFuzzySearch.Checked += CheckBoxFuzzySearch_Checked;
+            CheckBoxFuzzySearch.Unchecked += CheckBoxFuzzySearch_Checked;
 
             AddChildren(ButtonClientCache, Horizontal(ImageClientCacheArrow, LabelClientCache));
             AddToRow(grid, 10, ButtonClientCache);
+            ButtonClientCache.MouseDown += ButtonClientCache_MouseDown;
 
             // The order from top to bottom is: minimum characters, cached count, filtered list,
             // force refresh.
@@ -642,6 +744,8 @@ namespace SollaRo.ScannedDocumentManager
                 Horizontal(ButtonForceRefresh, ToolTipClientCache, ImageWtfSharePointCommonSettingClientCache));
             AddChildren(GridClientCacheSettings, cache);
             AddToRow(grid, 11, GridClientCacheSettings);
+            NumericUpDownSearchMinChars.ValueChanged += NumericUpDownSearchMinChars_ValueChanged;
+            ButtonForceRefresh.Click += ButtonForceRefresh_Click;
 
             AddToRow(outer, 1, grid);
             PanelSettingsClientMatching.Children.Add(outer);
@@ -670,34 +774,58 @@ namespace SollaRo.ScannedDocumentManager
             ButtonStandardRenameOptions.Orientation = Orientation.Horizontal;
             AddChildren(ButtonStandardRenameOptions, ImageStandardRuleArrow, LabelStandardNamingRules, ImageStandardRuleCheck);
             AddToRow(grid, 0, ButtonStandardRenameOptions);
+            ButtonStandardRenameOptions.MouseDown += ButtonStandardRenameOptions_MouseDown;
 
             var standardRules = new StackPanel();
             // The checkboxes stack in this order, with the substitute text box placed after the
             // remove-original option.
             AddChildren(standardRules, CheckBoxRulesAppendClientName, CheckBoxRulesKeepOriginalFileName, CheckBoxRulesRemoveOriginalFileName, TextBoxRulesSubstituteOriginalFileNameWith, CheckBoxRulesAppendDateStampToFileName, CheckBoxRulesNeverOverwriteExisting);
             AddToRow(grid, 1, standardRules);
+            // The Checked handlers read IsChecked, so they serve unchecking too.
+            CheckBoxRulesAppendClientName.Checked += CheckBoxRulesAppendClientName_Checked;
+            CheckBoxRulesAppendClientName.Unchecked += CheckBoxRulesAppendClientName_Checked;
+            CheckBoxRulesKeepOriginalFileName.Click += CheckBoxRulesKeepOriginalFileName_Click;
+            CheckBoxRulesRemoveOriginalFileName.Checked += CheckBoxRulesRemoveOriginalFileName_Checked;
+            CheckBoxRulesRemoveOriginalFileName.Unchecked += CheckBoxRulesRemoveOriginalFileName_Checked;
+            TextBoxRulesSubstituteOriginalFileNameWith.TextChanged += TextBoxRulesSubstituteOriginalFileNameWith_TextChanged;
+            TextBoxRulesSubstituteOriginalFileNameWith.LostFocus += TextBoxRulesSubstituteOriginalFileNameWith_OnLostFocus;
+            CheckBoxRulesAppendDateStampToFileName.Click += CheckBoxRulesAppendDateStampToFileName_Click;
+            CheckBoxRulesNeverOverwriteExisting.Click += CheckBoxRulesNeverOverwriteExisting_Click;
 
             ButtonCustomRuleBuilder.Orientation = Orientation.Horizontal;
             AddChildren(ButtonCustomRuleBuilder, ImageCustomRuleArrow, LabelCustomNamingRules, ImageCustomRuleCheck);
             AddToRow(grid, 2, ButtonCustomRuleBuilder);
+            ButtonCustomRuleBuilder.MouseDown += ButtonCustomRuleBuilder_MouseDown;
             AddToRow(grid, 3, FileRenameRuleBuilder1);
 
             ButtonAppendWords.Orientation = Orientation.Horizontal;
             AddChildren(ButtonAppendWords, ImageAppendRuleArrow, LabelAppendWordsNamingRules, ImageAppendRuleCheck);
             AddToRow(grid, 4, ButtonAppendWords);
+            ButtonAppendWords.MouseDown += ButtonAppendWords_MouseDown;
 
             // The word list is scroll content so it can grow past the row height.
             ScrollViewerAppendWordToFileName.Content = StackPanelAppendWordsToFileName;
             var appendWords = new StackPanel();
             AddChildren(appendWords, CheckBoxAppendWords, CheckBoxPrependWords, ScrollViewerAppendWordToFileName);
             AddToRow(grid, 5, appendWords);
+            CheckBoxAppendWords.Checked += CheckBoxAppendWords_Checked;
+            CheckBoxAppendWords.Unchecked += CheckBoxAppendWords_Checked;
+            CheckBoxPrependWords.Checked += CheckBoxPrependWords_Checked;
+            CheckBoxPrependWords.Unchecked += CheckBoxPrependWords_Checked;
 
             ButtonDateFormat.Orientation = Orientation.Horizontal;
             AddChildren(ButtonDateFormat, ImageDateFormatArrow, LabelDateFormatNamingRules, ImageDateFormatCheck);
             AddToRow(grid, 6, ButtonDateFormat);
+            ButtonDateFormat.MouseDown += ButtonDateFormat_MouseDown;
             // The separator comes first, then the three date parts with labels between them, and
             // the validity image at the end.
             AddToRow(grid, 7, Horizontal(ComboBoxDateFormatSeparator, ComboBoxDateFormat1, LabelDateSep1, ComboBoxDateFormat2, LabelDateSep2, ComboBoxDateFormat3, ImageValidDate));
+            // LoadFileRenameOptions and FormatDateRule go by these items' indexes and texts.
+            foreach (var (combo, parts) in new[] { (ComboBoxDateFormatSeparator, new[] { "-", "None", "Space" }), (ComboBoxDateFormat1, new[] { "dd", "mm", "yyyy" }), (ComboBoxDateFormat2, new[] { "dd", "mm" }), (ComboBoxDateFormat3, new[] { "dd", "mm", "yyyy" }) })
+            {
+                foreach (var part in parts) combo.Items.Add(new ComboBoxItem { Content = part });
+                combo.SelectionChanged += FormatDateRule;
+            }
 
             PanelSettingsFileRenaming.Children.Add(grid);
         }
@@ -710,6 +838,8 @@ namespace SollaRo.ScannedDocumentManager
         private void BuildProcessedDocuments()
         {
             AddChildren(GridDocumentsHistoryButtons, Horizontal(ButtonDocumentsHistorySuccess, ButtonDocumentsHistoryFailure));
+            ButtonDocumentsHistorySuccess.MouseDown += ButtonDocumentsHistorySuccess_MouseDown;
+            ButtonDocumentsHistoryFailure.MouseDown += ButtonDocumentsHistoryFailure_MouseDown;
             BorderDocumentsHistoryButtons.Child = GridDocumentsHistoryButtons;
 
             // Each success item shows three buttons, in this order: details, open location, open
@@ -718,6 +848,10 @@ namespace SollaRo.ScannedDocumentManager
             GridSuccessDocs.RowDefinitions.Add(new RowDefinition());
             GridSuccessDocs.RowDefinitions.Add(new RowDefinition());
             AddToRow(GridSuccessDocs, 0, ComboOrderSuccessDocsBy);
+            // LoadSuccessFiles knows these three orders.
+            foreach (var order in new[] { "Date (Oldest - Newest)", "Date (Newest - Oldest)", "Client" })
+                ComboOrderSuccessDocsBy.Items.Add(new ComboBoxItem { Content = order });
+            ComboOrderSuccessDocsBy.SelectionChanged += ComboOrderSuccessDocsBy_SelectionChanged;
             AddToRow(GridSuccessDocs, 1, ListViewSuccessDocuments);
             BorderSuccessDocs.Child = GridSuccessDocs;
 
@@ -757,6 +891,7 @@ namespace SollaRo.ScannedDocumentManager
             // The browser sits in the footer row with the status icons, so it takes space in that
             // horizontal row like the other items.
             AddToColumn(grid, 3, Horizontal(ImageCustomSaveTargetActive, ImageConnectedToSharePoint, LabelVersion, WebBrowserLogout365));
+            ImageConnectedToSharePoint.MouseDown += ImageConnectedToSharePoint_MouseDown;
 
             BorderFooter.Child = grid;
             AddToRow(LayoutRoot, 6, BorderFooter);

@@ -375,5 +375,150 @@ namespace SollaRo.ScannedDocumentManager
         /// check.
         /// </summary>
         public event Action<string> DateFormatUpdated;
+
+        /// <summary>
+        /// Builds the layout, then the controls and workers the fields expect; the element handlers
+        /// are joined where InitializeComponent builds each element.
+        /// </summary>
+        public MainWindowF()
+        {
+            InitializeComponent();
+            Language = System.Windows.Markup.XmlLanguage.GetLanguage(System.Globalization.CultureInfo.CurrentCulture.IetfLanguageTag);
+            IpAddress = GetIpAddress()?.ToString() ?? "No IP Address";
+
+            _folderBrowserDialog = new Forms.FolderBrowserDialog();
+            _appendWordsToFileNameControl = new WordFindReplace("", "", false, 310, 260, 0);
+            _appendWordsToFileNameControl.AddAnotherWordFindReplaceHandlerEvent += AppendWordsToFileNameControl_AddAnotherWordFindReplaceHandlerEvent;
+            _appendWordsToFileNameControl.WordFindReplaceChangedHandlerEvent += AppendWordsToFileNameControl_WordFindReplaceChangedHandlerEvent;
+
+            // Both toggles start off; LoadProcessingSettings turns them to the saved state.
+            _toggleProcessingMode = new FancyToggle("Automatic", "Manual", (SolidColorBrush)FindResource("PrimaryColorX"), Brushes.Gray, true);
+            _toggleProcessingMode.FancyToggleChangedHandlerEvent += OnOffProcessingMode_FancyToggleChangedHandlerEvent;
+            PanelPdfProcessingMode.Children.Add(_toggleProcessingMode);
+            _toggleApplyMetadata = new FancyToggle("On", "Off", (SolidColorBrush)FindResource("PrimaryColorX"), Brushes.Gray, true);
+            _toggleApplyMetadata.FancyToggleChangedHandlerEvent += OnOffApplyMetadata_FancyToggleChangedHandlerEvent;
+            PanelSharePointMetadataApply.Children.Add(_toggleApplyMetadata);
+            FileRenameRuleBuilder1.CustomRuleChangedHandlerEvent += FileRenameRuleBuilder1_CustomRuleChangedHandlerEvent;
+
+            // Each tick blinks the active-target image and checks the target's expiry.
+            customTargetActiveTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+            customTargetActiveTimer.Tick += CustomTargetActiveTimer_Tick;
+
+            _backgroundWorkerConnectToSharePoint = new BackgroundWorker();
+            _backgroundWorkerConnectToSharePoint.DoWork += _backgroundWorkerConnectToSharePoint_DoWork;
+            _backgroundWorkerConnectToSharePoint.RunWorkerCompleted += _backgroundWorkerConnectToSharePoint_RunWorkerCompleted;
+            _backgroundWorkerProcessDocuments = new BackgroundWorker();
+            _backgroundWorkerProcessDocuments.DoWork += _backgroundWorkerProcessDocuments_DoWork;
+            _searchClientsWorker = new BackgroundWorker();
+            _searchClientsWorker.DoWork += _searchClientsWorker_DoWork;
+            _searchClientsWorker.RunWorkerCompleted += _searchClientsWorker_RunWorkerCompleted;
+
+            Loaded += MainWindowF_Loaded;
+        }
+
+        /// <summary>
+        /// Title, version and skin (the saved one, else by publisher as ClearAppSettings does), the
+        /// closed panels and the saved settings; then connects, or opens the connection panel when
+        /// the connection settings are not valid.
+        /// </summary>
+        private void MainWindowF_Loaded(object sender, RoutedEventArgs e)
+        {
+            Title = IsOldWindowsVersion() ? "Scans for Windows 7" : "Scans";
+            LabelVersion.Content = System.Windows.Application.Current.Properties["Version"].ToString();
+
+            string publisher = LocalUtilsF.GetPublisher(System.Windows.Application.Current.Properties["AppName"].ToString());
+            SetSkin(!string.IsNullOrEmpty(AppSettingsF.Skin) ? AppSettingsF.Skin : publisher == "TelroVo" ? "CCH" : "OnePractice");
+
+            CloseAllPanels();
+            LoadDefaultSettings();
+            LoadConnectionSettings();
+            LoadProcessingSettings();
+            LoadFileRenameRuleSettings();
+
+            if (ConnectionSettingsValid())
+            {
+                ButtonConnectToSharePoint_Click(this, null);
+            }
+            else
+            {
+                OpenConnection(true);
+            }
+        }
+
+        /// <summary>
+        /// Connect, Refresh and Force refresh: signs in, reads the suite's settings list into the
+        /// settings, then the clients, the metadata fields and the common app settings. The result
+        /// is true only when all of that ran.
+        /// </summary>
+        private void _backgroundWorkerConnectToSharePoint_DoWork(object sender, DoWorkEventArgs e)
+        {
+            FreezeUi(true);
+            // Windows 10 and later sign in by the MFA path, older versions with the saved credentials.
+            if ((IsOldWindowsVersion() ? LoginToSharePoint() : LoginToSharePointMFA()) == null) return;
+
+            // The list holds SettingTitle/SettingValue items shared by the suite's apps; a missing
+            // item, or a missing list, keeps the value already set.
+            string CommonAppSetting(string title, string value)
+            {
+                try
+                {
+                    return Utilities2015.GetSettingsListItem(_clientContext, SETTINGSLIST, title)?["SettingValue"]?.ToString() ?? value;
+                }
+                catch (Exception)
+                {
+                    return value;
+                }
+            }
+
+            AppSettingsF.MppFolderConfig = CommonAppSetting(MPP_FOLDERCONFIG, AppSettingsF.MppFolderConfig);
+            AppSettingsF.AllowAmpersands = CommonAppSetting(OP_ALLOWAMPERSANDS, AppSettingsF.AllowAmpersands);
+            AppSettingsF.PopulateClientCodeMetadataField = CommonAppSetting(POPULATECLIENTCODEMETA, AppSettingsF.PopulateClientCodeMetadataField);
+            AppSettingsF.PopulateClientMetadataField = CommonAppSetting(POPULATECLIENTMETA, AppSettingsF.PopulateClientMetadataField);
+            AppSettingsF.PopulateGroupMetadataField = CommonAppSetting(POPULATEGROUPMETA, AppSettingsF.PopulateGroupMetadataField);
+            AppSettingsF.PopulatePartnerMetadataField = CommonAppSetting(POPULATEPARTNERMETA, AppSettingsF.PopulatePartnerMetadataField);
+            AppSettingsF.PopulateManagerMetadataField = CommonAppSetting(POPULATEMANAGERMETA, AppSettingsF.PopulateManagerMetadataField);
+            AppSettingsF.UseCustomClientMetadataField = CommonAppSetting(USECUSTOMCLIENTMETA, AppSettingsF.UseCustomClientMetadataField);
+            AppSettingsF.UseCustomGroupMetadataField = CommonAppSetting(USECUSTOMGROUPMETA, AppSettingsF.UseCustomGroupMetadataField);
+            AppSettingsF.ClientListRefreshFrequency = CommonAppSetting(REFRESHLISTFREQUENCY, AppSettingsF.ClientListRefreshFrequency);
+            AppSettingsF.DoNotShowMetadataColumns = CommonAppSetting(DONOTSHOWMETADATA, AppSettingsF.DoNotShowMetadataColumns);
+            AppSettingsF.Save();
+            SetSkin(CommonAppSetting(SKIN, AppSettingsF.Skin));
+
+            LoadSharePointSettings();
+            LoadClients(false);
+            LoadMetadata();
+            LoadSharePointCommonAppSettings();
+            e.Result = true;
+        }
+
+        /// <summary>
+        /// Connected: shows it, loads the match settings, metadata controls and history lists,
+        /// watches the scans folder and processes the scans already waiting. Otherwise the
+        /// connection panel opens with the error.
+        /// </summary>
+        private void _backgroundWorkerConnectToSharePoint_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            FreezeUi(false);
+            ShowMessage("", false);
+            if (e.Error != null || !(e.Result is bool))
+            {
+                ShowConnectedToSharePointAndProcessing(false);
+                ShowErrorMessage(true, "Could not connect to SharePoint, please check the connection settings.");
+                OpenConnection(true);
+                return;
+            }
+
+            ShowConnectedToSharePointAndProcessing(true);
+            LoadClientMatchSettings();
+            LoadMetadataControls();
+
+            // The log and history lists live in the scans folder, known for sure only once connected.
+            _fileProcessLogName = GetFileProcessLogFileName();
+            LoadSuccessFiles(AppSettingsF.SortProcessHistoryBy);
+            LoadFailedFiles();
+
+            CreateFolderWatcher();
+            RunDocumentProcessing();
+        }
     }
 }
