@@ -106,7 +106,9 @@ namespace SollaRo.ScannedDocumentManager
         internal Grid GridProcessingMode = new Grid();
         internal StackPanel PanelPdfProcessingMode = new StackPanel();
         internal StackPanel NumericUpDownDocCountPanel = new StackPanel();
-        internal NumberControl NumericUpDownDocCount = new NumberControl();
+        // The three counts: "0" documents per batch means unset (LoadDefaultSettings), and each
+        // setting is read back through Convert.ToInt16.
+        internal NumberControl NumericUpDownDocCount = new NumberControl { MinValue = 1, MaxValue = short.MaxValue };
         internal Border ToolTipProcessingMode = new Border();
         internal Image ImageWtfProcessingMode = new Image();
         internal Grid ButtonCustomSaveTo = new Grid();
@@ -219,7 +221,8 @@ namespace SollaRo.ScannedDocumentManager
         internal Label LabelClientRefreshFrequency = new Label();
         internal ComboBox ComboClientListRefreshFrequency = new ComboBox();
         internal Grid GridDocumentHeaderMatchOptions = new Grid();
-        internal NumberControl NumericUpDownHeaderSearchWords = new NumberControl();
+        // Zero header words turns the header search off.
+        internal NumberControl NumericUpDownHeaderSearchWords = new NumberControl { MinValue = 0, MaxValue = short.MaxValue };
         internal CheckBox CheckBoxFuzzySearch = new CheckBox();
         internal Border ToolTipHeaderWordSearchCount = new Border();
         internal Image ImageWtfHeaderWordSearchCount = new Image();
@@ -227,7 +230,7 @@ namespace SollaRo.ScannedDocumentManager
         internal Image ImageClientCacheArrow = new Image();
         internal Label LabelClientCache = new Label();
         internal Grid GridClientCacheSettings = new Grid();
-        internal NumberControl NumericUpDownSearchMinChars = new NumberControl();
+        internal NumberControl NumericUpDownSearchMinChars = new NumberControl { MinValue = 1, MaxValue = short.MaxValue };
         internal Border ToolTipClientSearchMinChars = new Border();
         internal Image ImageWtfClientSearchMinChars = new Image();
         internal Label LabelClientCachedCount = new Label();
@@ -844,7 +847,7 @@ namespace SollaRo.ScannedDocumentManager
 
             // Each success item shows three buttons, in this order: details, open location, open
             // file.
-            ListViewSuccessDocuments.ItemTemplate = CreateButtonTemplate(ButtonShowItemDetails_OnClick, ButtonOpenFileLocation_OnClick, ButtonOpenFile_OnClick);
+            ListViewSuccessDocuments.ItemTemplate = CreateSuccessRowTemplate(ButtonShowItemDetails_OnClick, ButtonOpenFileLocation_OnClick, ButtonOpenFile_OnClick);
             GridSuccessDocs.RowDefinitions.Add(new RowDefinition());
             GridSuccessDocs.RowDefinitions.Add(new RowDefinition());
             AddToRow(GridSuccessDocs, 0, ComboOrderSuccessDocsBy);
@@ -940,6 +943,59 @@ namespace SollaRo.ScannedDocumentManager
                 panel.AppendChild(button);
             }
             return new DataTemplate { VisualTree = panel };
+        }
+
+        /// <summary>
+        /// Builds the success-history row: a Border 38 high holding a HistoryRowGrid, with the new
+        /// file name and the details, open location and open file buttons on top and the details
+        /// below. ButtonShowItemDetails_OnClick walks Button > panel > grid > Border, and the open
+        /// buttons read the saved URL from their Tag.
+        /// </summary>
+        private static DataTemplate CreateSuccessRowTemplate(RoutedEventHandler details, RoutedEventHandler openLocation, RoutedEventHandler openFile)
+        {
+            var panel = new FrameworkElementFactory(typeof(StackPanel));
+            panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            var name = new FrameworkElementFactory(typeof(TextBlock));
+            name.SetBinding(TextBlock.TextProperty, new Binding("SavedAsFileNameOrErrorMessage"));
+            panel.AppendChild(name);
+            foreach (var (content, click) in new[] { ("Show details", details), ("Open location", openLocation), ("Open file", openFile) })
+            {
+                var button = new FrameworkElementFactory(typeof(Button));
+                button.SetValue(ContentControl.ContentProperty, content);
+                button.SetBinding(FrameworkElement.TagProperty, new Binding("SavedToUrl"));
+                // A row with nothing saved has no file to open.
+                if (click != details) button.SetBinding(UIElement.VisibilityProperty, new Binding("ShowButton"));
+                button.AddHandler(Button.ClickEvent, click);
+                panel.AppendChild(button);
+            }
+
+            var lines = new MultiBinding { StringFormat = "From {0}\nTo {1}\nOn {2}, matched on {3}: {4}" };
+            foreach (var path in new[] { "OriginalFileName", "SavedToUrl", "SavedDate", "MatchedField", "MatchedOn" })
+                lines.Bindings.Add(new Binding(path));
+            var detailsText = new FrameworkElementFactory(typeof(TextBlock));
+            detailsText.SetValue(Grid.RowProperty, 1);
+            detailsText.SetBinding(TextBlock.TextProperty, lines);
+
+            var grid = new FrameworkElementFactory(typeof(HistoryRowGrid));
+            grid.AppendChild(panel);
+            grid.AppendChild(detailsText);
+            var border = new FrameworkElementFactory(typeof(Border));
+            border.SetValue(FrameworkElement.HeightProperty, 38.0);
+            border.AppendChild(grid);
+            return new DataTemplate { VisualTree = border };
+        }
+
+        /// <summary>
+        /// A history row's grid: row 0 holds the file and its buttons, row 1 the details, 0 high
+        /// until ButtonShowItemDetails_OnClick gives it 70.
+        /// </summary>
+        private sealed class HistoryRowGrid : Grid
+        {
+            public HistoryRowGrid()
+            {
+                RowDefinitions.Add(new RowDefinition());
+                RowDefinitions.Add(new RowDefinition { Height = new GridLength(0) });
+            }
         }
 
         /// <summary>
