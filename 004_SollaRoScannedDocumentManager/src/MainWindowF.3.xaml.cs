@@ -452,8 +452,6 @@ namespace SollaRo.ScannedDocumentManager
 
                 if (AppSettingsF.RemoveOriginalFileName == "True")
                 {
-                    CheckBoxRulesRemoveOriginalFileName.IsChecked = true;
-
                     // An empty substitute name is replaced by the default "SDM" and saved.
                     if (AppSettingsF.ReplaceOriginalFileNameWith == "")
                     {
@@ -461,7 +459,10 @@ namespace SollaRo.ScannedDocumentManager
                         AppSettingsF.Save();
                     }
 
+                    // The box is filled first: the Checked handler would otherwise fill an empty
+                    // box with "SDM" and save that over the saved name.
                     TextBoxRulesSubstituteOriginalFileNameWith.Text = AppSettingsF.ReplaceOriginalFileNameWith;
+                    CheckBoxRulesRemoveOriginalFileName.IsChecked = true;
                 }
                 else
                 {

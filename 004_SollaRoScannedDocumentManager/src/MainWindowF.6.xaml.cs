@@ -1,8 +1,12 @@
+using System;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
 using SollaRo.ScannedDocumentManager.Controls;
 
 namespace SollaRo.ScannedDocumentManager
@@ -303,7 +307,8 @@ namespace SollaRo.ScannedDocumentManager
         internal ListView ListViewFailedDocuments = new ListView();
 
         internal Border BorderDragDrop = new Border();
-        internal StackPanel PanelDragDrop = new StackPanel();
+        // A transparent background takes drops over the whole panel, not only over its content.
+        internal StackPanel PanelDragDrop = new StackPanel { Background = Brushes.Transparent, MinHeight = 100 };
         internal Border BorderDragDropImage = new Border();
 
         internal Border BorderError = new Border();
@@ -359,6 +364,7 @@ namespace SollaRo.ScannedDocumentManager
             BuildFooter();
 
             // Each help border's Tag is its key in App's ToolTips resource, which WtfTip shows.
+            var help = new BitmapImage(new Uri(@"/Images/list_items.png", UriKind.Relative));
             foreach (var (tip, key) in new[]
             {
                 (ToolTipDocCenterUrl, "DocCenterUrl"), (ToolTipUserName, "SharePointUser"), (ToolTipScansFolder, "ScansFolder"),
@@ -376,6 +382,15 @@ namespace SollaRo.ScannedDocumentManager
                 tip.Tag = key;
                 tip.MouseDown += ShowToolTip;
                 tip.MouseLeave += HideToolTip;
+                // Each help image was placed right after its border; it becomes the border's child,
+                // so the border has a size and takes the click.
+                var row = (Panel)tip.Parent;
+                var image = (Image)row.Children[row.Children.IndexOf(tip) + 1];
+                row.Children.Remove(image);
+                image.Source = help;
+                image.Width = image.Height = 16;
+                tip.Child = image;
+                tip.Cursor = Cursors.Hand;
             }
 
             Content = LayoutRoot;
@@ -703,8 +718,8 @@ namespace SollaRo.ScannedDocumentManager
             // The search results and the excluded list share the button template but with
             // different handlers. A click on a result calls the select handler, and a click on an
             // excluded entry calls the cancel handler.
-            ListBoxExclude.ItemTemplate = CreateButtonTemplate(ClientExcludeSelected);
-            ListBoxExcludedClients.ItemTemplate = CreateButtonTemplate(ClientExcludeCancelled);
+            ListBoxExclude.ItemTemplate = CreateButtonTemplate("Name", ("Exclude", ClientExcludeSelected));
+            ListBoxExcludedClients.ItemTemplate = CreateButtonTemplate("Name", ("Restore", ClientExcludeCancelled));
             // Column 0 holds the search and lists, and column 1 is the named ColumnSearchProgress
             // beside them for the search image.
             GridClientExclusionOptions.ColumnDefinitions.Add(new ColumnDefinition());
@@ -859,7 +874,7 @@ namespace SollaRo.ScannedDocumentManager
             BorderSuccessDocs.Child = GridSuccessDocs;
 
             // Each failed item shows two buttons: open location, then retry.
-            ListViewFailedDocuments.ItemTemplate = CreateButtonTemplate(ButtonOpenFileLocationError_OnClick, RetryProcessOnErrorDoc);
+            ListViewFailedDocuments.ItemTemplate = CreateButtonTemplate("OriginalFileName", ("Open location", ButtonOpenFileLocationError_OnClick), ("Retry", RetryProcessOnErrorDoc));
             ScrollViewerFailedDocuments.Content = ListViewFailedDocuments;
             AddChildren(GridFailedDocs, ScrollViewerFailedDocuments);
             BorderFailedDocs.Child = GridFailedDocs;
@@ -902,41 +917,42 @@ namespace SollaRo.ScannedDocumentManager
 
         /// <summary>
         /// Builds an item template whose Border raises the given MouseDown handler for each
-        /// generated item. The text is bound to the item itself, as in CreateButtonTemplate.
+        /// generated item. A CheckBox shows the item's value and whether it is checked.
         /// </summary>
         private static DataTemplate CreateSelectableFieldTemplate(MouseButtonEventHandler selected)
         {
             var border = new FrameworkElementFactory(typeof(Border));
-            // MouseDown is a bubbling routed event, so clicks on the inner TextBlock also reach
-            // this handler.
+            // The check box takes no clicks itself: the transparent Border takes them all, and its
+            // handler toggles IsChecked and saves the list.
+            border.SetValue(Border.BackgroundProperty, Brushes.Transparent);
             border.AddHandler(UIElement.MouseDownEvent, selected);
-            var text = new FrameworkElementFactory(typeof(TextBlock));
-            // A path-less Binding shows the item's string form.
-            text.SetBinding(TextBlock.TextProperty, new Binding());
-            border.AppendChild(text);
+            var box = new FrameworkElementFactory(typeof(CheckBox));
+            box.SetValue(UIElement.IsHitTestVisibleProperty, false);
+            box.SetBinding(ContentControl.ContentProperty, new Binding("Value"));
+            box.SetBinding(ToggleButton.IsCheckedProperty, new Binding("IsChecked"));
+            border.AppendChild(box);
             return new DataTemplate { VisualTree = border };
         }
 
         /// <summary>
-        /// Builds an item template: a horizontal row holding a TextBlock bound to the item, then
-        /// one Button per handler, in the order the handlers are passed. For example, three
-        /// handlers give text followed by three buttons, the first wired to the first handler. The
-        /// buttons get no content here. A handler receives the click from whichever generated item
+        /// Builds an item template: a horizontal row holding a TextBlock bound to the item's
+        /// textPath, then one Button per handler, in the order the handlers are passed. For example,
+        /// three handlers give text followed by three buttons, the first wired to the first handler.
+        /// Each button shows its given text. A handler receives the click from whichever generated item
         /// raised it, so it must work out the item from the sender. With no handlers, only the text
         /// is shown.
         /// </summary>
-        private static DataTemplate CreateButtonTemplate(params RoutedEventHandler[] clicks)
+        private static DataTemplate CreateButtonTemplate(string textPath, params (string content, RoutedEventHandler click)[] clicks)
         {
             var panel = new FrameworkElementFactory(typeof(StackPanel));
             panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
             var text = new FrameworkElementFactory(typeof(TextBlock));
-            // A Binding with no path binds to the data item itself, so the TextBlock shows the
-            // item's string form.
-            text.SetBinding(TextBlock.TextProperty, new Binding());
+            text.SetBinding(TextBlock.TextProperty, new Binding(textPath));
             panel.AppendChild(text);
-            foreach (var click in clicks)
+            foreach (var (content, click) in clicks)
             {
                 var button = new FrameworkElementFactory(typeof(Button));
+                button.SetValue(ContentControl.ContentProperty, content);
                 // The factory attaches this handler to every Button generated for every item, not
                 // to a single instance.
                 button.AddHandler(Button.ClickEvent, click);
