@@ -369,8 +369,16 @@ namespace Microsoft.SharePoint.Client
             _list = list;
         }
 
-        internal override IEnumerable<Field> Fetch() =>
-            _list.Read().Root.Element("Fields")?.Elements("Field").Select(f => new Field(Context, f)).ToList() ?? new List<Field>();
+        // A field added to a list has the list's id as its SourceID, unless its schema names one
+        internal override IEnumerable<Field> Fetch()
+        {
+            var root = _list.Read().Root;
+            return root.Element("Fields")?.Elements("Field").Select(f =>
+            {
+                if (f.Attribute("SourceID") == null) f.SetAttributeValue("SourceID", "{" + (string)root.Attribute("Id") + "}");
+                return new Field(Context, f);
+            }).ToList() ?? new List<Field>();
+        }
     }
 
     // A field is its schema XML, kept in the list file
