@@ -393,6 +393,20 @@ namespace SollaRo.ScannedDocumentManager
                 tip.Cursor = Cursors.Hand;
             }
 
+            // The clickable images have no art of their own: a placeholder, a size and their name as a tooltip
+            foreach (var (image, tip) in new[]
+            {
+                (ButtonHeaderRefreshDocs, "Refresh documents"), (ButtonHeaderRefresh, "Refresh"), (ButtonHeaderRequestSync, "Request sync"),
+                (ButtonSettingsImport, "Import settings"), (ButtonSettingsExport, "Export settings"), (ButtonSettingsClear, "Reset settings"),
+                (ImageSearchClient, "Search"), (ImageLogs, "Open logs"), (ImageConnectedToSharePoint, "Connected: open logs")
+            })
+            {
+                image.Source = help;
+                image.Width = image.Height = 24;
+                image.ToolTip = tip;
+                image.Cursor = Cursors.Hand;
+            }
+
             Content = LayoutRoot;
         }
 
