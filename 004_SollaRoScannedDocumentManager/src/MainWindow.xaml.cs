@@ -46,6 +46,7 @@ namespace SollaRo.ScannedDocumentManager
                 _fileSystemWatcher.EnableRaisingEvents = true;
                 _fileSystemWatcher.ConnectionStateChanged += HandleConnectStateChanged;
             }
+            else _fileSystemWatcher.Path = AppSettingsF.ScanFolder;
         }
 
         private void HandleConnectStateChanged(object sender, ConnectionStateChangedEventArgs e)

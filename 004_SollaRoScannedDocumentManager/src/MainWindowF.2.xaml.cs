@@ -859,7 +859,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             TextSettingsSharePointAddress.Style = (Style)FindResource("TextBoxStyle");
             // Address and scan folder are changed in memory on each keystroke and persisted by a
-            // later Save. User name and password are saved at once.
+            // later Save. User name and password are saved at once. Another site's cached clients go.
+            if (AppSettingsF.SharePointAddress != TextSettingsSharePointAddress.Text) AppSettingsF.ClientsList = "";
             AppSettingsF.SharePointAddress = TextSettingsSharePointAddress.Text;
         }
 

@@ -143,10 +143,6 @@ namespace SollaRo.ScannedDocumentManager
                 string pub = LocalUtilsF.GetPublisher(Application.Current.Properties["AppName"].ToString());
                 if (AppSettingsF.Skin == "CCH" || pub == "Wolters Kluwer")
                     this.Icon = new BitmapImage(new Uri("Images/ScannerIconCCH.ico", UriKind.Relative));
-
-                RowProgress.Height = new GridLength(320);
-                RowTabs.Height = new GridLength(0);
-
             });
         }
 

@@ -751,21 +751,21 @@ namespace SollaRo.ScannedDocumentManager
         /// The preview is closed first so the file can be read. In batch mode each peer window is
         /// saved this way.
         /// </summary>
-        private void ButtonSaveToDropOff_Click(object sender, RoutedEventArgs e)
+        private async void ButtonSaveToDropOff_Click(object sender, RoutedEventArgs e)
         {
             if (MultiSelectedItems != null && MultiSelectedItems.Any())
             {
-                foreach (ManualPreviewWindowF window in MultiSelectedWindows)
+                foreach (ManualPreviewWindowF window in MultiSelectedWindows.ToList())
                 {
                     window.ClosePreviewFile();
                     window._clientMatch = null;
-                    window.SaveThisDocument();
+                    await window.SaveThisDocument();
                 }
                 return;
             }
             ClosePreviewFile();
             _clientMatch = null;
-            SaveThisDocument();
+            await SaveThisDocument();
         }
 
         /// <summary>
@@ -777,7 +777,7 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (MultiSelectedItems != null && MultiSelectedItems.Any())
             {
-                foreach (ManualPreviewWindowF window in MultiSelectedWindows)
+                foreach (ManualPreviewWindowF window in MultiSelectedWindows.ToList())
                 {
                     window.SetSelectedClient(GetSelectedClient());
                     await window.ProcessSaveClick();
@@ -815,7 +815,7 @@ namespace SollaRo.ScannedDocumentManager
             await UpdateProcessingOnSave("", false);
             if (GetSelectedClient() != null)
             {
-                SaveThisDocument();
+                await SaveThisDocument();
             }
             else
             {
@@ -1340,7 +1340,7 @@ namespace SollaRo.ScannedDocumentManager
         /// early (and unfreezes) when the file has gone, releases a preview lock, gathers the
         /// metadata, then awaits the upload. Only non-empty metadata values are kept.
         /// </summary>
-        private async void SaveThisDocument()
+        private async Task SaveThisDocument()
         {
             UpdateProcessingNonAsync("", false);
             FreezeUi(true);
@@ -1688,7 +1688,8 @@ namespace SollaRo.ScannedDocumentManager
                 ClientContext.Load(folders);
                 Folder folder;
                 // With the catch-all setting the target is Documents/ScansDropOff under the web,
-                // after a fresh authentication; otherwise it is the DropOffLibrary folder.
+                // after a fresh authentication; otherwise the DropOffLibrary folder, or
+                // Documents/ScansDropOff on a site without one, as the automatic upload does.
                 if (AppSettingsF.RequiresCatchAllFolder)
                 {
                     SharePointCrud.AuthenticateWithContext();
@@ -1696,7 +1697,7 @@ namespace SollaRo.ScannedDocumentManager
                 }
                 else
                 {
-                    folder = Utils.GetSharePointFolder(ClientContext, folders, "DropOffLibrary");
+                    folder = SharePointCrud.GetFolder(ClientContext.Web.ServerRelativeUrl + "/DropOffLibrary") ?? SharePointCrud.GetFolder(ClientContext.Web.ServerRelativeUrl + "/Documents/ScansDropOff");
                 }
 
                 var sourceStream = new FileStream(TheDocumentPath,

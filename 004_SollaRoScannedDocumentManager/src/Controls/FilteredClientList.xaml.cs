@@ -52,7 +52,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
         }
 
         public static readonly DependencyProperty SearchBoxWidthProperty =
-            DependencyProperty.Register("SearchBoxWidth", typeof(double), typeof(FilteredClientList));
+            DependencyProperty.Register("SearchBoxWidth", typeof(double), typeof(FilteredClientList), new PropertyMetadata(double.NaN));
 
         /// <summary>
         /// Set the SearchBox Width to resize the control. Automatically adjusts all other components..
