@@ -56,8 +56,8 @@ namespace SollaRo.Tests
     }
 
     /// <summary>
-    /// Manual processing (job 4) below the windows: where ManualPreviewWindowF's save to client
-    /// and save to drop-off put a scan, on a stand-in site
+    /// Manual processing (job 4) below the windows: where ManualPreviewWindowF's save to client puts
+    /// a scan, on a stand-in site (its drop-off takes the automatic upload's path)
     /// </summary>
     [Collection("SharePoint stand-in")]
     public class ManualSaveTests : IClassFixture<StandInRoot>
@@ -65,16 +65,14 @@ namespace SollaRo.Tests
         private readonly string _site;
         private readonly ClientContext _ctx;
 
-        // A site with a Documents library (Documents/Clients) and a DropOffLibrary library
+        // A site with a Documents library (Documents/Clients)
         public ManualSaveTests(StandInRoot root)
         {
             var host = "m" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".sharepoint.com";
             _site = Path.Combine(root.Path, host, "sites", "docs");
             Directory.CreateDirectory(Path.Combine(_site, "Documents", "Clients"));
-            Directory.CreateDirectory(Path.Combine(_site, "DropOffLibrary"));
             var lists = Directory.CreateDirectory(Path.Combine(_site, "_lists")).FullName;
-            foreach (var library in new[] { "Documents", "DropOffLibrary" })
-                System.IO.File.WriteAllText(Path.Combine(lists, library + ".xml"), $"<List Title='{library}' Id='{Guid.NewGuid()}' BaseType='DocumentLibrary'><Fields /></List>");
+            System.IO.File.WriteAllText(Path.Combine(lists, "Documents.xml"), $"<List Title='Documents' Id='{Guid.NewGuid()}' BaseType='DocumentLibrary'><Fields /></List>");
             _ctx = new ClientContext("https://" + host + "/sites/docs");
         }
 
@@ -109,17 +107,6 @@ namespace SollaRo.Tests
             Upload(newUrl, "scan", true);
             Assert.True(spCrud.FileExists(newUrl));
             Assert.Equal(node.ActualUri.LocalPath, spCrud.GetFolder(node.ActualUri.LocalPath).ServerRelativeUrl);
-        }
-
-        [Fact]
-        public void ScanGoesToTheDropOffLibraryFoundAmongTheSitesFolders()
-        {
-            var folders = _ctx.Web.Folders;
-            _ctx.Load(folders);
-            var folder = Utilities.GetSharePointFolder(_ctx, folders, "DropOffLibrary");
-            Assert.Equal("/sites/docs/DropOffLibrary", folder.ServerRelativeUrl);
-            Upload(folder.ServerRelativeUrl + "/letter.pdf", "letter", false);
-            Assert.Equal("letter", System.IO.File.ReadAllText(Path.Combine(_site, "DropOffLibrary", "letter.pdf")));
         }
     }
 }
