@@ -80,6 +80,8 @@ namespace SollaRo.ScannedDocumentManager
         /// this list, so the two must be set and cleared together.
         /// </summary>
         public List<ManualPreviewWindowF> MultiSelectedWindows { get; set; }
+        // In a batch save, the tab whose metadata every selected scan gets
+        internal ManualPreviewWindowF MetadataFrom;
         public Folder DocumentsFolder { get; set; }
         /// <summary>
         /// Parent folder used for client folders when MppFolderConfig is not "alphanumeric"; when
@@ -780,6 +782,7 @@ namespace SollaRo.ScannedDocumentManager
                 foreach (ManualPreviewWindowF window in MultiSelectedWindows.ToList())
                 {
                     window.SetSelectedClient(GetSelectedClient());
+                    window.MetadataFrom = this;
                     await window.ProcessSaveClick();
                 }
             }
@@ -1365,9 +1368,9 @@ namespace SollaRo.ScannedDocumentManager
 
             //save any manually added metadata
             ColumnsToUpdate = new Dictionary<string, string>();
-            if (WrapPanelMetadataControls.Children.Count > 0)
+            if ((MetadataFrom ?? this).WrapPanelMetadataControls.Children.Count > 0)
             {
-                foreach (var metacontrol in WrapPanelMetadataControls.Children)
+                foreach (var metacontrol in (MetadataFrom ?? this).WrapPanelMetadataControls.Children)
                 {
                     try
                     {

@@ -1137,6 +1137,8 @@ namespace SollaRo.ScannedDocumentManager.Classes
                         // A row that fails to parse or convert, including one with fewer than five
                         // fields, is dropped without notice.
                         var fields = csvParser.ReadFields();
+                        // The log writes each comma in names, paths and URLs as %2c
+                        for (var i = 0; i < 4; i++) fields[i] = fields[i].Replace("%2c", ",");
                         var x = new LogItem();
                         {
                             x.OriginalFileName = fields[0];

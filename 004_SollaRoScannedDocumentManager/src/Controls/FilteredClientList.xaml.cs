@@ -30,7 +30,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
         /// Brush for the status label under the box. It is applied once, in the Loaded handler.
         /// </summary>
         public static readonly DependencyProperty SearchTextColorProperty =
-            DependencyProperty.Register("SearchTextColor", typeof(SolidColorBrush), typeof(FilteredClientList));
+            DependencyProperty.Register("SearchTextColor", typeof(SolidColorBrush), typeof(FilteredClientList), new PropertyMetadata(Brushes.Black));
 
         public SolidColorBrush SearchTextColor
         {
