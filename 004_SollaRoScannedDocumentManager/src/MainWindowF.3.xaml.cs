@@ -844,6 +844,7 @@ namespace SollaRo.ScannedDocumentManager
                 SetButtonVisibility(ButtonHeaderSettings, Visibility.Visible);
                 BindClientMatchFieldsSettings();
                 BindCustomMatchFieldsSettings();
+                SetComboBox(ComboClientListRefreshFrequency, AppSettingsF.ClientListRefreshFrequency);
                 LoadClientExclusionSettings();
                 LoadWordEquivalents();
                 BindClientExclusions();

@@ -669,9 +669,8 @@ namespace SollaRo.ScannedDocumentManager
 
         private void ComboClientListRefreshFrequency_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // AddedItems can be empty, and indexing [0] on an empty list throws. The null check
-            // only guards against a null item.
-            if (e.AddedItems?[0] != null)
+            // AddedItems is empty when the selection is cleared.
+            if (e.AddedItems.Count > 0 && e.AddedItems[0] != null)
             {
                 // The Tag of each ComboBoxItem holds the stored frequency value. An item without a
                 // Tag would throw here.

@@ -750,9 +750,10 @@ namespace SollaRo.ScannedDocumentManager
             AddToRow(grid, 8, ButtonClientRefreshFrequency);
             ButtonClientRefreshFrequency.MouseDown += ButtonClientRefreshFrequency_MouseDown;
 
-            // Each item's Tag is the refresh frequency in days, 0 meaning manual refresh only.
+            // Each item's Tag is the refresh frequency in days, as saved, 0 meaning manual refresh only.
             foreach (var days in new[] { 0, 1, 7, 30 })
-                ComboClientListRefreshFrequency.Items.Add(new ComboBoxItem { Content = days == 0 ? "Manual" : "Every " + days + " day(s)", Tag = days });
+                ComboClientListRefreshFrequency.Items.Add(new ComboBoxItem { Content = days == 0 ? "Manual" : "Every " + days + " day(s)", Tag = days.ToString() });
+            ComboClientListRefreshFrequency.SelectedValuePath = "Tag";
             ComboClientListRefreshFrequency.SelectionChanged += ComboClientListRefreshFrequency_SelectionChanged;
             AddToRow(grid, 9, ComboClientListRefreshFrequency);
 

@@ -32,7 +32,7 @@ namespace SollaRo.ScannedDocumentManager
                 else
                 {
                     AppSettingsF.ProcessingRunMode = "Manual";
-                    customSaveTargetIsActive = false;
+                    TurnOffAllCustomSaveTos();
                     NumericUpDownDocCountPanel.Visibility = Visibility.Visible;
                 }
             }
@@ -229,6 +229,7 @@ namespace SollaRo.ScannedDocumentManager
         /// </summary>
         private void CustomSaveToTargetsControl_RemoveAnotherCustomSaveDestinationHandlerEvent(object sender, CustomSaveDestination.RemoveAnotherCustomSaveDestinationEventArgs e)
         {
+            if (((CustomSaveDestination)sender).AmIChecked) TurnOffAllCustomSaveTos();
             StackPanelCustomSaveTargets.Children.Remove((CustomSaveDestination)sender);
             _customFileSaveDestinationsCount = _customFileSaveDestinationsCount - 1;
             if (StackPanelCustomSaveTargets.Children.Count < 1) //need a blank one atleast
@@ -333,12 +334,11 @@ namespace SollaRo.ScannedDocumentManager
 
         /// <summary>
         /// The deadline is now plus the whole hours in the box; "4" at 09:15:00 gives a clock of
-        /// 13:15:00 the same day. Text that passes IsNumeric but is not a whole number within Int16
-        /// makes Convert.ToInt16 throw.
+        /// 13:15:00 the same day; "1.5" gives an hour and a half.
         /// </summary>
         private void SetCustomTargetActiveTime()
         {
-            DateTime timeParsed = DateTime.Now.AddHours(Convert.ToInt16(TextBoxCustomTargetActiveHours.Text));
+            DateTime timeParsed = DateTime.Now.AddHours(Convert.ToDouble(TextBoxCustomTargetActiveHours.Text));
             TextBlockClock.Text = timeParsed.ToString("dd/MM/yyyy HH:mm:ss");
             customTargetActiveTimer.Start();
         }

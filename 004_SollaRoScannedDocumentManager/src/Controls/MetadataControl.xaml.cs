@@ -395,7 +395,8 @@ namespace SollaRo.ScannedDocumentManager.Controls
                     var dtp_s = FindName(nm);
                     if (dtp_s != null)
                     {
-                        ((DatePicker) dtp_s).Text = value;
+                        // GetMyValue writes dates in the invariant culture
+                        ((DatePicker) dtp_s).SelectedDate = DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : (DateTime?)null;
                     }
                     break;
                 }
