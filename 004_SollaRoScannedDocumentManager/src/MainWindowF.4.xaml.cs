@@ -28,7 +28,6 @@ using Border = System.Windows.Controls.Border;
 using Color = System.Drawing.Color;
 using DataFormat = System.Windows.DataFormats;
 using Excel = Microsoft.Office.Interop.Excel;
-using FileFormat = Xceed.Words.NET.FileFormat;
 using Image = System.Windows.Controls.Image;
 using RadioButton = System.Windows.Controls.RadioButton;
 using RichTextBox = System.Windows.Controls.RichTextBox;

@@ -34,7 +34,6 @@ using Application = Microsoft.Office.Interop.Word.Application;
 using Data = System.Data;
 using File = System.IO.File;
 using FileSystemWatcher = SollaRo.ScannedDocumentManager.Classes.NetFileSystemWatcher;
-using Microsoft.SharePoint.Client.WebParts;
 using Window = System.Windows.Window;
 using Forms = System.Windows.Forms;
 using Rectangle = System.Drawing.Rectangle;

@@ -119,7 +119,7 @@ namespace SharePointCrudLibrary
         {
             try
             {
-                var prefix = ServerRelative(url).TrimEnd('/');
+                var prefix = ServerRelative(url).TrimEnd('/', '.');
                 var results = new List<SearchResultFolder>();
                 var parent = Context.Web.GetFolderByServerRelativeUrl(prefix.Substring(0, prefix.LastIndexOf('/')));
                 Context.Load(parent);
@@ -152,7 +152,7 @@ namespace SharePointCrudLibrary
         // The same folders, from a query of the url's document library
         public List<SearchResultFolder> GetFolderPathsWithListQuery(string url)
         {
-            var prefix = ServerRelative(url).TrimEnd('/');
+            var prefix = ServerRelative(url).TrimEnd('/', '.');
             var items = GetItems(LibraryOf(prefix), new CamlQuery
             {
                 ViewXml = "<View Scope='RecursiveAll'><Query><Where><And><Eq><FieldRef Name='FSObjType' /><Value Type='Integer'>1</Value></Eq>" +
