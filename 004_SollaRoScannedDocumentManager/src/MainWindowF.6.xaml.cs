@@ -30,13 +30,13 @@ namespace SollaRo.ScannedDocumentManager
         /// below.
         /// </summary>
         internal Grid LayoutRoot = new Grid();
-        internal RowDefinition RowHeader = new RowDefinition();
+        internal RowDefinition RowHeader = new RowDefinition { Height = GridLength.Auto };
         internal RowDefinition RowConnection = new RowDefinition();
         internal RowDefinition RowSettings = new RowDefinition();
         internal RowDefinition RowViewSavedDocuments = new RowDefinition();
         internal RowDefinition RowDragDrop = new RowDefinition();
-        internal RowDefinition RowErrorMessage = new RowDefinition();
-        internal RowDefinition RowFooter = new RowDefinition();
+        internal RowDefinition RowErrorMessage = new RowDefinition { Height = GridLength.Auto };
+        internal RowDefinition RowFooter = new RowDefinition { Height = GridLength.Auto };
 
         internal Border BorderTopHeader = new Border();
         internal Grid GridHeader = new Grid();
@@ -300,10 +300,10 @@ namespace SollaRo.ScannedDocumentManager
         internal Border BorderSuccessDocs = new Border();
         internal Grid GridSuccessDocs = new Grid();
         internal ComboBox ComboOrderSuccessDocsBy = new ComboBox();
-        internal ListView ListViewSuccessDocuments = new ListView();
+        internal ListView ListViewSuccessDocuments = new ListView { MaxHeight = 400 };
         internal Border BorderFailedDocs = new Border { Visibility = Visibility.Collapsed };
         internal Grid GridFailedDocs = new Grid();
-        internal ScrollViewer ScrollViewerFailedDocuments = new ScrollViewer();
+        internal ScrollViewer ScrollViewerFailedDocuments = new ScrollViewer { MaxHeight = 400 };
         internal ListView ListViewFailedDocuments = new ListView();
 
         internal Border BorderDragDrop = new Border();
@@ -381,7 +381,6 @@ namespace SollaRo.ScannedDocumentManager
             {
                 tip.Tag = key;
                 tip.MouseDown += ShowToolTip;
-                tip.MouseLeave += HideToolTip;
                 // Each help image was placed right after its border; it becomes the border's child,
                 // so the border has a size and takes the click.
                 var row = (Panel)tip.Parent;
@@ -499,10 +498,10 @@ namespace SollaRo.ScannedDocumentManager
             grid.RowDefinitions.Add(new RowDefinition());
             grid.RowDefinitions.Add(new RowDefinition());
 
-            AddToRow(grid, 0, Horizontal(TextSettingsSharePointAddress, ToolTipDocCenterUrl, ImageWtfDocCenterUrl));
-            AddToRow(grid, 1, Horizontal(TextSettingsSharePointUserName, ToolTipUserName, ImageWtfUserName));
-            AddToRow(grid, 2, Horizontal(TextSettingsSharePointPassword));
-            AddToRow(grid, 3, Horizontal(TextSettingsScansFolder, ButtonBrowse, ToolTipScansFolder, ImageWtfScansFolder));
+            AddToRow(grid, 0, Horizontal(new Label { Content = "SharePoint address", Width = 130 }, TextSettingsSharePointAddress, ToolTipDocCenterUrl, ImageWtfDocCenterUrl));
+            AddToRow(grid, 1, Horizontal(new Label { Content = "User name", Width = 130 }, TextSettingsSharePointUserName, ToolTipUserName, ImageWtfUserName));
+            AddToRow(grid, 2, Horizontal(new Label { Content = "Password", Width = 130 }, TextSettingsSharePointPassword));
+            AddToRow(grid, 3, Horizontal(new Label { Content = "Scans folder", Width = 130 }, TextSettingsScansFolder, ButtonBrowse, ToolTipScansFolder, ImageWtfScansFolder));
             AddToRow(grid, 4, Horizontal(ButtonImportExistingSettingsFile, ButtonConnectToSharePoint, ButtonLogout365, LabelLoggedInAs));
 
             // Subscribed here, so running this method a second time would attach the handler

@@ -428,6 +428,7 @@ namespace SollaRo.ScannedDocumentManager
             string publisher = LocalUtilsF.GetPublisher(System.Windows.Application.Current.Properties["AppName"].ToString());
             SetSkin(!string.IsNullOrEmpty(AppSettingsF.Skin) ? AppSettingsF.Skin : publisher == "TelroVo" ? "CCH" : "OnePractice");
 
+            ShowConnectedToSharePointAndProcessing(false);
             CloseAllPanels();
             LoadDefaultSettings();
             LoadConnectionSettings();
