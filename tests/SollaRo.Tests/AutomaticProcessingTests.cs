@@ -7,6 +7,7 @@ using SharePointCrudLibrary;
 using SollaRo.ScannedDocumentManager.Classes;
 using SollaRo.SharePoint.Api;
 using Xunit;
+using static SollaRo.Tests.StandInRoot;
 
 namespace SollaRo.Tests
 {
@@ -27,26 +28,16 @@ namespace SollaRo.Tests
         // A site with a Documents library (Documents/Clients) and a Clients list
         public AutomaticProcessingTests(StandInRoot root)
         {
-            var host = "a" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".sharepoint.com";
-            _url = "https://" + host + "/sites/docs";
-            _site = Path.Combine(root.Path, host, "sites", "docs");
-            Directory.CreateDirectory(Path.Combine(_site, "Documents", "Clients"));
-            WriteList("Documents", "DocumentLibrary", "Client", "ClientGroup", "Partner", "Dept");
-            System.IO.File.WriteAllText(Path.Combine(_site, "_lists", "Clients.xml"),
-                "<List Title='Clients' Id='" + Guid.NewGuid() + "' BaseType='GenericList'><Fields><Field Type='Text' Name='ClientName' />" +
-                "<Field Type='Text' Name='ClientGroup' /><Field Type='Text' Name='Partner' /></Fields><Items><Item ID='1'>" +
-                "<Value Name='ClientName'>Smith Pty Ltd</Value><Value Name='ClientGroup'>Tax</Value><Value Name='Partner'>Kim</Value></Item></Items></List>");
+            (_url, _site) = root.NewSite();
+            WriteList(_site, "Documents", "DocumentLibrary", Fields("Client", "ClientGroup", "Partner", "Dept"));
+            WriteList(_site, "Clients", "GenericList", Fields("ClientName", "ClientGroup", "Partner"),
+                StandInRoot.Item(1, "ClientName", "Smith Pty Ltd", "ClientGroup", "Tax", "Partner", "Kim"));
             _ctx = new ClientContext(_url);
             _spCrud = new SharePointCrud(_ctx);
             _spCrud.AuthenticateWithContext();
         }
 
         public void Dispose() => Directory.Delete(_scans, true);
-
-        private void WriteList(string title, string baseType, params string[] fields) =>
-            System.IO.File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(_site, "_lists")).FullName, title + ".xml"),
-                $"<List Title='{title}' Id='{Guid.NewGuid()}' BaseType='{baseType}'><Fields>" +
-                string.Concat(fields.Select(n => $"<Field Type='Text' Name='{n}' />")) + "</Fields></List>");
 
         private FileInfo Scan(string name, string content)
         {
@@ -143,7 +134,7 @@ namespace SollaRo.Tests
 
             // A DropOffLibrary library is used first
             Directory.CreateDirectory(Path.Combine(_site, "DropOffLibrary"));
-            WriteList("DropOffLibrary", "DocumentLibrary");
+            WriteList(_site, "DropOffLibrary", "DocumentLibrary", "");
             Assert.Equal("/sites/docs/DropOffLibrary", _spCrud.GetFolder(_ctx.Web.ServerRelativeUrl + "/DropOffLibrary").ServerRelativeUrl);
         }
 

@@ -68,12 +68,10 @@ namespace SollaRo.Tests
         // A site with a Documents library (Documents/Clients)
         public ManualSaveTests(StandInRoot root)
         {
-            var host = "m" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".sharepoint.com";
-            _site = Path.Combine(root.Path, host, "sites", "docs");
-            Directory.CreateDirectory(Path.Combine(_site, "Documents", "Clients"));
-            var lists = Directory.CreateDirectory(Path.Combine(_site, "_lists")).FullName;
-            System.IO.File.WriteAllText(Path.Combine(lists, "Documents.xml"), $"<List Title='Documents' Id='{Guid.NewGuid()}' BaseType='DocumentLibrary'><Fields /></List>");
-            _ctx = new ClientContext("https://" + host + "/sites/docs");
+            string url;
+            (url, _site) = root.NewSite();
+            StandInRoot.WriteList(_site, "Documents", "DocumentLibrary", "");
+            _ctx = new ClientContext(url);
         }
 
         private void Upload(string url, string content, bool overwrite)

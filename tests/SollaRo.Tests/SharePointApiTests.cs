@@ -6,6 +6,7 @@ using Microsoft.SharePoint.Client;
 using SharePointCrudLibrary;
 using SollaRo.SharePoint.Api;
 using Xunit;
+using static SollaRo.Tests.StandInRoot;
 
 namespace SollaRo.Tests
 {
@@ -17,6 +18,24 @@ namespace SollaRo.Tests
         public StandInRoot() => Environment.SetEnvironmentVariable("SHAREPOINT_STANDIN_ROOT", Path);
 
         public void Dispose() => Directory.Delete(Path, true);
+
+        // A new site in the root, with a Documents library holding Documents/Clients: its URL and its folder
+        public (string Url, string Dir) NewSite()
+        {
+            var host = "t" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".sharepoint.com";
+            var dir = System.IO.Path.Combine(Path, host, "sites", "docs");
+            Directory.CreateDirectory(System.IO.Path.Combine(dir, "Documents", "Clients"));
+            return ("https://" + host + "/sites/docs", dir);
+        }
+
+        public static void WriteList(string site, string title, string baseType, string fields, string items = "") =>
+            System.IO.File.WriteAllText(System.IO.Path.Combine(Directory.CreateDirectory(System.IO.Path.Combine(site, "_lists")).FullName, title + ".xml"),
+                $"<List Title='{title}' Id='{Guid.NewGuid()}' BaseType='{baseType}'><Fields>{fields}</Fields><Items>{items}</Items></List>");
+
+        public static string Fields(params string[] names) => string.Concat(names.Select(n => $"<Field Type='Text' Name='{n}' DisplayName='{n}' />"));
+
+        public static string Item(int id, params string[] nameValues) =>
+            $"<Item ID='{id}'>" + string.Concat(Enumerable.Range(0, nameValues.Length / 2).Select(i => $"<Value Name='{nameValues[2 * i]}'>{nameValues[2 * i + 1]}</Value>")) + "</Item>";
     }
 
     [Collection("SharePoint stand-in")]
@@ -30,28 +49,16 @@ namespace SollaRo.Tests
         // A site with a Documents library (Documents/Clients), a Clients list and the settings list
         public SharePointApiTests(StandInRoot root)
         {
-            var host = "t" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".sharepoint.com";
-            _url = "https://" + host + "/sites/docs";
-            _site = Path.Combine(root.Path, host, "sites", "docs");
-            Directory.CreateDirectory(Path.Combine(_site, "Documents", "Clients"));
-            WriteList("Documents", "DocumentLibrary", Fields("Client", "ClientGroup", "ClientCode"), "");
-            WriteList("Clients", "GenericList", Fields("ClientName", "ClientID", "ClientGroup", "Partner", "PrimaryContactEmail"),
+            (_url, _site) = root.NewSite();
+            WriteList(_site, "Documents", "DocumentLibrary", Fields("Client", "ClientGroup", "ClientCode"));
+            WriteList(_site, "Clients", "GenericList", Fields("ClientName", "ClientID", "ClientGroup", "Partner", "PrimaryContactEmail"),
                 Item(1, "ClientName", "Smith Pty Ltd", "ClientID", "S01", "ClientGroup", "Tax", "PrimaryContactEmail", "jo@smith.example, al@smith.example") +
                 Item(2, "ClientName", "Acme Ltd", "ClientID", "A01", "Partner", "Kim"));
-            WriteList(SettingsList, "GenericList", Fields("SettingTitle", "SettingValue"), Item(1, "SettingTitle", "FolderConfig", "SettingValue", "AlphaNumeric"));
+            WriteList(_site, SettingsList, "GenericList", Fields("SettingTitle", "SettingValue"), Item(1, "SettingTitle", "FolderConfig", "SettingValue", "AlphaNumeric"));
             _ctx = new ClientContext(_url);
         }
 
         private string Docs => "/sites/docs/Documents/Clients";
-
-        private void WriteList(string title, string baseType, string fields, string items) =>
-            System.IO.File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(_site, "_lists")).FullName, title + ".xml"),
-                $"<List Title='{title}' Id='{Guid.NewGuid()}' BaseType='{baseType}'><Fields>{fields}</Fields><Items>{items}</Items></List>");
-
-        private static string Fields(params string[] names) => string.Concat(names.Select(n => $"<Field Type='Text' Name='{n}' DisplayName='{n}' />"));
-
-        private static string Item(int id, params string[] nameValues) =>
-            $"<Item ID='{id}'>" + string.Concat(Enumerable.Range(0, nameValues.Length / 2).Select(i => $"<Value Name='{nameValues[2 * i]}'>{nameValues[2 * i + 1]}</Value>")) + "</Item>";
 
         private void MakeFolders(params string[] paths)
         {

@@ -19,22 +19,19 @@ namespace SollaRo.Tests
         [Fact]
         public void SignInReachesTheSiteAndItsCommonAppSettings()
         {
-            var host = "t" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".sharepoint.com";
-            var lists = Directory.CreateDirectory(Path.Combine(_root.Path, host, "sites", "docs", "_lists")).FullName;
-            File.WriteAllText(Path.Combine(lists, "SollaRo Common App Settings.xml"),
-                "<List Title='SollaRo Common App Settings' Id='" + Guid.NewGuid() + "' BaseType='GenericList'><Fields>" +
-                "<Field Type='Text' Name='SettingTitle' /><Field Type='Text' Name='SettingValue' /></Fields><Items>" +
-                "<Item ID='1'><Value Name='SettingTitle'>ModernPractice_FolderConfig</Value><Value Name='SettingValue'>AlphaNumeric</Value></Item>" +
-                "<Item ID='2'><Value Name='SettingTitle'>OP_AllowAmpersands</Value><Value Name='SettingValue'>True</Value></Item></Items></List>");
+            var (url, site) = _root.NewSite();
+            StandInRoot.WriteList(site, "SollaRo Common App Settings", "GenericList", StandInRoot.Fields("SettingTitle", "SettingValue"),
+                StandInRoot.Item(1, "SettingTitle", "ModernPractice_FolderConfig", "SettingValue", "AlphaNumeric") +
+                StandInRoot.Item(2, "SettingTitle", "OP_AllowAmpersands", "SettingValue", "True"));
 
             // LoginToSharePoint (the window's and the MFA path's) with the saved address and credentials
-            var context = Utilities.LoginToSharePoint(false, "https://" + host + "/sites/docs", "jo@practice.example", "secret");
+            var context = Utilities.LoginToSharePoint(false, url, "jo@practice.example", "secret");
             Assert.Equal("AlphaNumeric", Utilities2015.GetSettingsListItem(context, "SollaRo Common App Settings", "ModernPractice_FolderConfig")["SettingValue"]);
             Assert.Equal("True", Utilities2015.GetSettingsListItem(context, "SollaRo Common App Settings", "OP_AllowAmpersands")["SettingValue"]);
             Assert.Null(Utilities2015.GetSettingsListItem(context, "SollaRo Common App Settings", "Skin"));
 
             // Blank credentials sign nobody in: the connect worker then reports the connection failed
-            Assert.Null(Utilities.LoginToSharePoint(false, "https://" + host + "/sites/docs", "", ""));
+            Assert.Null(Utilities.LoginToSharePoint(false, url, "", ""));
         }
 
         [Fact]
