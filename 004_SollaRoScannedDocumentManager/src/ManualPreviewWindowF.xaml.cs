@@ -1687,8 +1687,6 @@ namespace SollaRo.ScannedDocumentManager
             bool success = false;
             try
             {
-                var folders = ClientContext.Web.Folders;
-                ClientContext.Load(folders);
                 Folder folder;
                 // With the catch-all setting the target is Documents/ScansDropOff under the web,
                 // after a fresh authentication; otherwise the DropOffLibrary folder, or
