@@ -39,6 +39,7 @@ namespace SollaRo.Tests
         {
             new Client { ID = "7", Name = "Acme Pty Ltd", ClientID = "C7", TaxNumber = "123 456 789", BusinessNumber = "", CompanyNumber = "" },
             new Client { ID = "9", Name = "Samuel Jones", FirstName = "Samuel", LastName = "Jones", ClientID = "C9", TaxNumber = "", BusinessNumber = "51 824 753 556", CompanyNumber = "" },
+            new Client { ID = "8", Name = "Brown Holdings Pty Ltd" },
         };
 
         [Fact]

@@ -40,9 +40,9 @@ namespace SollaRo.CommonServicesReference.CommonClasses
         public string PrimaryContactEmail { get; set; }
         public string PrimaryContactSalutation { get; set; }
         public string PrimaryContactAddressee { get; set; }
-        public string TaxNumber { get; set; }
-        public string CompanyNumber { get; set; }
-        public string BusinessNumber { get; set; }
+        public string TaxNumber { get; set; } = "";
+        public string CompanyNumber { get; set; } = "";
+        public string BusinessNumber { get; set; } = "";
         public string ExportCode { get; set; }
         public string Partner { get; set; }
         public string Manager { get; set; }
