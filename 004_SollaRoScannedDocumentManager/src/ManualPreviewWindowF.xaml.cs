@@ -417,16 +417,18 @@ namespace SollaRo.ScannedDocumentManager
             {
                 var clientId = Convert.ToInt32(_clientMatch.ID);
                 var onePracticeClient = Utils2015.GetOnePracticeClient(SharePointCrud.Context, clientId);
+                // The layout the upload uses: anything but "alphanumeric" is the standard one.
+                var folderConfig = AppSettingsF.MppFolderConfig.ToLower() == "alphanumeric" ? "AlphaNumeric" : "Standard";
                 // Trim and TrimEnd(',') strip surrounding spaces and all trailing commas, so
                 // "Example Ltd,," becomes "Example Ltd" before the folder URL is built with
-                // MppFolderConfig.
-                var clientFolderUrl = Utils2015.GetClientFolderFullRelativeUrl(SharePointCrud, onePracticeClient.Name.Trim().TrimEnd(','), AppSettingsF.MppFolderConfig);
+                // that layout.
+                var clientFolderUrl = Utils2015.GetClientFolderFullRelativeUrl(SharePointCrud, onePracticeClient.Name.Trim().TrimEnd(','), folderConfig);
 
                 var thename = onePracticeClient.Name.Trim().TrimEnd(',');
                 var thecontact = onePracticeClient.PrimaryContactEmail;
 
                 // First lookup: a search rooted at the client's own folder URL.
-                var clientWithFolders = Utils2015.GetClientsFolderTreeBySearch(SharePointCrud, clientFolderUrl, _clientMatch.ID, thename, thecontact, AppSettingsF.MppFolderConfig);
+                var clientWithFolders = Utils2015.GetClientsFolderTreeBySearch(SharePointCrud, clientFolderUrl, _clientMatch.ID, thename, thecontact, folderConfig);
                 if (clientWithFolders != null && clientWithFolders.SubFolders.Count > 0)
                 {
                     SetSubFoldersTreeData(clientWithFolders);
@@ -437,7 +439,7 @@ namespace SollaRo.ScannedDocumentManager
                     // then keep only entries whose Url contains the client folder URL. For
                     // ".../Clients/E/Example Ltd" the search covers ".../Clients/E" and drops
                     // other clients' folders.
-                    clientWithFolders = Utils2015.GetClientsFolderTreeBySearch(SharePointCrud, clientFolderUrl.Substring(0, clientFolderUrl.LastIndexOf("/", StringComparison.Ordinal)), _clientMatch.ID, thename, thecontact, AppSettingsF.MppFolderConfig);
+                    clientWithFolders = Utils2015.GetClientsFolderTreeBySearch(SharePointCrud, clientFolderUrl.Substring(0, clientFolderUrl.LastIndexOf("/", StringComparison.Ordinal)), _clientMatch.ID, thename, thecontact, folderConfig);
                     if (clientWithFolders != null && clientWithFolders.SubFolders.Count > 0)
                     {
                         List<ClientSubFolder> listWithSubs = clientWithFolders.SubFolders
@@ -733,6 +735,7 @@ namespace SollaRo.ScannedDocumentManager
             else
             {
                 _selectedSubFolder = null;
+                _clientWithFolders = null;
                 LabelNoSubfolders.Visibility = Visibility.Collapsed;
                 if (show)
                 {
@@ -784,6 +787,7 @@ namespace SollaRo.ScannedDocumentManager
                     window.SetSelectedClient(GetSelectedClient());
                     window.MetadataFrom = this;
                     await window.ProcessSaveClick();
+                    window.MetadataFrom = null;
                 }
             }
             else
