@@ -344,6 +344,8 @@ namespace SollaRo.ScannedDocumentManager
                 _manualPreviewFrame.ClientContext = _clientContext;
                 _manualPreviewFrame.ClientsListExcluded = ClientsListExcluded.ToList();
             }
+            // A refresh clears the field while the frame is open: its tabs' windows stay the list.
+            if (_manualPreviewWindows == null) _manualPreviewWindows = _manualPreviewFrame.Windows;
 
             foreach (var doc in filesToProcess)
             {
@@ -365,9 +367,8 @@ namespace SollaRo.ScannedDocumentManager
                     }
                 }
 
-                // This returns from the whole method, so the rest of the list is not queued and
-                // the frame is not shown on this call.
-                if (isAlreadyProcessing) return;
+                // A scan already open is skipped; the rest of the list is still queued.
+                if (isAlreadyProcessing) continue;
 
                 // A file that was moved or deleted before it got here gets no preview window.
                 if (isAlreadyHasRecord == null && File.Exists(mypath))
