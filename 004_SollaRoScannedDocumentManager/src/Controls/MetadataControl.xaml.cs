@@ -165,6 +165,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
                                 tb.Text = (DefaultValue);
                             }
                         }
+                        tb.SelectedDateChanged += Dp_SelectedDateChanged;
 
                         Grid.SetRow(tb, 1);
                         Grid.SetColumn(tb, 0);
@@ -228,6 +229,11 @@ namespace SollaRo.ScannedDocumentManager.Controls
         }
 
         private void Rd_Checked(object sender, RoutedEventArgs e)
+        {
+            DataChanged?.Invoke(this, e);
+        }
+
+        private void Dp_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
             DataChanged?.Invoke(this, e);
         }
