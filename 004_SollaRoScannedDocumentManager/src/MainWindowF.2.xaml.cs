@@ -505,7 +505,7 @@ namespace SollaRo.ScannedDocumentManager
                         if (processModeNode.InnerText == "Manual")
                         {
                             _toggleProcessingMode.TurnOff();
-                            customSaveTargetIsActive = false;
+                            TurnOffAllCustomSaveTos();
                             NumericUpDownDocCountPanel.Visibility = Visibility.Visible;
                         }
                     }
@@ -513,7 +513,7 @@ namespace SollaRo.ScannedDocumentManager
                     {
                         AppSettingsF.ProcessingRunMode = "Manual";
                         _toggleProcessingMode.TurnOff();
-                        customSaveTargetIsActive = false;
+                        TurnOffAllCustomSaveTos();
                         NumericUpDownDocCountPanel.Visibility = Visibility.Visible;
                     }
 
@@ -700,6 +700,8 @@ namespace SollaRo.ScannedDocumentManager
 
         private void ResetSettingsUi()
         {
+            // The cleared setting holds no exclusions, so the panel's list goes with it.
+            ClientsListExcluded.Clear();
             StackPanelCustomSaveTargets.Children.Clear();
             AddDefaultCustomSaveToFolder();
 
