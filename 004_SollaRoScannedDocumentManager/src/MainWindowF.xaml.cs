@@ -389,6 +389,7 @@ namespace SollaRo.ScannedDocumentManager
             _appendWordsToFileNameControl = new WordFindReplace("", "", false, 310, 260, 0);
             _appendWordsToFileNameControl.AddAnotherWordFindReplaceHandlerEvent += AppendWordsToFileNameControl_AddAnotherWordFindReplaceHandlerEvent;
             _appendWordsToFileNameControl.WordFindReplaceChangedHandlerEvent += AppendWordsToFileNameControl_WordFindReplaceChangedHandlerEvent;
+            _appendWordsToFileNameControl.MoveItemRankingHandlerEvent += WordFindReplace_MoveItemRankingHandlerEvent;
 
             // Both toggles start off; LoadProcessingSettings turns them to the saved state.
             _toggleProcessingMode = new FancyToggle("Automatic", "Manual", (SolidColorBrush)FindResource("PrimaryColorX"), Brushes.Gray, true);
@@ -484,10 +485,10 @@ namespace SollaRo.ScannedDocumentManager
             AppSettingsF.Save();
             SetSkin(CommonAppSetting(SKIN, AppSettingsF.Skin));
 
+            LoadSharePointCommonAppSettings();
             LoadSharePointSettings();
             LoadClients(false);
             LoadMetadata();
-            LoadSharePointCommonAppSettings();
             e.Result = true;
         }
 

@@ -202,17 +202,6 @@ namespace SollaRo.ScannedDocumentManager.Properties {
         }
         
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
-        public string EvdelixFolderConfig {
-            get {
-                return ((string)(this["EvdelixFolderConfig"]));
-            }
-            set {
-                this["EvdelixFolderConfig"] = value;
-            }
-        }
-        
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("yyyy~mm~dd")]
         public string FileRenameDateFormat {
             get {
