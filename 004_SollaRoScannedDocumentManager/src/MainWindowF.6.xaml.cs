@@ -450,37 +450,26 @@ namespace SollaRo.ScannedDocumentManager
             {
                 if (_connOpen) CloseAllPanels(); else OpenConnection();
             };
-            ButtonHeaderSettings.MouseDown += (s, e) =>
-            {
-                var open = !_settingsOpen;
-                CloseAllPanels();
-                if (!open) return;
-                ButtonHeaderSettings.Style = (Style)FindResource("BorderSelectedStyle");
-                RowSettings.Height = GridLength.Auto;
-                _settingsOpen = true;
-            };
-            ButtonHeaderViewProcessed.MouseDown += (s, e) =>
-            {
-                var open = !_viewSavedOpen;
-                CloseAllPanels();
-                if (!open) return;
-                ButtonHeaderViewProcessed.Style = (Style)FindResource("BorderSelectedStyle");
-                RowViewSavedDocuments.Height = GridLength.Auto;
-                _viewSavedOpen = true;
-            };
-            ButtonHeaderDragDrop.MouseDown += (s, e) =>
-            {
-                var open = !_dragDropOpen;
-                CloseAllPanels();
-                if (!open) return;
-                ButtonHeaderDragDrop.Style = (Style)FindResource("BorderSelectedStyle");
-                RowDragDrop.Height = GridLength.Auto;
-                _dragDropOpen = true;
-            };
+            ButtonHeaderSettings.MouseDown += (s, e) => _settingsOpen = ToggleHeaderRow(_settingsOpen, ButtonHeaderSettings, RowSettings);
+            ButtonHeaderViewProcessed.MouseDown += (s, e) => _viewSavedOpen = ToggleHeaderRow(_viewSavedOpen, ButtonHeaderViewProcessed, RowViewSavedDocuments);
+            ButtonHeaderDragDrop.MouseDown += (s, e) => _dragDropOpen = ToggleHeaderRow(_dragDropOpen, ButtonHeaderDragDrop, RowDragDrop);
             ButtonHeaderHelpMode.MouseDown += ButtonHeaderHelpMode_MouseDown;
 
             BorderTopHeader.Child = GridHeader;
             AddToRow(LayoutRoot, 0, BorderTopHeader);
+        }
+
+        /// <summary>
+        /// A header button's row: closes every panel, then opens this row as OpenConnection
+        /// does unless it was the one open. Returns whether it is open now.
+        /// </summary>
+        private bool ToggleHeaderRow(bool wasOpen, Border button, RowDefinition row)
+        {
+            CloseAllPanels();
+            if (wasOpen) return false;
+            button.Style = (Style)FindResource("BorderSelectedStyle");
+            row.Height = GridLength.Auto;
+            return true;
         }
 
         /// <summary>
