@@ -134,6 +134,8 @@ namespace SollaRo.CommonServicesReference
                     return selectedClient.PrimaryContactMobile;
                 case ("clientprimarycontacttitle"):
                     return selectedClient.PrimaryContactTitle;
+                case ("clientprimarycontactposition"):
+                    return selectedClient.PrimaryContactPosition;
                 case ("clientprimarycontactaddressee"):
                     return selectedClient.PrimaryContactAddressee;
                 case ("clienttaxnumber"):
