@@ -402,7 +402,7 @@ namespace SollaRo.CommonServicesReference
             private List<CommonClasses.Group> GetGroupsList(object obj, PropertyInfo prop)
             {
                 var val = prop.GetValue(obj, null);
-                var groups = val as SollaRo.CommonServicesReference.ClientSvc.Group[];
+                var groups = (object[])(val as SollaRo.CommonServicesReference.ClientSvc.Group[]) ?? val as SollaRo.CommonServicesReference.ClientSvcNz.Group[];
                 if (groups != null)
                 {
                     var cGroups = new List<CommonClasses.Group>();
@@ -771,7 +771,7 @@ namespace SollaRo.CommonServicesReference
             private static List<CommonClasses.Group> GetGroupsListStatic(object obj, PropertyInfo prop)
             {
                 var val = prop.GetValue(obj, null);
-                var groups = val as SollaRo.CommonServicesReference.ClientSvc.Group[];
+                var groups = (object[])(val as SollaRo.CommonServicesReference.ClientSvc.Group[]) ?? val as SollaRo.CommonServicesReference.ClientSvcNz.Group[];
                 if (groups != null)
                 {
                     var cGroups = new List<CommonClasses.Group>();
