@@ -605,7 +605,7 @@ namespace SollaRo.ScannedDocumentManager
                             // GlobalMetadata is "Field~Value" entries joined by "|".
                             // "Dept~Tax|Year~2024" gives Dept=Tax and Year=2024. Each entry is
                             // split at its first "~". An entry without "~" or a repeated field
-                            // name throws, which the catch below turns into a false result.
+                            // name throws; the catch below keeps the true result of the upload.
                             var metadataEntries = AppSettingsF.GlobalMetadata.Split(new[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
 
                             foreach (var metadata in metadataEntries)
@@ -705,7 +705,8 @@ namespace SollaRo.ScannedDocumentManager
                 try
                 {
                     // A name clash reported by the server is retried once with a timestamped name
-                    // and overwrite off. Any other error gives false.
+                    // and overwrite off. Any other error keeps the result: true once the file is on
+                    // the server, even if the metadata, check-in or log step after it failed.
                     if (ex.Message.Contains("The file already exists"))
                     {
                         var fname = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
@@ -726,14 +727,10 @@ namespace SollaRo.ScannedDocumentManager
                             _successfulCheckIn = CheckFileIn(_clientContext, folder, newFilename, matchedOnField, matchedonValue);
                         }
                     }
-                    else
-                    {
-                        ret = false;
-                    }
                 }
                 catch (Exception)
                 {
-                    ret = false;
+                    // ret stays true once a file is on the server.
                 }
             }
 
@@ -904,14 +901,10 @@ namespace SollaRo.ScannedDocumentManager
                             _successfulCheckIn = CheckFileIn(_clientContext, folder, newFilename, "Custom save target selected", "Custom save target selected");
                         }
                     }
-                    else
-                    {
-                        ret = false;
-                    }
                 }
                 catch (Exception)
                 {
-                    ret = false;
+                    // ret stays true once a file is on the server.
                 }
             }
 
