@@ -130,8 +130,10 @@ namespace SollaRo.ScannedDocumentManager
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                // The error is shown to the user instead of being dropped.
+                ShowErrorMessage(true, ex.Message);
             }
         }
         /// <summary>

@@ -409,6 +409,8 @@ namespace SollaRo.ScannedDocumentManager
             _backgroundWorkerConnectToSharePoint.RunWorkerCompleted += _backgroundWorkerConnectToSharePoint_RunWorkerCompleted;
             _backgroundWorkerProcessDocuments = new BackgroundWorker();
             _backgroundWorkerProcessDocuments.DoWork += _backgroundWorkerProcessDocuments_DoWork;
+            // A scan that fails to process stops the batch; its error is shown, not dropped.
+            _backgroundWorkerProcessDocuments.RunWorkerCompleted += (s, e) => { if (e.Error != null) ShowErrorMessage(true, e.Error.Message); };
             _searchClientsWorker = new BackgroundWorker();
             _searchClientsWorker.DoWork += _searchClientsWorker_DoWork;
             _searchClientsWorker.RunWorkerCompleted += _searchClientsWorker_RunWorkerCompleted;
