@@ -158,8 +158,8 @@ namespace SollaRo.ScannedDocumentManager
 
         private BackgroundWorker _processWorker;
         /// <summary>
-        /// Set only by the catch in UploadDocumentToSharePoint; when it is non-null,
-        /// CompleteUploadProcess reports failure with this text.
+        /// Set by the catches in UploadDocumentToSharePoint and UploadDropOffLibraryDocument; when it
+        /// is non-null, CompleteUploadProcess reports failure with this text.
         /// </summary>
         private string _passTheErrorMessage;
         /// <summary>
@@ -300,6 +300,7 @@ namespace SollaRo.ScannedDocumentManager
         /// </summary>
         protected override void OnRenderSizeChanged(SizeChangedInfo sizeInfo)
         {
+            base.OnRenderSizeChanged(sizeInfo);
             Console.WriteLine("{0}x{1}", sizeInfo.NewSize.Width, sizeInfo.NewSize.Height);
 
             var width = 0.0;
@@ -465,13 +466,17 @@ namespace SollaRo.ScannedDocumentManager
         }
 
         /// <summary>
-        /// Runs on the UI thread after DoWork: hides the spinner, shows the tree and enables the
-        /// toggle again, which the Show branch of the click handler had disabled.
+        /// Runs on the UI thread after DoWork: hides the spinner, leaves the tree or label that
+        /// DoWork chose and enables the toggle again, which the Show branch of the click handler
+        /// had disabled.
         /// </summary>
         private void _getSubFoldersWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             ImageLoadingSubfolders.Visibility = Visibility.Collapsed;
-            TreeViewSubfolders.Visibility = Visibility.Visible;
+            // SetSubFoldersTreeData has shown the tree or the label; a failed or empty lookup never
+            // reached it, so the label is shown, with the error if there was one.
+            if (_clientWithFolders == null) LabelNoSubfolders.Visibility = Visibility.Visible;
+            if (e.Error != null) MessageBox.Show(e.Error.Message);
             ButtonShowSubfolders.IsEnabled = true;
         }
 
@@ -1729,7 +1734,7 @@ namespace SollaRo.ScannedDocumentManager
             {
                 // Collisions are recognised by the exception text containing "The file already
                 // exists"; each one retries recursively with a new timestamped name, and any other
-                // error returns false without a message.
+                // error returns false with its message kept for CompleteUploadProcess.
                 if (e.Message.Contains("The file already exists"))
                 {
                     var fileName = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
@@ -1738,6 +1743,7 @@ namespace SollaRo.ScannedDocumentManager
                 }
                 else
                 {
+                    _passTheErrorMessage = e.Message;
                     success = false;
                 }
             }
@@ -1838,7 +1844,7 @@ namespace SollaRo.ScannedDocumentManager
         /// Three outcomes. Success with no stored error raises a success event carrying the
         /// location ("DropOff Library" when unset), the name and the check-in message. A stored
         /// error raises a failure with that text. A false result with no stored error, such as a
-        /// drop-off failure or a missing client folder, raises "An unhandled error occurred.". Only
+        /// missing client folder, raises "An unhandled error occurred.". Only
         /// the failure branches unfreeze the UI.
         /// </summary>
         private void CompleteUploadProcess(bool success)
