@@ -161,9 +161,10 @@ namespace SollaRo.ScannedDocumentManager
 
         private void _loadWindowsWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (Windows == null)
+            // A failed preload shows its error in place of the tabs.
+            if (e.Error != null || Windows == null)
             {
-                SetLabelText(LabelMessage, "A scan with this name has been recently processed. Please select Reprocess to process all scans again.");
+                SetLabelText(LabelMessage, e.Error != null ? e.Error.Message : "A scan with this name has been recently processed. Please select Reprocess to process all scans again.");
                 SetPanelMargin(PanelProgressMessage, new Thickness(0,75, 0,0));
                 SetRowHeight(RowProgress, 200);
                 SetRowHeight(RowTabs, 0);          
@@ -421,6 +422,7 @@ namespace SollaRo.ScannedDocumentManager
 
         protected override void OnRenderSizeChanged(SizeChangedInfo sizeInfo)
         {
+            base.OnRenderSizeChanged(sizeInfo);
             Console.WriteLine("{0}x{1}", sizeInfo.NewSize.Width, sizeInfo.NewSize.Height);
             if (Windows != null)
             {
