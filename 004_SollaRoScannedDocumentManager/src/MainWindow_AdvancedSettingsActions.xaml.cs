@@ -180,8 +180,8 @@ namespace SollaRo.ScannedDocumentManager
         /// Only custom columns of the "Documents" library are offered. Built-in columns, which
         /// carry the standard SharePoint SourceID, columns that cannot be deleted, hidden columns,
         /// columns listed in DoNotShowMetadataColumns and types other than the five listed are
-        /// skipped. On any failure, including a schema with no SourceID, the exception is swallowed
-        /// and MetadataColumns keeps its previous value.
+        /// skipped. On any failure, including a schema with no SourceID, the error is shown and
+        /// MetadataColumns keeps its previous value.
         /// </summary>
         private void LoadMetadata()
         {
@@ -222,8 +222,9 @@ namespace SollaRo.ScannedDocumentManager
                 }
                 MetadataColumns = metadataColumns;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ShowErrorMessage(true, "Could not load the metadata columns: " + ex.Message);
             }
         }
 
