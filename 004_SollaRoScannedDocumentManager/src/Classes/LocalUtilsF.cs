@@ -151,9 +151,9 @@ namespace SollaRo.ScannedDocumentManager.Classes
                 if (AppSettingsF.FuzzySearch)
                 {
                     var clientNameWords = clientName.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                    // The loop stops one short of the end, so the last word of a client name is
-                    // never tried as a fuzzy token; only words of four or more characters count.
-                    for (var j = 0; j < clientNameWords.Length - 1; j++)
+                    // Every word of the client name, the last included, is tried as a fuzzy
+                    // token; only words of four or more characters count.
+                    for (var j = 0; j < clientNameWords.Length; j++)
                     {
                         var thisClientNameWord = clientNameWords[j];
                         thisClientNameWord = thisClientNameWord.Replace(",", "").Replace(" ", "");
@@ -415,8 +415,8 @@ namespace SollaRo.ScannedDocumentManager.Classes
             // "absmith".
             var pdfText2 = RemoveAscii(pdfText).ToLower();
             // pdfText3 is built the same way as pdfText2 and is used only for custom fields.
-            // Custom values are lower-cased but keep their spaces, so a custom value that contains
-            // a space can never match here.
+            // Custom values are stripped the same way before the check, so a custom value that
+            // contains a space can match.
             var pdfText3 = RemoveAscii(pdfText).ToLower();
 
             foreach (var client in clientsList.OrderBy(x => x.Name))
@@ -540,9 +540,9 @@ namespace SollaRo.ScannedDocumentManager.Classes
                                 if (childNode.Name.Replace("_", " ").ToLower() != thisSearchField.ToLower())
                                     continue;
 
-                                // An element with empty text always matches, because every string
-                                // contains "".
-                                if (pdfText3.Contains(childNode.InnerText.ToLower()))
+                                // An element with empty text, or only spaces and full stops, always
+                                // matches, because every string contains "".
+                                if (pdfText3.Contains(RemoveAscii(childNode.InnerText).ToLower()))
                                 {
                                     // For custom fields the reported value is the fixed text
                                     // "Custom Field Value", not the text that matched.
