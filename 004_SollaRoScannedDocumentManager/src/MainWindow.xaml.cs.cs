@@ -98,13 +98,12 @@ namespace SollaRo.ScannedDocumentManager
 
         public bool MoveFileToCompleted(string matchField, string matchValue, FileInfo doc, string uploadLocation, string newFileName)
         {
-            // Invoked off the UI thread the work is done on the UI thread, but false is returned
-            // here regardless of the log result.
+            // Invoked off the UI thread the work is done on the UI thread, and its log result is
+            // returned here.
             if (!ImageProgress.Dispatcher.CheckAccess())
             {
                 MoveFileToCompletedCallback d = MoveFileToCompleted;
-                Dispatcher.Invoke(d, new object[] { matchField, matchValue, doc, uploadLocation, newFileName });
-                return false;
+                return (bool)Dispatcher.Invoke(d, new object[] { matchField, matchValue, doc, uploadLocation, newFileName });
             }
 
             // The log is written before the move; LoadSuccessFiles then reads the new row.
@@ -421,10 +420,10 @@ namespace SollaRo.ScannedDocumentManager
                 Directory.CreateDirectory(AppSettingsF.ScanFolder + "/SDMFileProcessLogs");
             }
 
-            // Picks the newest log for this version by reverse string order of the full path, so
-            // "..._1.2.3.csv" and later suffixed files sort by text, not by number; with suffixes
-            // above 9, "...10.csv" sorts before "...2.csv".
-            var list = Directory.GetFiles(AppSettingsF.ScanFolder + "/SDMFileProcessLogs").Where(f => f.Contains("SDMFileProcessLog_" + Application.Current.Properties["Version"].ToString())).OrderByDescending(x => x).ToList();
+            // Picks the newest log for this version: the longest path, then the highest in text
+            // order, so the numbered suffixes sort by number ("...10.csv" before "...9.csv") and
+            // the unnumbered first log comes last.
+            var list = Directory.GetFiles(AppSettingsF.ScanFolder + "/SDMFileProcessLogs").Where(f => f.Contains("SDMFileProcessLog_" + Application.Current.Properties["Version"].ToString())).OrderByDescending(x => x.Length).ThenByDescending(x => x).ToList();
             if (list.Any())
             {
                 FileInfo info = new FileInfo(list[0]);
