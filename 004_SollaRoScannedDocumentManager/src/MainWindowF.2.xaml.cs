@@ -198,12 +198,14 @@ namespace SollaRo.ScannedDocumentManager
                 {
                     // tryFixXmlOnce allows exactly one repair and reload. A second failure clears
                     // the guard and rethrows to the outer catch, which also stops the reload from
-                    // recursing forever.
+                    // recursing forever. A reload that succeeds clears it too, so a later load can
+                    // repair again.
                     if (tryFixXmlOnce < 1)
                     {
                         tryFixXmlOnce = 1;
                         RemoveBrokenTags();
                         LoadClientsFromCache();
+                        tryFixXmlOnce = 0;
                     }
                     else
                     {
