@@ -164,8 +164,8 @@ namespace SollaRo.ScannedDocumentManager.Controls
 
         private void ComboResults_KeyUp(object sender, KeyEventArgs e)
         {
-            // Steps the selection on key release. Up stops at the first item, and Down only moves
-            // while the current index is below the item count.
+            // Steps the selection on key release. Up stops at the first item, and Down stops at
+            // the last.
             if (ComboResults.HasItems)
             {
                 if (e.Key == Key.Up)
@@ -177,7 +177,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 else if (e.Key == Key.Down)
                 {
                     int index = ComboResults.SelectedIndex;
-                    if (index < ComboResults.Items.Count)
+                    if (index < ComboResults.Items.Count - 1)
                         ComboResults.SelectedIndex = index + 1;
                 }
             }
