@@ -332,7 +332,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
             // nothing is added.
             foreach (FileRenameRule f in PanelNamingGarbage.Children)
             {
-                if (ctrlToGarbage.Tag == f.Tag)
+                if (Equals(ctrlToGarbage.Tag, f.Tag))
                 {
                     found = true;
                     break;
