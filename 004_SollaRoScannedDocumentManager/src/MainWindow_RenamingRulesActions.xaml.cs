@@ -51,9 +51,9 @@ namespace SollaRo.ScannedDocumentManager
         private void TextBoxRulesSubstituteOriginalFileNameWith_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
             System.Windows.Controls.TextBox t = (System.Windows.Controls.TextBox)sender;
-            int pos = t.SelectionStart;
-            // Only letters, digits and spaces are kept in the name. The caret is put back at its
-            // old index, which may now be past a removed character.
+            // Only letters, digits and spaces are kept in the name. The caret is put back after
+            // the characters kept before it.
+            int pos = Regex.Replace(t.Text.Substring(0, t.SelectionStart), "[^0-9a-zA-Z ]", "").Length;
             t.Text = Regex.Replace(
               t.Text,
               "[^0-9a-zA-Z ]",
