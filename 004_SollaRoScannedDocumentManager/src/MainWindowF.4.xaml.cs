@@ -539,8 +539,8 @@ namespace SollaRo.ScannedDocumentManager
             if (TextBoxFindClientToExclude.Text == "Type to search...")
             {
                 TextBoxFindClientToExclude.SelectionStart = 0;
-                // 13 characters select "Type to searc", not the whole 17-character placeholder.
-                TextBoxFindClientToExclude.SelectionLength = 13;
+                // 17 characters select the whole placeholder.
+                TextBoxFindClientToExclude.SelectionLength = 17;
             }
         }
 
@@ -549,7 +549,7 @@ namespace SollaRo.ScannedDocumentManager
             if (TextBoxFindClientToExclude.Text == "Type to search...")
             {
                 TextBoxFindClientToExclude.SelectionStart = 0;
-                TextBoxFindClientToExclude.SelectionLength = 13;
+                TextBoxFindClientToExclude.SelectionLength = 17;
             }
         }
 
