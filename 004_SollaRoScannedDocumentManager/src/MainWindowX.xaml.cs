@@ -411,11 +411,14 @@ namespace SollaRo.ScannedDocumentManager{
             MenuSettings.Source = _menuSettingsOff;
             CloseSubmenuSettings(animate);
             // With animation the fade-out storyboard does the hiding; without it, GridSettings
-            // keeps its current visibility.
+            // is hidden at once.
             if (animate) {
                 if (TryFindResource("FadeOutSettings") is Storyboard fadeOut) {
                     fadeOut.Begin();
                 }
+            }
+            else {
+                GridSettings.Visibility = Visibility.Hidden;
             }
         }
 
