@@ -113,9 +113,15 @@ namespace SollaRo.ScannedDocumentManager
             System.Windows.Application.Current.Properties["Version"] = Version;
 
             // The mutex is named after the assembly name. isNewInstance is false when another
-            // process already holds a mutex of that name. Keeping it in a field holds a reference
-            // for the life of the App object.
+            // process already holds a mutex of that name: that instance already watches the scans
+            // folder, so this one ends here. Keeping it in a field holds a reference for the life
+            // of the App object.
             _myMutex = new System.Threading.Mutex(true, AppName, out isNewInstance);
+            if (!isNewInstance)
+            {
+                Shutdown();
+                return;
+            }
 
             //Check Internet Explorer emulation value in registry is OK
             if (!Classes.Helper.WBEmulator.IsBrowserEmulationSet())
