@@ -158,8 +158,9 @@ namespace SollaRo.ScannedDocumentManager.Classes
             {
                 Color c1 = (Color)obj;
                 // Example: "#336699" has no alpha digits, so alpha is 255 and ScA is 1, giving
-                // "rgba(51, 102, 153, 1)"; "#80336699" gives ScA 128/255, printed as 0.5019608.
-                return "rgba(" + c1.R.ToString() + ", " + c1.G.ToString() + ", " + c1.B.ToString() + ", " + c1.ScA.ToString() + ")";
+                // "rgba(51, 102, 153, 1)"; "#80336699" gives ScA 128/255, printed as 0.5019608
+                // with a "." whatever the culture, as CSS needs.
+                return "rgba(" + c1.R.ToString() + ", " + c1.G.ToString() + ", " + c1.B.ToString() + ", " + c1.ScA.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
             }
             return "";
 
