@@ -202,7 +202,9 @@ namespace SollaRo.ScannedDocumentManager.Controls
 
         /// <summary>
         /// Only sets the drop effect, Copy with Ctrl held and Move otherwise, for a string payload
-        /// that BrushConverter accepts. No data is taken from the drop.
+        /// that BrushConverter accepts, and marks only that drop handled. No data is taken from
+        /// the drop; any other drop, such as a tile dropped on this one, goes on to the slot
+        /// panel's handler.
         /// </summary>
         protected override void OnDrop(System.Windows.DragEventArgs e)
         {
@@ -222,9 +224,9 @@ namespace SollaRo.ScannedDocumentManager.Controls
                     {
                         e.Effects = System.Windows.DragDropEffects.Move;
                     }
+                    e.Handled = true;
                 }
             }
-            e.Handled = true;
         }
 
         protected override void OnDragOver(System.Windows.DragEventArgs e)
@@ -232,7 +234,8 @@ namespace SollaRo.ScannedDocumentManager.Controls
             base.OnDragOver(e);
             // Effects starts as None, so the drag cursor shows no drop unless the payload is a
             // string that BrushConverter accepts as a brush. In that case Ctrl selects Copy and no
-            // modifier selects Move.
+            // modifier selects Move. Only then is the event handled: any other drag, such as a
+            // tile, goes on to the slot panel, which sets its own effect.
             e.Effects = System.Windows.DragDropEffects.None;
             if (e.Data.GetDataPresent(System.Windows.DataFormats.StringFormat))
             {
@@ -248,9 +251,9 @@ namespace SollaRo.ScannedDocumentManager.Controls
                     {
                         e.Effects = System.Windows.DragDropEffects.Move;
                     }
+                    e.Handled = true;
                 }
             }
-            e.Handled = true;
         }
 
         /// <summary>

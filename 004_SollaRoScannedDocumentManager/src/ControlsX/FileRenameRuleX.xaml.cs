@@ -163,8 +163,9 @@ namespace SollaRo.ScannedDocumentManager.ControlsX
         protected override void OnDrop(DragEventArgs e)
         {
             base.OnDrop(e);
-            // Only string data that parses as a brush is accepted; other data falls through with
-            // the effects unchanged.
+            // Only string data that parses as a brush is accepted and handled; other data, such
+            // as a tile dropped on this one, falls through with the effects unchanged to the slot
+            // panel's handler.
             if (e.Data.GetDataPresent(DataFormats.StringFormat))
             {
                 string color = (string)e.Data.GetData(DataFormats.StringFormat);
@@ -180,15 +181,17 @@ namespace SollaRo.ScannedDocumentManager.ControlsX
                     {
                         e.Effects = DragDropEffects.Move;
                     }
+                    e.Handled = true;
                 }
             }
-            e.Handled = true;
         }
 
         protected override void OnDragOver(DragEventArgs e)
         {
             base.OnDragOver(e);
-            // Starts from None so drags that cannot be accepted show the no-drop cursor.
+            // Starts from None so drags that cannot be accepted show the no-drop cursor; only an
+            // accepted one is handled, so a dragged tile goes on to the slot panel, which sets its
+            // own effect.
             e.Effects = DragDropEffects.None;
             if (e.Data.GetDataPresent(DataFormats.StringFormat))
             {
@@ -204,9 +207,9 @@ namespace SollaRo.ScannedDocumentManager.ControlsX
                     {
                         e.Effects = DragDropEffects.Move;
                     }
+                    e.Handled = true;
                 }
             }
-            e.Handled = true;
         }
 
 
