@@ -59,13 +59,24 @@ namespace SollaRo.ScannedDocumentManager.ControlsX
             this.Close();
         }
 
+        private bool _closing;
+
+        protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            _closing = !e.Cancel;
+        }
+
         /// <summary>
-        /// Any loss of activation, such as a click on another window, closes the tip.
+        /// Any loss of activation, such as a click on another window, closes the tip. Closing the
+        /// active tip (its close image) deactivates it too: it is then already closing, and WPF
+        /// refuses a second Close, so neither the Deactivated handlers nor Close run again.
         /// </summary>
         protected override void OnDeactivated(System.EventArgs e)
         {
+            if (_closing) return;
             base.OnDeactivated(e);
-            this.Close();
+            if (!_closing) this.Close();
         }
     }
 }
