@@ -43,7 +43,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             var moved = 0;
             // Retries every five seconds until the move succeeds, blocking the calling thread for
-            // as long as the file stays locked or the target exists.
+            // as long as the file stays locked. A file that is gone, or whose name is already
+            // taken in the scans folder, can never move: it is left as it is.
             while (moved == 0)
             {
                 try
@@ -54,6 +55,8 @@ namespace SollaRo.ScannedDocumentManager
                 }
                 catch (Exception)
                 {
+                    doc.Refresh();
+                    if (!doc.Exists || File.Exists(AppSettingsF.ScanFolder + "/" + doc.Name)) break;
                     //wait and try again
                     Thread.Sleep(5000);
                 }
