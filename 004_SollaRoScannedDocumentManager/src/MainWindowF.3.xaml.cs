@@ -536,8 +536,9 @@ namespace SollaRo.ScannedDocumentManager
                 ImageAppendRuleCheck.Visibility = Visibility.Visible;
 
                 // Entries are stored as "find#!#word|" pairs by SaveWordFindAppendOptions, so the
-                // trailing "|" leaves an empty last entry, which the check below skips. An entry
-                // without "#!#" gives IndexOf -1 and Substring then throws.
+                // trailing "|" leaves an empty last entry. A word typed with a "|" in it splits
+                // its pair into pieces, one of them without "#!#". The check below skips every
+                // entry without "#!#", which Substring could not split.
                 string[] wordArray = AppSettingsF.FileRenameOptions.Split('|');
                 if (wordArray.Any())
                 {
@@ -545,7 +546,7 @@ namespace SollaRo.ScannedDocumentManager
 
                     for (int i = 0; i < wordArray.Count(); i++)
                     {
-                        if (wordArray[i] != string.Empty)
+                        if (wordArray[i].Contains("#!#"))
                         {
                             int indexWord = wordArray[i].IndexOf("#!#", StringComparison.Ordinal);
                             string findWord = wordArray[i].Substring(0, indexWord);

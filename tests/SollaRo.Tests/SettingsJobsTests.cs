@@ -35,6 +35,10 @@ namespace SollaRo.Tests
             Assert.Equal("INV_NOA_scan.pdf", LocalUtilsF.RenameFileWithOptions("scan.pdf", text, "Acme", false));
             _settings.AppendOrPrependWordsToFileName = "Off";
             Assert.Equal("scan.pdf", LocalUtilsF.RenameFileWithOptions("scan.pdf", text, "Acme", false));
+            // A row whose find word was typed as "Payslip|Wages" is stored split at its "|"
+            _settings.FileRenameOptions = "Notice of Assessment#!#NOA|Payslip|Wages#!#PAY|";
+            _settings.AppendOrPrependWordsToFileName = "Append";
+            Assert.Equal("scan_NOA.pdf", LocalUtilsF.RenameFileWithOptions("scan.pdf", text, "Acme", false));
 
             // The date format as FormatDateRule saves the separators "Space" (@) and "None" (~)
             _settings.FileRenameOptions = "";

@@ -682,14 +682,15 @@ namespace SollaRo.ScannedDocumentManager.Classes
             {
                 var myFileRenameOptions = AppSettingsF.FileRenameOptions;
 
-                // Options are separated by "|", and each one is "term#!#words". An option without
-                // "#!#" makes IndexOf return -1, and Substring then throws.
+                // Options are separated by "|", and each one is "term#!#words". A term or words
+                // typed with a "|" in it splits its option into pieces, one of them without "#!#":
+                // such a piece is skipped, as Substring could not split it.
                 var arrFileRenameOptions = myFileRenameOptions.Split(new[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
                 if (arrFileRenameOptions.Any())
                 {
                     foreach (var option in arrFileRenameOptions)
                     {
-                        if (option != string.Empty)
+                        if (option.Contains("#!#"))
                         {
                             var mySearchTermIndex = option.IndexOf("#!#", StringComparison.Ordinal);
                             var mySearchTerm = option.Substring(0, mySearchTermIndex);
