@@ -776,10 +776,10 @@ namespace SollaRo.ScannedDocumentManager
                             string fileName = fi.Name;
                             string path = AppSettingsF.ScanFolder + "\\" + fileName;
                             // This moves, not copies, the dropped file into the scan folder,
-                            // whatever effect is reported. MoveTo throws if a file of the same
-                            // name is already there, and later files in the same drop are then not
-                            // moved.
-                            fi.MoveTo(path);
+                            // whatever effect is reported. A file of the same name already there
+                            // is not overwritten: the dropped file stays where it was, and the
+                            // later files in the same drop are still moved.
+                            if (!System.IO.File.Exists(path)) fi.MoveTo(path);
                         }
                     }
                 }
