@@ -146,14 +146,13 @@ namespace SollaRo.ScannedDocumentManager
         }
 
         /// <summary>
-        /// An unrecognised skin leaves the relative Uri empty and no theme colours set; the setting
-        /// is still saved and the logo still made visible.
+        /// An unrecognised skin shows the sollaro logo and sets no theme colours; the setting is
+        /// still saved and the logo still made visible.
         /// </summary>
         private void SetBaseSkinAndTheme(string skin)
         {
-            // Default is an empty relative Uri, so the logo image has no usable source unless a
-            // case matches.
-            var logoSource = new Uri("", UriKind.Relative);
+            // Default is the sollaro logo, so the logo image has a source when no case matches.
+            var logoSource = new Uri("\\ImagesX\\sollaro-logo.png", UriKind.Relative);
             switch (skin)
             {
                 case "OnePractice":
@@ -194,9 +193,8 @@ namespace SollaRo.ScannedDocumentManager
         }
 
         /// <summary>
-        /// Unlike SetBaseSkinAndTheme, the fallback logo here is the sollaro logo, the form icon is
-        /// not changed, and ConnectedPractice is handled; an unknown skin keeps the previous
-        /// HelpUrl and colours.
+        /// Unlike SetBaseSkinAndTheme, the form icon is not changed and ConnectedPractice is
+        /// handled; an unknown skin keeps the previous HelpUrl and colours.
         /// </summary>
         private void SetSkin(string skin)
         {
