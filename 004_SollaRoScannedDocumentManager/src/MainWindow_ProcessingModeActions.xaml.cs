@@ -333,12 +333,13 @@ namespace SollaRo.ScannedDocumentManager
 
 
         /// <summary>
-        /// The deadline is now plus the whole hours in the box; "4" at 09:15:00 gives a clock of
-        /// 13:15:00 the same day; "1.5" gives an hour and a half.
+        /// The deadline is now plus the hours in the box; "4" at 09:15:00 gives a clock of
+        /// 13:15:00 the same day; "1.5" gives an hour and a half. More hours than the calendar
+        /// holds (about 70 million) give a deadline a day before its end.
         /// </summary>
         private void SetCustomTargetActiveTime()
         {
-            DateTime timeParsed = DateTime.Now.AddHours(Convert.ToDouble(TextBoxCustomTargetActiveHours.Text));
+            DateTime timeParsed = DateTime.Now.AddHours(Math.Min(Convert.ToDouble(TextBoxCustomTargetActiveHours.Text), (DateTime.MaxValue - DateTime.Now).TotalHours - 24));
             TextBlockClock.Text = timeParsed.ToString("dd/MM/yyyy HH:mm:ss");
             customTargetActiveTimer.Start();
         }
