@@ -437,7 +437,9 @@ namespace SollaRo.SharePoint.Api
             foreach (Microsoft.SharePoint.Client.File file in files)
             {
                 file.CopyTo(destinationFolder.ListItemAllFields["FileRef"] + "/" + file.Name, true);
+                file.DeleteObject();
             }
+            clientContext.ExecuteQuery();
         }
 
         public static bool IsReservedFolder(string folder)
@@ -1176,6 +1178,7 @@ namespace SollaRo.SharePoint.Api
                 if (file != null)
                 {
                     file.DeleteObject();
+                    clientContext.ExecuteQuery();
                 }
             }
         }

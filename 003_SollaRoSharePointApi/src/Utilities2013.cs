@@ -599,6 +599,7 @@ namespace SollaRo.SharePoint.Api
                 context.Load(file);
                 context.ExecuteQuery();
                 file.CheckOut();
+                context.ExecuteQuery();
 
                 return true;
             }

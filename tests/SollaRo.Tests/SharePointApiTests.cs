@@ -106,6 +106,10 @@ namespace SollaRo.Tests
             Assert.Equal(CheckOutType.None, file.CheckOutType);
             Assert.Equal(3, file.Length);
 
+            // Checking out through the helper takes effect at once: another connection sees it
+            Assert.True(Utilities2013.CheckFileOut(_ctx, folder, "scan.pdf"));
+            Assert.Equal(CheckOutType.Online, new SharePointCrud(new ClientContext(_url)).GetFile(url).CheckOutType);
+
             // Metadata: check out, write the columns, check in (as the program does)
             Assert.True(spCrud.FileExists(url));
             Assert.True(spCrud.CheckOutFile(url));
@@ -120,6 +124,26 @@ namespace SollaRo.Tests
             var clash = Assert.Throws<ServerException>(() => Microsoft.SharePoint.Client.File.SaveBinaryDirect(_ctx, url, new MemoryStream(), false));
             Assert.Contains("The file already exists", clash.Message);
             Assert.False(spCrud.FileExists(Docs + "/Smith/other.pdf"));
+        }
+
+        [Fact]
+        public void FilesAreMovedToAnotherFolderAndDeleted()
+        {
+            MakeFolders("Smith/2024", "Smith Two");
+            var clients = Path.Combine(_site, "Documents", "Clients");
+            System.IO.File.WriteAllText(Path.Combine(clients, "Smith", "2024", "a.pdf"), "a");
+            System.IO.File.WriteAllText(Path.Combine(_site, "Documents", "old.pdf"), "b");
+            var from = Utilities2013.GetSharePointFolderByServerRelativeUrl(_ctx, Docs + "/Smith/2024");
+            var to = Utilities2013.GetSharePointFolderByServerRelativeUrl(_ctx, Docs + "/Smith Two");
+            _ctx.Load(to.ListItemAllFields);
+            _ctx.ExecuteQuery();
+
+            Utilities.MoveFiles(_ctx, to, from.Files);
+            Assert.Equal("a", System.IO.File.ReadAllText(Path.Combine(clients, "Smith Two", "a.pdf")));
+            Assert.False(System.IO.File.Exists(Path.Combine(clients, "Smith", "2024", "a.pdf")));
+
+            Utilities.DeleteFile(_ctx, "Documents", "old.pdf");
+            Assert.False(System.IO.File.Exists(Path.Combine(_site, "Documents", "old.pdf")));
         }
 
         [Fact]
