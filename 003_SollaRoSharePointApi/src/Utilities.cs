@@ -654,7 +654,7 @@ namespace SollaRo.SharePoint.Api
                     }
                 }
 
-                using (FileStream fs = new FileStream(fileOnDisk.FullName, FileMode.Open))
+                using (FileStream fs = new FileStream(fileOnDisk.FullName, FileMode.Open, FileAccess.Read))
                 {
                     // File name must be less than 128 chars long.
                     var myNewFile = folderToCopyTo.ServerRelativeUrl + "/" + fileNameToCopyTo;

@@ -127,6 +127,20 @@ namespace SollaRo.Tests
         }
 
         [Fact]
+        public void LocalFileHeldOpenForReadingIsCopied()
+        {
+            MakeFolders("Smith");
+            var folder = Utilities2013.GetSharePointFolderByServerRelativeUrl(_ctx, Docs + "/Smith");
+            var local = Path.Combine(Directory.CreateDirectory(_site + "-local").FullName, "letter.pdf");
+            System.IO.File.WriteAllBytes(local, new byte[] { 1, 2, 3 });
+
+            // A viewer has the scan open: the copy only reads it
+            using (new FileStream(local, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Utilities.CopyFileToSharePoint(Path.GetDirectoryName(local), _ctx, folder, new FileInfo(local), _url, "letter.pdf", false, false);
+            Assert.Equal(new byte[] { 1, 2, 3 }, System.IO.File.ReadAllBytes(Path.Combine(_site, "Documents", "Clients", "Smith", "letter.pdf")));
+        }
+
+        [Fact]
         public void FilesAreMovedToAnotherFolderAndDeleted()
         {
             MakeFolders("Smith/2024", "Smith Two");
