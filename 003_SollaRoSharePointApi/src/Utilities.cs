@@ -1213,6 +1213,7 @@ namespace SollaRo.SharePoint.Api
 
             var fileBytes = new byte[numBytesToRead];
 
+            stream.Position = 0;
             stream.Read(fileBytes, 0, numBytesToRead);
 
             return fileBytes;

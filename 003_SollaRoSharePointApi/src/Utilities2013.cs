@@ -180,7 +180,7 @@ namespace SollaRo.SharePoint.Api
         /// <returns>AU formatted date</returns>
         public static string GetDateForAUFormat(DateTime dt)
         {
-            return dt.ToString("dd/MM/yyyy hh:mm:ss");
+            return dt.ToString("dd/MM/yyyy HH:mm:ss");
         }
 
         /// <summary>
@@ -885,6 +885,7 @@ namespace SollaRo.SharePoint.Api
         {
             var length = stream.Length > int.MaxValue ? int.MaxValue : Convert.ToInt32(stream.Length);
             var bytes = new byte[length];
+            stream.Position = 0;
             stream.Read(bytes, 0, length);
             return bytes;
         }

@@ -1356,7 +1356,7 @@ namespace SollaRo.SharePoint.Api
 	    {
 		    var full = new Uri(ctx.Web.Url);
 		    
-            return full.OriginalString.Replace(full.PathAndQuery, "");
+            return full.GetLeftPart(UriPartial.Authority);
 	    }
     }
 }

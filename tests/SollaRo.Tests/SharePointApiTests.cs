@@ -161,6 +161,26 @@ namespace SollaRo.Tests
         }
 
         [Fact]
+        public void BaseUrlDateAndStreamHelpers()
+        {
+            // The base URL of a site, and of a tenant's root site
+            var host = new Uri(_url).Host;
+            Assert.Equal("https://" + host, Utilities2015.GetBaseUrlFromContext(_ctx));
+            Assert.Equal("https://" + host, Utilities2015.GetBaseUrlFromContext(new ClientContext("https://" + host + "/")));
+
+            // An afternoon time keeps its hour
+            Assert.Equal("01/02/2024 15:04:05", Utilities2013.GetDateForAUFormat(new DateTime(2024, 2, 1, 15, 4, 5)));
+
+            // A stream just written is read from its start
+            using (var stream = new MemoryStream())
+            {
+                stream.Write(new byte[] { 1, 2, 3 }, 0, 3);
+                Assert.Equal(new byte[] { 1, 2, 3 }, Utilities2013.StreamToByteArray(stream));
+                Assert.Equal(new byte[] { 1, 2, 3 }, Utilities.StreamToByteArray(stream));
+            }
+        }
+
+        [Fact]
         public void ClientsListIsReadIntoClients()
         {
             var clients = Utilities2015.GetOnePracticeClients(_ctx, "OnePractice Scans", "GetSharePointClients", "");
