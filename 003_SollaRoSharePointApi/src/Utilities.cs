@@ -53,7 +53,7 @@ namespace SollaRo.SharePoint.Api
                         return parentObject as T;
                     }
 
-                    return FindParent<T>(parentObject);
+                    return FindParent<T>(parentObject, name);
                 }
 
                 return default(T);
