@@ -1132,7 +1132,7 @@ namespace SollaRo.SharePoint.Api
                 try
                 {
                     var camlQuery = new CamlQuery();
-                    camlQuery.ViewXml = @"<View>  
+                    camlQuery.ViewXml = @"<View Scope='RecursiveAll'>  
                             <Query> 
                                 <Where><Eq><FieldRef Name='FSObjType' /><Value Type='Integer'>1</Value></Eq></Where><OrderBy Override='TRUE'><FieldRef Name=""FileDirRef"" /><FieldRef Name=""FileLeafRef"" /></OrderBy> 
                             </Query> 
