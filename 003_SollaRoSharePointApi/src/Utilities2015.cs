@@ -114,6 +114,7 @@ namespace SollaRo.SharePoint.Api
             else
             {
                 clientTrimmedName = sharePointRootUrl + "/Documents/Clients/" + clientFirstLetter + "/" + client.Name.TrimEnd('.') + "/";
+                clientPath = sharePointRootUrl + "/Documents/Clients/" + clientFirstLetter;
             }
 
             if (allowAmpersands)
