@@ -544,7 +544,7 @@ namespace SollaRo.SharePoint.Api
             }
             catch (Exception exception)
             {
-                if (LogFileDirectoryLocation != null) LogFileError("CreateSharePointFolder", exception.Message, LogFileDirectoryLocation, folderName);
+                if (LogFileDirectoryLocation != null) LogFileError("CreateSharePointFolder", exception.Message, Path.GetDirectoryName(LogFileDirectoryLocation), folderName);
                 return null;
             }
         }
@@ -577,7 +577,7 @@ namespace SollaRo.SharePoint.Api
             }
             catch (Exception exception)
             {
-                if (LogFileDirectoryLocation != null) LogFileError("CreateSharePointFolderWithResourcePath", exception.Message, LogFileDirectoryLocation, folderName);
+                if (LogFileDirectoryLocation != null) LogFileError("CreateSharePointFolderWithResourcePath", exception.Message, Path.GetDirectoryName(LogFileDirectoryLocation), folderName);
                 return null;
             }
         }
@@ -665,13 +665,13 @@ namespace SollaRo.SharePoint.Api
                         var below128String = fileNameToCopyTo;
                         var extension = System.IO.Path.GetExtension(fileNameToCopyTo);
 
-                        newFileName = (below128String.Replace(extension, "")).Substring(0, 123) + extension;
+                        newFileName = below128String.Substring(0, below128String.Length - extension.Length).Substring(0, 123) + extension;
 
                         fileNameToCopyTo = newFileName;
 
                         myNewFile = folderToCopyTo.ServerRelativeUrl + "/" + newFileName;
 
-                        LogError("File Name has been concatenated as it was over 128 characters long.", "Original: " + below128String + " -->> NewFileName: " + newFileName, LogFilePath);
+                        LogFileError("File Name has been concatenated as it was over 128 characters long.", "Original: " + below128String + " -->> NewFileName: " + newFileName, LogFilePath, fileOnDisk.Name);
                     }
 
                     Microsoft.SharePoint.Client.File.SaveBinaryDirect(context, myNewFile, fs, false);
@@ -691,7 +691,7 @@ namespace SollaRo.SharePoint.Api
                 }
                 catch (Exception exception)
                 {   // Possibly already checked in - check will show as error but substantiates that it has indeed been checked in.
-                    LogError("File copied but check-in failed. File may already be checked-in.", exception.Message, LogFilePath);
+                    LogFileError("File copied but check-in failed. File may already be checked-in.", exception.Message, LogFilePath, fileOnDisk.Name);
                 }
 
                 //mark post copy
@@ -718,9 +718,9 @@ namespace SollaRo.SharePoint.Api
 
                     item.Update();
                     context.ExecuteQuery();
-
-                    LogFileCopySuccess(LogFilePath, fileOnDisk.Name, folderToCopyTo.ServerRelativeUrl + "/" + fileNameToCopyTo, retainOriginalDates);
                 }
+
+                LogFileCopySuccess(LogFilePath, fileOnDisk.Name, folderToCopyTo.ServerRelativeUrl + "/" + fileNameToCopyTo, retainOriginalDates);
             }
             catch (Exception exception)
             {
