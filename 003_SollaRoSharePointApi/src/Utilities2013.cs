@@ -170,7 +170,7 @@ namespace SollaRo.SharePoint.Api
         public static string GetDateForFileName()
         {
             var dt = System.DateTime.Now;
-            return string.Format("{0}{1}{2}{3}{4}{5}", dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
+            return string.Format("{0}{1:00}{2:00}{3:00}{4:00}{5:00}", dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
         }
 
         /// <summary>
@@ -615,7 +615,7 @@ namespace SollaRo.SharePoint.Api
         /// <returns>Timestamp of year, month, day, hour, minute and second</returns>
         public static string GetTimeStamp()
         {
-            string timeStamp = string.Format("{0}{1}{2}{3}{4}{5}", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            string timeStamp = string.Format("{0}{1:00}{2:00}{3:00}{4:00}{5:00}", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             return timeStamp;
         }
 

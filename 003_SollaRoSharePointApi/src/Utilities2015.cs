@@ -1024,7 +1024,7 @@ namespace SollaRo.SharePoint.Api
             newContact["ContactName"] = contactToAdd.Name;
             newContact["Email"] = contactToAdd.Email;
             newContact["Title"] = newContactId; //Inside folder client contact id
-            newContact["CompanyName"] = spClient.FieldValues["ClientName"];
+            newContact["CompanyName"] = spClient?.FieldValues["ClientName"];
 
             ListItem updatedContact;
 
