@@ -53,7 +53,7 @@ namespace SollaRo.SharePoint.Api
                         return parentObject as T;
                     }
 
-                    return FindParent<T>(parentObject);
+                    return FindParent<T>(parentObject, name);
                 }
 
                 return default(T);
@@ -437,7 +437,9 @@ namespace SollaRo.SharePoint.Api
             foreach (Microsoft.SharePoint.Client.File file in files)
             {
                 file.CopyTo(destinationFolder.ListItemAllFields["FileRef"] + "/" + file.Name, true);
+                file.DeleteObject();
             }
+            clientContext.ExecuteQuery();
         }
 
         public static bool IsReservedFolder(string folder)
@@ -542,7 +544,7 @@ namespace SollaRo.SharePoint.Api
             }
             catch (Exception exception)
             {
-                if (LogFileDirectoryLocation != null) LogFileError("CreateSharePointFolder", exception.Message, LogFileDirectoryLocation, folderName);
+                if (LogFileDirectoryLocation != null) LogFileError("CreateSharePointFolder", exception.Message, Path.GetDirectoryName(LogFileDirectoryLocation), folderName);
                 return null;
             }
         }
@@ -575,7 +577,7 @@ namespace SollaRo.SharePoint.Api
             }
             catch (Exception exception)
             {
-                if (LogFileDirectoryLocation != null) LogFileError("CreateSharePointFolderWithResourcePath", exception.Message, LogFileDirectoryLocation, folderName);
+                if (LogFileDirectoryLocation != null) LogFileError("CreateSharePointFolderWithResourcePath", exception.Message, Path.GetDirectoryName(LogFileDirectoryLocation), folderName);
                 return null;
             }
         }
@@ -652,7 +654,7 @@ namespace SollaRo.SharePoint.Api
                     }
                 }
 
-                using (FileStream fs = new FileStream(fileOnDisk.FullName, FileMode.Open))
+                using (FileStream fs = new FileStream(fileOnDisk.FullName, FileMode.Open, FileAccess.Read))
                 {
                     // File name must be less than 128 chars long.
                     var myNewFile = folderToCopyTo.ServerRelativeUrl + "/" + fileNameToCopyTo;
@@ -663,13 +665,13 @@ namespace SollaRo.SharePoint.Api
                         var below128String = fileNameToCopyTo;
                         var extension = System.IO.Path.GetExtension(fileNameToCopyTo);
 
-                        newFileName = (below128String.Replace(extension, "")).Substring(0, 123) + extension;
+                        newFileName = below128String.Substring(0, below128String.Length - extension.Length).Substring(0, 123) + extension;
 
                         fileNameToCopyTo = newFileName;
 
                         myNewFile = folderToCopyTo.ServerRelativeUrl + "/" + newFileName;
 
-                        LogError("File Name has been concatenated as it was over 128 characters long.", "Original: " + below128String + " -->> NewFileName: " + newFileName, LogFilePath);
+                        LogFileError("File Name has been concatenated as it was over 128 characters long.", "Original: " + below128String + " -->> NewFileName: " + newFileName, LogFilePath, fileOnDisk.Name);
                     }
 
                     Microsoft.SharePoint.Client.File.SaveBinaryDirect(context, myNewFile, fs, false);
@@ -689,7 +691,7 @@ namespace SollaRo.SharePoint.Api
                 }
                 catch (Exception exception)
                 {   // Possibly already checked in - check will show as error but substantiates that it has indeed been checked in.
-                    LogError("File copied but check-in failed. File may already be checked-in.", exception.Message, LogFilePath);
+                    LogFileError("File copied but check-in failed. File may already be checked-in.", exception.Message, LogFilePath, fileOnDisk.Name);
                 }
 
                 //mark post copy
@@ -716,9 +718,9 @@ namespace SollaRo.SharePoint.Api
 
                     item.Update();
                     context.ExecuteQuery();
-
-                    LogFileCopySuccess(LogFilePath, fileOnDisk.Name, folderToCopyTo.ServerRelativeUrl + "/" + fileNameToCopyTo, retainOriginalDates);
                 }
+
+                LogFileCopySuccess(LogFilePath, fileOnDisk.Name, folderToCopyTo.ServerRelativeUrl + "/" + fileNameToCopyTo, retainOriginalDates);
             }
             catch (Exception exception)
             {
@@ -1176,6 +1178,7 @@ namespace SollaRo.SharePoint.Api
                 if (file != null)
                 {
                     file.DeleteObject();
+                    clientContext.ExecuteQuery();
                 }
             }
         }
@@ -1210,6 +1213,7 @@ namespace SollaRo.SharePoint.Api
 
             var fileBytes = new byte[numBytesToRead];
 
+            stream.Position = 0;
             stream.Read(fileBytes, 0, numBytesToRead);
 
             return fileBytes;

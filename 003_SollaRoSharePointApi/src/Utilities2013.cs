@@ -170,7 +170,7 @@ namespace SollaRo.SharePoint.Api
         public static string GetDateForFileName()
         {
             var dt = System.DateTime.Now;
-            return string.Format("{0}{1}{2}{3}{4}{5}", dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
+            return string.Format("{0}{1:00}{2:00}{3:00}{4:00}{5:00}", dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace SollaRo.SharePoint.Api
         /// <returns>AU formatted date</returns>
         public static string GetDateForAUFormat(DateTime dt)
         {
-            return dt.ToString("dd/MM/yyyy hh:mm:ss");
+            return dt.ToString("dd/MM/yyyy HH:mm:ss");
         }
 
         /// <summary>
@@ -599,6 +599,7 @@ namespace SollaRo.SharePoint.Api
                 context.Load(file);
                 context.ExecuteQuery();
                 file.CheckOut();
+                context.ExecuteQuery();
 
                 return true;
             }
@@ -614,7 +615,7 @@ namespace SollaRo.SharePoint.Api
         /// <returns>Timestamp of year, month, day, hour, minute and second</returns>
         public static string GetTimeStamp()
         {
-            string timeStamp = string.Format("{0}{1}{2}{3}{4}{5}", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            string timeStamp = string.Format("{0}{1:00}{2:00}{3:00}{4:00}{5:00}", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             return timeStamp;
         }
 
@@ -884,6 +885,7 @@ namespace SollaRo.SharePoint.Api
         {
             var length = stream.Length > int.MaxValue ? int.MaxValue : Convert.ToInt32(stream.Length);
             var bytes = new byte[length];
+            stream.Position = 0;
             stream.Read(bytes, 0, length);
             return bytes;
         }
@@ -1130,7 +1132,7 @@ namespace SollaRo.SharePoint.Api
                 try
                 {
                     var camlQuery = new CamlQuery();
-                    camlQuery.ViewXml = @"<View>  
+                    camlQuery.ViewXml = @"<View Scope='RecursiveAll'>  
                             <Query> 
                                 <Where><Eq><FieldRef Name='FSObjType' /><Value Type='Integer'>1</Value></Eq></Where><OrderBy Override='TRUE'><FieldRef Name=""FileDirRef"" /><FieldRef Name=""FileLeafRef"" /></OrderBy> 
                             </Query> 

@@ -114,6 +114,7 @@ namespace SollaRo.SharePoint.Api
             else
             {
                 clientTrimmedName = sharePointRootUrl + "/Documents/Clients/" + clientFirstLetter + "/" + client.Name.TrimEnd('.') + "/";
+                clientPath = sharePointRootUrl + "/Documents/Clients/" + clientFirstLetter;
             }
 
             if (allowAmpersands)
@@ -1023,7 +1024,7 @@ namespace SollaRo.SharePoint.Api
             newContact["ContactName"] = contactToAdd.Name;
             newContact["Email"] = contactToAdd.Email;
             newContact["Title"] = newContactId; //Inside folder client contact id
-            newContact["CompanyName"] = spClient.FieldValues["ClientName"];
+            newContact["CompanyName"] = spClient?.FieldValues["ClientName"];
 
             ListItem updatedContact;
 
@@ -1356,7 +1357,7 @@ namespace SollaRo.SharePoint.Api
 	    {
 		    var full = new Uri(ctx.Web.Url);
 		    
-            return full.OriginalString.Replace(full.PathAndQuery, "");
+            return full.GetLeftPart(UriPartial.Authority);
 	    }
     }
 }
