@@ -433,8 +433,8 @@ namespace SollaRo.SharePoint.Api
             clientContext.Load(files);
             clientContext.ExecuteQuery();
 
-            // iterate over all files
-            foreach (Microsoft.SharePoint.Client.File file in files)
+            // iterate over a copy of the files: DeleteObject takes each one out of the collection
+            foreach (Microsoft.SharePoint.Client.File file in files.ToList())
             {
                 file.CopyTo(destinationFolder.ListItemAllFields["FileRef"] + "/" + file.Name, true);
                 file.DeleteObject();
