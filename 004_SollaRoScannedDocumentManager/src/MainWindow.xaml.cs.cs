@@ -90,6 +90,9 @@ namespace SollaRo.ScannedDocumentManager
                 }
                 catch
                 {
+                    // A scan deleted meanwhile can never move: it is left as gone.
+                    doc.Refresh();
+                    if (!doc.Exists) break;
                     //wait and try again
                     Thread.Sleep(5000);
                 }
@@ -131,6 +134,9 @@ namespace SollaRo.ScannedDocumentManager
                 }
                 catch
                 {
+                    // A scan deleted meanwhile can never move: it is left as gone.
+                    doc.Refresh();
+                    if (!doc.Exists) break;
                     //wait and try again
                     Thread.Sleep(5000);
                 }
