@@ -665,7 +665,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                 {
                     // The parts are not zero-padded, so stamps can be ambiguous. Example: 1 Nov
                     // 10:05:03 and 11 Jan 0:05:03 both give "20xx111053".
-                    var yearDateStamp = $@"{DateTime.Now.Year}{DateTime.Now.Month}{DateTime.Now.Day}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
+                    var yearDateStamp = $@"{DateTime.Now.Year}{DateTime.Now.Month:00}{DateTime.Now.Day:00}{DateTime.Now.Hour:00}{DateTime.Now.Minute:00}{DateTime.Now.Second:00}";
 
                     newFileName = newFileName + "_" + yearDateStamp;
                 }
@@ -1041,7 +1041,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
         public static string GetTimeStamp()
         {
             return
-                $@"{DateTime.Now.Year}{DateTime.Now.Month}{DateTime.Now.Day}{DateTime.Now.Hour}{DateTime.Now.Minute}{DateTime.Now.Second}";
+                $@"{DateTime.Now.Year}{DateTime.Now.Month:00}{DateTime.Now.Day:00}{DateTime.Now.Hour:00}{DateTime.Now.Minute:00}{DateTime.Now.Second:00}";
         }
 
         public static T GetChildOfType<T>(this DependencyObject depObj) where T : DependencyObject
