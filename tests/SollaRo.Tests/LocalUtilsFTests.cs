@@ -104,6 +104,17 @@ namespace SollaRo.Tests
 
             Assert.Null(LocalUtilsF.FindClientMatch(out field, out value, "nobody we know", clients, none, false));
             Assert.Equal("None", field);
+
+            // One custom field, saved as the settings list saves it; a client whose field is empty matches nothing
+            _settings.CustomMatchFields = "File No|0,";
+            var byFileNo = new List<Client>
+            {
+                new Client { ID = "4", Name = "Yarra Trust", TypeName = "<typename><File_No></File_No></typename>" },
+                new Client { ID = "5", Name = "Zed Trust", TypeName = "<typename><File_No>ZT-42</File_No></typename>" },
+            };
+            Assert.Same(byFileNo[1], LocalUtilsF.FindClientMatch(out field, out value, "Our ref ZT-42", byFileNo, none, false));
+            Assert.Equal("File No", field);
+            Assert.Null(LocalUtilsF.FindClientMatch(out field, out value, "nobody we know", byFileNo, none, false));
         }
 
         [Fact]

@@ -508,9 +508,8 @@ namespace SollaRo.ScannedDocumentManager.Classes
                 // handle custom match fields -
 
                 var aCustomMatch = AppSettingsF.CustomMatchFields.Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries);
-                // Custom fields are checked only when the setting holds at least two entries; a
-                // single entry is never used.
-                if (aCustomMatch.Any() && aCustomMatch.Count() > 1)
+                // Custom fields are checked when the setting holds at least one entry.
+                if (aCustomMatch.Any())
                 {
                     var typeName = client.TypeName;
                     if (!string.IsNullOrEmpty(typeName))
@@ -524,7 +523,8 @@ namespace SollaRo.ScannedDocumentManager.Classes
                         // got the doc
                         for (var i = 0; i < aCustomMatch.Count(); i++)
                         {
-                            var thisSearchField = aCustomMatch[i];
+                            // Each entry is "name|order", as the custom fields list saves it.
+                            var thisSearchField = aCustomMatch[i].Split('|')[0];
                             if (string.IsNullOrEmpty(thisSearchField))
                                 continue;
 
@@ -540,13 +540,13 @@ namespace SollaRo.ScannedDocumentManager.Classes
                                 if (childNode.Name.Replace("_", " ").ToLower() != thisSearchField.ToLower())
                                     continue;
 
-                                // An element with empty text always matches, because every string
+                                // An element with empty text is skipped, because every string
                                 // contains "".
-                                if (pdfText3.Contains(childNode.InnerText.ToLower()))
+                                if (!string.IsNullOrEmpty(childNode.InnerText) && pdfText3.Contains(childNode.InnerText.ToLower()))
                                 {
                                     // For custom fields the reported value is the fixed text
                                     // "Custom Field Value", not the text that matched.
-                                    findClientByField = aCustomMatch[i];
+                                    findClientByField = thisSearchField;
                                     findClientByValue = "Custom Field Value";
                                     return client;
                                 }
