@@ -95,7 +95,8 @@ namespace SollaRo.ScannedDocumentManager
                     // The outer loop waits until IsFileReady can open the file exclusively with a
                     // non-zero length. The inner loop keeps polling every 700 ms while the
                     // reported size is still growing, so a scanner that is still writing is not
-                    // read part-way through.
+                    // read part-way through. A locked or empty file is looked at again every
+                    // 700 ms, and one deleted or moved away meanwhile is no longer waited for.
                     while (!IsFileReady(e.FullPath))
                     {
                         while (nFileSize < file.Length)
@@ -111,6 +112,9 @@ namespace SollaRo.ScannedDocumentManager
                             }
                         }
 
+                        Thread.Sleep(700);
+                        file.Refresh();
+                        if (!file.Exists) return;
                     }
                     ShowErrorMessage(false, "");
                     // The run mode is compared case-sensitively with "Manual"; any other value
