@@ -185,14 +185,14 @@ namespace SollaRo.ScannedDocumentManager
                 sharePointfile.ListItemAllFields.Update();
                 try
                 {
-                    // A failed check-in only sets a message; the message is then overwritten below
-                    // and true is still returned.
+                    // A failed check-in sets its message and returns false.
                     sharePointfile.CheckIn("Checked in by SollaRo OnePractice Scans", CheckinType.MajorCheckIn);
                     context.ExecuteQuery();
                 }
                 catch
                 {
                     _uploadMessage = "Check-in of " + folder.ServerRelativeUrl + "/" + newFileName + " failed - please check in manually";
+                    return false;
                 }
                 #endregion
 
