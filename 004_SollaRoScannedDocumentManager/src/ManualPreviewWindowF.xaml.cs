@@ -1402,10 +1402,11 @@ namespace SollaRo.ScannedDocumentManager
         /// <summary>
         /// The first task's result is stored in _success and read by the second task, which the
         /// awaits order one after the other. Both tasks run on pool threads, so the upload and
-        /// completion events are raised there.
+        /// completion events are raised there. An error stored by an earlier save is cleared first.
         /// </summary>
         public async Task DoWork()
         {
+            _passTheErrorMessage = null;
             await Task.Run(() => _success = _clientMatch == null ? UploadDropOffLibraryDocument() : UploadDocumentToSharePoint());
             await Task.Run(() => CompleteUploadProcess(_success));
         }
