@@ -1046,9 +1046,10 @@ namespace SollaRo.ScannedDocumentManager
 
         /// <summary>
         /// Turns the displayed destination into a URL and opens it with Process.Start, which on
-        /// .NET Framework hands it to the default browser. Without the catch-all folder, any text
-        /// other than "DropOff Library" is treated as a server-relative path and joined to the
-        /// scheme and host of SharePointAddress.
+        /// .NET Framework hands it to the default browser. Any text other than the drop-off
+        /// destination ("Scans DropOff Folder" with the catch-all folder, else "DropOff Library")
+        /// is treated as a server-relative path and joined to the scheme and host of
+        /// SharePointAddress.
         /// </summary>
         public void ButtonOpenTargetLocation_Click(object sender, RoutedEventArgs e)
         {
@@ -1059,6 +1060,10 @@ namespace SollaRo.ScannedDocumentManager
                 if (LabelWillSaveToForReal.Text == "Scans DropOff Folder")
                 {
                     url = AppSettingsF.SharePointAddress + "/Documents/ScansDropOff";
+                }
+                else
+                {
+                    url = baseUrl + LabelWillSaveToForReal.Text;
                 }
             }
             else
