@@ -381,17 +381,18 @@ namespace SollaRo.ScannedDocumentManager.Controls
                     if (cbo_s != null)
                     {
                         var ix = -1;
-                        // If no item matches, ix ends on the last index, so the last choice is
-                        // selected. An empty list gives -1, which clears the selection.
+                        var found = -1;
+                        // If no item matches, found stays -1, which clears the selection.
                         foreach (ComboBoxItem t in ((ComboBox) cbo_s).Items)
                         {
                             ix++;
                             if (t.Content.ToString() == value)
                             {
+                                found = ix;
                                 break;
                             }
                         }
-                        ((ComboBox)cbo_s).SelectedIndex = ix;
+                        ((ComboBox)cbo_s).SelectedIndex = found;
                     }
                     break;
                 }
