@@ -358,7 +358,9 @@ namespace SollaRo.ScannedDocumentManager
                 if (item is CustomSaveDestination)
                 {
                     var control = (CustomSaveDestination)item;
-                    if (control.TextBoxName.Text != string.Empty && control.TextBoxUrl.Text != string.Empty)
+                    // A name or URL holding the "|" that ends each entry is left out: read back,
+                    // it would split into a piece without "#!#".
+                    if (control.TextBoxName.Text != string.Empty && control.TextBoxUrl.Text != string.Empty && !(control.TextBoxName.Text + control.TextBoxUrl.Text).Contains("|"))
                     {
                         if (LocalUtilsF.IsUrl(control.TextBoxUrl.Text))
                         {
