@@ -186,8 +186,9 @@ namespace SollaRo.ScannedDocumentManager
                 {
                     WordFindReplace wf = (WordFindReplace)child;
                     // Rows with either box empty are left out, so a half-filled row is never saved
-                    // and disappears on the next load.
-                    if (wf.TextBoxWordToFind.Text != string.Empty && wf.TextBoxWordAppend.Text != string.Empty)
+                    // and disappears on the next load. So are rows whose text holds "|", which
+                    // would split when read back.
+                    if (wf.TextBoxWordToFind.Text != string.Empty && wf.TextBoxWordAppend.Text != string.Empty && !(wf.TextBoxWordToFind.Text + wf.TextBoxWordAppend.Text).Contains("|"))
                     {
                         // Example: "Invoice" with "Paid" gives "Invoice#!#Paid|"; the "|" is
                         // always added, so the stored string ends with it.

@@ -134,11 +134,11 @@ namespace SollaRo.ScannedDocumentManager
                 {
                     // Rows with either box empty are left out of the saved string. A freshly added
                     // blank row therefore vanishes on the next load unless both sides are filled
-                    // in.
-                    if (wordFindReplace.TextBoxWordToFind.Text != string.Empty && wordFindReplace.TextBoxWordAppend.Text != string.Empty)
+                    // in. So are rows whose text holds "|", which would split when read back.
+                    if (wordFindReplace.TextBoxWordToFind.Text != string.Empty && wordFindReplace.TextBoxWordAppend.Text != string.Empty && !(wordFindReplace.TextBoxWordToFind.Text + wordFindReplace.TextBoxWordAppend.Text).Contains("|"))
                     {
                         // Each saved entry ends with "|", for example "Limited#!#Ltd|". Typed text
-                        // containing "|" or "#!#" would split into extra parts when read back.
+                        // containing "#!#" would move the split between find and replace.
                         sb.AppendFormat("{0}#!#{1}|", wordFindReplace.TextBoxWordToFind.Text, wordFindReplace.TextBoxWordAppend.Text);
                     }
                 }
