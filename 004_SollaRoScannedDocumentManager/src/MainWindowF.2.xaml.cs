@@ -251,10 +251,9 @@ namespace SollaRo.ScannedDocumentManager
 
                 if (nextOpenIndex < firstCloseIndex)
                 {
-                    // The second argument to Substring is a length, so this takes nextSlash
-                    // characters starting at firstOpenIndex. Removing every '<' in that span turns
-                    // the stray bracket into plain text.
-                    string broken = working.Substring(firstOpenIndex, nextSlash);
+                    // The span runs from the stray bracket up to the next closing tag. Removing
+                    // every '<' in that span turns the stray bracket into plain text.
+                    string broken = working.Substring(firstOpenIndex, nextSlash - firstOpenIndex);
                     string fixedtag = broken.Replace("<", "");
                     AppSettingsF.ClientsList = AppSettingsF.ClientsList.Replace(broken, fixedtag);
 
