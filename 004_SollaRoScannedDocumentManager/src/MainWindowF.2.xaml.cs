@@ -110,8 +110,10 @@ namespace SollaRo.ScannedDocumentManager
                     
                     LoadClientsFromCache();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    // The error row tells the user that the clients could not be fetched or loaded.
+                    ShowErrorMessage(true, "An error occurred: " + ex);
                 }
             }
         }
