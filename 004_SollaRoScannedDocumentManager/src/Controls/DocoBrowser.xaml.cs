@@ -148,12 +148,13 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 // close the document
                 workbook.Close(false, Type.Missing, Type.Missing);
 
-                // Quit Excel and clean up
+                // clean up
                 excel.Workbooks.Close();
-                excel.Quit();
             }
             finally
             {
+                // Quit Excel here, so it also quits when Open or SaveAs throws
+                excel?.Quit();
                 excel = null;
             }
         }
