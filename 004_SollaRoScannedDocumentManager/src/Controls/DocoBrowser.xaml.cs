@@ -2,10 +2,10 @@
  * Previews an Office file by converting it on a thread-pool thread into an HTML file in the temp
  * folder and then pointing the embedded web browser at it. LoadDocument sends .xlsx and .xlsm files
  * to the Excel converter and every other extension to the Word converter, starting the chosen one with
- * the delegate's BeginInvoke. The completion callback moves back to the UI thread to navigate.
- * _tempFileName is the state these steps share: a converter sets it, ShowDocInBrowser navigates to
- * it, and the Navigated handler raises LoadFinishedHandlerEvent, deletes the file and clears the
- * field.
+ * the delegate's BeginInvoke. The completion callback takes the converted file (or the converter's
+ * error) through EndInvoke and moves back to the UI thread to navigate. _tempFileName is the state
+ * the UI thread keeps: ShowDocInBrowser sets it and navigates to it, and the Navigated handler
+ * raises LoadFinishedHandlerEvent, deletes the file and clears the field.
  */
 #region
 
@@ -27,18 +27,18 @@ namespace SollaRo.ScannedDocumentManager.Controls
     {
         #region Delegates
 
-        private delegate void ConvertDocumentDelegate(string fileName);
+        private delegate string ConvertDocumentDelegate(string fileName);
 
         #endregion
 
-        private delegate void ShowDocInBrowserCallback();
+        private delegate void ShowDocInBrowserCallback(string tempFileName, Exception error);
 
 
         #region Attributes
 
         /// <summary>
-        /// Written on the worker thread by a converter and read on the UI thread; null or empty
-        /// means no converted file is waiting to be shown or deleted.
+        /// Set and read on the UI thread; null or empty means no converted file is waiting to be
+        /// shown or deleted.
         /// </summary>
         private string _tempFileName = null;
 
@@ -80,7 +80,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
             }
         }
 
-        private void ShowDocInBrowser()
+        private void ShowDocInBrowser(string tempFileName, Exception error)
         {
             // Called from the conversion callback on a worker thread. Off the UI thread, the
             // method re-enters itself through Dispatcher.Invoke, which blocks the worker until the
@@ -88,10 +88,27 @@ namespace SollaRo.ScannedDocumentManager.Controls
             if (!GridControls.Dispatcher.CheckAccess())
             {
                 ShowDocInBrowserCallback c = new ShowDocInBrowserCallback(ShowDocInBrowser);
-                Dispatcher.Invoke(c);
+                Dispatcher.Invoke(c, tempFileName, error);
+            }
+            else if (error != null)
+            {
+                // The conversion failed: its message is shown in place of the document, and the
+                // host stops waiting.
+                DocWebBrowser.NavigateToString(System.Net.WebUtility.HtmlEncode(error.Message));
+                LoadFinishedHandlerEvent?.Invoke(this, null);
             }
             else
             {
+                // A converted file still kept here (not yet shown, or left undeleted) makes way
+                // for this later one.
+                try
+                {
+                    if (!String.IsNullOrEmpty(_tempFileName)) File.Delete(_tempFileName);
+                }
+                catch (Exception)
+                {
+                }
+                _tempFileName = tempFileName;
                 DocWebBrowser.Navigate(_tempFileName);
             }
 
@@ -110,18 +127,18 @@ namespace SollaRo.ScannedDocumentManager.Controls
             {
                 var c = new ConvertDocumentDelegate(ConvertDocumentXls);
                 // The conversion runs on a thread-pool thread, and DocumentConversionComplete is
-                // called once it returns or throws.
-                c.BeginInvoke(fileName, DocumentConversionComplete, null);
+                // called once it returns or throws; the delegate goes along for its EndInvoke.
+                c.BeginInvoke(fileName, DocumentConversionComplete, c);
             }
 
             if (ext != ".xlsx" && ext != ".xlsm")
             {
                 var c = new ConvertDocumentDelegate(ConvertDocument);
-                c.BeginInvoke(fileName, DocumentConversionComplete, null);
+                c.BeginInvoke(fileName, DocumentConversionComplete, c);
             }
         }
 
-        private void ConvertDocumentXls(string fileName)
+        private string ConvertDocumentXls(string fileName)
         {
             Excel.ApplicationClass excel = null;
             Excel.Workbook workbook = null;
@@ -136,10 +153,10 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 // open document
                 workbook = excel.Workbooks.Open(missing.ToString());
 
-                // The field is set before the save runs, so the path is already shared while the
-                // HTML file is still being written.
-                _tempFileName = GetTempFile("html");
-                object filePath = _tempFileName;
+                // The path stays with this conversion and is handed back once the HTML file has
+                // been written.
+                var tempFileName = GetTempFile("html");
+                object filePath = tempFileName;
                 object fileFormat = Excel.XlFileFormat.xlHtml;
                 workbook.SaveAs(filePath, fileFormat, Type.Missing, Type.Missing,
                                 Type.Missing, Type.Missing, Excel.XlSaveAsAccessMode.xlNoChange,
@@ -150,6 +167,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
 
                 // clean up
                 excel.Workbooks.Close();
+                return tempFileName;
             }
             finally
             {
@@ -160,7 +178,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
         }
 
         [SuppressMessage("ReSharper", "InconsistentNaming")]
-        private void ConvertDocument(string fileName)
+        private string ConvertDocument(string fileName)
         {
             object oMissing = System.Reflection.Missing.Value;
             object oDocFile = fileName;
@@ -177,12 +195,13 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 // open document
                 Word.Document doc = word.Documents.Open(ref oDocFile, ref oMissing, ref oReadOnly, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
 
-                _tempFileName = GetTempFile("html");
-                object oSaveFileAs = _tempFileName;
+                var tempFileName = GetTempFile("html");
+                object oSaveFileAs = tempFileName;
                 object oFileFormat = Word.WdSaveFormat.wdFormatHTML;
 
                 doc.SaveAs(ref oSaveFileAs, ref oFileFormat, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
                         ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
+                return tempFileName;
             }
             finally
             {
@@ -199,10 +218,21 @@ namespace SollaRo.ScannedDocumentManager.Controls
 
         /// <summary>
         /// Runs on the worker thread, which is why ShowDocInBrowser does its own dispatcher check.
+        /// EndInvoke hands back the converted file, or rethrows the converter's error.
         /// </summary>
         private void DocumentConversionComplete(IAsyncResult result)
         {
-            ShowDocInBrowser();
+            string tempFileName = null;
+            Exception error = null;
+            try
+            {
+                tempFileName = ((ConvertDocumentDelegate)result.AsyncState).EndInvoke(result);
+            }
+            catch (Exception ex)
+            {
+                error = ex;
+            }
+            ShowDocInBrowser(tempFileName, error);
         }
 
     }
