@@ -1051,9 +1051,10 @@ namespace SollaRo.ScannedDocumentManager
 
         /// <summary>
         /// Turns the displayed destination into a URL and opens it with Process.Start, which on
-        /// .NET Framework hands it to the default browser. Without the catch-all folder, any text
-        /// other than "DropOff Library" is treated as a server-relative path and joined to the
-        /// scheme and host of SharePointAddress.
+        /// .NET Framework hands it to the default browser. Any text other than the drop-off
+        /// destination ("Scans DropOff Folder" with the catch-all folder, else "DropOff Library")
+        /// is treated as a server-relative path and joined to the scheme and host of
+        /// SharePointAddress.
         /// </summary>
         public void ButtonOpenTargetLocation_Click(object sender, RoutedEventArgs e)
         {
@@ -1064,6 +1065,10 @@ namespace SollaRo.ScannedDocumentManager
                 if (LabelWillSaveToForReal.Text == "Scans DropOff Folder")
                 {
                     url = AppSettingsF.SharePointAddress + "/Documents/ScansDropOff";
+                }
+                else
+                {
+                    url = baseUrl + LabelWillSaveToForReal.Text;
                 }
             }
             else
@@ -1407,10 +1412,11 @@ namespace SollaRo.ScannedDocumentManager
         /// <summary>
         /// The first task's result is stored in _success and read by the second task, which the
         /// awaits order one after the other. Both tasks run on pool threads, so the upload and
-        /// completion events are raised there.
+        /// completion events are raised there. An error stored by an earlier save is cleared first.
         /// </summary>
         public async Task DoWork()
         {
+            _passTheErrorMessage = null;
             await Task.Run(() => _success = _clientMatch == null ? UploadDropOffLibraryDocument() : UploadDocumentToSharePoint());
             await Task.Run(() => CompleteUploadProcess(_success));
         }
