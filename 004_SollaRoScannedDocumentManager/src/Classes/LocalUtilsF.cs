@@ -542,7 +542,8 @@ namespace SollaRo.ScannedDocumentManager.Classes
 
                                 // An element with empty text, or only spaces and full stops, is
                                 // skipped, because every string contains "".
-                                if (RemoveAscii(childNode.InnerText) != "" && pdfText3.Contains(RemoveAscii(childNode.InnerText).ToLower()))
+                                var customValue = RemoveAscii(childNode.InnerText).ToLower();
+                                if (customValue != "" && pdfText3.Contains(customValue))
                                 {
                                     // For custom fields the reported value is the fixed text
                                     // "Custom Field Value", not the text that matched.
