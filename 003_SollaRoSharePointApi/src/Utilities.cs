@@ -802,10 +802,13 @@ namespace SollaRo.SharePoint.Api
                 }
                 catch
                 {
+                    throw;
                 }
             }
             catch (Exception)
             {
+                // The caller logs a failed check-in.
+                throw;
             }
         }
 

@@ -220,6 +220,8 @@ namespace SollaRo.SharePoint.Api
         {
             string docUrl = ctx.Web.ServerRelativeUrl + "/Documents";
             var docsFolder = GetSharePointFolderByFolderName(ctx, "Documents", "Clients", docUrl, true, allowAmpersands);
+            if (docsFolder == null)
+                throw new Exception("The Clients folder of the Documents library could not be found or created.");
 
             var docFolders = docsFolder.Folders;
             ctx.Load(docFolders);
@@ -643,6 +645,8 @@ namespace SollaRo.SharePoint.Api
             }
             catch (Exception)
             {
+                // A failed check-in reaches the caller, as the file stays checked out.
+                throw;
             }
         }
         #endregion

@@ -252,7 +252,7 @@ namespace SollaRo.SharePoint.Api
             }
             catch (Exception ex)
             {
-                return null;
+                throw;
             }
         }
 
@@ -283,7 +283,7 @@ namespace SollaRo.SharePoint.Api
             }
             catch (Exception ex)
             {
-                return null;
+                throw;
             }
         }
 
@@ -1339,7 +1339,7 @@ namespace SollaRo.SharePoint.Api
 
         public static string RemoveInvalidXml(string text)
         {
-            var newText = Regex.Replace(text, @"[^\w\.@-]", "");
+            var newText = Regex.Replace(text, @"[^\w\.@&-]", "");
 
             newText = newText.Replace("&", " and ");
 

@@ -190,7 +190,7 @@ namespace SollaRo.Tests
             Assert.Equal("Tax", clients[1].GroupsList);
 
             Assert.Equal("Smith Pty Ltd", Utilities2015.GetOnePracticeClient(_ctx, 1).Name);
-            Assert.Null(Utilities2015.GetOnePracticeClient(_ctx, 99));
+            Assert.ThrowsAny<Exception>(() => Utilities2015.GetOnePracticeClient(_ctx, 99));
         }
 
         [Fact]
