@@ -56,6 +56,10 @@ namespace SollaRo.ScannedDocumentManager.Classes
         {
             var prop = DependencyPropertyDescriptor.FromProperty(TextProperty, typeof(AutoFilteredComboBox));
             prop.AddValueChanged(this, OnTextChanged);
+            // A descriptor holds each control it notifies, so the handler is removed while the
+            // control is unloaded and added again when it loads.
+            Loaded += (s, e) => { prop.RemoveValueChanged(this, OnTextChanged); prop.AddValueChanged(this, OnTextChanged); };
+            Unloaded += (s, e) => prop.RemoveValueChanged(this, OnTextChanged);
             RegisterIsCaseSensitiveChangeNotification();
         }
 
@@ -85,6 +89,8 @@ namespace SollaRo.ScannedDocumentManager.Classes
         {
             var propertyDescriptor = DependencyPropertyDescriptor.FromProperty(IsCaseSensitiveProperty, typeof(AutoFilteredComboBox));
             propertyDescriptor.AddValueChanged(this, OnIsCaseSensitiveChanged);
+            Loaded += (s, e) => { propertyDescriptor.RemoveValueChanged(this, OnIsCaseSensitiveChanged); propertyDescriptor.AddValueChanged(this, OnIsCaseSensitiveChanged); };
+            Unloaded += (s, e) => propertyDescriptor.RemoveValueChanged(this, OnIsCaseSensitiveChanged);
         }
 
         [Description("The way the combo box behaves when it receives focus")]
