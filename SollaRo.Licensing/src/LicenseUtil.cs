@@ -247,7 +247,7 @@ namespace SollaRo.Licensing
         public List<string> GetAppLicencesByApp(string appName)
         {
 
-            List<string> _stakeholders = new List<string>();
+            List<string> licensedHosts = new List<string>();
 
             CloudStorageAccount account = CloudStorageAccount.Parse(SFWARE_CONN);
             if (account != null)
@@ -260,17 +260,15 @@ namespace SollaRo.Licensing
                 // returned sorted alphabetically.
                 foreach (LicenceEntity entity in table.ExecuteQuery(query))
                 {
-                    _stakeholders.Add(entity.RowKey);
+                    licensedHosts.Add(entity.RowKey);
                 }
             }
-            List<string> _stakeholders1 = _stakeholders.OrderBy(x => x).ToList();
-            return _stakeholders1;
+            return licensedHosts.OrderBy(x => x).ToList();
         }
 
         public List<string> GetAppUniqueUsers(string appName, string clientName)
         {
-            AppUsage app = new AppUsage { AppName = appName};
-            List<string> _users = new List<string>();
+            List<string> users = new List<string>();
 
             CloudStorageAccount account = CloudStorageAccount.Parse(SFWAREUSAGE_CONN);            
             if (account != null)
@@ -280,7 +278,7 @@ namespace SollaRo.Licensing
 
                 // The app name is matched against RowKey, not PartitionKey, so the whole table is
                 // scanned with a filter rather than a single partition read.
-                string partitionKeyFilter = TableQuery.GenerateFilterCondition("RowKey", "eq", appName);
+                string appFilter = TableQuery.GenerateFilterCondition("RowKey", "eq", appName);
                 TableQuery<AppUsageTracking> query;
 
                 // "All clients" is a sentinel from the caller meaning no tenant filter; any other
@@ -288,12 +286,12 @@ namespace SollaRo.Licensing
                 if (clientName != "All clients")
                 {
                     string domainKeyFilter = TableQuery.GenerateFilterCondition("TenantDomain", "eq", clientName);
-                    string combinedFilter = TableQuery.CombineFilters(partitionKeyFilter, TableOperators.And, domainKeyFilter);
+                    string combinedFilter = TableQuery.CombineFilters(appFilter, TableOperators.And, domainKeyFilter);
                     query = new TableQuery<AppUsageTracking>().Where(combinedFilter);
                 }
                 else
                 {
-                    query = new TableQuery<AppUsageTracking>().Where(partitionKeyFilter);
+                    query = new TableQuery<AppUsageTracking>().Where(appFilter);
                 }                
 
                 TableContinuationToken token = null;
@@ -313,15 +311,14 @@ namespace SollaRo.Licensing
                     // Users are matched exactly as stored, so the same person logged with
                     // different letter case counts twice here, unlike the per-month report which
                     // lowercases User before use.
-                    if (!_users.Contains(entity.User))
+                    if (!users.Contains(entity.User))
                     {
-                        _users.Add(entity.User);
+                        users.Add(entity.User);
                     }
                 }                
             }
             
-            List<string> users = _users.OrderBy(x => x).ToList();
-            return users;
+            return users.OrderBy(x => x).ToList();
         }
 
         public AppUsage GetAppUniqueUsersPerMonth(string appName, string clientName)
@@ -334,7 +331,7 @@ namespace SollaRo.Licensing
                 CloudTableClient client = account.CreateCloudTableClient();
                 CloudTable table = client.GetTableReference("AppUsageTracking");
 
-                string partitionKeyFilter = "";
+                string appFilter = "";
 
                 TableQuery<AppUsageTracking> query;
 
@@ -342,17 +339,17 @@ namespace SollaRo.Licensing
                 // filter, and both together query the whole table with no filter.
                 if (appName != "All apps")
                 {
-                    partitionKeyFilter = TableQuery.GenerateFilterCondition("RowKey", "eq", appName);
+                    appFilter = TableQuery.GenerateFilterCondition("RowKey", "eq", appName);
 
                     if (clientName != "All clients")
                     {
                         string domainKeyFilter = TableQuery.GenerateFilterCondition("TenantDomain", "eq", clientName);
-                        string combinedFilter = TableQuery.CombineFilters(partitionKeyFilter, TableOperators.And, domainKeyFilter);
+                        string combinedFilter = TableQuery.CombineFilters(appFilter, TableOperators.And, domainKeyFilter);
                         query = new TableQuery<AppUsageTracking>().Where(combinedFilter);
                     }
                     else
                     {
-                        query = new TableQuery<AppUsageTracking>().Where(partitionKeyFilter);
+                        query = new TableQuery<AppUsageTracking>().Where(appFilter);
                     }
 
                 }
