@@ -165,8 +165,8 @@ namespace SollaRo.CommonServicesReference
                     using (var customFldService = new CustomFldSvc.CustomFieldDefinitionClient())
                     {
                         if (clearCache) customFldService.ClearCacheOfType();
-                        var customerArray = customFldService.GetAllCustomFieldDefinitions(accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var customFieldArray = customFldService.GetAllCustomFieldDefinitions(accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in customFieldArray)
                         {
                             var customFld = GetGenericCustomField(x);
                             customFields.Add(customFld);
@@ -178,8 +178,8 @@ namespace SollaRo.CommonServicesReference
                     using (var customFldService = new CustomFldSvcNz.CustomFieldDefinitionClient())
                     {
                         if (clearCache) customFldService.ClearCacheOfType();
-                        var customerArray = customFldService.GetAllCustomFieldDefinitions(accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var customFieldArray = customFldService.GetAllCustomFieldDefinitions(accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in customFieldArray)
                         {
                             var customFld = GetGenericCustomField(x);
                             customFields.Add(customFld);
@@ -200,8 +200,8 @@ namespace SollaRo.CommonServicesReference
                     using (var customFldService = new CustomFldSvc.CustomFieldDefinitionClient())
                     {
                         if (clearCache) customFldService.ClearCacheOfType();
-                        var customerArray = customFldService.GetClientCustomFields(clientId, accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var customFieldArray = customFldService.GetClientCustomFields(clientId, accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in customFieldArray)
                         {
                             var customFld = GetGenericCustomField(x);
                             customFields.Add(customFld);
@@ -213,8 +213,8 @@ namespace SollaRo.CommonServicesReference
                     using (var customFldService = new CustomFldSvcNz.CustomFieldDefinitionClient())
                     {
                         if (clearCache) customFldService.ClearCacheOfType();
-                        var customerArray = customFldService.GetClientCustomFields(clientId, accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var customFieldArray = customFldService.GetClientCustomFields(clientId, accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in customFieldArray)
                         {
                             var customFld = GetGenericCustomField(x);
                             customFields.Add(customFld);
@@ -234,8 +234,8 @@ namespace SollaRo.CommonServicesReference
                     using (var customFldService = new CustomFldSvc.CustomFieldDefinitionClient())
                     {
                         if (clearCache) customFldService.ClearCacheOfType();
-                        var customerArray = customFldService.GetJobCostCustomFields(jobId, accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var customFieldArray = customFldService.GetJobCostCustomFields(jobId, accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in customFieldArray)
                         {
                             var customFld = GetGenericCustomField(x);
                             customFields.Add(customFld);
@@ -247,8 +247,8 @@ namespace SollaRo.CommonServicesReference
                     using (var customFldService = new CustomFldSvcNz.CustomFieldDefinitionClient())
                     {
                         if (clearCache) customFldService.ClearCacheOfType();
-                        var customerArray = customFldService.GetJobCostCustomFields(jobId, accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var customFieldArray = customFldService.GetJobCostCustomFields(jobId, accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in customFieldArray)
                         {
                             var customFld = GetGenericCustomField(x);
                             customFields.Add(customFld);
@@ -269,8 +269,8 @@ namespace SollaRo.CommonServicesReference
                     using (var clientService = new ClientSvc.ClientClient())
                     {
                         if (clearCache) clientService.ClearCacheOfType();
-                        var customerArray = clientService.GetAllContactsByClient(clientId, accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var contactArray = clientService.GetAllContactsByClient(clientId, accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in contactArray)
                         {
                             var contact = GetGenericContact(x);
                             contacts.Add(contact);
@@ -282,8 +282,8 @@ namespace SollaRo.CommonServicesReference
                     using (var clientService = new ClientSvcNz.ClientClient())
                     {
                         if (clearCache) clientService.ClearCacheOfType();
-                        var customerArray = clientService.GetAllContactsByClient(clientId, accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var contactArray = clientService.GetAllContactsByClient(clientId, accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in contactArray)
                         {
                             var contact = GetGenericContact(x);
                             contacts.Add(contact);
@@ -430,8 +430,8 @@ namespace SollaRo.CommonServicesReference
                 var val = prop.GetValue(obj, null);
                 if (val != null)
                 {
-                    var am = GetGenericClient(val);
-                    return am.Name;
+                    var manager = GetGenericClient(val);
+                    return manager.Name;
                 }
                 return string.Empty;
             }
@@ -441,8 +441,8 @@ namespace SollaRo.CommonServicesReference
                 var val = prop.GetValue(obj, null);
                 if (val != null)
                 {
-                    var am = GetGenericClient(val);
-                    return am.ID;
+                    var manager = GetGenericClient(val);
+                    return manager.ID;
                 }
                 return string.Empty;
             }
@@ -485,9 +485,9 @@ namespace SollaRo.CommonServicesReference
                             var client = property.GetValue(wJob, null);
                             if (client != null)
                             {
-                                var x = GetGenericClient(client);
-                                job.ClientName = x.Name;
-                                job.ClientID = x.ID;
+                                var jobClient = GetGenericClient(client);
+                                job.ClientName = jobClient.Name;
+                                job.ClientID = jobClient.ID;
                             }
                             break;
                         case "StartDate": job.StartDate = GetPropertyValue(wJob, property); break;
@@ -545,8 +545,8 @@ namespace SollaRo.CommonServicesReference
                         case "DateOfBirth":
                             client.DateOfBirth = GetPropertyValue(wClient, property);
                             DateTime dtDOB;
-                            var xxx = DateTime.TryParse(client.DateOfBirth, out dtDOB);
-                            if (xxx)
+                            var dateParsed = DateTime.TryParse(client.DateOfBirth, out dtDOB);
+                            if (dateParsed)
                             {
                                 client.DateOfBirth = dtDOB.ToString("dd/MM/yyyy");
                             }
@@ -611,7 +611,7 @@ namespace SollaRo.CommonServicesReference
 
             private CommonClasses.Staff GetGenericStaff(dynamic wStaff)
             {
-                var stauff = new CommonClasses.Staff();
+                var staff = new CommonClasses.Staff();
                 Type objType = wStaff.GetType();
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
@@ -619,16 +619,16 @@ namespace SollaRo.CommonServicesReference
                     var propName = property.Name;
                     switch (propName)
                     {
-                        case "ID": stauff.ID = GetPropertyValue(wStaff, property); break;
-                        case "Name": stauff.Name = GetPropertyValue(wStaff, property); break;
-                        case "Email": stauff.Email = GetPropertyValue(wStaff, property); break;
-                        case "Address": stauff.Address = GetPropertyValue(wStaff, property); break;
-                        case "Phone": stauff.Phone = GetPropertyValue(wStaff, property); break;
-                        case "Mobile": stauff.Mobile = GetPropertyValue(wStaff, property); break;
-                        case "PayrollCode": stauff.PayrollCode = GetPropertyValue(wStaff, property); break;
+                        case "ID": staff.ID = GetPropertyValue(wStaff, property); break;
+                        case "Name": staff.Name = GetPropertyValue(wStaff, property); break;
+                        case "Email": staff.Email = GetPropertyValue(wStaff, property); break;
+                        case "Address": staff.Address = GetPropertyValue(wStaff, property); break;
+                        case "Phone": staff.Phone = GetPropertyValue(wStaff, property); break;
+                        case "Mobile": staff.Mobile = GetPropertyValue(wStaff, property); break;
+                        case "PayrollCode": staff.PayrollCode = GetPropertyValue(wStaff, property); break;
                     }
                 }
-                return stauff;
+                return staff;
             }
 
             private CommonClasses.Group GetGenericGroup(dynamic wGroup)
@@ -674,8 +674,8 @@ namespace SollaRo.CommonServicesReference
                         case "DateOfBirth":
                             client.DateOfBirth = GetPropertyValueStatic(wClient, property);
                             DateTime dtDOB;
-                            var xxx = DateTime.TryParse(client.DateOfBirth, out dtDOB);
-                            if (xxx)
+                            var dateParsed = DateTime.TryParse(client.DateOfBirth, out dtDOB);
+                            if (dateParsed)
                             {
                                 client.DateOfBirth = dtDOB.ToString("dd/MM/yyyy");
                             }
@@ -751,8 +751,8 @@ namespace SollaRo.CommonServicesReference
                 var val = prop.GetValue(obj, null);
                 if (val != null)
                 {
-                    var am = GetGenericClientStatic(val);
-                    return am.Name;
+                    var manager = GetGenericClientStatic(val);
+                    return manager.Name;
                 }
                 return string.Empty;
             }
@@ -762,8 +762,8 @@ namespace SollaRo.CommonServicesReference
                 var val = prop.GetValue(obj, null);
                 if (val != null)
                 {
-                    var am = GetGenericClientStatic(val);
-                    return am.ID;
+                    var manager = GetGenericClientStatic(val);
+                    return manager.ID;
                 }
                 return string.Empty;
             }
