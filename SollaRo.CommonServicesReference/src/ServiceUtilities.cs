@@ -75,8 +75,7 @@ namespace SollaRo.CommonServicesReference
                         var customerArray = clientService.GetAllClients(accountKey, true, allowAmpersands).OrderBy(x => x.Name).ToList();
                         foreach (var x in customerArray)
                         {
-                            var client = GetGenericClient(x);
-                            clients.Add(client);
+                            clients.Add(GetGenericClient(x));
                         }
                     }
                 }
@@ -88,8 +87,7 @@ namespace SollaRo.CommonServicesReference
                         var customerArray = clientService.GetAllClients(accountKey, true, allowAmpersands).OrderBy(x => x.Name).ToList();
                         foreach (var x in customerArray)
                         {
-                            var client = GetGenericClient(x);
-                            clients.Add(client);
+                            clients.Add(GetGenericClient(x));
                         }
                     }
                 }
@@ -134,8 +132,7 @@ namespace SollaRo.CommonServicesReference
                         var jobArray = jobService.GetCurrentJobs(accountKey, true).OrderBy(x => x.Name).ToList();
                         foreach (var x in jobArray)
                         {
-                            var job = GetGenericJob(x);
-                            jobs.Add(job);
+                            jobs.Add(GetGenericJob(x));
                         }
                     }
                 }
@@ -147,8 +144,7 @@ namespace SollaRo.CommonServicesReference
                         var jobArray = jobService.GetCurrentJobs(accountKey, true).OrderBy(x => x.Name).ToList();
                         foreach (var x in jobArray)
                         {
-                            var job = GetGenericJob(x);
-                            jobs.Add(job);
+                            jobs.Add(GetGenericJob(x));
                         }
                     }
                 }
@@ -168,8 +164,7 @@ namespace SollaRo.CommonServicesReference
                         var customFieldArray = customFldService.GetAllCustomFieldDefinitions(accountKey).OrderBy(x => x.Name).ToList();
                         foreach (var x in customFieldArray)
                         {
-                            var customFld = GetGenericCustomField(x);
-                            customFields.Add(customFld);
+                            customFields.Add(GetGenericCustomField(x));
                         }
                     }
                 }
@@ -181,8 +176,7 @@ namespace SollaRo.CommonServicesReference
                         var customFieldArray = customFldService.GetAllCustomFieldDefinitions(accountKey).OrderBy(x => x.Name).ToList();
                         foreach (var x in customFieldArray)
                         {
-                            var customFld = GetGenericCustomField(x);
-                            customFields.Add(customFld);
+                            customFields.Add(GetGenericCustomField(x));
                         }
                     }
                 }
@@ -203,8 +197,7 @@ namespace SollaRo.CommonServicesReference
                         var customFieldArray = customFldService.GetClientCustomFields(clientId, accountKey).OrderBy(x => x.Name).ToList();
                         foreach (var x in customFieldArray)
                         {
-                            var customFld = GetGenericCustomField(x);
-                            customFields.Add(customFld);
+                            customFields.Add(GetGenericCustomField(x));
                         }
                     }
                 }
@@ -216,8 +209,7 @@ namespace SollaRo.CommonServicesReference
                         var customFieldArray = customFldService.GetClientCustomFields(clientId, accountKey).OrderBy(x => x.Name).ToList();
                         foreach (var x in customFieldArray)
                         {
-                            var customFld = GetGenericCustomField(x);
-                            customFields.Add(customFld);
+                            customFields.Add(GetGenericCustomField(x));
                         }
                     }
                 }
@@ -237,8 +229,7 @@ namespace SollaRo.CommonServicesReference
                         var customFieldArray = customFldService.GetJobCostCustomFields(jobId, accountKey).OrderBy(x => x.Name).ToList();
                         foreach (var x in customFieldArray)
                         {
-                            var customFld = GetGenericCustomField(x);
-                            customFields.Add(customFld);
+                            customFields.Add(GetGenericCustomField(x));
                         }
                     }
                 }
@@ -250,8 +241,7 @@ namespace SollaRo.CommonServicesReference
                         var customFieldArray = customFldService.GetJobCostCustomFields(jobId, accountKey).OrderBy(x => x.Name).ToList();
                         foreach (var x in customFieldArray)
                         {
-                            var customFld = GetGenericCustomField(x);
-                            customFields.Add(customFld);
+                            customFields.Add(GetGenericCustomField(x));
                         }
                     }
                 }
@@ -272,8 +262,7 @@ namespace SollaRo.CommonServicesReference
                         var contactArray = clientService.GetAllContactsByClient(clientId, accountKey).OrderBy(x => x.Name).ToList();
                         foreach (var x in contactArray)
                         {
-                            var contact = GetGenericContact(x);
-                            contacts.Add(contact);
+                            contacts.Add(GetGenericContact(x));
                         }
                     }
                 }
@@ -285,8 +274,7 @@ namespace SollaRo.CommonServicesReference
                         var contactArray = clientService.GetAllContactsByClient(clientId, accountKey).OrderBy(x => x.Name).ToList();
                         foreach (var x in contactArray)
                         {
-                            var contact = GetGenericContact(x);
-                            contacts.Add(contact);
+                            contacts.Add(GetGenericContact(x));
                         }
                     }
                 }
@@ -381,8 +369,7 @@ namespace SollaRo.CommonServicesReference
                         var staffArray = staffService.GetAllStaff(accountKey).OrderBy(x => x.Name).ToList();
                         foreach (var x in staffArray)
                         {
-                            var staffItem = GetGenericStaff(x);
-                            staff.Add(staffItem);
+                            staff.Add(GetGenericStaff(x));
                         }
                     }
                 }
@@ -454,8 +441,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": customFld.ID = GetPropertyValue(wFld, property); break;
                         case "Name": customFld.Name = GetPropertyValue(wFld, property); break;
@@ -476,8 +462,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": job.ID = GetPropertyValue(wJob, property); break;
                         case "Name": job.Name = GetPropertyValue(wJob, property); break;
@@ -505,8 +490,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": contact.ID = GetPropertyValue(wContact, property); break;
                         case "Name": contact.Name = GetPropertyValue(wContact, property); break;
@@ -526,8 +510,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": client.ID = GetPropertyValue(wClient, property); break;
                         case "Name":
@@ -616,8 +599,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": staff.ID = GetPropertyValue(wStaff, property); break;
                         case "Name": staff.Name = GetPropertyValue(wStaff, property); break;
@@ -638,8 +620,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": grp.ID = GetPropertyValue(wGroup, property); break;
                         case "Name": grp.Name = GetPropertyValue(wGroup, property); break;
@@ -655,8 +636,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": client.ID = GetPropertyValueStatic(wClient, property); break;
                         case "Name":
@@ -791,8 +771,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": grp.ID = GetPropertyValueStatic(wGroup, property); break;
                         case "Name": grp.Name = GetPropertyValueStatic(wGroup, property); break;
