@@ -171,7 +171,7 @@ namespace SollaRo.CommonServicesReference
 
         public List<string> GetTemplateFieldsForPopulatingClientsList()
         {
-            List<string> result = new List<string>
+            return new List<string>
                 {
                     "«ClientName»",
                     "«ClientFirstName»",
@@ -211,13 +211,11 @@ namespace SollaRo.CommonServicesReference
                     "«ClientBankName»"
 
                 };
-
-            return result;
         }
 
         public List<string> GetTemplateFieldsForPopulatingJobsList()
         {
-            List<string> result = new List<string>
+            return new List<string>
                 {
                     "«JobNumber»",
                     "«JobName»",
@@ -228,8 +226,6 @@ namespace SollaRo.CommonServicesReference
                     "«JobState»",
                     "«JobClientName»"
                 };
-
-            return result;
         }
 
         public List<string> GetTemplateFieldsForPopulatingCustomList(List<CustomFieldDefinition> customFields)
