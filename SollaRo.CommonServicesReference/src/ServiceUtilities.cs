@@ -75,8 +75,7 @@ namespace SollaRo.CommonServicesReference
                         var customerArray = clientService.GetAllClients(accountKey, true, allowAmpersands).OrderBy(x => x.Name).ToList();
                         foreach (var x in customerArray)
                         {
-                            var client = GetGenericClient(x);
-                            clients.Add(client);
+                            clients.Add(GetGenericClient(x));
                         }
                     }
                 }
@@ -88,8 +87,7 @@ namespace SollaRo.CommonServicesReference
                         var customerArray = clientService.GetAllClients(accountKey, true, allowAmpersands).OrderBy(x => x.Name).ToList();
                         foreach (var x in customerArray)
                         {
-                            var client = GetGenericClient(x);
-                            clients.Add(client);
+                            clients.Add(GetGenericClient(x));
                         }
                     }
                 }
@@ -134,8 +132,7 @@ namespace SollaRo.CommonServicesReference
                         var jobArray = jobService.GetCurrentJobs(accountKey, true).OrderBy(x => x.Name).ToList();
                         foreach (var x in jobArray)
                         {
-                            var job = GetGenericJob(x);
-                            jobs.Add(job);
+                            jobs.Add(GetGenericJob(x));
                         }
                     }
                 }
@@ -147,8 +144,7 @@ namespace SollaRo.CommonServicesReference
                         var jobArray = jobService.GetCurrentJobs(accountKey, true).OrderBy(x => x.Name).ToList();
                         foreach (var x in jobArray)
                         {
-                            var job = GetGenericJob(x);
-                            jobs.Add(job);
+                            jobs.Add(GetGenericJob(x));
                         }
                     }
                 }
@@ -165,11 +161,10 @@ namespace SollaRo.CommonServicesReference
                     using (var customFldService = new CustomFldSvc.CustomFieldDefinitionClient())
                     {
                         if (clearCache) customFldService.ClearCacheOfType();
-                        var customerArray = customFldService.GetAllCustomFieldDefinitions(accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var customFieldArray = customFldService.GetAllCustomFieldDefinitions(accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in customFieldArray)
                         {
-                            var customFld = GetGenericCustomField(x);
-                            customFields.Add(customFld);
+                            customFields.Add(GetGenericCustomField(x));
                         }
                     }
                 }
@@ -178,11 +173,10 @@ namespace SollaRo.CommonServicesReference
                     using (var customFldService = new CustomFldSvcNz.CustomFieldDefinitionClient())
                     {
                         if (clearCache) customFldService.ClearCacheOfType();
-                        var customerArray = customFldService.GetAllCustomFieldDefinitions(accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var customFieldArray = customFldService.GetAllCustomFieldDefinitions(accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in customFieldArray)
                         {
-                            var customFld = GetGenericCustomField(x);
-                            customFields.Add(customFld);
+                            customFields.Add(GetGenericCustomField(x));
                         }
                     }
                 }
@@ -200,11 +194,10 @@ namespace SollaRo.CommonServicesReference
                     using (var customFldService = new CustomFldSvc.CustomFieldDefinitionClient())
                     {
                         if (clearCache) customFldService.ClearCacheOfType();
-                        var customerArray = customFldService.GetClientCustomFields(clientId, accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var customFieldArray = customFldService.GetClientCustomFields(clientId, accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in customFieldArray)
                         {
-                            var customFld = GetGenericCustomField(x);
-                            customFields.Add(customFld);
+                            customFields.Add(GetGenericCustomField(x));
                         }
                     }
                 }
@@ -213,11 +206,10 @@ namespace SollaRo.CommonServicesReference
                     using (var customFldService = new CustomFldSvcNz.CustomFieldDefinitionClient())
                     {
                         if (clearCache) customFldService.ClearCacheOfType();
-                        var customerArray = customFldService.GetClientCustomFields(clientId, accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var customFieldArray = customFldService.GetClientCustomFields(clientId, accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in customFieldArray)
                         {
-                            var customFld = GetGenericCustomField(x);
-                            customFields.Add(customFld);
+                            customFields.Add(GetGenericCustomField(x));
                         }
                     }
                 }
@@ -234,11 +226,10 @@ namespace SollaRo.CommonServicesReference
                     using (var customFldService = new CustomFldSvc.CustomFieldDefinitionClient())
                     {
                         if (clearCache) customFldService.ClearCacheOfType();
-                        var customerArray = customFldService.GetJobCostCustomFields(jobId, accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var customFieldArray = customFldService.GetJobCostCustomFields(jobId, accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in customFieldArray)
                         {
-                            var customFld = GetGenericCustomField(x);
-                            customFields.Add(customFld);
+                            customFields.Add(GetGenericCustomField(x));
                         }
                     }
                 }
@@ -247,11 +238,10 @@ namespace SollaRo.CommonServicesReference
                     using (var customFldService = new CustomFldSvcNz.CustomFieldDefinitionClient())
                     {
                         if (clearCache) customFldService.ClearCacheOfType();
-                        var customerArray = customFldService.GetJobCostCustomFields(jobId, accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var customFieldArray = customFldService.GetJobCostCustomFields(jobId, accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in customFieldArray)
                         {
-                            var customFld = GetGenericCustomField(x);
-                            customFields.Add(customFld);
+                            customFields.Add(GetGenericCustomField(x));
                         }
                     }
                 }
@@ -269,11 +259,10 @@ namespace SollaRo.CommonServicesReference
                     using (var clientService = new ClientSvc.ClientClient())
                     {
                         if (clearCache) clientService.ClearCacheOfType();
-                        var customerArray = clientService.GetAllContactsByClient(clientId, accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var contactArray = clientService.GetAllContactsByClient(clientId, accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in contactArray)
                         {
-                            var contact = GetGenericContact(x);
-                            contacts.Add(contact);
+                            contacts.Add(GetGenericContact(x));
                         }
                     }
                 }
@@ -282,11 +271,10 @@ namespace SollaRo.CommonServicesReference
                     using (var clientService = new ClientSvcNz.ClientClient())
                     {
                         if (clearCache) clientService.ClearCacheOfType();
-                        var customerArray = clientService.GetAllContactsByClient(clientId, accountKey).OrderBy(x => x.Name).ToList();
-                        foreach (var x in customerArray)
+                        var contactArray = clientService.GetAllContactsByClient(clientId, accountKey).OrderBy(x => x.Name).ToList();
+                        foreach (var x in contactArray)
                         {
-                            var contact = GetGenericContact(x);
-                            contacts.Add(contact);
+                            contacts.Add(GetGenericContact(x));
                         }
                     }
                 }
@@ -381,8 +369,7 @@ namespace SollaRo.CommonServicesReference
                         var staffArray = staffService.GetAllStaff(accountKey).OrderBy(x => x.Name).ToList();
                         foreach (var x in staffArray)
                         {
-                            var staffItem = GetGenericStaff(x);
-                            staff.Add(staffItem);
+                            staff.Add(GetGenericStaff(x));
                         }
                     }
                 }
@@ -430,8 +417,8 @@ namespace SollaRo.CommonServicesReference
                 var val = prop.GetValue(obj, null);
                 if (val != null)
                 {
-                    var am = GetGenericClient(val);
-                    return am.Name;
+                    var manager = GetGenericClient(val);
+                    return manager.Name;
                 }
                 return string.Empty;
             }
@@ -441,8 +428,8 @@ namespace SollaRo.CommonServicesReference
                 var val = prop.GetValue(obj, null);
                 if (val != null)
                 {
-                    var am = GetGenericClient(val);
-                    return am.ID;
+                    var manager = GetGenericClient(val);
+                    return manager.ID;
                 }
                 return string.Empty;
             }
@@ -454,8 +441,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": customFld.ID = GetPropertyValue(wFld, property); break;
                         case "Name": customFld.Name = GetPropertyValue(wFld, property); break;
@@ -476,8 +462,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": job.ID = GetPropertyValue(wJob, property); break;
                         case "Name": job.Name = GetPropertyValue(wJob, property); break;
@@ -485,9 +470,9 @@ namespace SollaRo.CommonServicesReference
                             var client = property.GetValue(wJob, null);
                             if (client != null)
                             {
-                                var x = GetGenericClient(client);
-                                job.ClientName = x.Name;
-                                job.ClientID = x.ID;
+                                var jobClient = GetGenericClient(client);
+                                job.ClientName = jobClient.Name;
+                                job.ClientID = jobClient.ID;
                             }
                             break;
                         case "StartDate": job.StartDate = GetPropertyValue(wJob, property); break;
@@ -505,8 +490,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": contact.ID = GetPropertyValue(wContact, property); break;
                         case "Name": contact.Name = GetPropertyValue(wContact, property); break;
@@ -526,8 +510,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": client.ID = GetPropertyValue(wClient, property); break;
                         case "Name":
@@ -545,8 +528,8 @@ namespace SollaRo.CommonServicesReference
                         case "DateOfBirth":
                             client.DateOfBirth = GetPropertyValue(wClient, property);
                             DateTime dtDOB;
-                            var xxx = DateTime.TryParse(client.DateOfBirth, out dtDOB);
-                            if (xxx)
+                            var dateParsed = DateTime.TryParse(client.DateOfBirth, out dtDOB);
+                            if (dateParsed)
                             {
                                 client.DateOfBirth = dtDOB.ToString("dd/MM/yyyy");
                             }
@@ -611,24 +594,23 @@ namespace SollaRo.CommonServicesReference
 
             private CommonClasses.Staff GetGenericStaff(dynamic wStaff)
             {
-                var stauff = new CommonClasses.Staff();
+                var staff = new CommonClasses.Staff();
                 Type objType = wStaff.GetType();
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
-                        case "ID": stauff.ID = GetPropertyValue(wStaff, property); break;
-                        case "Name": stauff.Name = GetPropertyValue(wStaff, property); break;
-                        case "Email": stauff.Email = GetPropertyValue(wStaff, property); break;
-                        case "Address": stauff.Address = GetPropertyValue(wStaff, property); break;
-                        case "Phone": stauff.Phone = GetPropertyValue(wStaff, property); break;
-                        case "Mobile": stauff.Mobile = GetPropertyValue(wStaff, property); break;
-                        case "PayrollCode": stauff.PayrollCode = GetPropertyValue(wStaff, property); break;
+                        case "ID": staff.ID = GetPropertyValue(wStaff, property); break;
+                        case "Name": staff.Name = GetPropertyValue(wStaff, property); break;
+                        case "Email": staff.Email = GetPropertyValue(wStaff, property); break;
+                        case "Address": staff.Address = GetPropertyValue(wStaff, property); break;
+                        case "Phone": staff.Phone = GetPropertyValue(wStaff, property); break;
+                        case "Mobile": staff.Mobile = GetPropertyValue(wStaff, property); break;
+                        case "PayrollCode": staff.PayrollCode = GetPropertyValue(wStaff, property); break;
                     }
                 }
-                return stauff;
+                return staff;
             }
 
             private CommonClasses.Group GetGenericGroup(dynamic wGroup)
@@ -638,8 +620,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": grp.ID = GetPropertyValue(wGroup, property); break;
                         case "Name": grp.Name = GetPropertyValue(wGroup, property); break;
@@ -655,8 +636,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": client.ID = GetPropertyValueStatic(wClient, property); break;
                         case "Name":
@@ -674,8 +654,8 @@ namespace SollaRo.CommonServicesReference
                         case "DateOfBirth":
                             client.DateOfBirth = GetPropertyValueStatic(wClient, property);
                             DateTime dtDOB;
-                            var xxx = DateTime.TryParse(client.DateOfBirth, out dtDOB);
-                            if (xxx)
+                            var dateParsed = DateTime.TryParse(client.DateOfBirth, out dtDOB);
+                            if (dateParsed)
                             {
                                 client.DateOfBirth = dtDOB.ToString("dd/MM/yyyy");
                             }
@@ -751,8 +731,8 @@ namespace SollaRo.CommonServicesReference
                 var val = prop.GetValue(obj, null);
                 if (val != null)
                 {
-                    var am = GetGenericClientStatic(val);
-                    return am.Name;
+                    var manager = GetGenericClientStatic(val);
+                    return manager.Name;
                 }
                 return string.Empty;
             }
@@ -762,8 +742,8 @@ namespace SollaRo.CommonServicesReference
                 var val = prop.GetValue(obj, null);
                 if (val != null)
                 {
-                    var am = GetGenericClientStatic(val);
-                    return am.ID;
+                    var manager = GetGenericClientStatic(val);
+                    return manager.ID;
                 }
                 return string.Empty;
             }
@@ -791,8 +771,7 @@ namespace SollaRo.CommonServicesReference
                 IList<PropertyInfo> props = new List<PropertyInfo>(objType.GetProperties());
                 foreach (var property in props)
                 {
-                    var propName = property.Name;
-                    switch (propName)
+                    switch (property.Name)
                     {
                         case "ID": grp.ID = GetPropertyValueStatic(wGroup, property); break;
                         case "Name": grp.Name = GetPropertyValueStatic(wGroup, property); break;
