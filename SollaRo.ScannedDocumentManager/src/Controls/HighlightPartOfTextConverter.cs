@@ -21,39 +21,39 @@ namespace SollaRo.ScannedDocumentManager.Controls
             // A non-string query, including a client whose Query was never set, produces no
             // content for that item.
             if (!(values[0] is string dataToFormat)) return null;
-            string cc = "";
-            string cn = "";
-            string g = "";
-            Client cm = (values[1] as Client);
-            if (cm != null)
+            string clientCode = "";
+            string clientName = "";
+            string groups = "";
+            Client client = (values[1] as Client);
+            if (client != null)
             {
-                cc = cm.Title;
-                if (string.IsNullOrEmpty(cm.Title)) {
-                    cc = cm.ID;
+                clientCode = client.Title;
+                if (string.IsNullOrEmpty(client.Title)) {
+                    clientCode = client.ID;
                 }
-                cn = cm.Name; 
-                g = cm.GroupsList;
+                clientName = client.Name; 
+                groups = client.GroupsList;
             }
              
             // For highlighting partial text,
             var textBlock = new TextBlock();
-            string tooltip = "Client code: " + cc + Environment.NewLine + "Name: "+cn;
-            if (g != "")
+            string tooltip = "Client code: " + clientCode + Environment.NewLine + "Name: "+clientName;
+            if (groups != "")
             {
-                tooltip = tooltip + Environment.NewLine + "Group: " + g;
+                tooltip = tooltip + Environment.NewLine + "Group: " + groups;
             }
             textBlock.ToolTip = tooltip;
 
             // highlight search term
-            int indx = cn.ToLower().IndexOf(dataToFormat.ToLower(), StringComparison.Ordinal);
+            int indx = clientName.ToLower().IndexOf(dataToFormat.ToLower(), StringComparison.Ordinal);
             // A name that does not contain the query leaves the TextBlock without inlines, so only
             // the group branch below can give it visible text. Example: name "Acme Trading" and
             // query "trad" give index 5, split into "Acme ", an underlined "Trad" and "ing".
             if (indx >= 0)
             {
-                string firstPart = cn.Substring(0, indx);
-                string searchTerm = cn.Substring(indx, dataToFormat.Length);
-                string lastPart = cn.Substring(indx + dataToFormat.Length);
+                string firstPart = clientName.Substring(0, indx);
+                string searchTerm = clientName.Substring(indx, dataToFormat.Length);
+                string lastPart = clientName.Substring(indx + dataToFormat.Length);
                 textBlock.Inlines.Clear();
                 textBlock.Inlines.Add(new Run { Text = firstPart });
                 textBlock.Inlines.Add(new Run { Text = searchTerm, TextDecorations = TextDecorations.Underline });
@@ -61,17 +61,17 @@ namespace SollaRo.ScannedDocumentManager.Controls
             }
             
             // highlight group names that contain search term
-            if (g != null) { 
+            if (groups != null) { 
                 // A group match takes precedence: the name runs built above are cleared and the
                 // name is shown whole, without underlining.
-                if (g.ToLower().IndexOf(dataToFormat.ToLower(), StringComparison.Ordinal) >= 0)
+                if (groups.ToLower().IndexOf(dataToFormat.ToLower(), StringComparison.Ordinal) >= 0)
                 {
-                    int grpIndx = g.ToLower().IndexOf(dataToFormat.ToLower(), StringComparison.Ordinal);
+                    int grpIndx = groups.ToLower().IndexOf(dataToFormat.ToLower(), StringComparison.Ordinal);
                     if (grpIndx >= 0)
                     {
                         textBlock.Inlines.Clear();
                         textBlock.Inlines.Add(new Run { Text = "Group  ", FontSize = 10, Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Gray) });
-                        textBlock.Inlines.Add(new Run { Text = cn });
+                        textBlock.Inlines.Add(new Run { Text = clientName });
                     }
                 } 
             }
