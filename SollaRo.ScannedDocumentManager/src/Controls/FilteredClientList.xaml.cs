@@ -279,7 +279,6 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 else
                 {
                     SetMessage("Searching...");
-                    StateChecker checker = () => { return _searchWorker.IsBusy; };
                     // A busy search is cancelled, and its completion handler starts the new one:
                     // the worker stays busy until that handler has run on this thread.
                     if (_searchWorker.IsBusy)
@@ -355,19 +354,19 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 // The client code shown is Title, or ID when Title is null or empty. Example:
                 // Title "", ID "C12", Name "Acme" gives "Client code: C12" then "Name: Acme", with
                 // a "Group:" line only when GroupsList is not an empty string.
-                string cc = clientMatch.Title;
+                string clientCode = clientMatch.Title;
                 if (string.IsNullOrEmpty(clientMatch.Title))
                 {
-                    cc = clientMatch.ID;
+                    clientCode = clientMatch.ID;
                 }
 
-                string cn = clientMatch.Name;
-                string g = clientMatch.GroupsList;
+                string clientName = clientMatch.Name;
+                string groups = clientMatch.GroupsList;
 
-                string tooltip = "Client code: " + cc + Environment.NewLine + "Name: " + cn;
-                if (g != "")
+                string tooltip = "Client code: " + clientCode + Environment.NewLine + "Name: " + clientName;
+                if (groups != "")
                 {
-                    tooltip = tooltip + Environment.NewLine + "Group: " + g;
+                    tooltip = tooltip + Environment.NewLine + "Group: " + groups;
                 }
 
                 // Setting Text from code raises no KeyUp, so showing the chosen name does not
