@@ -68,11 +68,11 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 // A width of 0 means "not given" and falls back to the XAML defaults of 155 and
                 // 385. The three-argument and parameterless constructors always get these
                 // defaults.
-                var grid1 = MyWidth1 == 0 ? new GridLength(155) : new GridLength(MyWidth1);
-                var grid2 = MyWidth2 == 0 ? new GridLength(385) : new GridLength(MyWidth2);
+                var col1Width = MyWidth1 == 0 ? new GridLength(155) : new GridLength(MyWidth1);
+                var col2Width = MyWidth2 == 0 ? new GridLength(385) : new GridLength(MyWidth2);
    
-                Col1.Width = grid1;
-                Col2.Width = grid2;
+                Col1.Width = col1Width;
+                Col2.Width = col2Width;
             }
 
         void AddEvents(bool showRemoveButton)

@@ -161,10 +161,10 @@ namespace SollaRo.ScannedDocumentManager.Controls
         /// </summary>
         private void SetWidths()
         {
-            var wid1 = MyWidth1 == 0 ? new GridLength(220) : new GridLength(MyWidth1);
-            var wid2 = MyWidth2 == 0 ? new GridLength(400) : new GridLength(MyWidth2);
-            Col1.Width = wid1;
-            Col2.Width = wid2;
+            var col1Width = MyWidth1 == 0 ? new GridLength(220) : new GridLength(MyWidth1);
+            var col2Width = MyWidth2 == 0 ? new GridLength(400) : new GridLength(MyWidth2);
+            Col1.Width = col1Width;
+            Col2.Width = col2Width;
         }
 
 
