@@ -87,8 +87,8 @@ namespace SollaRo.ScannedDocumentManager.Controls
             // navigation call has been made.
             if (!GridControls.Dispatcher.CheckAccess())
             {
-                ShowDocInBrowserCallback c = new ShowDocInBrowserCallback(ShowDocInBrowser);
-                Dispatcher.Invoke(c, tempFileName, error);
+                ShowDocInBrowserCallback callback = new ShowDocInBrowserCallback(ShowDocInBrowser);
+                Dispatcher.Invoke(callback, tempFileName, error);
             }
             else if (error != null)
             {
@@ -125,16 +125,16 @@ namespace SollaRo.ScannedDocumentManager.Controls
 
             if (ext == ".xlsx" || ext == ".xlsm")
             {
-                var c = new ConvertDocumentDelegate(ConvertDocumentXls);
+                var converter = new ConvertDocumentDelegate(ConvertDocumentXls);
                 // The conversion runs on a thread-pool thread, and DocumentConversionComplete is
                 // called once it returns or throws; the delegate goes along for its EndInvoke.
-                c.BeginInvoke(fileName, DocumentConversionComplete, c);
+                converter.BeginInvoke(fileName, DocumentConversionComplete, converter);
             }
 
             if (ext != ".xlsx" && ext != ".xlsm")
             {
-                var c = new ConvertDocumentDelegate(ConvertDocument);
-                c.BeginInvoke(fileName, DocumentConversionComplete, c);
+                var converter = new ConvertDocumentDelegate(ConvertDocument);
+                converter.BeginInvoke(fileName, DocumentConversionComplete, converter);
             }
         }
 
@@ -145,13 +145,13 @@ namespace SollaRo.ScannedDocumentManager.Controls
             try
             {
                 // open excel
-                object missing = fileName;
+                object workbookFile = fileName;
                 // Turning off DisplayAlerts keeps this hidden Excel instance from stopping on
                 // dialogs during open and save.
                 excel = new Excel.ApplicationClass { DisplayAlerts = false };
 
                 // open document
-                workbook = excel.Workbooks.Open(missing.ToString());
+                workbook = excel.Workbooks.Open(workbookFile.ToString());
 
                 // The path stays with this conversion and is handed back once the HTML file has
                 // been written.
