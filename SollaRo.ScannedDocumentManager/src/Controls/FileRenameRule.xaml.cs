@@ -54,7 +54,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
             InitializeComponent();
             DisplayMe(tag, showThisText, showText, isGarbage, dateFormat);
         }
-        public FileRenameRule(FileRenameRule c, string tag, string showThisText, bool showText, bool isGarbage, string dateFormat)
+        public FileRenameRule(FileRenameRule original, string tag, string showThisText, bool showText, bool isGarbage, string dateFormat)
         {
             InitializeComponent();
             DisplayMe(tag, showThisText, showText, isGarbage, dateFormat);

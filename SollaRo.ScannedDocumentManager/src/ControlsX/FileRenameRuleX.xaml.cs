@@ -41,7 +41,7 @@ namespace SollaRo.ScannedDocumentManager.ControlsX
         /// The first argument is ignored; this builds the same control as the four-argument
         /// constructor.
         /// </summary>
-        public FileRenameRuleX(FileRenameRuleX c, string tag, string showThisText, bool showText, bool isGarbage)
+        public FileRenameRuleX(FileRenameRuleX original, string tag, string showThisText, bool showText, bool isGarbage)
         {
             InitializeComponent();
             DisplayMe(tag, showThisText, showText, isGarbage);
