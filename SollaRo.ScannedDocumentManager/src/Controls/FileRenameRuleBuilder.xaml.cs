@@ -142,7 +142,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
             return ruleCtrl;
         }
 
-        private void thisRule_TextChangedHere(TextBox t, EventArgs e)
+        private void thisRule_TextChangedHere(TextBox textBox, EventArgs e)
         {
             MakeSample();
         }
@@ -214,11 +214,11 @@ namespace SollaRo.ScannedDocumentManager.Controls
                         // built from it.
                         if ((e.KeyStates == DragDropKeyStates.ControlKey) && (e.AllowedEffects.HasFlag(DragDropEffects.Copy)))
                         {
-                            var oName = (FileRenameRule)itemDraggedFrom;
-                            var t = new FileRenameRule(oName, oName.Tag.ToString(), oName.CustomText, oName.ShowText, false, AppSettingsF.FileRenameDateFormat);
-                            t.TextChangedHere += thisRule_TextChangedHere;
+                            var draggedRule = (FileRenameRule)itemDraggedFrom;
+                            var copiedRule = new FileRenameRule(draggedRule, draggedRule.Tag.ToString(), draggedRule.CustomText, draggedRule.ShowText, false, AppSettingsF.FileRenameDateFormat);
+                            copiedRule.TextChangedHere += thisRule_TextChangedHere;
 
-                            panelTarget.Children.Add(t);
+                            panelTarget.Children.Add(copiedRule);
 
                             e.Effects = DragDropEffects.Copy;
                         }
@@ -229,10 +229,10 @@ namespace SollaRo.ScannedDocumentManager.Controls
                             // itself.
                             panelDraggedFrom.Children.Remove(itemDraggedFrom); 
 
-                            var oName = (FileRenameRule)itemDraggedFrom;
-                            oName.TextChangedHere += thisRule_TextChangedHere;
+                            var draggedRule = (FileRenameRule)itemDraggedFrom;
+                            draggedRule.TextChangedHere += thisRule_TextChangedHere;
 
-                            var newCtrl = new FileRenameRule((FileRenameRule)itemDraggedFrom, oName.Tag.ToString(), oName.CustomText, oName.ShowText, false, AppSettingsF.FileRenameDateFormat);
+                            var newCtrl = new FileRenameRule((FileRenameRule)itemDraggedFrom, draggedRule.Tag.ToString(), draggedRule.CustomText, draggedRule.ShowText, false, AppSettingsF.FileRenameDateFormat);
                             newCtrl.TextChangedHere += thisRule_TextChangedHere;
                             panelTarget.Children.Add(newCtrl);
 
