@@ -258,11 +258,11 @@ namespace SollaRo.ScannedDocumentManager.Controls
 
         private string GetSampleText(bool forShowOnly)
         {
-            var part1 = GetFileNameControl(PanelNaming0);
-            var part2 = GetFileNameControl(PanelNaming1);
-            var part3 = GetFileNameControl(PanelNaming2);
-            var part4 = GetFileNameControl(PanelNaming3);
-            var part5 = GetFileNameControl(PanelNaming4);
+            var part1 = GetFileNamePart(PanelNaming0);
+            var part2 = GetFileNamePart(PanelNaming1);
+            var part3 = GetFileNamePart(PanelNaming2);
+            var part4 = GetFileNamePart(PanelNaming3);
+            var part5 = GetFileNamePart(PanelNaming4);
 
             // Empty slots give empty parts. For example "A", "", "", "", "B" joins to "A____B";
             // Replace turns this into "A__B" because matches don't overlap, and the trims remove
@@ -282,7 +282,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
             return sample;
         }
 
-        private string GetFileNameControl(StackPanel panel)
+        private string GetFileNamePart(StackPanel panel)
         {
             // Gives "" for an empty slot or for a first child that isn't a FileRenameRule.
             // Otherwise it gives the optional "Year~" or "Text~" marker followed by CustomText, or
@@ -330,9 +330,9 @@ namespace SollaRo.ScannedDocumentManager.Controls
             var found = false;
             // The garbage keeps at most one control per Tag; if a matching Tag is already there,
             // nothing is added.
-            foreach (FileRenameRule f in PanelNamingGarbage.Children)
+            foreach (FileRenameRule trashedRule in PanelNamingGarbage.Children)
             {
-                if (Equals(ctrlToGarbage.Tag, f.Tag))
+                if (Equals(ctrlToGarbage.Tag, trashedRule.Tag))
                 {
                     found = true;
                     break;

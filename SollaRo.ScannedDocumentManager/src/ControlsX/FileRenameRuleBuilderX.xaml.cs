@@ -241,11 +241,11 @@ namespace SollaRo.ScannedDocumentManager.ControlsX
         /// </summary>
         private string GetSampleText(bool forShowOnly)
         {
-            string text0 = GetFileNameControl(PanelNaming0);
-            string text1 = GetFileNameControl(PanelNaming1);
-            string text2 = GetFileNameControl(PanelNaming2);
-            string text3 = GetFileNameControl(PanelNaming3);
-            string text4 = GetFileNameControl(PanelNaming4);
+            string text0 = GetFileNamePart(PanelNaming0);
+            string text1 = GetFileNamePart(PanelNaming1);
+            string text2 = GetFileNamePart(PanelNaming2);
+            string text3 = GetFileNamePart(PanelNaming3);
+            string text4 = GetFileNamePart(PanelNaming4);
 
             // Empty slots leave runs of separators, and two Replace passes are enough for five
             // slots. For example, "A","","","","E" joins to "A____E", the first Replace gives
@@ -267,7 +267,7 @@ namespace SollaRo.ScannedDocumentManager.ControlsX
         /// example, MyName "Text" with custom text "Invoice" gives "Text~Invoice", and an empty
         /// slot gives "".
         /// </summary>
-        private string GetFileNameControl(StackPanel panel)
+        private string GetFileNamePart(StackPanel panel)
         {
             if (panel.Children.Count > 0)
             {
