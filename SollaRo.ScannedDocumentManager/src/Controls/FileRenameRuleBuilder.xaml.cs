@@ -250,9 +250,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
 
         private void MakeSample()
         {
-            var sample = GetSampleText(true);
-
-            TextBoxSample.Text = sample;
+            TextBoxSample.Text = GetSampleText(true);
             CustomRuleChangedHandlerEvent?.Invoke(this, null);
         }
 
@@ -343,8 +341,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
             {
                 // A new control is added here instead of the trashed one, which the caller has
                 // already removed from its panel.
-                var ctrl = new FileRenameRule(ctrlToGarbage.Tag.ToString(), ctrlToGarbage.CustomText, ctrlToGarbage.ShowText, true, AppSettingsF.FileRenameDateFormat);
-                PanelNamingGarbage.Children.Add(ctrl);
+                PanelNamingGarbage.Children.Add(new FileRenameRule(ctrlToGarbage.Tag.ToString(), ctrlToGarbage.CustomText, ctrlToGarbage.ShowText, true, AppSettingsF.FileRenameDateFormat));
             }
 
             MakeSample();
@@ -370,10 +367,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
         {
             // Unlike the sample, this string keeps the Year~ and Text~ markers, so it survives a
             // round trip through LoadRulesFromSettings.
-            var ruleString = GetSampleText(false);
-
-
-            return ruleString;
+            return GetSampleText(false);
         }
 
         public void RenderDateFormat(string fileRenameDateFormat)
