@@ -82,9 +82,9 @@ namespace SollaRo.ScannedDocumentManager.ControlsX
 
                     // Slot i is found by its name. A sixth or later part has no PanelNaming panel,
                     // so FindName returns null and that part is skipped.
-                    var varName = FindName("PanelNaming" + i);
-                    if (varName == null) continue;
-                    var stackPanel = (StackPanel)varName;
+                    var slot = FindName("PanelNaming" + i);
+                    if (slot == null) continue;
+                    var stackPanel = (StackPanel)slot;
                     stackPanel.Children.Add(fileRenameRuleX);
                 }
             }
@@ -121,10 +121,8 @@ namespace SollaRo.ScannedDocumentManager.ControlsX
             return namingRuleX;
         }
 
-        private void thisRule_TextChangedHere(TextBox t, EventArgs e)
+        private void thisRule_TextChangedHere(TextBox textBox, EventArgs e)
         {
-            var test = t.Text;
-
 
 
             MakeSample();
@@ -185,9 +183,9 @@ namespace SollaRo.ScannedDocumentManager.ControlsX
                         // panel and passes that panel's first child to TrashControl. TrashControl
                         // adds the discard copy and refreshes the preview, so this branch returns
                         // early.
-                        var hmm = parentPanel.Children[0] as FileRenameRuleX;
+                        var ruleToTrash = parentPanel.Children[0] as FileRenameRuleX;
                         parentPanel.Children.Remove(ctrl);
-                        TrashControl(hmm);
+                        TrashControl(ruleToTrash);
                         return;
                     }
 
@@ -229,8 +227,7 @@ namespace SollaRo.ScannedDocumentManager.ControlsX
 
         private void MakeSample()
         {
-            var text = GetSampleText(true);
-            TextBoxSample.Text = text;
+            TextBoxSample.Text = GetSampleText(true);
 
             CustomRuleChangedHandlerEvent?.Invoke(this, null);
         }
@@ -314,8 +311,7 @@ namespace SollaRo.ScannedDocumentManager.ControlsX
 
             if (!found)
             {
-                var fileRenameRuleX = new FileRenameRuleX(ctrlToGarbage.Tag.ToString(), ctrlToGarbage.CustomText, ctrlToGarbage.ShowText, true);
-                PanelNamingGarbage.Children.Add(fileRenameRuleX);
+                PanelNamingGarbage.Children.Add(new FileRenameRuleX(ctrlToGarbage.Tag.ToString(), ctrlToGarbage.CustomText, ctrlToGarbage.ShowText, true));
             }
 
             MakeSample();
@@ -336,8 +332,7 @@ namespace SollaRo.ScannedDocumentManager.ControlsX
         /// </summary>
         public string GetRule()
         {
-            var ruleText = GetSampleText(false);
-            return ruleText;
+            return GetSampleText(false);
         }
     }
 }
