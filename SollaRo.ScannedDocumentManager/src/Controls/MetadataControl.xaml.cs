@@ -110,10 +110,9 @@ namespace SollaRo.ScannedDocumentManager.Controls
                         // throws from the constructor. Each CHOICE element becomes one item, in
                         // document order.
                         var xml = XDocument.Parse(Schema);
-                        foreach (var x in xml.Descendants("CHOICE"))
+                        foreach (var choice in xml.Descendants("CHOICE"))
                         {
-                            var cboi = new ComboBoxItem {Content = x.Value};
-                            cbo.Items.Add(cboi);
+                            cbo.Items.Add(new ComboBoxItem {Content = choice.Value});
                         }
 
                         // Set Default Value
@@ -123,15 +122,15 @@ namespace SollaRo.ScannedDocumentManager.Controls
                             // Only the first Default element counts. If no item text matches it
                             // exactly, with case and whitespace counting, nothing is selected. The
                             // DefaultValue argument is not used for choices.
-                            var ddv = xml.Descendants("Default").FirstOrDefault();
-                            if (ddv != null)
+                            var defaultChoice = xml.Descendants("Default").FirstOrDefault();
+                            if (defaultChoice != null)
                             {
                                 // Setting SelectedIndex here fires Cbo_SelectionChanged, so
                                 // DataChanged can fire during construction, before the caller has
                                 // subscribed.
                                 for (var i = 0; i < cbo.Items.Count; i++)
                                 {
-                                    if (((ComboBoxItem) cbo.Items[i]).Content.ToString() == ddv.Value)
+                                    if (((ComboBoxItem) cbo.Items[i]).Content.ToString() == defaultChoice.Value)
                                     {
                                         cbo.SelectedIndex = i;
                                         break;
@@ -148,8 +147,8 @@ namespace SollaRo.ScannedDocumentManager.Controls
                     }
                 case "DateTime":
                     {
-                        var tb = new DatePicker {Name = "DateTime_" + InternalName};
-                        tb.Style = Application.Current.Resources["DatePickerStyleMetadata"] as Style;
+                        var datePicker = new DatePicker {Name = "DateTime_" + InternalName};
+                        datePicker.Style = Application.Current.Resources["DatePickerStyleMetadata"] as Style;
                         if (!String.IsNullOrEmpty(DefaultValue))
                         {
                             // "[today]" is a marker for the current date, formatted by
@@ -158,19 +157,19 @@ namespace SollaRo.ScannedDocumentManager.Controls
                             // language.
                             if (DefaultValue == "[today]")
                             {
-                                tb.Text = (Utilities2013.GetAUDateFormat(DateTime.Now, "/"));
+                                datePicker.Text = (Utilities2013.GetAUDateFormat(DateTime.Now, "/"));
                             }
                             else
                             {
-                                tb.Text = (DefaultValue);
+                                datePicker.Text = (DefaultValue);
                             }
                         }
-                        tb.SelectedDateChanged += Dp_SelectedDateChanged;
+                        datePicker.SelectedDateChanged += Dp_SelectedDateChanged;
 
-                        Grid.SetRow(tb, 1);
-                        Grid.SetColumn(tb, 0);
-                        GridControl.Children.Add(tb);
-                        GridControl.RegisterName(tb.Name, tb);
+                        Grid.SetRow(datePicker, 1);
+                        Grid.SetColumn(datePicker, 0);
+                        GridControl.Children.Add(datePicker);
+                        GridControl.RegisterName(datePicker.Name, datePicker);
                         break;
                     }
                 case "Boolean":
@@ -180,13 +179,13 @@ namespace SollaRo.ScannedDocumentManager.Controls
                         Grid.SetColumn(sp, 0);
                         GridControl.Children.Add(sp);
 
-                        var rd = new RadioButton {Name = "RadioNo_" + InternalName, Content = "No"};
-                        rd.Style = Application.Current.Resources["RadioStyleMetadata"] as Style;
-                        sp.Children.Add(rd);
+                        var radioNo = new RadioButton {Name = "RadioNo_" + InternalName, Content = "No"};
+                        radioNo.Style = Application.Current.Resources["RadioStyleMetadata"] as Style;
+                        sp.Children.Add(radioNo);
                         // The radio buttons are registered on the StackPanel, not GridControl.
                         // FindName on this control still finds them because they share the same
                         // XAML name scope.
-                        sp.RegisterName(rd.Name, rd);
+                        sp.RegisterName(radioNo.Name, radioNo);
 
                         // A default of "0" selects No and "1" selects Yes. Any other value leaves
                         // both unchecked, so GetMyValue returns "".
@@ -194,26 +193,26 @@ namespace SollaRo.ScannedDocumentManager.Controls
                         {
                             if (DefaultValue == "0")
                             {
-                                rd.IsChecked = true;
+                                radioNo.IsChecked = true;
                             }
                         }
 
                         // Checked is attached after IsChecked is set, so applying the default does
                         // not raise DataChanged.
-                        rd.Checked += Rd_Checked;
-                        var rd2 = new RadioButton { Name = "RadioYes_" + InternalName, Content = "Yes"};
-                        rd2.Style = Application.Current.Resources["RadioStyleMetadata"] as Style;
+                        radioNo.Checked += Rd_Checked;
+                        var radioYes = new RadioButton { Name = "RadioYes_" + InternalName, Content = "Yes"};
+                        radioYes.Style = Application.Current.Resources["RadioStyleMetadata"] as Style;
                         if (!String.IsNullOrEmpty(DefaultValue))
                         {
                             if (DefaultValue == "1")
                             {
-                                rd2.IsChecked = true;
+                                radioYes.IsChecked = true;
                             }
                         }
 
-                        rd2.Checked += Rd_Checked;
-                        sp.Children.Add(rd2);
-                        sp.RegisterName(rd2.Name, rd2);
+                        radioYes.Checked += Rd_Checked;
+                        sp.Children.Add(radioYes);
+                        sp.RegisterName(radioYes.Name, radioYes);
 
                         break;
                     }
@@ -260,8 +259,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 case "Note":
                 case "Text":
                 {
-                    var nm = "TextBox_" + InternalName;
-                    var tb_s = FindName(nm);
+                    var tb_s = FindName("TextBox_" + InternalName);
                     if (tb_s != null)
                     {
                         return ((TextBox) tb_s).Text;
@@ -270,8 +268,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 }
                 case "Number":
                 {
-                    var nm = "NumberTextBox_" + InternalName;
-                    var tb_s = FindName(nm);
+                    var tb_s = FindName("NumberTextBox_" + InternalName);
                     if (tb_s != null)
                     {
                         return ((TextBox) tb_s).Text;
@@ -281,8 +278,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 case "Choice":
                 {
                     // Choice == ComboBox
-                    var nm = "ComboBox_" + InternalName;
-                    var cbo_s = FindName(nm);
+                    var cbo_s = FindName("ComboBox_" + InternalName);
                     if (cbo_s != null)
                     {
                         if (((ComboBox)cbo_s).SelectedValue != null)
@@ -296,19 +292,18 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 }
                 case "DateTime":
                 {
-                    var nm = "DateTime_" + InternalName;
-                    var dtp_s = ((DatePicker)FindName(nm));
+                    var dtp_s = ((DatePicker)FindName("DateTime_" + InternalName));
                     if (dtp_s != null)
                     {
-                        var s = dtp_s.Text;
-                        if (s != "")
+                        var dateText = dtp_s.Text;
+                        if (dateText != "")
                         {
                             // Convert.ToDateTime parses with the current culture. The result is
                             // midnight, written in invariant format, e.g. 03/15/2024 00:00:00. A
                             // text that does not parse throws here.
-                            var dt = Convert.ToDateTime(s).Date;
-                            var dt2 = new DateTime(Convert.ToInt16(dt.Year), Convert.ToInt16(dt.Month), Convert.ToInt16(dt.Day), 0, 0, 0, 0);
-                            return dt2.ToString(CultureInfo.InvariantCulture);
+                            var dt = Convert.ToDateTime(dateText).Date;
+                            var midnight = new DateTime(Convert.ToInt16(dt.Year), Convert.ToInt16(dt.Month), Convert.ToInt16(dt.Day), 0, 0, 0, 0);
+                            return midnight.ToString(CultureInfo.InvariantCulture);
                         }
                         else return "";
                     }
@@ -316,20 +311,20 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 }
                 case "Boolean":
                 {
-                    var nm = "RadioNo_" + InternalName;
-                    var nm2 = "RadioYes_" + InternalName;
+                    var radioNoName = "RadioNo_" + InternalName;
+                    var radioYesName = "RadioYes_" + InternalName;
 
-                    var rd = this.FindName(nm);
-                    var rd2 = this.FindName(nm2);
+                    var radioNo = this.FindName(radioNoName);
+                    var radioYes = this.FindName(radioYesName);
 
-                    if (rd != null && rd2 != null)
+                    if (radioNo != null && radioYes != null)
                     {
-                        if (((RadioButton) rd).IsChecked.HasValue && ((RadioButton) rd).IsChecked.Value == true)
+                        if (((RadioButton) radioNo).IsChecked.HasValue && ((RadioButton) radioNo).IsChecked.Value == true)
                         {
                             return "False";
                         }
 
-                        if (((RadioButton) rd2).IsChecked.HasValue && ((RadioButton) rd2).IsChecked.Value == true)
+                        if (((RadioButton) radioYes).IsChecked.HasValue && ((RadioButton) radioYes).IsChecked.Value == true)
                         {
                             return "True";
                         }
@@ -355,8 +350,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 case "Note":
                 case "Text":
                 {
-                    var nm = "TextBox_" + InternalName;
-                    var tb_s = FindName(nm);
+                    var tb_s = FindName("TextBox_" + InternalName);
                     if (tb_s != null)
                     {
                         ((TextBox) tb_s).Text = value;
@@ -365,8 +359,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 }
                 case "Number":
                 {
-                    var nm = "NumberTextBox_" + InternalName;
-                    var tb_s = FindName(nm);
+                    var tb_s = FindName("NumberTextBox_" + InternalName);
                     if (tb_s != null)
                     {
                         ((TextBox) tb_s).Text = value;
@@ -376,19 +369,18 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 case "Choice":
                 {
                     // Choice == ComboBox
-                    var nm = "ComboBox_" + InternalName;
-                    var cbo_s = FindName(nm);
+                    var cbo_s = FindName("ComboBox_" + InternalName);
                     if (cbo_s != null)
                     {
-                        var ix = -1;
+                        var index = -1;
                         var found = -1;
                         // If no item matches, found stays -1, which clears the selection.
-                        foreach (ComboBoxItem t in ((ComboBox) cbo_s).Items)
+                        foreach (ComboBoxItem item in ((ComboBox) cbo_s).Items)
                         {
-                            ix++;
-                            if (t.Content.ToString() == value)
+                            index++;
+                            if (item.Content.ToString() == value)
                             {
-                                found = ix;
+                                found = index;
                                 break;
                             }
                         }
@@ -398,8 +390,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 }
                 case "DateTime":
                 {
-                    var nm = "DateTime_" + InternalName;
-                    var dtp_s = FindName(nm);
+                    var dtp_s = FindName("DateTime_" + InternalName);
                     if (dtp_s != null)
                     {
                         // GetMyValue writes dates in the invariant culture
@@ -409,16 +400,16 @@ namespace SollaRo.ScannedDocumentManager.Controls
                 }
                 case "Boolean":
                 {
-                    var nm = "RadioNo_" + InternalName;
-                    var nm2 = "RadioYes_" + InternalName;
+                    var radioNoName = "RadioNo_" + InternalName;
+                    var radioYesName = "RadioYes_" + InternalName;
 
-                    var rd = this.FindName(nm);
-                    var rd2 = this.FindName(nm2);
+                    var radioNo = this.FindName(radioNoName);
+                    var radioYes = this.FindName(radioYesName);
 
-                    if (rd != null && rd2 != null)
+                    if (radioNo != null && radioYes != null)
                     {
-                        ((RadioButton) rd).IsChecked = (value == "False");
-                        ((RadioButton) rd2).IsChecked = (value == "True");
+                        ((RadioButton) radioNo).IsChecked = (value == "False");
+                        ((RadioButton) radioYes).IsChecked = (value == "True");
                     }
 
                     break;
