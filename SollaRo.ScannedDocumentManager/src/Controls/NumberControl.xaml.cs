@@ -70,11 +70,11 @@ namespace SollaRo.ScannedDocumentManager.Controls
 
         private void TextBox_PreviewKeyDown(object sender, KeyEventArgs e)
             {
-                var t = e.Key;
+                var key = e.Key;
                 // Only digit keys and Backspace get through. A minus sign cannot be typed, so
                 // negative values can only come from code or the arrows. Pasting is not filtered
                 // by this handler.
-                e.Handled = ((t < Key.D0 || t > Key.D9) && (t < Key.NumPad0 || t > Key.NumPad9) && t != Key.Back) ? true : false;
+                e.Handled = ((key < Key.D0 || key > Key.D9) && (key < Key.NumPad0 || key > Key.NumPad9) && key != Key.Back) ? true : false;
             }
 
         public void SetValue(int value)
