@@ -45,16 +45,16 @@ namespace SollaRo.ScannedDocumentManager.Controls
         {
             InitializeComponent();
             Language = System.Windows.Markup.XmlLanguage.GetLanguage(System.Globalization.CultureInfo.CurrentCulture.IetfLanguageTag);
-            if (Application.Current.Resources["ToolTips"] is Dictionary<string, KeyValuePair<string, string>> toolTip)
+            if (Application.Current.Resources["ToolTips"] is Dictionary<string, KeyValuePair<string, string>> toolTips)
             {
                 var tag = control.Tag;
-                if (toolTip.ContainsKey(tag.ToString()))
+                if (toolTips.ContainsKey(tag.ToString()))
                 {
                     // Key is the heading and Value is the body text.
-                    var v = toolTip[tag.ToString()];
-                    CalcHeight(v.Value);
-                    TextBoxText.Text = v.Value;
-                    LabelHeading.Content = v.Key;
+                    var toolTipItem = toolTips[tag.ToString()];
+                    CalcHeight(toolTipItem.Value);
+                    TextBoxText.Text = toolTipItem.Value;
+                    LabelHeading.Content = toolTipItem.Key;
                 }
             }
         }
@@ -63,11 +63,11 @@ namespace SollaRo.ScannedDocumentManager.Controls
         /// Height grows with text length and is capped at 800 characters, for example 300 chars
         /// give 210 and 2000 chars give 560.
         /// </summary>
-        private void CalcHeight(string keyValue)
+        private void CalcHeight(string text)
         {
-            int l = keyValue.Length;
-            if (l > 800) l = 800;
-            Height = l * 0.7;
+            int length = text.Length;
+            if (length > 800) length = 800;
+            Height = length * 0.7;
         }
 
         private void ImageCloseHelp_OnMouseDown(object sender, MouseButtonEventArgs e)
