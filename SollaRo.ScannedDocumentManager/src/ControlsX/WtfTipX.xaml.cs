@@ -44,10 +44,10 @@ namespace SollaRo.ScannedDocumentManager.ControlsX
             // called on it.
             if (Application.Current.Resources["ToolTips"] is Dictionary<string, KeyValuePair<string, string>> toolTips)
             {
-                var wtfText = control.Tag;
-                if (toolTips.ContainsKey(wtfText.ToString()))
+                var tag = control.Tag;
+                if (toolTips.ContainsKey(tag.ToString()))
                 {
-                    var toolTipItem = toolTips[wtfText.ToString()];
+                    var toolTipItem = toolTips[tag.ToString()];
                     TextBoxText.Text = toolTipItem.Value;
                     LabelHeading.Content = toolTipItem.Key;
                 }
