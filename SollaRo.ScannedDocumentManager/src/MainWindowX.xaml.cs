@@ -1002,9 +1002,9 @@ namespace SollaRo.ScannedDocumentManager{
                 _isStandardRenamingRulesRowOpen = false;
                 ButtonStandardFileRenamingRules.Style = Application.Current.Resources["OpenButtonStyleX"] as Style;
 
-                var closeWordEquivalentsTable = (Storyboard)TryFindResource("CloseStandardFileRenamingRulesRow");
+                var closeStandardFileRenamingRules = (Storyboard)TryFindResource("CloseStandardFileRenamingRulesRow");
 
-                closeWordEquivalentsTable?.Begin();
+                closeStandardFileRenamingRules?.Begin();
             }
         }
 
@@ -1098,11 +1098,10 @@ namespace SollaRo.ScannedDocumentManager{
         private void ShowToolTip(object sender, MouseEventArgs e) {
             // Only Image senders are expected, since every ShowToolTip subscription in the
             // constructor is on an Image.
-            var zzz = sender as Image;
+            var toolTipIcon = sender as Image;
             // The tip is placed from the icon's top-left corner in LayoutRoot coordinates, so its
             // position follows the icon wherever the layout has put it.
-            var generalTransform = zzz.TransformToVisual(LayoutRoot);
-            var point = generalTransform.Transform(new Point(0, 0));
+            var point = toolTipIcon.TransformToVisual(LayoutRoot).Transform(new Point(0, 0));
 
             // Dims this window while a tip is shown; _wtfTipLive_Closed restores full opacity, so
             // every tip that is shown must reach its Closed event.
@@ -1110,7 +1109,7 @@ namespace SollaRo.ScannedDocumentManager{
 
             // Owned by this window so it stays above it and closes with it; Topmost keeps it in
             // front of other windows as well.
-            _wtfTipLive = new WtfTipX(zzz, point) {
+            _wtfTipLive = new WtfTipX(toolTipIcon, point) {
                 Owner = this,
                 ShowInTaskbar = false,
                 Topmost = true
