@@ -226,8 +226,6 @@ namespace SollaRo.ScannedDocumentManager{
         /// </summary>
         private void MainWindowX_Loaded(object sender, RoutedEventArgs e)
         {
-            var documentCenterUrl = AppSettingsF.SharePointAddress;
-
             // Windows versions with a major number below 10 get a distinct title.
             this.Title = IsOldWindowsVersion() ? "Scans for Windows 7" : "Scans";
 
@@ -237,7 +235,6 @@ namespace SollaRo.ScannedDocumentManager{
             LabelVersion.Text = Application.Current.Properties["Version"].ToString();
 
             var publisher = LocalUtilsF.GetPublisher(Application.Current.Properties["AppName"].ToString());
-            var appName = Application.Current.Properties["AppName"].ToString();
             ImageLogo.ToolTip = publisher;
 
 
@@ -1206,8 +1203,7 @@ namespace SollaRo.ScannedDocumentManager{
         /// which this check would then treat as old.
         /// </summary>
         public bool IsOldWindowsVersion() {
-            var windowsVersion = Environment.OSVersion.Version;
-            return windowsVersion.Major < 10;
+            return Environment.OSVersion.Version.Major < 10;
         }
 
         private void CloseAllPanels() {
@@ -1239,15 +1235,13 @@ namespace SollaRo.ScannedDocumentManager{
                     baseSkin = new Uri("pack://application:,,,/" + Application.Current.Properties["AppName"] + ";component/ImagesX/H1Q.png");
                     Skin = skin;
                     _formIcon = Properties.Resources.ScannerIconDark;
-                    var themeColorOn = ColorConverter.ConvertFromString("#FF33a3dc");                    
-                    SetThemeColours(themeColorOn);           
+                    SetThemeColours(ColorConverter.ConvertFromString("#FF33a3dc"));           
                     break;                              
                 case "ConnectedPractice":
                     baseSkin = new Uri("pack://application:,,,/" + Application.Current.Properties["AppName"] + ";component/ImagesX/asilogo.png");
                     Skin = skin;                    
                     _formIcon = Properties.Resources.ScannerIconDark;
-                    var themeColorCP = ColorConverter.ConvertFromString("#FF33a3dc");
-                    SetThemeColours(themeColorCP);
+                    SetThemeColours(ColorConverter.ConvertFromString("#FF33a3dc"));
                     break;                
                 case "MELRILIX":
                     baseSkin = new Uri("pack://application:,,,/" + Application.Current.Properties["AppName"] + ";component/ImagesX/wklogo.png");
@@ -1256,8 +1250,7 @@ namespace SollaRo.ScannedDocumentManager{
                     // _formIcon.
                     Icon = new BitmapImage(new Uri("Images/ScannerIconMELRILIX.ico", UriKind.Relative));
                     _formIcon = Properties.Resources.ScannerIconMELRILIX;
-                    var themeColor = ColorConverter.ConvertFromString("#FF7ac143");                    
-                    SetThemeColours(themeColor);                    
+                    SetThemeColours(ColorConverter.ConvertFromString("#FF7ac143"));                    
                     break;                                
                 case null:
                     break;
