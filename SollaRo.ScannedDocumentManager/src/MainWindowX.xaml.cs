@@ -1270,14 +1270,14 @@ namespace SollaRo.ScannedDocumentManager{
         /// Applies a branding colour by replacing the application-wide PrimaryColorX resource, so
         /// every element bound to it through DynamicResource picks up the new colour at once.
         /// </summary>
-        private async void SetThemeColours(object convertFromString) {
+        private async void SetThemeColours(object themeColor) {
             // The access check is made against a label's dispatcher, which is the window's own
             // dispatcher, so either one tells whether this call is already on the UI thread.
             if (!LabelSharePointFolderConfig.Dispatcher.CheckAccess()) {
                 // Marshals the call onto the UI thread and returns, because WPF resources and
                 // brushes used below may only be touched from the thread that owns the window; the
                 // re-entered call then passes the access check.
-                await Dispatcher.BeginInvoke(new SetThemeColoursCallback(SetThemeColours), convertFromString);
+                await Dispatcher.BeginInvoke(new SetThemeColoursCallback(SetThemeColours), themeColor);
                 return;
             }         
 
@@ -1291,7 +1291,7 @@ namespace SollaRo.ScannedDocumentManager{
                 // The argument must be a boxed Color, which is what
                 // ColorConverter.ConvertFromString returns for a hex string such as "#FF33a3dc";
                 // any other type makes this cast throw.
-                var color = (Color)convertFromString;
+                var color = (Color)themeColor;
 
                 // A new brush is built instead of changing the found one, because a brush taken
                 // from resources may be frozen and so read-only.
@@ -1307,7 +1307,7 @@ namespace SollaRo.ScannedDocumentManager{
         /// Matches the signature of SetThemeColours so the method can be handed to
         /// Dispatcher.BeginInvoke with its single argument.
         /// </summary>
-        public delegate void SetThemeColoursCallback(object convertFromString);
+        public delegate void SetThemeColoursCallback(object themeColor);
 
         #endregion
 
