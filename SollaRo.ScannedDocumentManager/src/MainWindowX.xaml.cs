@@ -226,8 +226,6 @@ namespace SollaRo.ScannedDocumentManager{
         /// </summary>
         private void MainWindowX_Loaded(object sender, RoutedEventArgs e)
         {
-            var documentCenterUrl = AppSettingsF.SharePointAddress;
-
             // Windows versions with a major number below 10 get a distinct title.
             this.Title = IsOldWindowsVersion() ? "Scans for Windows 7" : "Scans";
 
@@ -237,7 +235,6 @@ namespace SollaRo.ScannedDocumentManager{
             LabelVersion.Text = Application.Current.Properties["Version"].ToString();
 
             var publisher = LocalUtilsF.GetPublisher(Application.Current.Properties["AppName"].ToString());
-            var appName = Application.Current.Properties["AppName"].ToString();
             ImageLogo.ToolTip = publisher;
 
 
@@ -1002,9 +999,9 @@ namespace SollaRo.ScannedDocumentManager{
                 _isStandardRenamingRulesRowOpen = false;
                 ButtonStandardFileRenamingRules.Style = Application.Current.Resources["OpenButtonStyleX"] as Style;
 
-                var closeWordEquivalentsTable = (Storyboard)TryFindResource("CloseStandardFileRenamingRulesRow");
+                var closeStandardFileRenamingRules = (Storyboard)TryFindResource("CloseStandardFileRenamingRulesRow");
 
-                closeWordEquivalentsTable?.Begin();
+                closeStandardFileRenamingRules?.Begin();
             }
         }
 
@@ -1098,11 +1095,10 @@ namespace SollaRo.ScannedDocumentManager{
         private void ShowToolTip(object sender, MouseEventArgs e) {
             // Only Image senders are expected, since every ShowToolTip subscription in the
             // constructor is on an Image.
-            var zzz = sender as Image;
+            var toolTipIcon = sender as Image;
             // The tip is placed from the icon's top-left corner in LayoutRoot coordinates, so its
             // position follows the icon wherever the layout has put it.
-            var generalTransform = zzz.TransformToVisual(LayoutRoot);
-            var point = generalTransform.Transform(new Point(0, 0));
+            var point = toolTipIcon.TransformToVisual(LayoutRoot).Transform(new Point(0, 0));
 
             // Dims this window while a tip is shown; _wtfTipLive_Closed restores full opacity, so
             // every tip that is shown must reach its Closed event.
@@ -1110,7 +1106,7 @@ namespace SollaRo.ScannedDocumentManager{
 
             // Owned by this window so it stays above it and closes with it; Topmost keeps it in
             // front of other windows as well.
-            _wtfTipLive = new WtfTipX(zzz, point) {
+            _wtfTipLive = new WtfTipX(toolTipIcon, point) {
                 Owner = this,
                 ShowInTaskbar = false,
                 Topmost = true
@@ -1207,8 +1203,7 @@ namespace SollaRo.ScannedDocumentManager{
         /// which this check would then treat as old.
         /// </summary>
         public bool IsOldWindowsVersion() {
-            var windowsVersion = Environment.OSVersion.Version;
-            return windowsVersion.Major < 10;
+            return Environment.OSVersion.Version.Major < 10;
         }
 
         private void CloseAllPanels() {
@@ -1240,15 +1235,13 @@ namespace SollaRo.ScannedDocumentManager{
                     baseSkin = new Uri("pack://application:,,,/" + Application.Current.Properties["AppName"] + ";component/ImagesX/H1Q.png");
                     Skin = skin;
                     _formIcon = Properties.Resources.ScannerIconDark;
-                    var themeColorOn = ColorConverter.ConvertFromString("#FF33a3dc");                    
-                    SetThemeColours(themeColorOn);           
+                    SetThemeColours(ColorConverter.ConvertFromString("#FF33a3dc"));           
                     break;                              
                 case "ConnectedPractice":
                     baseSkin = new Uri("pack://application:,,,/" + Application.Current.Properties["AppName"] + ";component/ImagesX/asilogo.png");
                     Skin = skin;                    
                     _formIcon = Properties.Resources.ScannerIconDark;
-                    var themeColorCP = ColorConverter.ConvertFromString("#FF33a3dc");
-                    SetThemeColours(themeColorCP);
+                    SetThemeColours(ColorConverter.ConvertFromString("#FF33a3dc"));
                     break;                
                 case "MELRILIX":
                     baseSkin = new Uri("pack://application:,,,/" + Application.Current.Properties["AppName"] + ";component/ImagesX/wklogo.png");
@@ -1257,8 +1250,7 @@ namespace SollaRo.ScannedDocumentManager{
                     // _formIcon.
                     Icon = new BitmapImage(new Uri("Images/ScannerIconMELRILIX.ico", UriKind.Relative));
                     _formIcon = Properties.Resources.ScannerIconMELRILIX;
-                    var themeColor = ColorConverter.ConvertFromString("#FF7ac143");                    
-                    SetThemeColours(themeColor);                    
+                    SetThemeColours(ColorConverter.ConvertFromString("#FF7ac143"));                    
                     break;                                
                 case null:
                     break;
@@ -1278,14 +1270,14 @@ namespace SollaRo.ScannedDocumentManager{
         /// Applies a branding colour by replacing the application-wide PrimaryColorX resource, so
         /// every element bound to it through DynamicResource picks up the new colour at once.
         /// </summary>
-        private async void SetThemeColours(object convertFromString) {
+        private async void SetThemeColours(object themeColor) {
             // The access check is made against a label's dispatcher, which is the window's own
             // dispatcher, so either one tells whether this call is already on the UI thread.
             if (!LabelSharePointFolderConfig.Dispatcher.CheckAccess()) {
                 // Marshals the call onto the UI thread and returns, because WPF resources and
                 // brushes used below may only be touched from the thread that owns the window; the
                 // re-entered call then passes the access check.
-                await Dispatcher.BeginInvoke(new SetThemeColoursCallback(SetThemeColours), convertFromString);
+                await Dispatcher.BeginInvoke(new SetThemeColoursCallback(SetThemeColours), themeColor);
                 return;
             }         
 
@@ -1299,7 +1291,7 @@ namespace SollaRo.ScannedDocumentManager{
                 // The argument must be a boxed Color, which is what
                 // ColorConverter.ConvertFromString returns for a hex string such as "#FF33a3dc";
                 // any other type makes this cast throw.
-                var color = (Color)convertFromString;
+                var color = (Color)themeColor;
 
                 // A new brush is built instead of changing the found one, because a brush taken
                 // from resources may be frozen and so read-only.
@@ -1315,7 +1307,7 @@ namespace SollaRo.ScannedDocumentManager{
         /// Matches the signature of SetThemeColours so the method can be handed to
         /// Dispatcher.BeginInvoke with its single argument.
         /// </summary>
-        public delegate void SetThemeColoursCallback(object convertFromString);
+        public delegate void SetThemeColoursCallback(object themeColor);
 
         #endregion
 

@@ -142,7 +142,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
             return ruleCtrl;
         }
 
-        private void thisRule_TextChangedHere(TextBox t, EventArgs e)
+        private void thisRule_TextChangedHere(TextBox textBox, EventArgs e)
         {
             MakeSample();
         }
@@ -214,11 +214,11 @@ namespace SollaRo.ScannedDocumentManager.Controls
                         // built from it.
                         if ((e.KeyStates == DragDropKeyStates.ControlKey) && (e.AllowedEffects.HasFlag(DragDropEffects.Copy)))
                         {
-                            var oName = (FileRenameRule)itemDraggedFrom;
-                            var t = new FileRenameRule(oName, oName.Tag.ToString(), oName.CustomText, oName.ShowText, false, AppSettingsF.FileRenameDateFormat);
-                            t.TextChangedHere += thisRule_TextChangedHere;
+                            var draggedRule = (FileRenameRule)itemDraggedFrom;
+                            var copiedRule = new FileRenameRule(draggedRule, draggedRule.Tag.ToString(), draggedRule.CustomText, draggedRule.ShowText, false, AppSettingsF.FileRenameDateFormat);
+                            copiedRule.TextChangedHere += thisRule_TextChangedHere;
 
-                            panelTarget.Children.Add(t);
+                            panelTarget.Children.Add(copiedRule);
 
                             e.Effects = DragDropEffects.Copy;
                         }
@@ -229,10 +229,10 @@ namespace SollaRo.ScannedDocumentManager.Controls
                             // itself.
                             panelDraggedFrom.Children.Remove(itemDraggedFrom); 
 
-                            var oName = (FileRenameRule)itemDraggedFrom;
-                            oName.TextChangedHere += thisRule_TextChangedHere;
+                            var draggedRule = (FileRenameRule)itemDraggedFrom;
+                            draggedRule.TextChangedHere += thisRule_TextChangedHere;
 
-                            var newCtrl = new FileRenameRule((FileRenameRule)itemDraggedFrom, oName.Tag.ToString(), oName.CustomText, oName.ShowText, false, AppSettingsF.FileRenameDateFormat);
+                            var newCtrl = new FileRenameRule((FileRenameRule)itemDraggedFrom, draggedRule.Tag.ToString(), draggedRule.CustomText, draggedRule.ShowText, false, AppSettingsF.FileRenameDateFormat);
                             newCtrl.TextChangedHere += thisRule_TextChangedHere;
                             panelTarget.Children.Add(newCtrl);
 
@@ -250,19 +250,17 @@ namespace SollaRo.ScannedDocumentManager.Controls
 
         private void MakeSample()
         {
-            var sample = GetSampleText(true);
-
-            TextBoxSample.Text = sample;
+            TextBoxSample.Text = GetSampleText(true);
             CustomRuleChangedHandlerEvent?.Invoke(this, null);
         }
 
         private string GetSampleText(bool forShowOnly)
         {
-            var part1 = GetFileNameControl(PanelNaming0);
-            var part2 = GetFileNameControl(PanelNaming1);
-            var part3 = GetFileNameControl(PanelNaming2);
-            var part4 = GetFileNameControl(PanelNaming3);
-            var part5 = GetFileNameControl(PanelNaming4);
+            var part1 = GetFileNamePart(PanelNaming0);
+            var part2 = GetFileNamePart(PanelNaming1);
+            var part3 = GetFileNamePart(PanelNaming2);
+            var part4 = GetFileNamePart(PanelNaming3);
+            var part5 = GetFileNamePart(PanelNaming4);
 
             // Empty slots give empty parts. For example "A", "", "", "", "B" joins to "A____B";
             // Replace turns this into "A__B" because matches don't overlap, and the trims remove
@@ -282,7 +280,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
             return sample;
         }
 
-        private string GetFileNameControl(StackPanel panel)
+        private string GetFileNamePart(StackPanel panel)
         {
             // Gives "" for an empty slot or for a first child that isn't a FileRenameRule.
             // Otherwise it gives the optional "Year~" or "Text~" marker followed by CustomText, or
@@ -330,9 +328,9 @@ namespace SollaRo.ScannedDocumentManager.Controls
             var found = false;
             // The garbage keeps at most one control per Tag; if a matching Tag is already there,
             // nothing is added.
-            foreach (FileRenameRule f in PanelNamingGarbage.Children)
+            foreach (FileRenameRule trashedRule in PanelNamingGarbage.Children)
             {
-                if (Equals(ctrlToGarbage.Tag, f.Tag))
+                if (Equals(ctrlToGarbage.Tag, trashedRule.Tag))
                 {
                     found = true;
                     break;
@@ -343,8 +341,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
             {
                 // A new control is added here instead of the trashed one, which the caller has
                 // already removed from its panel.
-                var ctrl = new FileRenameRule(ctrlToGarbage.Tag.ToString(), ctrlToGarbage.CustomText, ctrlToGarbage.ShowText, true, AppSettingsF.FileRenameDateFormat);
-                PanelNamingGarbage.Children.Add(ctrl);
+                PanelNamingGarbage.Children.Add(new FileRenameRule(ctrlToGarbage.Tag.ToString(), ctrlToGarbage.CustomText, ctrlToGarbage.ShowText, true, AppSettingsF.FileRenameDateFormat));
             }
 
             MakeSample();
@@ -370,10 +367,7 @@ namespace SollaRo.ScannedDocumentManager.Controls
         {
             // Unlike the sample, this string keeps the Year~ and Text~ markers, so it survives a
             // round trip through LoadRulesFromSettings.
-            var ruleString = GetSampleText(false);
-
-
-            return ruleString;
+            return GetSampleText(false);
         }
 
         public void RenderDateFormat(string fileRenameDateFormat)
