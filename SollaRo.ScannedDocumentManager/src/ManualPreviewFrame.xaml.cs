@@ -140,8 +140,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                string pub = LocalUtilsF.GetPublisher(Application.Current.Properties["AppName"].ToString());
-                if (AppSettingsF.Skin == "CCH" || pub == "Wolters Kluwer")
+                string publisher = LocalUtilsF.GetPublisher(Application.Current.Properties["AppName"].ToString());
+                if (AppSettingsF.Skin == "CCH" || publisher == "Wolters Kluwer")
                     this.Icon = new BitmapImage(new Uri("Images/ScannerIconCCH.ico", UriKind.Relative));
             });
         }
@@ -276,10 +276,10 @@ namespace SollaRo.ScannedDocumentManager
                 var tabItems = iCollection.Cast<TabItem>().ToList();
                 foreach (TabItem tabItem in tabItems)
                 {
-                    var secondWindow = tabItem.Content as ManualPreviewWindowF;
-                    if (secondWindow != null)
+                    var tabWindow = tabItem.Content as ManualPreviewWindowF;
+                    if (tabWindow != null)
                     {
-                        if (secondWindow.TheDocumentName.ToString() == theDocumentName)
+                        if (tabWindow.TheDocumentName.ToString() == theDocumentName)
                         {
                             isLoaded = true;
                             break;
@@ -307,14 +307,14 @@ namespace SollaRo.ScannedDocumentManager
             }
         }
 
-        private ManualPreviewWindowF FindWindowItemIndex(FileInfo thedoc)
+        private ManualPreviewWindowF FindWindowForDoc(FileInfo doc)
         {
             if (Windows != null)
             {
                 foreach (var itemWindow in Windows)
                 {
                     var winItem = itemWindow;
-                    if (itemWindow.TheDocument.Name == thedoc.Name)
+                    if (itemWindow.TheDocument.Name == doc.Name)
                     {
                         return winItem;
                     }
@@ -325,7 +325,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void RemoveWindowAndTab(FileInfo doc)
         {
-            var currentWindow = FindWindowItemIndex(doc);
+            var currentWindow = FindWindowForDoc(doc);
             if (currentWindow != null)
             {
 
@@ -400,7 +400,7 @@ namespace SollaRo.ScannedDocumentManager
             {
 
                 var docName = e.Doc.Name;
-                var _tabItem = GetTabByDocName(e.Doc.FullName);
+                var _tabItem = GetTabByDocPath(e.Doc.FullName);
                 SetTabStyleProcessing(_tabItem);
 
                 // Raise event notifying the console...
@@ -534,7 +534,7 @@ namespace SollaRo.ScannedDocumentManager
             return tbItem;
         }
 
-        private TabItem GetTabByDocName (string docName)
+        private TabItem GetTabByDocPath (string docPath)
         {
             TabItem tab = null;
             TabManualWindows.Dispatcher.Invoke((Action)(() =>
@@ -542,10 +542,10 @@ namespace SollaRo.ScannedDocumentManager
                 var iCollection = TabManualWindows.Items as ItemCollection;
                 var tabItems = iCollection.OfType<TabItem>().ToList();
 
-                var selectedDoc = tabItems.FirstOrDefault(x => (x.Tag as FileInfo)?.FullName == docName);
-                if (selectedDoc != null)
+                var matchingTab = tabItems.FirstOrDefault(x => (x.Tag as FileInfo)?.FullName == docPath);
+                if (matchingTab != null)
                 {
-                    tab = selectedDoc;
+                    tab = matchingTab;
                 }
             }));
 
@@ -590,10 +590,10 @@ namespace SollaRo.ScannedDocumentManager
 
             if (MultiSelectedItems.Contains(docSelected))
             {
-                var wind = Windows.FirstOrDefault(x => x.TheDocumentPath == docSelected.FullName);
-                if (wind != null)
+                var docWindow = Windows.FirstOrDefault(x => x.TheDocumentPath == docSelected.FullName);
+                if (docWindow != null)
                 {
-                    MultiSelectedWindows.Remove(wind);
+                    MultiSelectedWindows.Remove(docWindow);
                 }
                 MultiSelectedItems.Remove(docSelected);
                 tabitem.IsSelected = false;
@@ -625,10 +625,10 @@ namespace SollaRo.ScannedDocumentManager
             {
                 MultiSelectedItems.Add(docSelected);
                 
-                var wind = Windows.FirstOrDefault(x => x.TheDocumentPath == docSelected.FullName);
-                if (wind != null)
+                var docWindow = Windows.FirstOrDefault(x => x.TheDocumentPath == docSelected.FullName);
+                if (docWindow != null)
                 {
-                    MultiSelectedWindows.Add(wind);
+                    MultiSelectedWindows.Add(docWindow);
                 }
 
                 tabitem.IsSelected = true;
