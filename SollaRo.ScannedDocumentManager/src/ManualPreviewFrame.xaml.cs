@@ -272,8 +272,7 @@ namespace SollaRo.ScannedDocumentManager
 
             if (TabManualWindows.Items.Count > 0)
             {
-                var iCollection = TabManualWindows.Items;
-                var tabItems = iCollection.Cast<TabItem>().ToList();
+                var tabItems = TabManualWindows.Items.Cast<TabItem>().ToList();
                 foreach (TabItem tabItem in tabItems)
                 {
                     var tabWindow = tabItem.Content as ManualPreviewWindowF;
@@ -313,10 +312,9 @@ namespace SollaRo.ScannedDocumentManager
             {
                 foreach (var itemWindow in Windows)
                 {
-                    var winItem = itemWindow;
                     if (itemWindow.TheDocument.Name == doc.Name)
                     {
-                        return winItem;
+                        return itemWindow;
                     }
                 }
             }
@@ -365,8 +363,7 @@ namespace SollaRo.ScannedDocumentManager
         {
             Application.Current.Dispatcher.Invoke((Action)(() =>
             {
-                var iCollection = TabManualWindows.Items;
-                var tabItems = iCollection.Cast<TabItem>().ToList();
+                var tabItems = TabManualWindows.Items.Cast<TabItem>().ToList();
 
                 foreach (TabItem tabItem in tabItems)
                 {
@@ -399,9 +396,7 @@ namespace SollaRo.ScannedDocumentManager
             else
             {
 
-                var docName = e.Doc.Name;
-                var _tabItem = GetTabByDocPath(e.Doc.FullName);
-                SetTabStyleProcessing(_tabItem);
+                SetTabStyleProcessing(GetTabByDocPath(e.Doc.FullName));
 
                 // Raise event notifying the console...
                 FrameManualModeDocUploadStartedEvent?.Invoke(this, new ManualModeDocUploadedStartedEventArgs(e.Doc, e.NewFileName));
@@ -526,12 +521,10 @@ namespace SollaRo.ScannedDocumentManager
 
         private TabItem GetSelectedTab()
         {
-            TabItem tbItem = TabManualWindows.Dispatcher.Invoke(() =>
+            return TabManualWindows.Dispatcher.Invoke(() =>
             {
                return TabManualWindows.SelectedItem as TabItem;
             });
-
-            return tbItem;
         }
 
         private TabItem GetTabByDocPath (string docPath)
@@ -539,8 +532,7 @@ namespace SollaRo.ScannedDocumentManager
             TabItem tab = null;
             TabManualWindows.Dispatcher.Invoke((Action)(() =>
             {
-                var iCollection = TabManualWindows.Items as ItemCollection;
-                var tabItems = iCollection.OfType<TabItem>().ToList();
+                var tabItems = TabManualWindows.Items.OfType<TabItem>().ToList();
 
                 var matchingTab = tabItems.FirstOrDefault(x => (x.Tag as FileInfo)?.FullName == docPath);
                 if (matchingTab != null)
