@@ -425,11 +425,11 @@ namespace SollaRo.ScannedDocumentManager
                 // that layout.
                 var clientFolderUrl = Utils2015.GetClientFolderFullRelativeUrl(SharePointCrud, onePracticeClient.Name.Trim().TrimEnd(','), folderConfig);
 
-                var thename = onePracticeClient.Name.Trim().TrimEnd(',');
-                var thecontact = onePracticeClient.PrimaryContactEmail;
+                var clientName = onePracticeClient.Name.Trim().TrimEnd(',');
+                var contactEmail = onePracticeClient.PrimaryContactEmail;
 
                 // First lookup: a search rooted at the client's own folder URL.
-                var clientWithFolders = Utils2015.GetClientsFolderTreeBySearch(SharePointCrud, clientFolderUrl, _clientMatch.ID, thename, thecontact, folderConfig);
+                var clientWithFolders = Utils2015.GetClientsFolderTreeBySearch(SharePointCrud, clientFolderUrl, _clientMatch.ID, clientName, contactEmail, folderConfig);
                 if (clientWithFolders != null && clientWithFolders.SubFolders.Count > 0)
                 {
                     SetSubFoldersTreeData(clientWithFolders);
@@ -440,7 +440,7 @@ namespace SollaRo.ScannedDocumentManager
                     // then keep only entries whose Url contains the client folder URL. For
                     // ".../Clients/E/Example Ltd" the search covers ".../Clients/E" and drops
                     // other clients' folders.
-                    clientWithFolders = Utils2015.GetClientsFolderTreeBySearch(SharePointCrud, clientFolderUrl.Substring(0, clientFolderUrl.LastIndexOf("/", StringComparison.Ordinal)), _clientMatch.ID, thename, thecontact, folderConfig);
+                    clientWithFolders = Utils2015.GetClientsFolderTreeBySearch(SharePointCrud, clientFolderUrl.Substring(0, clientFolderUrl.LastIndexOf("/", StringComparison.Ordinal)), _clientMatch.ID, clientName, contactEmail, folderConfig);
                     if (clientWithFolders != null && clientWithFolders.SubFolders.Count > 0)
                     {
                         List<ClientSubFolder> listWithSubs = clientWithFolders.SubFolders
@@ -454,7 +454,7 @@ namespace SollaRo.ScannedDocumentManager
                     {
                         // Last lookup: a list query with an empty contact and a fixed
                         // "AlphaNumeric" layout, whatever MppFolderConfig says.
-                        clientWithFolders = Utils2015.GetClientsFolderTreeByListQuery(SharePointCrud, clientFolderUrl, _clientMatch.ID, thename,  "", "AlphaNumeric");
+                        clientWithFolders = Utils2015.GetClientsFolderTreeByListQuery(SharePointCrud, clientFolderUrl, _clientMatch.ID, clientName,  "", "AlphaNumeric");
                         if (clientWithFolders != null && clientWithFolders.SubFolders.Count > 0)
                         {
                             SetSubFoldersTreeData(clientWithFolders);
@@ -549,7 +549,7 @@ namespace SollaRo.ScannedDocumentManager
             }
             foreach (var scanField in MetadataColumns)
             {
-                var mc = new MetadataControl(scanField.TypeAsString, scanField.SchemaXml, scanField.InternalName,
+                var metadataControl = new MetadataControl(scanField.TypeAsString, scanField.SchemaXml, scanField.InternalName,
                     scanField.Title, scanField.DefaultValue)
                 {
                     Name = "MetaControl_" + scanField.InternalName,
@@ -557,9 +557,9 @@ namespace SollaRo.ScannedDocumentManager
                 };
                 if (AppSettingsF.ApplyGlobalMetadata)
                 {
-                    SetGlobalMetadata(mc, scanField.InternalName);
+                    SetGlobalMetadata(metadataControl, scanField.InternalName);
                 }
-                WrapPanelMetadataControls.Children.Add(mc);
+                WrapPanelMetadataControls.Children.Add(metadataControl);
             }
         }
 
@@ -610,13 +610,13 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (MultiSelectedItems != null && MultiSelectedItems.Any())
             {
-                var newMultiItems = new List<ManualPreviewWindowF>();
-                newMultiItems.AddRange(MultiSelectedWindows);
-                foreach (var uploadedWindow in newMultiItems)
+                var selectedWindows = new List<ManualPreviewWindowF>();
+                selectedWindows.AddRange(MultiSelectedWindows);
+                foreach (var selectedWindow in selectedWindows)
                 {
-                    DeleteThisDocument(uploadedWindow.TheDocumentPath);
+                    DeleteThisDocument(selectedWindow.TheDocumentPath);
                     ManualModeDocDeleteDocumentEvent?.Invoke(this,
-                                new ManualModeDocDoNotProcessEventArgs(uploadedWindow.TheDocument));
+                                new ManualModeDocDoNotProcessEventArgs(selectedWindow.TheDocument));
                 }
             }
             else
@@ -1039,10 +1039,10 @@ namespace SollaRo.ScannedDocumentManager
         private void ComboBoxPossibleMatchesOnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             _selectedSubFolder = null;
-            Client clSelected = ComboBoxPossibleMatches.SelectedItem as Client;
+            Client selectedClient = ComboBoxPossibleMatches.SelectedItem as Client;
             ButtonShowSubfolders.IsEnabled = true;
             ShowSubfolders(false);
-            _clientMatch = clSelected;
+            _clientMatch = selectedClient;
             SetClientMatchAfterProcessing();
             ShowSubFoldersButton();
             TreeViewSubfolders.ItemsSource = null;
@@ -1109,10 +1109,10 @@ namespace SollaRo.ScannedDocumentManager
         private void AutoBoxClients_ClientSelectedHandlerEvent(object sender, object e)
         {
             _selectedSubFolder = null;
-            Client clSelected = AutoBoxClients.SelectedClient;
+            Client selectedClient = AutoBoxClients.SelectedClient;
             ButtonShowSubfolders.IsEnabled = true;
             ShowSubfolders(false);
-            _clientMatch = clSelected;
+            _clientMatch = selectedClient;
             SetClientMatchAfterProcessing();
             ShowSubFoldersButton();
             TreeViewSubfolders.ItemsSource = null;
@@ -1199,14 +1199,14 @@ namespace SollaRo.ScannedDocumentManager
                 
                 // "Client Name" stays as the match field when the header search is skipped or
                 // finds nothing, because the later matchers report only the matched text.
-                var clMatch = "";
+                var matchedText = "";
                 var fileMatchedOnField = "Client Name";
                 var possibleClients = new List<Client>();
                 // The header-word search runs only when SearchHeaderWordsCount is positive; it
                 // returns the client and reports, through out parameters, the matched text, the
                 // field and a list of candidates.
                 if (AppSettingsF.SearchHeaderWordsCount > 0) {
-                    _clientMatch = LocalUtilsF.FindClientMatchOnFirstWordsInDoc(Convert.ToInt32(AppSettingsF.SearchHeaderWordsCount), _theScanText, MyHostFrame.Clients, MyHostFrame.ClientsListExcluded, AllowAmpersands, out clMatch, out fileMatchedOnField, out possibleClients);
+                    _clientMatch = LocalUtilsF.FindClientMatchOnFirstWordsInDoc(Convert.ToInt32(AppSettingsF.SearchHeaderWordsCount), _theScanText, MyHostFrame.Clients, MyHostFrame.ClientsListExcluded, AllowAmpersands, out matchedText, out fileMatchedOnField, out possibleClients);
                 }
                 // Candidates fill the possible-matches combo even when a single client was also
                 // chosen.
@@ -1217,16 +1217,16 @@ namespace SollaRo.ScannedDocumentManager
                 // FindClientMatchByNameOnly, each only if the previous one found no client.
                 if (_clientMatch == null)
                 {
-                    _clientMatch = LocalUtilsF.FindClientMatchByNameOnlyNoOptions(_theScanText, MyHostFrame.Clients, MyHostFrame.ClientsListExcluded, AllowAmpersands, out clMatch);
+                    _clientMatch = LocalUtilsF.FindClientMatchByNameOnlyNoOptions(_theScanText, MyHostFrame.Clients, MyHostFrame.ClientsListExcluded, AllowAmpersands, out matchedText);
                     if (_clientMatch == null)
                     {
-                        _clientMatch = LocalUtilsF.FindClientMatchByNameOnly(_theScanText, MyHostFrame.Clients, MyHostFrame.ClientsListExcluded, AllowAmpersands, out clMatch);
+                        _clientMatch = LocalUtilsF.FindClientMatchByNameOnly(_theScanText, MyHostFrame.Clients, MyHostFrame.ClientsListExcluded, AllowAmpersands, out matchedText);
                     }
                 }
                 if (_clientMatch != null)
                 {
                     _fileMatchedOnField = fileMatchedOnField;
-                    _fileMatchedOnValue = clMatch;
+                    _fileMatchedOnValue = matchedText;
                     SetClientMatchAfterProcessing();
                 } else {
                     // The last matcher writes the match field and value straight into the fields.
@@ -1437,16 +1437,16 @@ namespace SollaRo.ScannedDocumentManager
             {
                 var uploadLocation = "";
                 var originalFileName = LocalUtilsF.RenameFileWithOptions(TheDocumentName, _theScanText, _clientMatch.Name, AllowAmpersands);
-                var Extension1 = Path.GetExtension(originalFileName);
-                if (Extension1 == "")
+                var renamedExtension = Path.GetExtension(originalFileName);
+                if (renamedExtension == "")
                 {
                     originalFileName += TheFileExtension.ToLower();
                 }
 
-                // Extension2 comes from the suggested name, not the final one, and is reused when
-                // a timestamp is inserted.
-                var Extension2 = Path.GetExtension(originalFileName);
-                Extension2 = Extension2?.ToLower();
+                // suggestedExtension comes from the suggested name, not the final one, and is
+                // reused when a timestamp is inserted.
+                var suggestedExtension = Path.GetExtension(originalFileName);
+                suggestedExtension = suggestedExtension?.ToLower();
                 if (TheDocumentNameNew != TheDocumentName)
                 {
                     _newlyUploadedFileName = TheDocumentNameNew;
@@ -1456,9 +1456,9 @@ namespace SollaRo.ScannedDocumentManager
                     _newlyUploadedFileName = originalFileName;
                 }
                 _newlyUploadedFileName = Utils.FormatForSharePoint(_newlyUploadedFileName, AllowAmpersands);
-                var Extension3 = Path.GetExtension(_newlyUploadedFileName);
-                Extension3 = Extension3?.ToLower();
-                if (Extension3 == "")
+                var uploadExtension = Path.GetExtension(_newlyUploadedFileName);
+                uploadExtension = uploadExtension?.ToLower();
+                if (uploadExtension == "")
                 {
                     _newlyUploadedFileName += TheFileExtension.ToLower();
                 }
@@ -1477,7 +1477,7 @@ namespace SollaRo.ScannedDocumentManager
                         if (AppSettingsF.UseCustomRenameRule == "False" && AppSettingsF.NeverOverwriteExistingFile == "True")
                         {
                             var fileName = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                            var newFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + Extension2;
+                            var newFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + suggestedExtension;
                             _newlyUploadedFileName = newFileName;
                             newUrl = _selectedSubFolder.ActualUri.LocalPath + "/" + _newlyUploadedFileName;
                         }
@@ -1553,7 +1553,7 @@ namespace SollaRo.ScannedDocumentManager
                                 if (AppSettingsF.UseCustomRenameRule == "False" && AppSettingsF.NeverOverwriteExistingFile == "True")
                                 {
                                     var fileName = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                                    var newFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + Extension2;
+                                    var newFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + suggestedExtension;
                                     _newlyUploadedFileName = newFileName;
                                 }
                             }
@@ -1693,7 +1693,7 @@ namespace SollaRo.ScannedDocumentManager
 
             // The extension comes from the suggested name and is reused for the timestamped retry
             // name.
-            var Extension = Path.GetExtension(originalFileName);
+            var extension = Path.GetExtension(originalFileName);
 
             // Raised on every attempt, so a name collision produces a second started event with
             // the new name.
@@ -1744,7 +1744,7 @@ namespace SollaRo.ScannedDocumentManager
                 if (e.Message.Contains("The file already exists"))
                 {
                     var fileName = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                    var newFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + Extension;
+                    var newFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + extension;
                     success = UploadDropOffLibraryDocument(newFileName);
                 }
                 else
