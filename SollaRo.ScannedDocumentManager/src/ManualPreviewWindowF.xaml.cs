@@ -258,8 +258,6 @@ namespace SollaRo.ScannedDocumentManager
 
         private void Parent_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            var testHeightChanged = e.HeightChanged;
-            var testWidthChanged = e.WidthChanged;
         }
 
         private void ParentWindow_Closing(object sender, CancelEventArgs e)
@@ -303,12 +301,10 @@ namespace SollaRo.ScannedDocumentManager
             base.OnRenderSizeChanged(sizeInfo);
             Console.WriteLine("{0}x{1}", sizeInfo.NewSize.Width, sizeInfo.NewSize.Height);
 
-            var width = 0.0;
             var height = 0.0;
             if (ParentWindow.WindowState == WindowState.Maximized)
             {
                 height = ParentWindow.ActualHeight - 180;
-                width = ParentWindow.ActualWidth - 180;
                 WebBrowserPreview.MinHeight = height;
                 WebBrowserPreview.MaxHeight = height;
                 WebBrowserPreview.Height = height;
@@ -319,7 +315,6 @@ namespace SollaRo.ScannedDocumentManager
             else
             {
                 height = sizeInfo.NewSize.Height;
-                width = sizeInfo.NewSize.Width;
             }
         }
 
@@ -443,10 +438,9 @@ namespace SollaRo.ScannedDocumentManager
                     clientWithFolders = Utils2015.GetClientsFolderTreeBySearch(SharePointCrud, clientFolderUrl.Substring(0, clientFolderUrl.LastIndexOf("/", StringComparison.Ordinal)), _clientMatch.ID, clientName, contactEmail, folderConfig);
                     if (clientWithFolders != null && clientWithFolders.SubFolders.Count > 0)
                     {
-                        List<ClientSubFolder> listWithSubs = clientWithFolders.SubFolders
+                        clientWithFolders.SubFolders = clientWithFolders.SubFolders
                             .Where(x => x.Url.IndexOf(clientFolderUrl) >= 0)
                             .ToList();
-                        clientWithFolders.SubFolders = listWithSubs;
                         SetSubFoldersTreeData(clientWithFolders);
                         
                     }
@@ -516,7 +510,6 @@ namespace SollaRo.ScannedDocumentManager
         private void BorderSubfolders_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             if (_clientWithFolders == null) return;
-            var obj = sender;
 
             if (!_treeNodeClicked)
             {
@@ -650,8 +643,7 @@ namespace SollaRo.ScannedDocumentManager
                    UIOption.OnlyErrorDialogs,
                    RecycleOption.SendToRecycleBin);
             }
-            var liveOrTestFolder = "SharePoint";
-            Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process for scan: " + _newlyUploadedFileName + " - scan deleted (not processed). ", liveOrTestFolder, AppSettingsF.Skin, "");
+            Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process for scan: " + _newlyUploadedFileName + " - scan deleted (not processed). ", "SharePoint", AppSettingsF.Skin, "");
         }
 
         /// <summary>
@@ -931,7 +923,6 @@ namespace SollaRo.ScannedDocumentManager
             if (show)
             {
 
-                var filepath = "file:///" + TheDocumentPath;
                 GridPreview.Visibility = Visibility.Visible;
                 ButtonPreviewDocument.Style = (Style)FindResource("PreviewButtonSelectedStyle");
                 var ext = Path.GetExtension(TheDocumentPath)?.ToLower();
@@ -1477,8 +1468,7 @@ namespace SollaRo.ScannedDocumentManager
                         if (AppSettingsF.UseCustomRenameRule == "False" && AppSettingsF.NeverOverwriteExistingFile == "True")
                         {
                             var fileName = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                            var newFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + suggestedExtension;
-                            _newlyUploadedFileName = newFileName;
+                            _newlyUploadedFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + suggestedExtension;
                             newUrl = _selectedSubFolder.ActualUri.LocalPath + "/" + _newlyUploadedFileName;
                         }
                     }
@@ -1553,8 +1543,7 @@ namespace SollaRo.ScannedDocumentManager
                                 if (AppSettingsF.UseCustomRenameRule == "False" && AppSettingsF.NeverOverwriteExistingFile == "True")
                                 {
                                     var fileName = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                                    var newFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + suggestedExtension;
-                                    _newlyUploadedFileName = newFileName;
+                                    _newlyUploadedFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + suggestedExtension;
                                 }
                             }
 
@@ -1579,8 +1568,7 @@ namespace SollaRo.ScannedDocumentManager
                     }
                 }
 
-                var liveOrTestFolder = "SharePoint";
-                Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process for scan: " + _newlyUploadedFileName + " for client " + _clientMatch.Name + " to url " + uploadLocation + ". ", liveOrTestFolder, AppSettingsF.Skin, "");
+                Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process for scan: " + _newlyUploadedFileName + " for client " + _clientMatch.Name + " to url " + uploadLocation + ". ", "SharePoint", AppSettingsF.Skin, "");
 
                 // Client fields are fetched only when at least one populate setting is "True",
                 // using the full client record loaded by ID. Add throws if the user already
@@ -1731,8 +1719,7 @@ namespace SollaRo.ScannedDocumentManager
                 }
                 success = true;
 
-                var liveOrTestFolder = "SharePoint";
-                Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process to DropOff library for scan: " + _newlyUploadedFileName + " to url " + uploadLocation, liveOrTestFolder, AppSettingsF.Skin, "");
+                Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process to DropOff library for scan: " + _newlyUploadedFileName + " to url " + uploadLocation, "SharePoint", AppSettingsF.Skin, "");
                 CheckFileIn(ClientContext, folder, _newlyUploadedFileName, "None", "None");
 
             }
@@ -1744,8 +1731,7 @@ namespace SollaRo.ScannedDocumentManager
                 if (e.Message.Contains("The file already exists"))
                 {
                     var fileName = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                    var newFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + extension;
-                    success = UploadDropOffLibraryDocument(newFileName);
+                    success = UploadDropOffLibraryDocument(fileName + "_" + LocalUtilsF.GetTimeStamp() + extension);
                 }
                 else
                 {
@@ -1895,11 +1881,10 @@ namespace SollaRo.ScannedDocumentManager
         /// </summary>
         private Client GetSelectedClient()
         {
-            Client item = AutoBoxClients.Dispatcher.Invoke(() =>
+            return AutoBoxClients.Dispatcher.Invoke(() =>
             {
                 return AutoBoxClients.SelectedClient;
             });
-            return item;
         }
 
 
@@ -1929,7 +1914,6 @@ namespace SollaRo.ScannedDocumentManager
             }
             else
             {
-                var aFile = TheDocumentName;
                 MultiSelectedWindows = null;
                 MultiSelectedItems = null;
                 RowWillBeNamed.Height = new GridLength(44);
