@@ -1427,16 +1427,16 @@ namespace SollaRo.ScannedDocumentManager
             try
             {
                 var uploadLocation = "";
-                var originalFileName = LocalUtilsF.RenameFileWithOptions(TheDocumentName, _theScanText, _clientMatch.Name, AllowAmpersands);
-                var renamedExtension = Path.GetExtension(originalFileName);
+                var suggestedFileName = LocalUtilsF.RenameFileWithOptions(TheDocumentName, _theScanText, _clientMatch.Name, AllowAmpersands);
+                var renamedExtension = Path.GetExtension(suggestedFileName);
                 if (renamedExtension == "")
                 {
-                    originalFileName += TheFileExtension.ToLower();
+                    suggestedFileName += TheFileExtension.ToLower();
                 }
 
                 // suggestedExtension comes from the suggested name, not the final one, and is
                 // reused when a timestamp is inserted.
-                var suggestedExtension = Path.GetExtension(originalFileName);
+                var suggestedExtension = Path.GetExtension(suggestedFileName);
                 suggestedExtension = suggestedExtension?.ToLower();
                 if (TheDocumentNameNew != TheDocumentName)
                 {
@@ -1444,7 +1444,7 @@ namespace SollaRo.ScannedDocumentManager
                 }
                 else
                 {
-                    _newlyUploadedFileName = originalFileName;
+                    _newlyUploadedFileName = suggestedFileName;
                 }
                 _newlyUploadedFileName = Utils.FormatForSharePoint(_newlyUploadedFileName, AllowAmpersands);
                 var uploadExtension = Path.GetExtension(_newlyUploadedFileName);
@@ -1664,24 +1664,24 @@ namespace SollaRo.ScannedDocumentManager
         /// </summary>
         private bool UploadDropOffLibraryDocument(String newFileNameAfterError = "")
         {
-            string originalFileName;
+            string suggestedFileName;
             string uploadLocation = "";
 
             if (newFileNameAfterError == "")
             {
-                originalFileName = LocalUtilsF.RenameFileWithOptions(TheDocumentName, _theScanText, null, AllowAmpersands);
-                _newlyUploadedFileName = TheDocumentNameNew != TheDocumentName ? TheDocumentNameNew : originalFileName;
+                suggestedFileName = LocalUtilsF.RenameFileWithOptions(TheDocumentName, _theScanText, null, AllowAmpersands);
+                _newlyUploadedFileName = TheDocumentNameNew != TheDocumentName ? TheDocumentNameNew : suggestedFileName;
             }
             else
             {
-                originalFileName = newFileNameAfterError;
-                _newlyUploadedFileName = originalFileName;
+                suggestedFileName = newFileNameAfterError;
+                _newlyUploadedFileName = suggestedFileName;
             }
 
 
             // The extension comes from the suggested name and is reused for the timestamped retry
             // name.
-            var extension = Path.GetExtension(originalFileName);
+            var extension = Path.GetExtension(suggestedFileName);
 
             // Raised on every attempt, so a name collision produces a second started event with
             // the new name.
