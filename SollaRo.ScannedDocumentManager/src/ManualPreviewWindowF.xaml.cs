@@ -258,8 +258,6 @@ namespace SollaRo.ScannedDocumentManager
 
         private void Parent_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            var testHeightChanged = e.HeightChanged;
-            var testWidthChanged = e.WidthChanged;
         }
 
         private void ParentWindow_Closing(object sender, CancelEventArgs e)
@@ -303,12 +301,10 @@ namespace SollaRo.ScannedDocumentManager
             base.OnRenderSizeChanged(sizeInfo);
             Console.WriteLine("{0}x{1}", sizeInfo.NewSize.Width, sizeInfo.NewSize.Height);
 
-            var width = 0.0;
             var height = 0.0;
             if (ParentWindow.WindowState == WindowState.Maximized)
             {
                 height = ParentWindow.ActualHeight - 180;
-                width = ParentWindow.ActualWidth - 180;
                 WebBrowserPreview.MinHeight = height;
                 WebBrowserPreview.MaxHeight = height;
                 WebBrowserPreview.Height = height;
@@ -319,7 +315,6 @@ namespace SollaRo.ScannedDocumentManager
             else
             {
                 height = sizeInfo.NewSize.Height;
-                width = sizeInfo.NewSize.Width;
             }
         }
 
@@ -425,11 +420,11 @@ namespace SollaRo.ScannedDocumentManager
                 // that layout.
                 var clientFolderUrl = Utils2015.GetClientFolderFullRelativeUrl(SharePointCrud, onePracticeClient.Name.Trim().TrimEnd(','), folderConfig);
 
-                var thename = onePracticeClient.Name.Trim().TrimEnd(',');
-                var thecontact = onePracticeClient.PrimaryContactEmail;
+                var clientName = onePracticeClient.Name.Trim().TrimEnd(',');
+                var contactEmail = onePracticeClient.PrimaryContactEmail;
 
                 // First lookup: a search rooted at the client's own folder URL.
-                var clientWithFolders = Utils2015.GetClientsFolderTreeBySearch(SharePointCrud, clientFolderUrl, _clientMatch.ID, thename, thecontact, folderConfig);
+                var clientWithFolders = Utils2015.GetClientsFolderTreeBySearch(SharePointCrud, clientFolderUrl, _clientMatch.ID, clientName, contactEmail, folderConfig);
                 if (clientWithFolders != null && clientWithFolders.SubFolders.Count > 0)
                 {
                     SetSubFoldersTreeData(clientWithFolders);
@@ -440,13 +435,12 @@ namespace SollaRo.ScannedDocumentManager
                     // then keep only entries whose Url contains the client folder URL. For
                     // ".../Clients/E/Example Ltd" the search covers ".../Clients/E" and drops
                     // other clients' folders.
-                    clientWithFolders = Utils2015.GetClientsFolderTreeBySearch(SharePointCrud, clientFolderUrl.Substring(0, clientFolderUrl.LastIndexOf("/", StringComparison.Ordinal)), _clientMatch.ID, thename, thecontact, folderConfig);
+                    clientWithFolders = Utils2015.GetClientsFolderTreeBySearch(SharePointCrud, clientFolderUrl.Substring(0, clientFolderUrl.LastIndexOf("/", StringComparison.Ordinal)), _clientMatch.ID, clientName, contactEmail, folderConfig);
                     if (clientWithFolders != null && clientWithFolders.SubFolders.Count > 0)
                     {
-                        List<ClientSubFolder> listWithSubs = clientWithFolders.SubFolders
+                        clientWithFolders.SubFolders = clientWithFolders.SubFolders
                             .Where(x => x.Url.IndexOf(clientFolderUrl) >= 0)
                             .ToList();
-                        clientWithFolders.SubFolders = listWithSubs;
                         SetSubFoldersTreeData(clientWithFolders);
                         
                     }
@@ -454,7 +448,7 @@ namespace SollaRo.ScannedDocumentManager
                     {
                         // Last lookup: a list query with an empty contact and a fixed
                         // "AlphaNumeric" layout, whatever MppFolderConfig says.
-                        clientWithFolders = Utils2015.GetClientsFolderTreeByListQuery(SharePointCrud, clientFolderUrl, _clientMatch.ID, thename,  "", "AlphaNumeric");
+                        clientWithFolders = Utils2015.GetClientsFolderTreeByListQuery(SharePointCrud, clientFolderUrl, _clientMatch.ID, clientName,  "", "AlphaNumeric");
                         if (clientWithFolders != null && clientWithFolders.SubFolders.Count > 0)
                         {
                             SetSubFoldersTreeData(clientWithFolders);
@@ -516,7 +510,6 @@ namespace SollaRo.ScannedDocumentManager
         private void BorderSubfolders_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             if (_clientWithFolders == null) return;
-            var obj = sender;
 
             if (!_treeNodeClicked)
             {
@@ -549,7 +542,7 @@ namespace SollaRo.ScannedDocumentManager
             }
             foreach (var scanField in MetadataColumns)
             {
-                var mc = new MetadataControl(scanField.TypeAsString, scanField.SchemaXml, scanField.InternalName,
+                var metadataControl = new MetadataControl(scanField.TypeAsString, scanField.SchemaXml, scanField.InternalName,
                     scanField.Title, scanField.DefaultValue)
                 {
                     Name = "MetaControl_" + scanField.InternalName,
@@ -557,9 +550,9 @@ namespace SollaRo.ScannedDocumentManager
                 };
                 if (AppSettingsF.ApplyGlobalMetadata)
                 {
-                    SetGlobalMetadata(mc, scanField.InternalName);
+                    SetGlobalMetadata(metadataControl, scanField.InternalName);
                 }
-                WrapPanelMetadataControls.Children.Add(mc);
+                WrapPanelMetadataControls.Children.Add(metadataControl);
             }
         }
 
@@ -610,13 +603,13 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (MultiSelectedItems != null && MultiSelectedItems.Any())
             {
-                var newMultiItems = new List<ManualPreviewWindowF>();
-                newMultiItems.AddRange(MultiSelectedWindows);
-                foreach (var uploadedWindow in newMultiItems)
+                var selectedWindows = new List<ManualPreviewWindowF>();
+                selectedWindows.AddRange(MultiSelectedWindows);
+                foreach (var selectedWindow in selectedWindows)
                 {
-                    DeleteThisDocument(uploadedWindow.TheDocumentPath);
+                    DeleteThisDocument(selectedWindow.TheDocumentPath);
                     ManualModeDocDeleteDocumentEvent?.Invoke(this,
-                                new ManualModeDocDoNotProcessEventArgs(uploadedWindow.TheDocument));
+                                new ManualModeDocDoNotProcessEventArgs(selectedWindow.TheDocument));
                 }
             }
             else
@@ -650,8 +643,7 @@ namespace SollaRo.ScannedDocumentManager
                    UIOption.OnlyErrorDialogs,
                    RecycleOption.SendToRecycleBin);
             }
-            var liveOrTestFolder = "SharePoint";
-            Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process for scan: " + _newlyUploadedFileName + " - scan deleted (not processed). ", liveOrTestFolder, AppSettingsF.Skin, "");
+            Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process for scan: " + _newlyUploadedFileName + " - scan deleted (not processed). ", "SharePoint", AppSettingsF.Skin, "");
         }
 
         /// <summary>
@@ -931,7 +923,6 @@ namespace SollaRo.ScannedDocumentManager
             if (show)
             {
 
-                var filepath = "file:///" + TheDocumentPath;
                 GridPreview.Visibility = Visibility.Visible;
                 ButtonPreviewDocument.Style = (Style)FindResource("PreviewButtonSelectedStyle");
                 var ext = Path.GetExtension(TheDocumentPath)?.ToLower();
@@ -1039,10 +1030,10 @@ namespace SollaRo.ScannedDocumentManager
         private void ComboBoxPossibleMatchesOnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             _selectedSubFolder = null;
-            Client clSelected = ComboBoxPossibleMatches.SelectedItem as Client;
+            Client selectedClient = ComboBoxPossibleMatches.SelectedItem as Client;
             ButtonShowSubfolders.IsEnabled = true;
             ShowSubfolders(false);
-            _clientMatch = clSelected;
+            _clientMatch = selectedClient;
             SetClientMatchAfterProcessing();
             ShowSubFoldersButton();
             TreeViewSubfolders.ItemsSource = null;
@@ -1109,10 +1100,10 @@ namespace SollaRo.ScannedDocumentManager
         private void AutoBoxClients_ClientSelectedHandlerEvent(object sender, object e)
         {
             _selectedSubFolder = null;
-            Client clSelected = AutoBoxClients.SelectedClient;
+            Client selectedClient = AutoBoxClients.SelectedClient;
             ButtonShowSubfolders.IsEnabled = true;
             ShowSubfolders(false);
-            _clientMatch = clSelected;
+            _clientMatch = selectedClient;
             SetClientMatchAfterProcessing();
             ShowSubFoldersButton();
             TreeViewSubfolders.ItemsSource = null;
@@ -1199,14 +1190,14 @@ namespace SollaRo.ScannedDocumentManager
                 
                 // "Client Name" stays as the match field when the header search is skipped or
                 // finds nothing, because the later matchers report only the matched text.
-                var clMatch = "";
+                var matchedText = "";
                 var fileMatchedOnField = "Client Name";
                 var possibleClients = new List<Client>();
                 // The header-word search runs only when SearchHeaderWordsCount is positive; it
                 // returns the client and reports, through out parameters, the matched text, the
                 // field and a list of candidates.
                 if (AppSettingsF.SearchHeaderWordsCount > 0) {
-                    _clientMatch = LocalUtilsF.FindClientMatchOnFirstWordsInDoc(Convert.ToInt32(AppSettingsF.SearchHeaderWordsCount), _theScanText, MyHostFrame.Clients, MyHostFrame.ClientsListExcluded, AllowAmpersands, out clMatch, out fileMatchedOnField, out possibleClients);
+                    _clientMatch = LocalUtilsF.FindClientMatchOnFirstWordsInDoc(Convert.ToInt32(AppSettingsF.SearchHeaderWordsCount), _theScanText, MyHostFrame.Clients, MyHostFrame.ClientsListExcluded, AllowAmpersands, out matchedText, out fileMatchedOnField, out possibleClients);
                 }
                 // Candidates fill the possible-matches combo even when a single client was also
                 // chosen.
@@ -1217,16 +1208,16 @@ namespace SollaRo.ScannedDocumentManager
                 // FindClientMatchByNameOnly, each only if the previous one found no client.
                 if (_clientMatch == null)
                 {
-                    _clientMatch = LocalUtilsF.FindClientMatchByNameOnlyNoOptions(_theScanText, MyHostFrame.Clients, MyHostFrame.ClientsListExcluded, AllowAmpersands, out clMatch);
+                    _clientMatch = LocalUtilsF.FindClientMatchByNameOnlyNoOptions(_theScanText, MyHostFrame.Clients, MyHostFrame.ClientsListExcluded, AllowAmpersands, out matchedText);
                     if (_clientMatch == null)
                     {
-                        _clientMatch = LocalUtilsF.FindClientMatchByNameOnly(_theScanText, MyHostFrame.Clients, MyHostFrame.ClientsListExcluded, AllowAmpersands, out clMatch);
+                        _clientMatch = LocalUtilsF.FindClientMatchByNameOnly(_theScanText, MyHostFrame.Clients, MyHostFrame.ClientsListExcluded, AllowAmpersands, out matchedText);
                     }
                 }
                 if (_clientMatch != null)
                 {
                     _fileMatchedOnField = fileMatchedOnField;
-                    _fileMatchedOnValue = clMatch;
+                    _fileMatchedOnValue = matchedText;
                     SetClientMatchAfterProcessing();
                 } else {
                     // The last matcher writes the match field and value straight into the fields.
@@ -1436,29 +1427,29 @@ namespace SollaRo.ScannedDocumentManager
             try
             {
                 var uploadLocation = "";
-                var originalFileName = LocalUtilsF.RenameFileWithOptions(TheDocumentName, _theScanText, _clientMatch.Name, AllowAmpersands);
-                var Extension1 = Path.GetExtension(originalFileName);
-                if (Extension1 == "")
+                var suggestedFileName = LocalUtilsF.RenameFileWithOptions(TheDocumentName, _theScanText, _clientMatch.Name, AllowAmpersands);
+                var renamedExtension = Path.GetExtension(suggestedFileName);
+                if (renamedExtension == "")
                 {
-                    originalFileName += TheFileExtension.ToLower();
+                    suggestedFileName += TheFileExtension.ToLower();
                 }
 
-                // Extension2 comes from the suggested name, not the final one, and is reused when
-                // a timestamp is inserted.
-                var Extension2 = Path.GetExtension(originalFileName);
-                Extension2 = Extension2?.ToLower();
+                // suggestedExtension comes from the suggested name, not the final one, and is
+                // reused when a timestamp is inserted.
+                var suggestedExtension = Path.GetExtension(suggestedFileName);
+                suggestedExtension = suggestedExtension?.ToLower();
                 if (TheDocumentNameNew != TheDocumentName)
                 {
                     _newlyUploadedFileName = TheDocumentNameNew;
                 }
                 else
                 {
-                    _newlyUploadedFileName = originalFileName;
+                    _newlyUploadedFileName = suggestedFileName;
                 }
                 _newlyUploadedFileName = Utils.FormatForSharePoint(_newlyUploadedFileName, AllowAmpersands);
-                var Extension3 = Path.GetExtension(_newlyUploadedFileName);
-                Extension3 = Extension3?.ToLower();
-                if (Extension3 == "")
+                var uploadExtension = Path.GetExtension(_newlyUploadedFileName);
+                uploadExtension = uploadExtension?.ToLower();
+                if (uploadExtension == "")
                 {
                     _newlyUploadedFileName += TheFileExtension.ToLower();
                 }
@@ -1477,8 +1468,7 @@ namespace SollaRo.ScannedDocumentManager
                         if (AppSettingsF.UseCustomRenameRule == "False" && AppSettingsF.NeverOverwriteExistingFile == "True")
                         {
                             var fileName = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                            var newFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + Extension2;
-                            _newlyUploadedFileName = newFileName;
+                            _newlyUploadedFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + suggestedExtension;
                             newUrl = _selectedSubFolder.ActualUri.LocalPath + "/" + _newlyUploadedFileName;
                         }
                     }
@@ -1553,8 +1543,7 @@ namespace SollaRo.ScannedDocumentManager
                                 if (AppSettingsF.UseCustomRenameRule == "False" && AppSettingsF.NeverOverwriteExistingFile == "True")
                                 {
                                     var fileName = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                                    var newFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + Extension2;
-                                    _newlyUploadedFileName = newFileName;
+                                    _newlyUploadedFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + suggestedExtension;
                                 }
                             }
 
@@ -1579,8 +1568,7 @@ namespace SollaRo.ScannedDocumentManager
                     }
                 }
 
-                var liveOrTestFolder = "SharePoint";
-                Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process for scan: " + _newlyUploadedFileName + " for client " + _clientMatch.Name + " to url " + uploadLocation + ". ", liveOrTestFolder, AppSettingsF.Skin, "");
+                Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process for scan: " + _newlyUploadedFileName + " for client " + _clientMatch.Name + " to url " + uploadLocation + ". ", "SharePoint", AppSettingsF.Skin, "");
 
                 // Client fields are fetched only when at least one populate setting is "True",
                 // using the full client record loaded by ID. Add throws if the user already
@@ -1676,24 +1664,24 @@ namespace SollaRo.ScannedDocumentManager
         /// </summary>
         private bool UploadDropOffLibraryDocument(String newFileNameAfterError = "")
         {
-            string originalFileName;
+            string suggestedFileName;
             string uploadLocation = "";
 
             if (newFileNameAfterError == "")
             {
-                originalFileName = LocalUtilsF.RenameFileWithOptions(TheDocumentName, _theScanText, null, AllowAmpersands);
-                _newlyUploadedFileName = TheDocumentNameNew != TheDocumentName ? TheDocumentNameNew : originalFileName;
+                suggestedFileName = LocalUtilsF.RenameFileWithOptions(TheDocumentName, _theScanText, null, AllowAmpersands);
+                _newlyUploadedFileName = TheDocumentNameNew != TheDocumentName ? TheDocumentNameNew : suggestedFileName;
             }
             else
             {
-                originalFileName = newFileNameAfterError;
-                _newlyUploadedFileName = originalFileName;
+                suggestedFileName = newFileNameAfterError;
+                _newlyUploadedFileName = suggestedFileName;
             }
 
 
             // The extension comes from the suggested name and is reused for the timestamped retry
             // name.
-            var Extension = Path.GetExtension(originalFileName);
+            var extension = Path.GetExtension(suggestedFileName);
 
             // Raised on every attempt, so a name collision produces a second started event with
             // the new name.
@@ -1731,8 +1719,7 @@ namespace SollaRo.ScannedDocumentManager
                 }
                 success = true;
 
-                var liveOrTestFolder = "SharePoint";
-                Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process to DropOff library for scan: " + _newlyUploadedFileName + " to url " + uploadLocation, liveOrTestFolder, AppSettingsF.Skin, "");
+                Utils2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, GetIpAddress()?.ToString(), "Manual process to DropOff library for scan: " + _newlyUploadedFileName + " to url " + uploadLocation, "SharePoint", AppSettingsF.Skin, "");
                 CheckFileIn(ClientContext, folder, _newlyUploadedFileName, "None", "None");
 
             }
@@ -1744,8 +1731,7 @@ namespace SollaRo.ScannedDocumentManager
                 if (e.Message.Contains("The file already exists"))
                 {
                     var fileName = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                    var newFileName = fileName + "_" + LocalUtilsF.GetTimeStamp() + Extension;
-                    success = UploadDropOffLibraryDocument(newFileName);
+                    success = UploadDropOffLibraryDocument(fileName + "_" + LocalUtilsF.GetTimeStamp() + extension);
                 }
                 else
                 {
@@ -1895,11 +1881,10 @@ namespace SollaRo.ScannedDocumentManager
         /// </summary>
         private Client GetSelectedClient()
         {
-            Client item = AutoBoxClients.Dispatcher.Invoke(() =>
+            return AutoBoxClients.Dispatcher.Invoke(() =>
             {
                 return AutoBoxClients.SelectedClient;
             });
-            return item;
         }
 
 
@@ -1929,7 +1914,6 @@ namespace SollaRo.ScannedDocumentManager
             }
             else
             {
-                var aFile = TheDocumentName;
                 MultiSelectedWindows = null;
                 MultiSelectedItems = null;
                 RowWillBeNamed.Height = new GridLength(44);
