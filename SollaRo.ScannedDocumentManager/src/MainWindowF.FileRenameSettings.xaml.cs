@@ -594,11 +594,11 @@ namespace SollaRo.ScannedDocumentManager
             // at the end, or every later date change is ignored.
             _doNotFireDateChangeEvent = true;
 
-            string dstSepShow = "";
+            string dateSepShow = "";
             var dateFormats = new string[3];
             if (AppSettingsF.FileRenameDateFormat.IndexOf("~", StringComparison.Ordinal) >= 0)
             {
-                dstSepShow = "";
+                dateSepShow = "";
                 LabelDateSep1.Margin = new Thickness(-4);
                 LabelDateSep2.Margin = new Thickness(-4);
                 ComboBoxDateFormatSeparator.SelectedIndex = 1;
@@ -610,7 +610,7 @@ namespace SollaRo.ScannedDocumentManager
             }
             if (AppSettingsF.FileRenameDateFormat.IndexOf("@", StringComparison.Ordinal) >= 0)
             {
-                dstSepShow = " ";
+                dateSepShow = " ";
                 LabelDateSep1.Margin = new Thickness(0);
                 LabelDateSep2.Margin = new Thickness(0);
                 ComboBoxDateFormatSeparator.SelectedIndex = 2;
@@ -618,7 +618,7 @@ namespace SollaRo.ScannedDocumentManager
             }
             if (AppSettingsF.FileRenameDateFormat.IndexOf("-", StringComparison.Ordinal) >= 0)
             {
-                dstSepShow = "-";
+                dateSepShow = "-";
                 LabelDateSep1.Margin = new Thickness(0);
                 LabelDateSep2.Margin = new Thickness(0);
                 ComboBoxDateFormatSeparator.SelectedIndex = 0;
@@ -664,8 +664,8 @@ namespace SollaRo.ScannedDocumentManager
                     break;
             }
 
-            LabelDateSep1.Content = dstSepShow;
-            LabelDateSep2.Content = dstSepShow;
+            LabelDateSep1.Content = dateSepShow;
+            LabelDateSep2.Content = dateSepShow;
             ImageValidDate.Source = _goodDateFormat;
             ImageValidDate.Visibility = Visibility.Visible;
             
