@@ -18,7 +18,7 @@ namespace SollaRo.ScannedDocumentManager
     {
         private void OpenStandardRulesRow()
         {
-            RowStandardRules.Height = new GridLength(160);
+            RowStandardRules.Height = new GridLength(FILERENAMESTANDARD_ROWHEIGHT);
             ImageStandardRuleArrow.Source = _downArrow;
             _fileRulesStandardIsOpen = true;
             ImageStandardRuleCheck.Visibility = Visibility.Visible;
@@ -75,7 +75,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void OpenCustomRulesRow()
         {
-            RowCustomFileNameBuilder.Height = new GridLength(160);
+            RowCustomFileNameBuilder.Height = new GridLength(FILERENAMECUSTOM_ROWHEIGHT);
             ImageCustomRuleArrow.Source = _downArrow;
             _fileRulesCustomIsOpen = true;
             ImageCustomRuleCheck.Visibility = Visibility.Visible;
@@ -143,7 +143,7 @@ namespace SollaRo.ScannedDocumentManager
         {
             _wordRenameOptionsCount++;
             // Ranked by its place at the end of the list, so it shows its move-up arrow.
-            var wordFindReplace = new WordFindReplace("", "", true,310,260, StackPanelAppendWordsToFileName.Children.Count);
+            var wordFindReplace = new WordFindReplace("", "", true,WORD_WIDTHSHORT,WORD_WIDTHLONG, StackPanelAppendWordsToFileName.Children.Count);
             wordFindReplace.AddAnotherWordFindReplaceHandlerEvent += AppendWordsToFileNameControl_AddAnotherWordFindReplaceHandlerEvent;
             wordFindReplace.RemoveAnotherWordFindReplaceHandlerEvent += AppendWordsToFileNameControl_RemoveAnotherWordFindReplaceHandlerEvent;
             wordFindReplace.WordFindReplaceChangedHandlerEvent += AppendWordsToFileNameControl_WordFindReplaceChangedHandlerEvent;
@@ -164,7 +164,7 @@ namespace SollaRo.ScannedDocumentManager
             // row is created. It gets no remove handler, so it cannot be removed.
             if (StackPanelAppendWordsToFileName.Children.Count < 1)
             {
-                _appendWordsToFileNameControl = new WordFindReplace("", "", false, 310, 260,0);
+                _appendWordsToFileNameControl = new WordFindReplace("", "", false, WORD_WIDTHSHORT, WORD_WIDTHLONG,0);
                 _appendWordsToFileNameControl.AddAnotherWordFindReplaceHandlerEvent += AppendWordsToFileNameControl_AddAnotherWordFindReplaceHandlerEvent;
                 _appendWordsToFileNameControl.WordFindReplaceChangedHandlerEvent += AppendWordsToFileNameControl_WordFindReplaceChangedHandlerEvent;
                 _appendWordsToFileNameControl.MoveItemRankingHandlerEvent += WordFindReplace_MoveItemRankingHandlerEvent;
@@ -224,7 +224,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void OpenAppendWordsRow()
         {
-            RowAppendWords.Height = new GridLength(160);
+            RowAppendWords.Height = new GridLength(FILERENAMEAPPEND_ROWHEIGHT);
             ImageAppendRuleArrow.Source = _downArrow;
             _fileRulesAppendIsOpen = true;
         }
@@ -556,7 +556,7 @@ namespace SollaRo.ScannedDocumentManager
                             // The first row is built with false and later rows with true, matching
                             // the first row created when the list is empty; the last argument
                             // passes the entry's index.
-                            WordFindReplace wordFindReplace = i == 0 ? new WordFindReplace(findWord, appendWord, false, 310, 260,i) : new WordFindReplace(findWord, appendWord, true, 310, 260,i);
+                            WordFindReplace wordFindReplace = i == 0 ? new WordFindReplace(findWord, appendWord, false, WORD_WIDTHSHORT, WORD_WIDTHLONG,i) : new WordFindReplace(findWord, appendWord, true, WORD_WIDTHSHORT, WORD_WIDTHLONG,i);
 
                             wordFindReplace.AddAnotherWordFindReplaceHandlerEvent +=
                                 AppendWordsToFileNameControl_AddAnotherWordFindReplaceHandlerEvent;
@@ -842,7 +842,7 @@ namespace SollaRo.ScannedDocumentManager
             if (ConnectedToSharePoint)
             {
                 SetRowHeight(RowNoConnection, new GridLength(0));
-                SetRowHeight(RowClientMatchingSettings, new GridLength(270));
+                SetRowHeight(RowClientMatchingSettings, new GridLength(CLIENTMATCHSETTINGS_ROWHEIGHT));
                 SetButtonVisibility(ButtonHeaderSettings, Visibility.Visible);
                 BindClientMatchFieldsSettings();
                 BindCustomMatchFieldsSettings();
