@@ -52,7 +52,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void OpenWordEquivalencyRow()
         {
-            RowWordEquivalency.Height = new GridLength(200);
+            RowWordEquivalency.Height = new GridLength(CLIENTMATCH_ROWHEIGHT);
             ImageWordEquivalencyArrow.Source = _downArrow;
             _clientMatchingWordEquivalencyIsOpen = true;
         }
@@ -109,7 +109,7 @@ namespace SollaRo.ScannedDocumentManager
                         int separatorIdx = wordEquivalentParts[i].IndexOf("#!#", StringComparison.Ordinal);
                         string wordToFind = wordEquivalentParts[i].Substring(0, separatorIdx);
                         string wordToReplace = wordEquivalentParts[i].Substring(separatorIdx + 3);
-                        WordFindReplace wordFindReplaceControl = new WordFindReplace(wordToFind, wordToReplace, firstControl, 280, 280, i);
+                        WordFindReplace wordFindReplaceControl = new WordFindReplace(wordToFind, wordToReplace, firstControl, WORD_WIDTH, WORD_WIDTH, i);
                         wordFindReplaceControl.AddAnotherWordFindReplaceHandlerEvent +=
                             WordEquivalentsControl_AddAnotherWordFindReplaceHandlerEvent;
                         wordFindReplaceControl.RemoveAnotherWordFindReplaceHandlerEvent +=
@@ -153,7 +153,7 @@ namespace SollaRo.ScannedDocumentManager
             // The new control's index is the current child count. After a removal this can repeat
             // an index already held by another row.
             int index = StackPanelWordEquivalents.Children.Count;
-            WordFindReplace wordFindReplaceControl = new WordFindReplace(string.Empty, string.Empty, true, 280, 280, index);
+            WordFindReplace wordFindReplaceControl = new WordFindReplace(string.Empty, string.Empty, true, WORD_WIDTH, WORD_WIDTH, index);
 
             wordFindReplaceControl.AddAnotherWordFindReplaceHandlerEvent +=
                 WordEquivalentsControl_AddAnotherWordFindReplaceHandlerEvent;
@@ -275,7 +275,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void OpenClientMatchingOptionsRow()
         {
-            RowClientMatching.Height = new GridLength(200);
+            RowClientMatching.Height = new GridLength(CLIENTMATCH_ROWHEIGHT);
             ImageClientMatchingArrow.Source = _downArrow;
             _clientMatchingClientOptionsIsOpen = true;
         }
@@ -393,7 +393,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void OpenAdvancedClientMatchingOptionsRow()
         {
-            RowAdvancedMatchingOptions.Height = new GridLength(200);
+            RowAdvancedMatchingOptions.Height = new GridLength(CLIENTMATCH_ROWHEIGHT);
             ImageAdvancedMatchingArrow.Source = _downArrow;
             _clientMatchingAdvancedIsOpen = true;
         }
@@ -424,7 +424,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void OpenClientExclusionOptionsRow()
         {
-            RowClientExclusion.Height = new GridLength(200);
+            RowClientExclusion.Height = new GridLength(CLIENTMATCH_ROWHEIGHT);
             ImageClientExclusionArrow.Source = _downArrow;
             _clientMatchingExclusionsOptionsIsOpen = true;
         }
@@ -701,7 +701,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void OpenClientListRefreshRow()
         {
-            RowClientRefresh.Height = new GridLength(90);
+            RowClientRefresh.Height = new GridLength(CLIENTREFRESH_ROWHEIGHTSMALL);
             ImageClientRefreshFrequencyArrow.Source = _downArrow;
             _clientMatchingClientListRefreshIsOpen = true;
         }

@@ -250,7 +250,7 @@ namespace SollaRo.ScannedDocumentManager
             AppSettingsF.ApplyGlobalMetadata = control.IsOn;
             if (control.IsOn)
             {
-                RowMetadataControls.Height = new GridLength(108);
+                RowMetadataControls.Height = new GridLength(METADATA_ROWHEIGHT);
                 // Turning the toggle on saves the current control values right away, so the saved
                 // metadata matches what is shown.
                 GetAndSaveGlobalMetadata();
