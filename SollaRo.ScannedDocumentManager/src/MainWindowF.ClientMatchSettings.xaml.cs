@@ -85,7 +85,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void LoadWordEquivalents()
         {
-            bool firstControl = false;
+            bool showRemoveButton = false;
             string[] wordEquivalentParts = AppSettingsF.WordEquivalentsNew.Split('|');
 
             // Split always returns at least one element, so this is always true. An empty setting
@@ -99,17 +99,17 @@ namespace SollaRo.ScannedDocumentManager
                     // part. Empty parts are skipped here, but their index still counts toward i.
                     if (wordEquivalentParts[i] != string.Empty)
                     {
-                        // Only the entry at index 0 is built with firstControl false. Once any
+                        // Only the entry at index 0 is built with showRemoveButton false. Once any
                         // later entry is seen the flag stays true, so only the first row is
-                        // treated as the first control.
-                        if (i != 0) firstControl = true;
+                        // built without a remove button.
+                        if (i != 0) showRemoveButton = true;
                         // Each entry is "find#!#replace". Text after the first "#!#" is the
                         // replacement, so the find side cannot contain the separator. An entry
                         // without a separator makes IndexOf return -1 and Substring throw.
                         int separatorIdx = wordEquivalentParts[i].IndexOf("#!#", StringComparison.Ordinal);
                         string wordToFind = wordEquivalentParts[i].Substring(0, separatorIdx);
                         string wordToReplace = wordEquivalentParts[i].Substring(separatorIdx + 3);
-                        WordFindReplace wordFindReplaceControl = new WordFindReplace(wordToFind, wordToReplace, firstControl, WORD_WIDTH, WORD_WIDTH, i);
+                        WordFindReplace wordFindReplaceControl = new WordFindReplace(wordToFind, wordToReplace, showRemoveButton, WORD_WIDTH, WORD_WIDTH, i);
                         wordFindReplaceControl.AddAnotherWordFindReplaceHandlerEvent +=
                             WordEquivalentsControl_AddAnotherWordFindReplaceHandlerEvent;
                         wordFindReplaceControl.RemoveAnotherWordFindReplaceHandlerEvent +=
@@ -227,9 +227,9 @@ namespace SollaRo.ScannedDocumentManager
 
             if (fieldsToMatch.Any())
             {
-                foreach (string f in fieldsToMatch)
+                foreach (string field in fieldsToMatch)
                 {
-                    string[] namePart = f.Split('|');
+                    string[] namePart = field.Split('|');
 
                     for (int i = 0; i < ClientFieldsToMatch.Count; i++)
                     {
@@ -328,9 +328,9 @@ namespace SollaRo.ScannedDocumentManager
 
                 if (fieldsToMatch.Any())
                 {
-                    foreach (string f in fieldsToMatch)
+                    foreach (string field in fieldsToMatch)
                     {
-                        string[] namePart = f.Split('|');
+                        string[] namePart = field.Split('|');
 
                         for (int i = 0; i < CustomFieldsToMatch.Count; i++)
                         {
@@ -795,7 +795,7 @@ namespace SollaRo.ScannedDocumentManager
             OnDragOver(e);
             e.Effects = DragDropEffects.Copy;
 
-            bool dragDropEffects = true;
+            bool filesAccepted = true;
 
             if (e.Data.GetDataPresent(DataFormat.FileDrop))
             {
@@ -814,18 +814,18 @@ namespace SollaRo.ScannedDocumentManager
                                 extension.ToLower() != ".xlsm" && extension.ToLower() != ".docm" &&
                                 extension.ToLower() != ".docx" && extension.ToLower() != ".csv")
                             {
-                                dragDropEffects = false;
+                                filesAccepted = false;
                             }
                         }
                         else
                         {
-                            dragDropEffects = false;
+                            filesAccepted = false;
                         }
                     }
                 }
             }
 
-            if (dragDropEffects)
+            if (filesAccepted)
             {
                 e.Effects = DragDropEffects.Copy;
                 BorderDragDropImage.Opacity = .8;
@@ -838,7 +838,7 @@ namespace SollaRo.ScannedDocumentManager
 
             // The event is marked handled only when the drop is accepted. Rejected drags continue
             // to route.
-            e.Handled = dragDropEffects;
+            e.Handled = filesAccepted;
         }
 
         private void PanelDragDrop_DragEnter(object sender, System.Windows.DragEventArgs e)
@@ -878,9 +878,9 @@ namespace SollaRo.ScannedDocumentManager
             }
             else
             {
-                foreach (FileInfo f in FilesToProcess)
+                foreach (FileInfo file in FilesToProcess)
                 {
-                    ProcessPdfDocument(f);
+                    ProcessPdfDocument(file);
                 }
             }
         }
@@ -891,8 +891,8 @@ namespace SollaRo.ScannedDocumentManager
             // count returned on that path is the one read after Invoke returns.
             if (!TextBoxCurrentRuleShow.Dispatcher.CheckAccess())
             {
-                SetFilesToUploadCallback d = GetFilesForUpload;
-                Dispatcher.Invoke(d, Array.Empty<object>());
+                SetFilesToUploadCallback callback = GetFilesForUpload;
+                Dispatcher.Invoke(callback, Array.Empty<object>());
             }
             else
             {
@@ -902,15 +902,15 @@ namespace SollaRo.ScannedDocumentManager
 
                 DirectoryInfo dir = new DirectoryInfo(AppSettingsF.ScanFolder);
 
-                List<FileInfo> fi = dir.GetFiles("*.*", SearchOption.TopDirectoryOnly)
+                List<FileInfo> files = dir.GetFiles("*.*", SearchOption.TopDirectoryOnly)
                     .Where(s => s.Name.ToLower().EndsWith(".pdf") || s.Name.ToLower().EndsWith(".docx") ||
                                 s.Name.ToLower().EndsWith(".docm") || s.Name.ToLower().EndsWith(".xlsx") ||
                                 s.Name.ToLower().EndsWith(".xlsm") || s.Name.ToLower().EndsWith(".csv"))
                     .Where(s => !s.Name.StartsWith("~")).ToList();
 
-                FilesToProcess.AddRange(fi);
+                FilesToProcess.AddRange(files);
 
-                _totalDocsCount = fi.Count();
+                _totalDocsCount = files.Count();
                 // The processed counter starts at 1, so progress reads as "document n of total"
                 // for the file being handled.
                 _docsProcessed = 1;
