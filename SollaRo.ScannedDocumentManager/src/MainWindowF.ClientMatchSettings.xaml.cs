@@ -206,8 +206,7 @@ namespace SollaRo.ScannedDocumentManager
             ClientFieldsToMatch.Clear();
             // "Name" is always checked and cannot be unchecked in the list, so it is always part
             // of the match fields.
-            CheckableItem<string> cItem = new CheckableItem<string>("Name") {IsEnabled = false, IsChecked = true, RemoveWhiteSpace = false};
-            ClientFieldsToMatch.Add(cItem);
+            ClientFieldsToMatch.Add(new CheckableItem<string>("Name") {IsEnabled = false, IsChecked = true, RemoveWhiteSpace = false});
             ClientFieldsToMatch.Add(new CheckableItem<string>("Company Number"));
             ClientFieldsToMatch.Add(new CheckableItem<string>("Business Number"));
 
@@ -319,8 +318,7 @@ namespace SollaRo.ScannedDocumentManager
                 {
                     // Custom fields are all created disabled and unchecked, then checked only if
                     // they are named in the saved setting.
-                    CheckableItem<string> cItem = new CheckableItem<string>(item.Name) { IsEnabled = false, IsChecked = false, RemoveWhiteSpace = false };
-                    CustomFieldsToMatch.Add(cItem);
+                    CustomFieldsToMatch.Add(new CheckableItem<string>(item.Name) { IsEnabled = false, IsChecked = false, RemoveWhiteSpace = false });
                 }
 
                 string[] fieldsToMatch = AppSettingsF.CustomMatchFields.Split(new string[] { "," },
@@ -505,8 +503,7 @@ namespace SollaRo.ScannedDocumentManager
                     // The StartsWith test is covered by the IndexOf test, so the filter amounts to
                     // a case-insensitive "contains".
                     IEnumerable<Client> filtered = ClientsList.Where(x => x.Name.ToLower().StartsWith(searchText) || x.Name.ToLower().IndexOf(searchText, StringComparison.Ordinal) >= 0);
-                    Client[] array = filtered as Client[] ?? filtered.ToArray();
-                    ClientsListSearched = new ObservableCollection<Client>(array);
+                    ClientsListSearched = new ObservableCollection<Client>(filtered as Client[] ?? filtered.ToArray());
                 }
 
                 SetItemsSource(ListBoxExclude, ClientsListSearched);
@@ -609,10 +606,8 @@ namespace SollaRo.ScannedDocumentManager
             AppSettingsF.ClientsExcludedFromProcess = "";
             StringBuilder sb = new StringBuilder();
 
-            foreach (var item in ClientsListExcluded)
+            foreach (var cItem in ClientsListExcluded)
             {
-                var cItem = item;
-
                 if (cItem != null && cItem.IsExcluded)
                     sb.AppendFormat("{0}~{1}|", cItem.ID, cItem.Name);
             }
