@@ -24,8 +24,8 @@ namespace SollaRo.ScannedDocumentManager
             // they wait until the list and search length are applied.
             if (!cbo.Dispatcher.CheckAccess())
             {
-                SetFilteredClientListContextCallback d = SetFilteredClientListContext;
-                Dispatcher.Invoke(d, cbo, list);
+                SetFilteredClientListContextCallback callback = SetFilteredClientListContext;
+                Dispatcher.Invoke(callback, cbo, list);
             }
             else
             {
@@ -52,8 +52,8 @@ namespace SollaRo.ScannedDocumentManager
             // both belong to the same UI thread.
             if (!ImageProgress.Dispatcher.CheckAccess())
             {
-                ShowErrorMessageCallback d = ShowErrorMessage;
-                Dispatcher.Invoke(d, show, text);
+                ShowErrorMessageCallback callback = ShowErrorMessage;
+                Dispatcher.Invoke(callback, show, text);
             }
             else
             {
@@ -61,10 +61,10 @@ namespace SollaRo.ScannedDocumentManager
                 {
                     // Text must not be null when show is true, because GetCustomErrorText calls
                     // Contains on it.
-                    var updatedFrenchText = GetCustomErrorText(text);
+                    var errorText = GetCustomErrorText(text);
                     BorderError.Visibility = Visibility.Visible;
-                    LabelErrorMessage.Text = updatedFrenchText;
-                    LabelErrorMessage.ToolTip = updatedFrenchText;
+                    LabelErrorMessage.Text = errorText;
+                    LabelErrorMessage.ToolTip = errorText;
                 }
                 else
                 {
@@ -95,8 +95,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!BorderConnection.Dispatcher.CheckAccess())
             {
-                FreezeUiCallback d = FreezeUi;
-                Dispatcher.Invoke(d, freezeMe);
+                FreezeUiCallback callback = FreezeUi;
+                Dispatcher.Invoke(callback, freezeMe);
             }
             else
             {
@@ -114,8 +114,8 @@ namespace SollaRo.ScannedDocumentManager
             // target, so they assume the target shares the window's thread.
             if (!LabelSharePointFolderConfig.Dispatcher.CheckAccess())
             {
-                SetLabelTextCallback d = SetLabelText;
-                Dispatcher.Invoke(d, label, content);
+                SetLabelTextCallback callback = SetLabelText;
+                Dispatcher.Invoke(callback, label, content);
             }
             else
             {
@@ -127,8 +127,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!LabelSharePointFolderConfig.Dispatcher.CheckAccess())
             {
-                ShowUiElementCallback d = ShowUiElement;
-                Dispatcher.Invoke(d, element, show);
+                ShowUiElementCallback callback = ShowUiElement;
+                Dispatcher.Invoke(callback, element, show);
             }
             else
             {
@@ -200,8 +200,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!LabelSharePointFolderConfig.Dispatcher.CheckAccess())
             {
-                SetSkinCallback d = SetSkin;
-                Dispatcher.Invoke(d, skin);
+                SetSkinCallback callback = SetSkin;
+                Dispatcher.Invoke(callback, skin);
             }
             else
             {
@@ -269,8 +269,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!LabelSharePointFolderConfig.Dispatcher.CheckAccess())
             {
-                SetThemeColoursCallback d = SetThemeColours;
-                await Dispatcher.BeginInvoke(d, light, dark);
+                SetThemeColoursCallback callback = SetThemeColours;
+                await Dispatcher.BeginInvoke(callback, light, dark);
             }
             else
             {
@@ -303,8 +303,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!row.Dispatcher.CheckAccess())
             {
-                SetRowHeightCallback d = SetRowHeight;
-                Dispatcher.Invoke(d, row, height);
+                SetRowHeightCallback callback = SetRowHeight;
+                Dispatcher.Invoke(callback, row, height);
             }
             else
             {
@@ -312,16 +312,16 @@ namespace SollaRo.ScannedDocumentManager
             }
         }
 
-        private void SetButtonVisibility(Border button, Visibility visible)
+        private void SetButtonVisibility(Border button, Visibility visibility)
         {
             if (!button.Dispatcher.CheckAccess())
             {
-                SetButtonVisibilityCallback d = SetButtonVisibility;
-                Dispatcher.Invoke(d, button, visible);
+                SetButtonVisibilityCallback callback = SetButtonVisibility;
+                Dispatcher.Invoke(callback, button, visibility);
             }
             else
             {
-                button.Visibility = visible;
+                button.Visibility = visibility;
             }
         }
 
@@ -329,8 +329,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!cbo.Dispatcher.CheckAccess())
             {
-                SetComboBoxCallback d = SetComboBox;
-                Dispatcher.Invoke(d, cbo, content);
+                SetComboBoxCallback callback = SetComboBox;
+                Dispatcher.Invoke(callback, cbo, content);
             }
             else
             {
@@ -342,8 +342,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!listbox.Dispatcher.CheckAccess())
             {
-                SetItemsSourceCallback d = SetItemsSource;
-                Dispatcher.Invoke(d, listbox, source);
+                SetItemsSourceCallback callback = SetItemsSource;
+                Dispatcher.Invoke(callback, listbox, source);
             }
             else
             {
@@ -355,8 +355,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!listview.Dispatcher.CheckAccess())
             {
-                SetItemsSourceListViewCallback d = SetItemsSourceListView;
-                Dispatcher.Invoke(d, listview, source);
+                SetItemsSourceListViewCallback callback = SetItemsSourceListView;
+                Dispatcher.Invoke(callback, listview, source);
             }
             else
             {
@@ -372,10 +372,10 @@ namespace SollaRo.ScannedDocumentManager
             return text;
         }
 
-        private string GetPasswordBoxText(PasswordBox textBox)
+        private string GetPasswordBoxText(PasswordBox passwordBox)
         {
             // Returns the plain password string, read on the UI thread in the same blocking way.
-            var text = textBox.Dispatcher.Invoke(() => textBox.Password);
+            var text = passwordBox.Dispatcher.Invoke(() => passwordBox.Password);
             return text;
         }
 
@@ -383,8 +383,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!listview.Dispatcher.CheckAccess())
             {
-                ClearListViewCallback d = ClearListView;
-                Dispatcher.Invoke(d, listview);
+                ClearListViewCallback callback = ClearListView;
+                Dispatcher.Invoke(callback, listview);
             }
             else
             {
@@ -398,8 +398,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!panel.Dispatcher.CheckAccess())
             {
-                ClearStackPanelCallback d = ClearStackPanel;
-                Dispatcher.Invoke(d, panel);
+                ClearStackPanelCallback callback = ClearStackPanel;
+                Dispatcher.Invoke(callback, panel);
             }
             else
             {
@@ -411,8 +411,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!panel.Dispatcher.CheckAccess())
             {
-                AddFindReplaceControlToStackPanelCallback d = AddFindReplaceControlToStackPanel;
-                Dispatcher.Invoke(d, panel, child);
+                AddFindReplaceControlToStackPanelCallback callback = AddFindReplaceControlToStackPanel;
+                Dispatcher.Invoke(callback, panel, child);
             }
             else
             {
