@@ -186,9 +186,7 @@ namespace SollaRo.ScannedDocumentManager
             // settings.
             AppSettingsF.Save();
 
-            var logo = new BitmapImage(logoSource);
-
-            ImageLogo.Source = logo;
+            ImageLogo.Source = new BitmapImage(logoSource);
             ImageLogo.Visibility = Visibility.Visible;
         }
 
@@ -253,9 +251,7 @@ namespace SollaRo.ScannedDocumentManager
                 // Persisted on every call, including for skins no case handles.
                 AppSettingsF.Save();
 
-                var logo = new BitmapImage(logoSource);
-
-                ImageLogo.Source = logo;
+                ImageLogo.Source = new BitmapImage(logoSource);
                 ImageLogo.Visibility = Visibility.Visible;
             }
         }
@@ -279,22 +275,16 @@ namespace SollaRo.ScannedDocumentManager
                 var myBrushLight = (SolidColorBrush)TryFindResource("PrimaryColorX");
                 if (myBrushLight != null)
                 {
-                    var color = (Color)light;
-                    var themeBrush = new SolidColorBrush(color);
-
                     // Assigning a new brush into Application.Current.Resources updates every
                     // DynamicResource reference across all windows; StaticResource references keep
                     // the old brush.
-                    Application.Current.Resources["PrimaryColorX"] = themeBrush;
+                    Application.Current.Resources["PrimaryColorX"] = new SolidColorBrush((Color)light);
                 }
 
                 var myBrushDark = (SolidColorBrush)TryFindResource("PrimaryColorXDark");
                 if (myBrushDark != null)
                 {
-                    var color = (Color)dark;
-                    var themeBrush = new SolidColorBrush(color);
-
-                    Application.Current.Resources["PrimaryColorXDark"] = themeBrush;
+                    Application.Current.Resources["PrimaryColorXDark"] = new SolidColorBrush((Color)dark);
                 }
             }
         }
@@ -368,15 +358,13 @@ namespace SollaRo.ScannedDocumentManager
         {
             // Invoke blocks the calling thread until the UI thread reads the value, so calling
             // this while the UI thread waits on the caller would deadlock.
-            var text = textBox.Dispatcher.Invoke(() => textBox.Text);
-            return text;
+            return textBox.Dispatcher.Invoke(() => textBox.Text);
         }
 
         private string GetPasswordBoxText(PasswordBox passwordBox)
         {
             // Returns the plain password string, read on the UI thread in the same blocking way.
-            var text = passwordBox.Dispatcher.Invoke(() => passwordBox.Password);
-            return text;
+            return passwordBox.Dispatcher.Invoke(() => passwordBox.Password);
         }
 
         private void ClearListView(ListView listview)
