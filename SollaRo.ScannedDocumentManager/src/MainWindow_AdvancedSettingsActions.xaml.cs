@@ -113,8 +113,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!ListBoxMetadataControls.Dispatcher.CheckAccess())
             {
-                var cb = new LoadMetadataControlsCallback(LoadMetadataControls);
-                Dispatcher.Invoke(cb, new object[] { });
+                var callback = new LoadMetadataControlsCallback(LoadMetadataControls);
+                Dispatcher.Invoke(callback, new object[] { });
             }
             else
             {
@@ -195,12 +195,12 @@ namespace SollaRo.ScannedDocumentManager
                 _clientContext.Load(list.Fields);
                 _clientContext.ExecuteQuery();
 
-                foreach (Field f in list.Fields)
+                foreach (Field field in list.Fields)
                 {
-                    var properties = ParseSchemaXml(f.SchemaXml);
-                    if (properties["SourceID"] != "http://schemas.microsoft.com/sharepoint/v3" && f.CanBeDeleted)
+                    var properties = ParseSchemaXml(field.SchemaXml);
+                    if (properties["SourceID"] != "http://schemas.microsoft.com/sharepoint/v3" && field.CanBeDeleted)
                     {
-                        switch (f.FieldTypeKind.ToString())
+                        switch (field.FieldTypeKind.ToString())
                         {
                             case "Text":
                             case "Choice":
@@ -209,11 +209,11 @@ namespace SollaRo.ScannedDocumentManager
                             case "Number":
                                 // This is a substring check on the setting string, so a column
                                 // whose internal name is part of a listed name is also hidden.
-                                if (!AppSettingsF.DoNotShowMetadataColumns.Contains(f.InternalName))
+                                if (!AppSettingsF.DoNotShowMetadataColumns.Contains(field.InternalName))
                                 {
-                                    if (!f.Hidden)
+                                    if (!field.Hidden)
                                     {
-                                        metadataColumns.Add(f);
+                                        metadataColumns.Add(field);
                                     }
                                 }
                                 break;
