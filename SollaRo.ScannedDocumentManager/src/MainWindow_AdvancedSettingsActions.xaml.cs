@@ -137,8 +137,7 @@ namespace SollaRo.ScannedDocumentManager
                         var metaCol = metaCols.FirstOrDefault(x => x.StartsWith(col.InternalName + "~", StringComparison.Ordinal));
                         if (metaCol != null)
                         {
-                            var val = metaCol.Substring(metaCol.IndexOf("~", StringComparison.Ordinal) + 1);
-                            mc.SetMyValue(val);
+                            mc.SetMyValue(metaCol.Substring(metaCol.IndexOf("~", StringComparison.Ordinal) + 1));
                         }
                     }
 
