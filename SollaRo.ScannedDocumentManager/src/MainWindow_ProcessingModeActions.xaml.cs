@@ -280,12 +280,12 @@ namespace SollaRo.ScannedDocumentManager
             AppSettingsF.CustomSaveDestinationFolderSelected = string.Empty;
             AppSettingsF.Save();
 
-            var customSaveToTargets = sender as CustomSaveDestination;
-            if (customSaveToTargets != null)
+            var changedTarget = sender as CustomSaveDestination;
+            if (changedTarget != null)
             {
-                if (customSaveToTargets.GetMyName != "" && customSaveToTargets.GetMyUrl != "" && customSaveToTargets.AmIChecked)
+                if (changedTarget.GetMyName != "" && changedTarget.GetMyUrl != "" && changedTarget.AmIChecked)
                 {
-                    AppSettingsF.CustomSaveDestinationFolderSelected = customSaveToTargets.GetMyUrl;
+                    AppSettingsF.CustomSaveDestinationFolderSelected = changedTarget.GetMyUrl;
                     // A newly checked destination is active for 4 hours by default. This
                     // assignment also raises TextChanged, which restarts the clock;
                     // SetCustomTargetActiveTime then runs once more with the same value.
@@ -319,12 +319,12 @@ namespace SollaRo.ScannedDocumentManager
             TextBlockClock.Text = "";
             foreach (var item in StackPanelCustomSaveTargets.Children)
             {
-                CustomSaveDestination customSaveToTargets = item as CustomSaveDestination;
-                if (customSaveToTargets != null)
+                CustomSaveDestination customSaveToTarget = item as CustomSaveDestination;
+                if (customSaveToTarget != null)
                 {
-                    customSaveToTargets.AmIChecked = false;
-                    customSaveToTargets.Background = new SolidColorBrush(Colors.White);
-                    customSaveToTargets.BorderTargetOn.Visibility = Visibility.Collapsed;
+                    customSaveToTarget.AmIChecked = false;
+                    customSaveToTarget.Background = new SolidColorBrush(Colors.White);
+                    customSaveToTarget.BorderTargetOn.Visibility = Visibility.Collapsed;
                 }
             }
             AppSettingsF.CustomSaveDestinationFolderSelected = string.Empty;
@@ -339,8 +339,8 @@ namespace SollaRo.ScannedDocumentManager
         /// </summary>
         private void SetCustomTargetActiveTime()
         {
-            DateTime timeParsed = DateTime.Now.AddHours(Math.Min(Convert.ToDouble(TextBoxCustomTargetActiveHours.Text), (DateTime.MaxValue - DateTime.Now).TotalHours - 24));
-            TextBlockClock.Text = timeParsed.ToString("dd/MM/yyyy HH:mm:ss");
+            DateTime expirationTime = DateTime.Now.AddHours(Math.Min(Convert.ToDouble(TextBoxCustomTargetActiveHours.Text), (DateTime.MaxValue - DateTime.Now).TotalHours - 24));
+            TextBlockClock.Text = expirationTime.ToString("dd/MM/yyyy HH:mm:ss");
             customTargetActiveTimer.Start();
         }
 
