@@ -213,9 +213,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             // The count only moves up here and down on remove; it is not used to build the list.
             _customFileSaveDestinationsCount = _customFileSaveDestinationsCount + 1;
-            var urlSample = GetCustomSaveToDefaultUrl();
             // A new destination starts with the SharePoint host as a URL hint.
-            var customSaveToTargetsControl = new CustomSaveDestination(string.Empty, urlSample,true,175,425);
+            var customSaveToTargetsControl = new CustomSaveDestination(string.Empty, GetCustomSaveToDefaultUrl(),true,175,425);
             customSaveToTargetsControl.AddAnotherCustomSaveDestinationHandlerEvent += CustomSaveToTargetsControl_AddAnotherCustomSaveDestinationHandlerEvent;
             customSaveToTargetsControl.RemoveAnotherCustomSaveDestinationHandlerEvent += CustomSaveToTargetsControl_RemoveAnotherCustomSaveDestinationHandlerEvent;
             customSaveToTargetsControl.CustomSaveDestinationCheckBoxChangedHandlerEvent +=CustomSaveToTargetsControl_CustomSaveDestinationCheckBoxChangedHandlerEvent;
@@ -384,8 +383,7 @@ namespace SollaRo.ScannedDocumentManager
         /// </summary>
         private void AddDefaultCustomSaveToFolder()
         {
-            var urlSample = GetCustomSaveToDefaultUrl();
-            _customSaveToTargetsControl = new CustomSaveDestination("", urlSample,false,175,425);
+            _customSaveToTargetsControl = new CustomSaveDestination("", GetCustomSaveToDefaultUrl(),false,175,425);
             _customSaveToTargetsControl.AddAnotherCustomSaveDestinationHandlerEvent += CustomSaveToTargetsControl_AddAnotherCustomSaveDestinationHandlerEvent;
             _customSaveToTargetsControl.CustomSaveDestinationCheckBoxChangedHandlerEvent +=CustomSaveToTargetsControl_CustomSaveDestinationCheckBoxChangedHandlerEvent;
             _customSaveToTargetsControl.CustomSaveDestinationChangedHandlerEvent +=CustomSaveToTargetsControl_CustomSaveDestinationChangedHandlerEvent;
@@ -401,8 +399,7 @@ namespace SollaRo.ScannedDocumentManager
                 if (LocalUtilsF.IsUrl(AppSettingsF.SharePointAddress))
                 {
                     var rootUri = new Uri(AppSettingsF.SharePointAddress);
-                    var authority = rootUri.GetLeftPart(UriPartial.Authority);
-                    urlSample = authority;
+                    urlSample = rootUri.GetLeftPart(UriPartial.Authority);
                 }
             }
             return urlSample;
