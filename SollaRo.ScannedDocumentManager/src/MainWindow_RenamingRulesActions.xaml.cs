@@ -50,20 +50,20 @@ namespace SollaRo.ScannedDocumentManager
 
         private void TextBoxRulesSubstituteOriginalFileNameWith_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-            System.Windows.Controls.TextBox t = (System.Windows.Controls.TextBox)sender;
+            System.Windows.Controls.TextBox textBox = (System.Windows.Controls.TextBox)sender;
             // Only letters, digits and spaces are kept in the name. The caret is put back after
             // the characters kept before it.
-            int pos = Regex.Replace(t.Text.Substring(0, t.SelectionStart), "[^0-9a-zA-Z ]", "").Length;
-            t.Text = Regex.Replace(
-              t.Text,
+            int pos = Regex.Replace(textBox.Text.Substring(0, textBox.SelectionStart), "[^0-9a-zA-Z ]", "").Length;
+            textBox.Text = Regex.Replace(
+              textBox.Text,
               "[^0-9a-zA-Z ]",
               "");
-            t.SelectionStart = pos;
+            textBox.SelectionStart = pos;
 
             // An empty box saves "SDM" so the rule always has a substitute name.
-            if (t.Text != "")
+            if (textBox.Text != "")
             {
-                AppSettingsF.ReplaceOriginalFileNameWith = t.Text;
+                AppSettingsF.ReplaceOriginalFileNameWith = textBox.Text;
                 AppSettingsF.Save();
             }
             else
