@@ -52,7 +52,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void OpenWordEquivalencyRow()
         {
-            RowWordEquivalency.Height = new GridLength(200);
+            RowWordEquivalency.Height = new GridLength(CLIENTMATCH_ROWHEIGHT);
             ImageWordEquivalencyArrow.Source = _downArrow;
             _clientMatchingWordEquivalencyIsOpen = true;
         }
@@ -85,7 +85,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void LoadWordEquivalents()
         {
-            bool firstControl = false;
+            bool showRemoveButton = false;
             string[] wordEquivalentParts = AppSettingsF.WordEquivalentsNew.Split('|');
 
             // Split always returns at least one element, so this is always true. An empty setting
@@ -99,17 +99,17 @@ namespace SollaRo.ScannedDocumentManager
                     // part. Empty parts are skipped here, but their index still counts toward i.
                     if (wordEquivalentParts[i] != string.Empty)
                     {
-                        // Only the entry at index 0 is built with firstControl false. Once any
+                        // Only the entry at index 0 is built with showRemoveButton false. Once any
                         // later entry is seen the flag stays true, so only the first row is
-                        // treated as the first control.
-                        if (i != 0) firstControl = true;
+                        // built without a remove button.
+                        if (i != 0) showRemoveButton = true;
                         // Each entry is "find#!#replace". Text after the first "#!#" is the
                         // replacement, so the find side cannot contain the separator. An entry
                         // without a separator makes IndexOf return -1 and Substring throw.
                         int separatorIdx = wordEquivalentParts[i].IndexOf("#!#", StringComparison.Ordinal);
                         string wordToFind = wordEquivalentParts[i].Substring(0, separatorIdx);
                         string wordToReplace = wordEquivalentParts[i].Substring(separatorIdx + 3);
-                        WordFindReplace wordFindReplaceControl = new WordFindReplace(wordToFind, wordToReplace, firstControl, 280, 280, i);
+                        WordFindReplace wordFindReplaceControl = new WordFindReplace(wordToFind, wordToReplace, showRemoveButton, WORD_WIDTH, WORD_WIDTH, i);
                         wordFindReplaceControl.AddAnotherWordFindReplaceHandlerEvent +=
                             WordEquivalentsControl_AddAnotherWordFindReplaceHandlerEvent;
                         wordFindReplaceControl.RemoveAnotherWordFindReplaceHandlerEvent +=
@@ -153,7 +153,7 @@ namespace SollaRo.ScannedDocumentManager
             // The new control's index is the current child count. After a removal this can repeat
             // an index already held by another row.
             int index = StackPanelWordEquivalents.Children.Count;
-            WordFindReplace wordFindReplaceControl = new WordFindReplace(string.Empty, string.Empty, true, 280, 280, index);
+            WordFindReplace wordFindReplaceControl = new WordFindReplace(string.Empty, string.Empty, true, WORD_WIDTH, WORD_WIDTH, index);
 
             wordFindReplaceControl.AddAnotherWordFindReplaceHandlerEvent +=
                 WordEquivalentsControl_AddAnotherWordFindReplaceHandlerEvent;
@@ -206,8 +206,7 @@ namespace SollaRo.ScannedDocumentManager
             ClientFieldsToMatch.Clear();
             // "Name" is always checked and cannot be unchecked in the list, so it is always part
             // of the match fields.
-            CheckableItem<string> cItem = new CheckableItem<string>("Name") {IsEnabled = false, IsChecked = true, RemoveWhiteSpace = false};
-            ClientFieldsToMatch.Add(cItem);
+            ClientFieldsToMatch.Add(new CheckableItem<string>("Name") {IsEnabled = false, IsChecked = true, RemoveWhiteSpace = false});
             ClientFieldsToMatch.Add(new CheckableItem<string>("Company Number"));
             ClientFieldsToMatch.Add(new CheckableItem<string>("Business Number"));
 
@@ -227,9 +226,9 @@ namespace SollaRo.ScannedDocumentManager
 
             if (fieldsToMatch.Any())
             {
-                foreach (string f in fieldsToMatch)
+                foreach (string field in fieldsToMatch)
                 {
-                    string[] namePart = f.Split('|');
+                    string[] namePart = field.Split('|');
 
                     for (int i = 0; i < ClientFieldsToMatch.Count; i++)
                     {
@@ -275,7 +274,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void OpenClientMatchingOptionsRow()
         {
-            RowClientMatching.Height = new GridLength(200);
+            RowClientMatching.Height = new GridLength(CLIENTMATCH_ROWHEIGHT);
             ImageClientMatchingArrow.Source = _downArrow;
             _clientMatchingClientOptionsIsOpen = true;
         }
@@ -319,8 +318,7 @@ namespace SollaRo.ScannedDocumentManager
                 {
                     // Custom fields are all created disabled and unchecked, then checked only if
                     // they are named in the saved setting.
-                    CheckableItem<string> cItem = new CheckableItem<string>(item.Name) { IsEnabled = false, IsChecked = false, RemoveWhiteSpace = false };
-                    CustomFieldsToMatch.Add(cItem);
+                    CustomFieldsToMatch.Add(new CheckableItem<string>(item.Name) { IsEnabled = false, IsChecked = false, RemoveWhiteSpace = false });
                 }
 
                 string[] fieldsToMatch = AppSettingsF.CustomMatchFields.Split(new string[] { "," },
@@ -328,9 +326,9 @@ namespace SollaRo.ScannedDocumentManager
 
                 if (fieldsToMatch.Any())
                 {
-                    foreach (string f in fieldsToMatch)
+                    foreach (string field in fieldsToMatch)
                     {
-                        string[] namePart = f.Split('|');
+                        string[] namePart = field.Split('|');
 
                         for (int i = 0; i < CustomFieldsToMatch.Count; i++)
                         {
@@ -393,7 +391,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void OpenAdvancedClientMatchingOptionsRow()
         {
-            RowAdvancedMatchingOptions.Height = new GridLength(200);
+            RowAdvancedMatchingOptions.Height = new GridLength(CLIENTMATCH_ROWHEIGHT);
             ImageAdvancedMatchingArrow.Source = _downArrow;
             _clientMatchingAdvancedIsOpen = true;
         }
@@ -424,7 +422,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void OpenClientExclusionOptionsRow()
         {
-            RowClientExclusion.Height = new GridLength(200);
+            RowClientExclusion.Height = new GridLength(CLIENTMATCH_ROWHEIGHT);
             ImageClientExclusionArrow.Source = _downArrow;
             _clientMatchingExclusionsOptionsIsOpen = true;
         }
@@ -505,8 +503,7 @@ namespace SollaRo.ScannedDocumentManager
                     // The StartsWith test is covered by the IndexOf test, so the filter amounts to
                     // a case-insensitive "contains".
                     IEnumerable<Client> filtered = ClientsList.Where(x => x.Name.ToLower().StartsWith(searchText) || x.Name.ToLower().IndexOf(searchText, StringComparison.Ordinal) >= 0);
-                    Client[] array = filtered as Client[] ?? filtered.ToArray();
-                    ClientsListSearched = new ObservableCollection<Client>(array);
+                    ClientsListSearched = new ObservableCollection<Client>(filtered as Client[] ?? filtered.ToArray());
                 }
 
                 SetItemsSource(ListBoxExclude, ClientsListSearched);
@@ -609,10 +606,8 @@ namespace SollaRo.ScannedDocumentManager
             AppSettingsF.ClientsExcludedFromProcess = "";
             StringBuilder sb = new StringBuilder();
 
-            foreach (var item in ClientsListExcluded)
+            foreach (var cItem in ClientsListExcluded)
             {
-                var cItem = item;
-
                 if (cItem != null && cItem.IsExcluded)
                     sb.AppendFormat("{0}~{1}|", cItem.ID, cItem.Name);
             }
@@ -701,7 +696,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void OpenClientListRefreshRow()
         {
-            RowClientRefresh.Height = new GridLength(90);
+            RowClientRefresh.Height = new GridLength(CLIENTREFRESH_ROWHEIGHTSMALL);
             ImageClientRefreshFrequencyArrow.Source = _downArrow;
             _clientMatchingClientListRefreshIsOpen = true;
         }
@@ -795,7 +790,7 @@ namespace SollaRo.ScannedDocumentManager
             OnDragOver(e);
             e.Effects = DragDropEffects.Copy;
 
-            bool dragDropEffects = true;
+            bool filesAccepted = true;
 
             if (e.Data.GetDataPresent(DataFormat.FileDrop))
             {
@@ -814,18 +809,18 @@ namespace SollaRo.ScannedDocumentManager
                                 extension.ToLower() != ".xlsm" && extension.ToLower() != ".docm" &&
                                 extension.ToLower() != ".docx" && extension.ToLower() != ".csv")
                             {
-                                dragDropEffects = false;
+                                filesAccepted = false;
                             }
                         }
                         else
                         {
-                            dragDropEffects = false;
+                            filesAccepted = false;
                         }
                     }
                 }
             }
 
-            if (dragDropEffects)
+            if (filesAccepted)
             {
                 e.Effects = DragDropEffects.Copy;
                 BorderDragDropImage.Opacity = .8;
@@ -838,7 +833,7 @@ namespace SollaRo.ScannedDocumentManager
 
             // The event is marked handled only when the drop is accepted. Rejected drags continue
             // to route.
-            e.Handled = dragDropEffects;
+            e.Handled = filesAccepted;
         }
 
         private void PanelDragDrop_DragEnter(object sender, System.Windows.DragEventArgs e)
@@ -878,9 +873,9 @@ namespace SollaRo.ScannedDocumentManager
             }
             else
             {
-                foreach (FileInfo f in FilesToProcess)
+                foreach (FileInfo file in FilesToProcess)
                 {
-                    ProcessPdfDocument(f);
+                    ProcessPdfDocument(file);
                 }
             }
         }
@@ -891,8 +886,8 @@ namespace SollaRo.ScannedDocumentManager
             // count returned on that path is the one read after Invoke returns.
             if (!TextBoxCurrentRuleShow.Dispatcher.CheckAccess())
             {
-                SetFilesToUploadCallback d = GetFilesForUpload;
-                Dispatcher.Invoke(d, Array.Empty<object>());
+                SetFilesToUploadCallback callback = GetFilesForUpload;
+                Dispatcher.Invoke(callback, Array.Empty<object>());
             }
             else
             {
@@ -902,15 +897,15 @@ namespace SollaRo.ScannedDocumentManager
 
                 DirectoryInfo dir = new DirectoryInfo(AppSettingsF.ScanFolder);
 
-                List<FileInfo> fi = dir.GetFiles("*.*", SearchOption.TopDirectoryOnly)
+                List<FileInfo> files = dir.GetFiles("*.*", SearchOption.TopDirectoryOnly)
                     .Where(s => s.Name.ToLower().EndsWith(".pdf") || s.Name.ToLower().EndsWith(".docx") ||
                                 s.Name.ToLower().EndsWith(".docm") || s.Name.ToLower().EndsWith(".xlsx") ||
                                 s.Name.ToLower().EndsWith(".xlsm") || s.Name.ToLower().EndsWith(".csv"))
                     .Where(s => !s.Name.StartsWith("~")).ToList();
 
-                FilesToProcess.AddRange(fi);
+                FilesToProcess.AddRange(files);
 
-                _totalDocsCount = fi.Count();
+                _totalDocsCount = files.Count();
                 // The processed counter starts at 1, so progress reads as "document n of total"
                 // for the file being handled.
                 _docsProcessed = 1;

@@ -113,8 +113,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!ListBoxMetadataControls.Dispatcher.CheckAccess())
             {
-                var cb = new LoadMetadataControlsCallback(LoadMetadataControls);
-                Dispatcher.Invoke(cb, new object[] { });
+                var callback = new LoadMetadataControlsCallback(LoadMetadataControls);
+                Dispatcher.Invoke(callback, new object[] { });
             }
             else
             {
@@ -137,8 +137,7 @@ namespace SollaRo.ScannedDocumentManager
                         var metaCol = metaCols.FirstOrDefault(x => x.StartsWith(col.InternalName + "~", StringComparison.Ordinal));
                         if (metaCol != null)
                         {
-                            var val = metaCol.Substring(metaCol.IndexOf("~", StringComparison.Ordinal) + 1);
-                            mc.SetMyValue(val);
+                            mc.SetMyValue(metaCol.Substring(metaCol.IndexOf("~", StringComparison.Ordinal) + 1));
                         }
                     }
 
@@ -195,12 +194,12 @@ namespace SollaRo.ScannedDocumentManager
                 _clientContext.Load(list.Fields);
                 _clientContext.ExecuteQuery();
 
-                foreach (Field f in list.Fields)
+                foreach (Field field in list.Fields)
                 {
-                    var properties = ParseSchemaXml(f.SchemaXml);
-                    if (properties["SourceID"] != "http://schemas.microsoft.com/sharepoint/v3" && f.CanBeDeleted)
+                    var properties = ParseSchemaXml(field.SchemaXml);
+                    if (properties["SourceID"] != "http://schemas.microsoft.com/sharepoint/v3" && field.CanBeDeleted)
                     {
-                        switch (f.FieldTypeKind.ToString())
+                        switch (field.FieldTypeKind.ToString())
                         {
                             case "Text":
                             case "Choice":
@@ -209,11 +208,11 @@ namespace SollaRo.ScannedDocumentManager
                             case "Number":
                                 // This is a substring check on the setting string, so a column
                                 // whose internal name is part of a listed name is also hidden.
-                                if (!AppSettingsF.DoNotShowMetadataColumns.Contains(f.InternalName))
+                                if (!AppSettingsF.DoNotShowMetadataColumns.Contains(field.InternalName))
                                 {
-                                    if (!f.Hidden)
+                                    if (!field.Hidden)
                                     {
-                                        metadataColumns.Add(f);
+                                        metadataColumns.Add(field);
                                     }
                                 }
                                 break;
@@ -250,7 +249,7 @@ namespace SollaRo.ScannedDocumentManager
             AppSettingsF.ApplyGlobalMetadata = control.IsOn;
             if (control.IsOn)
             {
-                RowMetadataControls.Height = new GridLength(108);
+                RowMetadataControls.Height = new GridLength(METADATA_ROWHEIGHT);
                 // Turning the toggle on saves the current control values right away, so the saved
                 // metadata matches what is shown.
                 GetAndSaveGlobalMetadata();

@@ -213,9 +213,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             // The count only moves up here and down on remove; it is not used to build the list.
             _customFileSaveDestinationsCount = _customFileSaveDestinationsCount + 1;
-            var urlSample = GetCustomSaveToDefaultUrl();
             // A new destination starts with the SharePoint host as a URL hint.
-            var customSaveToTargetsControl = new CustomSaveDestination(string.Empty, urlSample,true,175,425);
+            var customSaveToTargetsControl = new CustomSaveDestination(string.Empty, GetCustomSaveToDefaultUrl(),true,175,425);
             customSaveToTargetsControl.AddAnotherCustomSaveDestinationHandlerEvent += CustomSaveToTargetsControl_AddAnotherCustomSaveDestinationHandlerEvent;
             customSaveToTargetsControl.RemoveAnotherCustomSaveDestinationHandlerEvent += CustomSaveToTargetsControl_RemoveAnotherCustomSaveDestinationHandlerEvent;
             customSaveToTargetsControl.CustomSaveDestinationCheckBoxChangedHandlerEvent +=CustomSaveToTargetsControl_CustomSaveDestinationCheckBoxChangedHandlerEvent;
@@ -280,12 +279,12 @@ namespace SollaRo.ScannedDocumentManager
             AppSettingsF.CustomSaveDestinationFolderSelected = string.Empty;
             AppSettingsF.Save();
 
-            var customSaveToTargets = sender as CustomSaveDestination;
-            if (customSaveToTargets != null)
+            var changedTarget = sender as CustomSaveDestination;
+            if (changedTarget != null)
             {
-                if (customSaveToTargets.GetMyName != "" && customSaveToTargets.GetMyUrl != "" && customSaveToTargets.AmIChecked)
+                if (changedTarget.GetMyName != "" && changedTarget.GetMyUrl != "" && changedTarget.AmIChecked)
                 {
-                    AppSettingsF.CustomSaveDestinationFolderSelected = customSaveToTargets.GetMyUrl;
+                    AppSettingsF.CustomSaveDestinationFolderSelected = changedTarget.GetMyUrl;
                     // A newly checked destination is active for 4 hours by default. This
                     // assignment also raises TextChanged, which restarts the clock;
                     // SetCustomTargetActiveTime then runs once more with the same value.
@@ -319,12 +318,12 @@ namespace SollaRo.ScannedDocumentManager
             TextBlockClock.Text = "";
             foreach (var item in StackPanelCustomSaveTargets.Children)
             {
-                CustomSaveDestination customSaveToTargets = item as CustomSaveDestination;
-                if (customSaveToTargets != null)
+                CustomSaveDestination customSaveToTarget = item as CustomSaveDestination;
+                if (customSaveToTarget != null)
                 {
-                    customSaveToTargets.AmIChecked = false;
-                    customSaveToTargets.Background = new SolidColorBrush(Colors.White);
-                    customSaveToTargets.BorderTargetOn.Visibility = Visibility.Collapsed;
+                    customSaveToTarget.AmIChecked = false;
+                    customSaveToTarget.Background = new SolidColorBrush(Colors.White);
+                    customSaveToTarget.BorderTargetOn.Visibility = Visibility.Collapsed;
                 }
             }
             AppSettingsF.CustomSaveDestinationFolderSelected = string.Empty;
@@ -339,8 +338,8 @@ namespace SollaRo.ScannedDocumentManager
         /// </summary>
         private void SetCustomTargetActiveTime()
         {
-            DateTime timeParsed = DateTime.Now.AddHours(Math.Min(Convert.ToDouble(TextBoxCustomTargetActiveHours.Text), (DateTime.MaxValue - DateTime.Now).TotalHours - 24));
-            TextBlockClock.Text = timeParsed.ToString("dd/MM/yyyy HH:mm:ss");
+            DateTime expirationTime = DateTime.Now.AddHours(Math.Min(Convert.ToDouble(TextBoxCustomTargetActiveHours.Text), (DateTime.MaxValue - DateTime.Now).TotalHours - 24));
+            TextBlockClock.Text = expirationTime.ToString("dd/MM/yyyy HH:mm:ss");
             customTargetActiveTimer.Start();
         }
 
@@ -384,8 +383,7 @@ namespace SollaRo.ScannedDocumentManager
         /// </summary>
         private void AddDefaultCustomSaveToFolder()
         {
-            var urlSample = GetCustomSaveToDefaultUrl();
-            _customSaveToTargetsControl = new CustomSaveDestination("", urlSample,false,175,425);
+            _customSaveToTargetsControl = new CustomSaveDestination("", GetCustomSaveToDefaultUrl(),false,175,425);
             _customSaveToTargetsControl.AddAnotherCustomSaveDestinationHandlerEvent += CustomSaveToTargetsControl_AddAnotherCustomSaveDestinationHandlerEvent;
             _customSaveToTargetsControl.CustomSaveDestinationCheckBoxChangedHandlerEvent +=CustomSaveToTargetsControl_CustomSaveDestinationCheckBoxChangedHandlerEvent;
             _customSaveToTargetsControl.CustomSaveDestinationChangedHandlerEvent +=CustomSaveToTargetsControl_CustomSaveDestinationChangedHandlerEvent;
@@ -401,8 +399,7 @@ namespace SollaRo.ScannedDocumentManager
                 if (LocalUtilsF.IsUrl(AppSettingsF.SharePointAddress))
                 {
                     var rootUri = new Uri(AppSettingsF.SharePointAddress);
-                    var authority = rootUri.GetLeftPart(UriPartial.Authority);
-                    urlSample = authority;
+                    urlSample = rootUri.GetLeftPart(UriPartial.Authority);
                 }
             }
             return urlSample;
