@@ -133,7 +133,6 @@ namespace SollaRo.SharePoint.Api
         {
             // Get the byte array
             var outStream = ReadFully(stream.Value);
-            var ms = new MemoryStream(outStream);
 
             System.Net.ServicePointManager.Expect100Continue = false;
 
@@ -251,8 +250,7 @@ namespace SollaRo.SharePoint.Api
                 {
                     SharePointAuth.MsOnlineClaimsHelper claimsHelper = new SharePointAuth.MsOnlineClaimsHelper(sharePointUrlString, sharePointUser, sharePointPassword);
 
-                    ClientContext currentContext = GetClientContextObject(sharePointAddress, claimsHelper);
-                    return currentContext;
+                    return GetClientContextObject(sharePointAddress, claimsHelper);
                 }
                 return null;
             }
@@ -271,15 +269,12 @@ namespace SollaRo.SharePoint.Api
 
                 if (Uri.IsWellFormedUriString(sharePointUrlString, UriKind.Absolute) && sharePointUser != string.Empty && sharePointPassword != string.Empty)
                 {
-                    System.Net.CookieContainer localCookieContainer;
-
                     SharePointAuth.MsOnlineClaimsHelper claimsHelper = new SharePointAuth.MsOnlineClaimsHelper(sharePointUrlString, sharePointUser, sharePointPassword);
 
                     ClientContext currentContext = GetClientContextObject(sharePointAddress, claimsHelper);
 
                     //Get authenticated cookie container
-                    localCookieContainer = claimsHelper.CookieContainer;
-                    cookieContainer = localCookieContainer;
+                    cookieContainer = claimsHelper.CookieContainer;
                     return currentContext;
                 }
 
@@ -1054,8 +1049,7 @@ namespace SollaRo.SharePoint.Api
 
                 Int32 i = Convert.ToInt32(Math.Floor(Math.Log(bytes, 1024)));
                 double p = Math.Round(bytes / Math.Pow(1024, i), 1);
-                string s = p.ToString(System.Globalization.CultureInfo.InvariantCulture) + size[i];
-                return s;
+                return p.ToString(System.Globalization.CultureInfo.InvariantCulture) + size[i];
             }
             return "0MB";
         }
@@ -1114,8 +1108,7 @@ namespace SollaRo.SharePoint.Api
 
         public static string GetFormattedTimeStamp(DateTime date)
         {
-            var dateText = date.ToString("dd-MM-yyyy HH:mm:ss");
-            return dateText;
+            return date.ToString("dd-MM-yyyy HH:mm:ss");
         }
 
         public static bool IsUserAdmin(ClientContext clientContext)
@@ -1148,8 +1141,7 @@ namespace SollaRo.SharePoint.Api
 
                 clientContext.ExecuteQuery();
 
-                List list = results.FirstOrDefault();
-                return list;
+                return results.FirstOrDefault();
             }
             catch (Exception)
             {
@@ -1190,8 +1182,6 @@ namespace SollaRo.SharePoint.Api
         {
             Folder fldr = null;
 
-            Web oWebsite = clientContext.Web;
-            ListCollection collList = oWebsite.Lists;
             List list = GetListByTitle(clientContext, listTitle);
 
             if (list != null)
