@@ -132,7 +132,7 @@ namespace SollaRo.SharePoint.Api
            string targetLocationRelativeUrl, bool retainOriginaleFileDates)
         {
             // Get the byte array
-            var outStream = ReadFully(stream.Value);
+            var fileBytes = ReadFully(stream.Value);
 
             System.Net.ServicePointManager.Expect100Continue = false;
 
@@ -150,7 +150,7 @@ namespace SollaRo.SharePoint.Api
                 myHttpWebRequest.Headers.Add("Accept-Language", "en-us");
                 myHttpWebRequest.Headers.Add("Translate", "F");
                 myHttpWebRequest.Headers.Add("Cache-Control", "no-cache");
-                myHttpWebRequest.ContentLength = outStream.Length;
+                myHttpWebRequest.ContentLength = fileBytes.Length;
                 myHttpWebRequest.KeepAlive = false;
                 myHttpWebRequest.Timeout = -1;
                 myHttpWebRequest.ProtocolVersion = HttpVersion.Version10;
@@ -158,7 +158,7 @@ namespace SollaRo.SharePoint.Api
 
                 using (var ps = myHttpWebRequest.GetRequestStream())
                 {
-                    ps.Write(outStream, 0, outStream.Length);
+                    ps.Write(fileBytes, 0, fileBytes.Length);
                 }
 
                 var myHttpWebResponse = (HttpWebResponse)myHttpWebRequest.GetResponse();
@@ -465,10 +465,10 @@ namespace SollaRo.SharePoint.Api
 
         public static Folder GetSharePointFolder(ClientContext clientContext, Microsoft.SharePoint.Client.FolderCollection folders, string folderName)
         {
-            var f = (from x in folders
+            var folderQuery = (from x in folders
                      where x.Name == folderName
                      select x);
-            var result = clientContext.LoadQuery(f);
+            var result = clientContext.LoadQuery(folderQuery);
 
             clientContext.ExecuteQuery();
 
@@ -481,10 +481,10 @@ namespace SollaRo.SharePoint.Api
             {
                 //Lower case fix, some users create lower case folders in libraries
                 var folderNameLower = folderName.ToLower();
-                f = (from x in folders
+                folderQuery = (from x in folders
                      where x.Name == folderNameLower
                      select x);
-                result = clientContext.LoadQuery(f);
+                result = clientContext.LoadQuery(folderQuery);
 
                 clientContext.ExecuteQuery();
                 folder = result.First();
@@ -521,10 +521,10 @@ namespace SollaRo.SharePoint.Api
                 var results = context.LoadQuery(folders.Where(c => c.Name == folderName));
                 context.ExecuteQuery();
 
-                Folder[] z = results as Folder[] ?? results.ToArray();
-                if (z.Count() > 0)
+                Folder[] matchingFolders = results as Folder[] ?? results.ToArray();
+                if (matchingFolders.Count() > 0)
                 {
-                    return z.FirstOrDefault();
+                    return matchingFolders.FirstOrDefault();
                 }
                 else
                 {
@@ -657,16 +657,16 @@ namespace SollaRo.SharePoint.Api
                     if (fileNameToCopyTo.Length > 127)
                     {
                         var newFileName = "";
-                        var below128String = fileNameToCopyTo;
+                        var originalFileName = fileNameToCopyTo;
                         var extension = System.IO.Path.GetExtension(fileNameToCopyTo);
 
-                        newFileName = below128String.Substring(0, below128String.Length - extension.Length).Substring(0, 123) + extension;
+                        newFileName = originalFileName.Substring(0, originalFileName.Length - extension.Length).Substring(0, 123) + extension;
 
                         fileNameToCopyTo = newFileName;
 
                         myNewFile = folderToCopyTo.ServerRelativeUrl + "/" + newFileName;
 
-                        LogFileError("File Name has been concatenated as it was over 128 characters long.", "Original: " + below128String + " -->> NewFileName: " + newFileName, LogFilePath, fileOnDisk.Name);
+                        LogFileError("File Name has been concatenated as it was over 128 characters long.", "Original: " + originalFileName + " -->> NewFileName: " + newFileName, LogFilePath, fileOnDisk.Name);
                     }
 
                     Microsoft.SharePoint.Client.File.SaveBinaryDirect(context, myNewFile, fs, false);
@@ -1047,9 +1047,9 @@ namespace SollaRo.SharePoint.Api
             {
                 string[] size = { "B", "KB", "MB", "GB", "TB", "PB" };
 
-                Int32 i = Convert.ToInt32(Math.Floor(Math.Log(bytes, 1024)));
-                double p = Math.Round(bytes / Math.Pow(1024, i), 1);
-                return p.ToString(System.Globalization.CultureInfo.InvariantCulture) + size[i];
+                Int32 unitIndex = Convert.ToInt32(Math.Floor(Math.Log(bytes, 1024)));
+                double roundedSize = Math.Round(bytes / Math.Pow(1024, unitIndex), 1);
+                return roundedSize.ToString(System.Globalization.CultureInfo.InvariantCulture) + size[unitIndex];
             }
             return "0MB";
         }
@@ -1215,9 +1215,9 @@ namespace SollaRo.SharePoint.Api
         /// <summary>
         /// Convert the string to the byte array
         /// </summary>
-        public static byte[] StringToByteArray(string thestring)
+        public static byte[] StringToByteArray(string text)
         {
-            return Encoding.ASCII.GetBytes(thestring);
+            return Encoding.ASCII.GetBytes(text);
         }
 
 
