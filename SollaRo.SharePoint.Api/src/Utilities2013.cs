@@ -27,8 +27,6 @@ namespace SollaRo.SharePoint.Api
         public static Folder GetSharePointFolderByFolderName(ClientContext clientContext, string listTitle, string folderName, string relativeUrl, bool createIfNotExists, bool allowAmpersands)
         {
             Folder folder = null;
-            Web web = clientContext.Web;
-            ListCollection lists = web.Lists;
 
             var list = Utilities.GetListByTitle(clientContext, listTitle);
             if (list != null)
@@ -97,8 +95,7 @@ namespace SollaRo.SharePoint.Api
                 {
                     try
                     {
-                        Folder folder = CreateSharePointFolder(clientContext.Web, listTitle, relativeUrl);
-                        return folder;
+                        return CreateSharePointFolder(clientContext.Web, listTitle, relativeUrl);
                     }
                     catch (Exception)
                     {
@@ -197,8 +194,7 @@ namespace SollaRo.SharePoint.Api
                 ListCollection lists = web.Lists;
                 IEnumerable<List> foundLists = clientContext.LoadQuery<List>(lists.Where(list => list.Title == listTitle));
                 clientContext.ExecuteQuery();
-                List currList = foundLists.FirstOrDefault();
-                return currList;
+                return foundLists.FirstOrDefault();
             }
             catch (Exception)
             {
@@ -617,8 +613,7 @@ namespace SollaRo.SharePoint.Api
         /// <returns>Timestamp of year, month, day, hour, minute and second</returns>
         public static string GetTimeStamp()
         {
-            string timeStamp = string.Format("{0}{1:00}{2:00}{3:00}{4:00}{5:00}", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
-            return timeStamp;
+            return string.Format("{0}{1:00}{2:00}{3:00}{4:00}{5:00}", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
         }
 
         /// <summary>
@@ -810,8 +805,7 @@ namespace SollaRo.SharePoint.Api
         public static string Base64DecodeString(string encodedString)
         {
             byte[] bytes = System.Convert.FromBase64String(encodedString);
-            string text = System.Text.Encoding.UTF8.GetString(bytes);
-            return text;
+            return System.Text.Encoding.UTF8.GetString(bytes);
         }
 
         /// <summary>
@@ -901,8 +895,7 @@ namespace SollaRo.SharePoint.Api
         /// <returns>Stream</returns>
         public static Stream ByteArrayToStream(byte[] arrayBytes)
         {
-            MemoryStream stream = new MemoryStream(arrayBytes);
-            return stream;
+            return new MemoryStream(arrayBytes);
         }
 
         /// <summary>
@@ -913,8 +906,7 @@ namespace SollaRo.SharePoint.Api
         public static bool IsNumeric(string text)
         {
             double result;
-            bool success = double.TryParse(text, out result);
-            return success;
+            return double.TryParse(text, out result);
         }
 
         /// <summary>
@@ -1010,8 +1002,7 @@ namespace SollaRo.SharePoint.Api
 
                 // Create the helper class for O365 claims.
                 MsOnlineClaimsHelper claimHelper = new MsOnlineClaimsHelper(escapedUrl, sharePointUser, sharePointPassword);
-                var clientContext = GetClientContextObjectLight(sharePointAddress, claimHelper);
-                return clientContext;
+                return GetClientContextObjectLight(sharePointAddress, claimHelper);
             }
             catch (Exception)
             {
@@ -1081,8 +1072,7 @@ namespace SollaRo.SharePoint.Api
         public static string StreamToString(Stream stream)
         {
             var reader = new StreamReader(stream);
-            var text = reader.ReadToEnd();
-            return text;
+            return reader.ReadToEnd();
         }
 
         /// <summary>
@@ -1093,8 +1083,7 @@ namespace SollaRo.SharePoint.Api
         public static Stream StringToStream(string convert)
         {
             byte[] bytes = UTF8Encoding.UTF8.GetBytes(convert);
-            MemoryStream stream = new MemoryStream(bytes);
-            return stream;
+            return new MemoryStream(bytes);
         }
 
         /// <summary>
