@@ -45,11 +45,11 @@ namespace SollaRo.SharePoint.Api
                 if (folder == null && createIfNotExists)
                 {
                     // Folder doesn't exist, create it
-                    Folder folders1 = GetSharePointFolderByServerRelativeUrl(clientContext, relativeUrl);
+                    Folder parentFolder = GetSharePointFolderByServerRelativeUrl(clientContext, relativeUrl);
 
-                    if (folders1 != null)
+                    if (parentFolder != null)
                     {
-                        folder = Utilities.CreateSharePointFolder(clientContext, folders1, folderName, allowAmpersands);
+                        folder = Utilities.CreateSharePointFolder(clientContext, parentFolder, folderName, allowAmpersands);
                         return folder;
                     }
                 }
@@ -124,8 +124,8 @@ namespace SollaRo.SharePoint.Api
             web.Context.ExecuteQuery();
             if (folderNames.Length > 1)
             {
-                var fullFolderUrl2 = string.Join("/", folderNames, 1, folderNames.Length - 1);
-                return CreateFolderInternal(web, curFolder, fullFolderUrl2);
+                var remainingFolderUrl = string.Join("/", folderNames, 1, folderNames.Length - 1);
+                return CreateFolderInternal(web, curFolder, remainingFolderUrl);
             }
 
             return curFolder;
@@ -253,9 +253,9 @@ namespace SollaRo.SharePoint.Api
         public static bool DocumentLibraryExists(ClientContext ctx, Web web, string libraryName)
         {
             var libs = web.Lists;
-            var query2 = ctx.LoadQuery<List>(libs.Where(list => list.Title == libraryName));
+            var foundLibraries = ctx.LoadQuery<List>(libs.Where(list => list.Title == libraryName));
             ctx.ExecuteQuery();
-            var lib = query2.FirstOrDefault();
+            var lib = foundLibraries.FirstOrDefault();
             if (lib != null)
             {
                 return true;
@@ -274,9 +274,9 @@ namespace SollaRo.SharePoint.Api
         public static List DocumentLibraryExistsReturnLibrary(ClientContext ctx, Web web, string libraryName)
         {
             var libs = web.Lists;
-            var query2 = ctx.LoadQuery<List>(libs.Where(list => list.Title == libraryName));
+            var foundLibraries = ctx.LoadQuery<List>(libs.Where(list => list.Title == libraryName));
             ctx.ExecuteQuery();
-            var lib = query2.FirstOrDefault();
+            var lib = foundLibraries.FirstOrDefault();
             if (lib != null)
             {
                 return lib;
@@ -465,11 +465,11 @@ namespace SollaRo.SharePoint.Api
                     streamWriter.Write(docBytes, 0, docBytes.Length);
 
                 var responce = request.GetResponse() as HttpWebResponse;
-                var reader = responce.GetResponseStream();
+                var responseStream = responce.GetResponseStream();
 
-                if (reader != null)
+                if (responseStream != null)
                 {
-                    var sr = new StreamReader(reader);
+                    var sr = new StreamReader(responseStream);
                     var res = sr.ReadToEnd();
                     responce.Close();
                     sr.Close();
@@ -515,11 +515,11 @@ namespace SollaRo.SharePoint.Api
                     streamWriter.Write(docBytes, 0, docBytes.Length);
 
                 var responce = request.GetResponse() as HttpWebResponse;
-                var reader = responce.GetResponseStream();
+                var responseStream = responce.GetResponseStream();
 
-                if (reader != null)
+                if (responseStream != null)
                 {
-                    var sr = new StreamReader(reader);
+                    var sr = new StreamReader(responseStream);
                     var res = sr.ReadToEnd();
                     responce.Close();
                     sr.Close();
@@ -566,11 +566,11 @@ namespace SollaRo.SharePoint.Api
                     streamWriter.Write(docBytes, 0, docBytes.Length);
 
                 var responce = request.GetResponse() as HttpWebResponse;
-                var reader = responce.GetResponseStream();
+                var responseStream = responce.GetResponseStream();
 
-                if (reader != null)
+                if (responseStream != null)
                 {
-                    var sr = new StreamReader(reader);
+                    var sr = new StreamReader(responseStream);
                     var res = sr.ReadToEnd();
                     responce.Close();
                     sr.Close();
@@ -741,12 +741,12 @@ namespace SollaRo.SharePoint.Api
             try
             {
                 var web = context.Web;
-                ListCreationInformation informal_list = new ListCreationInformation();
-                informal_list.Title = listName;
-                informal_list.TemplateType = (int)ListTemplateType.GenericList;
-                List informalNewsList = web.Lists.Add(informal_list);
+                ListCreationInformation listCreationInfo = new ListCreationInformation();
+                listCreationInfo.Title = listName;
+                listCreationInfo.TemplateType = (int)ListTemplateType.GenericList;
+                List newList = web.Lists.Add(listCreationInfo);
                 context.ExecuteQuery();
-                return informalNewsList;
+                return newList;
             }
             catch (Exception)
             {
@@ -850,7 +850,7 @@ namespace SollaRo.SharePoint.Api
         public static string Decrypt(string encryptionKey, string cipherString, bool useHashing)
         {
             byte[] keyArray;
-            byte[] toEncryptArray = Convert.FromBase64String(cipherString);
+            byte[] toDecryptArray = Convert.FromBase64String(cipherString);
 
             if (useHashing)
             {
@@ -869,7 +869,7 @@ namespace SollaRo.SharePoint.Api
             tdes.Padding = PaddingMode.PKCS7;
 
             ICryptoTransform cTransform = tdes.CreateDecryptor();
-            byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+            byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
             tdes.Clear();
             return UTF8Encoding.UTF8.GetString(resultArray);
         }
@@ -1022,23 +1022,23 @@ namespace SollaRo.SharePoint.Api
         {
             try
             {
-                var wc = (HttpWebRequest)WebRequest.Create(serverRelativeUrl);
+                var request = (HttpWebRequest)WebRequest.Create(serverRelativeUrl);
 
-                wc.KeepAlive = false;
+                request.KeepAlive = false;
                 //  Use Http 1.0 for old servers (but we are unlikely to encounter that these days) 
-                wc.ProtocolVersion = HttpVersion.Version10;
-                wc.ServicePoint.ConnectionLimit = 1;
-                wc.Headers.Add("UserAgent", "Pentia; MSI");
+                request.ProtocolVersion = HttpVersion.Version10;
+                request.ServicePoint.ConnectionLimit = 1;
+                request.Headers.Add("UserAgent", "Pentia; MSI");
                 //  Add cookies
                 if (localCookieContainer != null)
-                    wc.CookieContainer = localCookieContainer;
+                    request.CookieContainer = localCookieContainer;
                 //  Add access_token
                 if (!String.IsNullOrEmpty(accessToken))
-                    wc.Headers.Add("Authorization", "Bearer " + accessToken);
+                    request.Headers.Add("Authorization", "Bearer " + accessToken);
 
-                wc.Timeout = -1;
+                request.Timeout = -1;
 
-                using (var response = wc.GetResponse())
+                using (var response = request.GetResponse())
                 {
                     using (var stream = response.GetResponseStream())
                     {
@@ -1147,9 +1147,9 @@ namespace SollaRo.SharePoint.Api
 
                     return listItemCollection;
                 }
-                catch (Exception exx)
+                catch (Exception ex)
                 {
-                    throw new Exception(exx.Message);
+                    throw new Exception(ex.Message);
                 }
             }
         }
