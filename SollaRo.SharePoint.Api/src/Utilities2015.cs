@@ -130,8 +130,6 @@ namespace SollaRo.SharePoint.Api
             var appendToClientSubfolders = sharePointRootUrl + "/Documents/Clients/" + clientFirstLetter + "/" + client.Name.TrimEnd('.') + "/";
 
             var uri = new Uri(appendToClientSubfolders);
-            var absPath = uri.AbsolutePath; 
-            var realm_url = "https://" + uri.Host;
 
             List<KeyValuePair<string, SharePointCrud.SizeDateKeyObject>> l;
 
@@ -303,14 +301,12 @@ namespace SollaRo.SharePoint.Api
             //=====================================================================================
             var mppUrl = GetClientFolderFullRelativeUrl(spCrud, sPClient.Name.Trim(), mppFolderConfig);
 
-            var path = mppUrl;
-
             //=====================================================================================
             //
             // Get SharePoint folders located in this SP Client's directory structure
             //
             //=====================================================================================
-            var allClientSubFolders = spCrud.GetFolderPathsWithSearch(path);
+            var allClientSubFolders = spCrud.GetFolderPathsWithSearch(mppUrl);
 
             if (allClientSubFolders != null)
             {
@@ -323,10 +319,8 @@ namespace SollaRo.SharePoint.Api
                     PrimaryContactEmail = sPClient.PrimaryContactEmail
                 };
 
-                var clientTree = BuildLocalClientWithSubFolders(spCrud, allClientSubFolders, allClientSubFoldersCount,
+                return BuildLocalClientWithSubFolders(spCrud, allClientSubFolders, allClientSubFoldersCount,
                     rootClient, mppFolderConfig);
-
-                return clientTree;
             }
             return null;
         }
@@ -455,7 +449,7 @@ namespace SollaRo.SharePoint.Api
             //Allows elements of it to be dynamically added
             IDictionary<string, object> dynamicPackageDictionary = packageDynamic as IDictionary<string, object>;
 
-            foreach (var pair in (Dictionary<string, object>) listItem.FieldValues)
+            foreach (var pair in listItem.FieldValues)
             {
                 if (pair.Key.StartsWith("_")) { }
                 else
@@ -491,10 +485,8 @@ namespace SollaRo.SharePoint.Api
                 PrimaryContactEmail = clientPrimaryContactEmail
             };
 
-            var clientTree = BuildLocalClientWithSubFoldersNoRoot(spCrud, allClientSubFolders, allClientSubFoldersCount,
+            return BuildLocalClientWithSubFoldersNoRoot(spCrud, allClientSubFolders, allClientSubFoldersCount,
                 rootClient, mppFolderConfig);
-
-            return clientTree;
         }
 
         public static Client GetClientsFolderTreeBySearch(SharePointCrud spCrud, string clientFolderUrl, string clientId, string clientName, string clientPrimaryContactEmail, string mppFolderConfig)
@@ -512,10 +504,8 @@ namespace SollaRo.SharePoint.Api
                     PrimaryContactEmail = clientPrimaryContactEmail
                 };
 
-                var clientTree = BuildLocalClientWithSubFolders(spCrud, allClientSubFolders, allClientSubFoldersCount,
+                return BuildLocalClientWithSubFolders(spCrud, allClientSubFolders, allClientSubFoldersCount,
                     rootClient, mppFolderConfig);
-
-                return clientTree;
             }
             return null;
         }
@@ -596,8 +586,6 @@ namespace SollaRo.SharePoint.Api
 
                 if (root != null)
                 {
-                    var clientName = client;
-
                     var childFolders = folders.Where(x => x.ParentPath.ToLower() == rootPath).ToList();
 
                     if (childFolders.Count > 0)
@@ -608,9 +596,7 @@ namespace SollaRo.SharePoint.Api
                         {
                             //Get the subFolder structure recursively
 
-                            var sfSubFolder = GetSubStructure(childFolder, folders);
-
-                            sfClientList.SubFolders.Add(sfSubFolder);
+                            sfClientList.SubFolders.Add(GetSubStructure(childFolder, folders));
                         }
                     }
                 }
@@ -625,8 +611,6 @@ namespace SollaRo.SharePoint.Api
 
                         if (root2 != null)
                         {
-                            var clientName = client;
-
                             var childFolders = folders.Where(x => x.ParentPath.ToLower() == rootPath).ToList();
 
                             if (childFolders.Count > 0)
@@ -637,9 +621,7 @@ namespace SollaRo.SharePoint.Api
                                 {
                                     //Get the subFolder structure recursively
 
-                                    var sfSubFolder = GetSubStructure(childFolder, folders);
-
-                                    sfClientList.SubFolders.Add(sfSubFolder);
+                                    sfClientList.SubFolders.Add(GetSubStructure(childFolder, folders));
                                 }
                             }
                         }
@@ -673,8 +655,6 @@ namespace SollaRo.SharePoint.Api
                 //!!!WARNING!!!
                 var rootPath = GetClientFolderFullRelativeUrl(spCrud, client.Name, mppFolderConfig).ToLower().TrimEnd('.');
                 
-                var clientName = client;
-
                 var childFolders = folders.Where(x => x.ParentPath.ToLower() == rootPath).ToList();
 
                 if (childFolders.Count > 0)
@@ -685,9 +665,7 @@ namespace SollaRo.SharePoint.Api
                     {
                         //Get the subFolder structure recursively
 
-                        var sfSubFolder = GetSubStructure(childFolder, folders);
-
-                        sfClientList.SubFolders.Add(sfSubFolder);
+                        sfClientList.SubFolders.Add(GetSubStructure(childFolder, folders));
                     }
                 }
             }
@@ -751,8 +729,7 @@ namespace SollaRo.SharePoint.Api
             //Build the client folder structure if the client has client folders
             if (client.HasSubFolders)
             {
-                var xmlFoldersStructure = GetClientSubFoldersStructure(client.SubFolders);
-                xml.Add(xmlFoldersStructure);
+                xml.Add(GetClientSubFoldersStructure(client.SubFolders));
             }
              
             var stringWriter = new StringBuilder();
@@ -777,8 +754,7 @@ namespace SollaRo.SharePoint.Api
             var xml = new XElement("SubFolders");
             foreach (var fld in subFolders)
             {
-                var xmlElements = GetSubFoldersTags(fld);
-                xml.Add(xmlElements);
+                xml.Add(GetSubFoldersTags(fld));
             }
 
             return xml;
@@ -797,8 +773,7 @@ namespace SollaRo.SharePoint.Api
                 var xmlFolder = new XElement("SubFolders");
                 foreach (var fld1 in fld.SubFolders)
                 {
-                    var xmlElements = GetSubFoldersTags(fld1);
-                    xmlFolder.Add(xmlElements);
+                    xmlFolder.Add(GetSubFoldersTags(fld1));
                 }
                 xml.Add(xmlFolder);
             }
@@ -1026,8 +1001,6 @@ namespace SollaRo.SharePoint.Api
             newContact["Title"] = newContactId; //Inside folder client contact id
             newContact["CompanyName"] = spClient?.FieldValues["ClientName"];
 
-            ListItem updatedContact;
-
             //Given the client just created, extend the new contact to be linked to that client and this client's website
             //No checking possible: should be in the list
             if (spClient != null)
@@ -1043,9 +1016,7 @@ namespace SollaRo.SharePoint.Api
                 newContact["Client"] = spClient.Id;
             }
 
-            updatedContact = spCrud.CreateListItem(contactsList.Id, newContact);
-
-            return updatedContact;
+            return spCrud.CreateListItem(contactsList.Id, newContact);
         }
 
         private static Contact GetCommonContact(ListItem contact)
