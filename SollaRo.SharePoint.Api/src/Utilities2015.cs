@@ -131,15 +131,15 @@ namespace SollaRo.SharePoint.Api
 
             var uri = new Uri(appendToClientSubfolders);
 
-            List<KeyValuePair<string, SharePointCrud.SizeDateKeyObject>> l;
+            List<KeyValuePair<string, SharePointCrud.SizeDateKeyObject>> mostRecentFiles;
 
             var results = new List<string>();
 
-            l = spCrud.GetFilePathsWithSearchMostRecent(clientPath.ToLower(), clientTrimmedName.ToLower(), startRow, limitResults, searchFileNameFilter);
+            mostRecentFiles = spCrud.GetFilePathsWithSearchMostRecent(clientPath.ToLower(), clientTrimmedName.ToLower(), startRow, limitResults, searchFileNameFilter);
 
-            foreach (var l1 in l)
+            foreach (var mostRecentFile in mostRecentFiles)
             {
-                results.Add(l1.Key + "|" + l1.Value.Size);
+                results.Add(mostRecentFile.Key + "|" + mostRecentFile.Value.Size);
             }
 
             return results;
@@ -343,39 +343,39 @@ namespace SollaRo.SharePoint.Api
 		// <returns>A Client object</returns>
 		private static Client GetCommonClient(ListItem client, bool useSpLists)
         {
-	        Client c = new Client();
+	        Client commonClient = new Client();
 
 			if (useSpLists)
 			{
-				c.ID = client["ID"].ToString();
+				commonClient.ID = client["ID"].ToString();
 			}
 			else
 			{
-				c.ID = client["ClientID"].ToString();
+				commonClient.ID = client["ClientID"].ToString();
 			}
 					
-            c.Name = client["ClientName"].ToString();
+            commonClient.Name = client["ClientName"].ToString();
 
-            if (FieldExists(client, "Address")) if (client["Address"] != null) c.Address = client["Address"].ToString().Trim();
-            if (FieldExists(client, "Title")) if (client["Title"] != null) c.Title = client["Title"].ToString().Trim();
-            if (FieldExists(client, "ClientID")) if (client["ClientID"] != null) c.ClientID = client["ClientID"].ToString().Trim();
-            if (FieldExists(client, "City")) if (client["City"] != null) c.City = client["City"].ToString().Trim();
-            if (FieldExists(client, "Country")) if (client["Country"] != null) c.Country = client["Country"].ToString().Trim();
-            if (FieldExists(client, "DateOfBirth")) if (client["DateOfBirth"] != null) c.DateOfBirth = client["DateOfBirth"].ToString().Trim();
-            if (FieldExists(client, "Email")) if (client["Email"] != null) c.Email = client["Email"].ToString().Trim();
-            if (FieldExists(client, "BusinessNumber")) if (client["BusinessNumber"] != null) c.BusinessNumber = client["BusinessNumber"].ToString();
-            if (FieldExists(client, "CompanyNumber")) if (client["CompanyNumber"] != null) c.CompanyNumber = client["CompanyNumber"].ToString().Trim();
-            if (FieldExists(client, "Fax")) if (client["Fax"] != null) c.Fax = client["Fax"].ToString().Trim();
-            if (FieldExists(client, "Phone")) if (client["Phone"] != null) c.Phone = client["Phone"].ToString().Trim();
-            if (FieldExists(client, "PostCode")) if (client["PostCode"] != null) c.PostCode = client["PostCode"].ToString().Trim();
-            if (FieldExists(client, "PostalAddress")) if (client["PostalAddress"] != null) c.PostalAddress = client["PostalAddress"].ToString().Trim();
-            if (FieldExists(client, "PostalCity")) if (client["PostalCity"] != null) c.PostalCity = client["PostalCity"].ToString().Trim();
-            if (FieldExists(client, "PostalCountry")) if (client["PostalCountry"] != null) c.PostalCountry = client["PostalCountry"].ToString().Trim();
-            if (FieldExists(client, "PostalPostCode")) if (client["PostalPostCode"] != null) c.PostalPostCode = client["PostalPostCode"].ToString().Trim();
-            if (FieldExists(client, "PostalRegion")) if (client["PostalRegion"] != null) c.PostalRegion = client["PostalRegion"].ToString().Trim();
-            if (FieldExists(client, "PrepareGst")) if (client["PrepareGst"] != null) c.PrepareGst = client["PrepareGst"].ToString().Trim();
+            if (FieldExists(client, "Address")) if (client["Address"] != null) commonClient.Address = client["Address"].ToString().Trim();
+            if (FieldExists(client, "Title")) if (client["Title"] != null) commonClient.Title = client["Title"].ToString().Trim();
+            if (FieldExists(client, "ClientID")) if (client["ClientID"] != null) commonClient.ClientID = client["ClientID"].ToString().Trim();
+            if (FieldExists(client, "City")) if (client["City"] != null) commonClient.City = client["City"].ToString().Trim();
+            if (FieldExists(client, "Country")) if (client["Country"] != null) commonClient.Country = client["Country"].ToString().Trim();
+            if (FieldExists(client, "DateOfBirth")) if (client["DateOfBirth"] != null) commonClient.DateOfBirth = client["DateOfBirth"].ToString().Trim();
+            if (FieldExists(client, "Email")) if (client["Email"] != null) commonClient.Email = client["Email"].ToString().Trim();
+            if (FieldExists(client, "BusinessNumber")) if (client["BusinessNumber"] != null) commonClient.BusinessNumber = client["BusinessNumber"].ToString();
+            if (FieldExists(client, "CompanyNumber")) if (client["CompanyNumber"] != null) commonClient.CompanyNumber = client["CompanyNumber"].ToString().Trim();
+            if (FieldExists(client, "Fax")) if (client["Fax"] != null) commonClient.Fax = client["Fax"].ToString().Trim();
+            if (FieldExists(client, "Phone")) if (client["Phone"] != null) commonClient.Phone = client["Phone"].ToString().Trim();
+            if (FieldExists(client, "PostCode")) if (client["PostCode"] != null) commonClient.PostCode = client["PostCode"].ToString().Trim();
+            if (FieldExists(client, "PostalAddress")) if (client["PostalAddress"] != null) commonClient.PostalAddress = client["PostalAddress"].ToString().Trim();
+            if (FieldExists(client, "PostalCity")) if (client["PostalCity"] != null) commonClient.PostalCity = client["PostalCity"].ToString().Trim();
+            if (FieldExists(client, "PostalCountry")) if (client["PostalCountry"] != null) commonClient.PostalCountry = client["PostalCountry"].ToString().Trim();
+            if (FieldExists(client, "PostalPostCode")) if (client["PostalPostCode"] != null) commonClient.PostalPostCode = client["PostalPostCode"].ToString().Trim();
+            if (FieldExists(client, "PostalRegion")) if (client["PostalRegion"] != null) commonClient.PostalRegion = client["PostalRegion"].ToString().Trim();
+            if (FieldExists(client, "PrepareGst")) if (client["PrepareGst"] != null) commonClient.PrepareGst = client["PrepareGst"].ToString().Trim();
             
-            if (FieldExists(client, "PrimaryContactAddressee")) if (client["PrimaryContactAddressee"] != null) c.PrimaryContactAddressee = client["PrimaryContactAddressee"].ToString().Trim();
+            if (FieldExists(client, "PrimaryContactAddressee")) if (client["PrimaryContactAddressee"] != null) commonClient.PrimaryContactAddressee = client["PrimaryContactAddressee"].ToString().Trim();
             if (FieldExists(client, "PrimaryContactEmail"))
             {
                 if (client["PrimaryContactEmail"] != null)
@@ -385,55 +385,55 @@ namespace SollaRo.SharePoint.Api
                     //Get first in comma delimited list
                     if (tempEmail.IndexOf(",", StringComparison.Ordinal) >= 0)
                     {
-                        c.PrimaryContactEmail = tempEmail.Substring(0, tempEmail.IndexOf(",", StringComparison.Ordinal));
+                        commonClient.PrimaryContactEmail = tempEmail.Substring(0, tempEmail.IndexOf(",", StringComparison.Ordinal));
                     }
                     //Get first in line delimited list
                     else if (tempEmail.IndexOf("\r\n", StringComparison.Ordinal) >= 0)
                     {
-                        c.PrimaryContactEmail = tempEmail.Substring(0, tempEmail.IndexOf("\r\n", StringComparison.Ordinal));
+                        commonClient.PrimaryContactEmail = tempEmail.Substring(0, tempEmail.IndexOf("\r\n", StringComparison.Ordinal));
                     }
                     //Otherwise Get the one email
                     else
                     {
-                        c.PrimaryContactEmail = tempEmail;
+                        commonClient.PrimaryContactEmail = tempEmail;
                     }
 	            }
             }
             
-            if (FieldExists(client, "PrimaryContactMobile")) if (client["PrimaryContactMobile"] != null) c.PrimaryContactMobile = client["PrimaryContactMobile"].ToString().Trim();
-            if (FieldExists(client, "PrimaryContactName")) if (client["PrimaryContactName"] != null) c.PrimaryContactName = client["PrimaryContactName"].ToString().Trim();
-            if (FieldExists(client, "PrimaryContactPhone")) if (client["PrimaryContactPhone"] != null) c.PrimaryContactPhone = client["PrimaryContactPhone"].ToString().Trim();
-            if (FieldExists(client, "PrimaryContactPosition")) if (client["PrimaryContactPosition"] != null) c.PrimaryContactPosition = client["PrimaryContactPosition"].ToString().Trim();
-            if (FieldExists(client, "PrimaryContactSalutation")) if (client["PrimaryContactSalutation"] != null) c.PrimaryContactSalutation = client["PrimaryContactSalutation"].ToString().Trim();
-            if (FieldExists(client, "PrimaryContactTitle")) if (client["PrimaryContactTitle"] != null) c.PrimaryContactTitle = client["PrimaryContactTitle"].ToString().Trim();
-            if (FieldExists(client, "Website")) if (client["Website"] != null) c.Website = client["Website"].ToString().Trim();
-            if (FieldExists(client, "TaxNumber")) if (client["TaxNumber"] != null) c.TaxNumber = client["TaxNumber"].ToString().Trim();
-            if (FieldExists(client, "GstRegistered")) if (client["GstRegistered"] != null) c.GstRegistered = client["GstRegistered"].ToString().Trim();
-            if (FieldExists(client, "AccountManagerID")) if (client["AccountManagerID"] != null) c.AccountManagerId = client["AccountManagerID"].ToString().Trim();
-            if (FieldExists(client, "AccountManagerName")) if (client["AccountManagerName"] != null) c.AccountManagerName = client["AccountManagerName"].ToString().Trim();
-            if (FieldExists(client, "JobManagerID")) if (client["JobManagerID"] != null) c.JobManagerId = client["JobManagerID"].ToString().Trim();
-            if (FieldExists(client, "JobManagerName")) if (client["JobManagerName"] != null) c.JobManagerName = client["JobManagerName"].ToString().Trim();
-            if (FieldExists(client, "Manager")) if (client["Manager"] != null) c.Manager = client["Manager"].ToString().Trim();
-            if (FieldExists(client, "Partner")) if (client["Partner"] != null) c.Partner = client["Partner"].ToString().Trim();
-            if (FieldExists(client, "BankName")) if (client["BankName"] != null) c.BankName = client["BankName"].ToString().Trim();
-            if (FieldExists(client, "BankAccountNumber")) if (client["BankAccountNumber"] != null) c.BankAccountNumber = client["BankAccountNumber"].ToString().Trim();
-            if (FieldExists(client, "BankBSB")) if (client["BankBSB"] != null) c.BankBSB = client["BankBSB"].ToString().Trim();
-            if (FieldExists(client, "BankAccountName")) if (client["BankAccountName"] != null) c.BankAccountName = client["BankAccountName"].ToString().Trim();
-            if (FieldExists(client, "ClientType")) if (client["ClientType"] != null) c.ClientType = client["ClientType"].ToString().Trim();
-            if (FieldExists(client, "Firstname")) if (client["Firstname"] != null) c.FirstName = client["Firstname"].ToString().Trim();
-            if (FieldExists(client, "Lastname")) if (client["Lastname"] != null) c.LastName = client["Lastname"].ToString().Trim();
+            if (FieldExists(client, "PrimaryContactMobile")) if (client["PrimaryContactMobile"] != null) commonClient.PrimaryContactMobile = client["PrimaryContactMobile"].ToString().Trim();
+            if (FieldExists(client, "PrimaryContactName")) if (client["PrimaryContactName"] != null) commonClient.PrimaryContactName = client["PrimaryContactName"].ToString().Trim();
+            if (FieldExists(client, "PrimaryContactPhone")) if (client["PrimaryContactPhone"] != null) commonClient.PrimaryContactPhone = client["PrimaryContactPhone"].ToString().Trim();
+            if (FieldExists(client, "PrimaryContactPosition")) if (client["PrimaryContactPosition"] != null) commonClient.PrimaryContactPosition = client["PrimaryContactPosition"].ToString().Trim();
+            if (FieldExists(client, "PrimaryContactSalutation")) if (client["PrimaryContactSalutation"] != null) commonClient.PrimaryContactSalutation = client["PrimaryContactSalutation"].ToString().Trim();
+            if (FieldExists(client, "PrimaryContactTitle")) if (client["PrimaryContactTitle"] != null) commonClient.PrimaryContactTitle = client["PrimaryContactTitle"].ToString().Trim();
+            if (FieldExists(client, "Website")) if (client["Website"] != null) commonClient.Website = client["Website"].ToString().Trim();
+            if (FieldExists(client, "TaxNumber")) if (client["TaxNumber"] != null) commonClient.TaxNumber = client["TaxNumber"].ToString().Trim();
+            if (FieldExists(client, "GstRegistered")) if (client["GstRegistered"] != null) commonClient.GstRegistered = client["GstRegistered"].ToString().Trim();
+            if (FieldExists(client, "AccountManagerID")) if (client["AccountManagerID"] != null) commonClient.AccountManagerId = client["AccountManagerID"].ToString().Trim();
+            if (FieldExists(client, "AccountManagerName")) if (client["AccountManagerName"] != null) commonClient.AccountManagerName = client["AccountManagerName"].ToString().Trim();
+            if (FieldExists(client, "JobManagerID")) if (client["JobManagerID"] != null) commonClient.JobManagerId = client["JobManagerID"].ToString().Trim();
+            if (FieldExists(client, "JobManagerName")) if (client["JobManagerName"] != null) commonClient.JobManagerName = client["JobManagerName"].ToString().Trim();
+            if (FieldExists(client, "Manager")) if (client["Manager"] != null) commonClient.Manager = client["Manager"].ToString().Trim();
+            if (FieldExists(client, "Partner")) if (client["Partner"] != null) commonClient.Partner = client["Partner"].ToString().Trim();
+            if (FieldExists(client, "BankName")) if (client["BankName"] != null) commonClient.BankName = client["BankName"].ToString().Trim();
+            if (FieldExists(client, "BankAccountNumber")) if (client["BankAccountNumber"] != null) commonClient.BankAccountNumber = client["BankAccountNumber"].ToString().Trim();
+            if (FieldExists(client, "BankBSB")) if (client["BankBSB"] != null) commonClient.BankBSB = client["BankBSB"].ToString().Trim();
+            if (FieldExists(client, "BankAccountName")) if (client["BankAccountName"] != null) commonClient.BankAccountName = client["BankAccountName"].ToString().Trim();
+            if (FieldExists(client, "ClientType")) if (client["ClientType"] != null) commonClient.ClientType = client["ClientType"].ToString().Trim();
+            if (FieldExists(client, "Firstname")) if (client["Firstname"] != null) commonClient.FirstName = client["Firstname"].ToString().Trim();
+            if (FieldExists(client, "Lastname")) if (client["Lastname"] != null) commonClient.LastName = client["Lastname"].ToString().Trim();
             
             if (FieldExists(client, "ClientGroup"))
             {
                 //Client group now has comma list
                 if (client["ClientGroup"] != null && client["ClientGroup"].ToString() != "")
                 {
-                    var g = client["ClientGroup"].ToString().Trim();
-                    c.Groups.Add(new Group() { Name = g});
+                    var groupName = client["ClientGroup"].ToString().Trim();
+                    commonClient.Groups.Add(new Group() { Name = groupName});
                 }
             }
 
-            return c;
+            return commonClient;
         }
 
 		// <summary>
@@ -444,20 +444,20 @@ namespace SollaRo.SharePoint.Api
 		private static ExpandoObject GetDynamicListObject(ListItem listItem)
         {
             //Creates a dynamic object
-            dynamic packageDynamic = new ExpandoObject();
+            dynamic dynamicObject = new ExpandoObject();
 
             //Allows elements of it to be dynamically added
-            IDictionary<string, object> dynamicPackageDictionary = packageDynamic as IDictionary<string, object>;
+            IDictionary<string, object> dynamicObjectDictionary = dynamicObject as IDictionary<string, object>;
 
             foreach (var pair in listItem.FieldValues)
             {
                 if (pair.Key.StartsWith("_")) { }
                 else
-                dynamicPackageDictionary[pair.Key] = pair.Value;
+                dynamicObjectDictionary[pair.Key] = pair.Value;
             }
 
             //Return the ExpandoObject as dynamic object
-            return packageDynamic as ExpandoObject;
+            return dynamicObject as ExpandoObject;
         }
 
         public static Client GetClientsFolderTreeByListQuery(SharePointCrud spCrud, string clientFolderUrl, string clientId, string clientName, string clientPrimaryContactEmail, string mppFolderConfig)
@@ -471,9 +471,9 @@ namespace SollaRo.SharePoint.Api
 			else
 			{
 				//ClientName with character needs to be truncated at that position
-				var fC = GetSpecialCharacter(clientName);
+				var specialCharacter = GetSpecialCharacter(clientName);
 				allClientSubFolders = spCrud.GetFolderPathsWithListQuery(clientFolderUrl.Substring(0,
-					clientFolderUrl.LastIndexOf(fC, StringComparison.Ordinal)));
+					clientFolderUrl.LastIndexOf(specialCharacter, StringComparison.Ordinal)));
             }
 
             var allClientSubFoldersCount = allClientSubFolders.Count();
@@ -554,9 +554,9 @@ namespace SollaRo.SharePoint.Api
             }
             else
             {
-                var fL = clientName[0].ToString(CultureInfo.InvariantCulture).ToUpper();
-                if (Utilities2013.IsNumeric(fL)) fL = "0-9";
-                sPUrl = spCrud.SharePointUrl + "/Documents/Clients/" + fL + "/" + clientName;
+                var firstLetter = clientName[0].ToString(CultureInfo.InvariantCulture).ToUpper();
+                if (Utilities2013.IsNumeric(firstLetter)) firstLetter = "0-9";
+                sPUrl = spCrud.SharePointUrl + "/Documents/Clients/" + firstLetter + "/" + clientName;
             }
 
             return sPUrl;
@@ -570,7 +570,7 @@ namespace SollaRo.SharePoint.Api
             string mppFolderConfig)
         {
             //Set Root
-            Client sfClientList = new Client
+            Client clientWithSubFolders = new Client
             {
                 ID = client.ID,
                 Name = client.Name,
@@ -590,13 +590,13 @@ namespace SollaRo.SharePoint.Api
 
                     if (childFolders.Count > 0)
                     {
-                        sfClientList.HasSubFolders = true;
+                        clientWithSubFolders.HasSubFolders = true;
 
                         foreach (var childFolder in childFolders)
                         {
                             //Get the subFolder structure recursively
 
-                            sfClientList.SubFolders.Add(GetSubStructure(childFolder, folders));
+                            clientWithSubFolders.SubFolders.Add(GetSubStructure(childFolder, folders));
                         }
                     }
                 }
@@ -607,21 +607,21 @@ namespace SollaRo.SharePoint.Api
                     {
                         rootPath = rootPath.TrimEnd('.');
 
-                        var root2 = folders.FirstOrDefault(x => x.Path.ToLower() == rootPath);
+                        var trimmedRoot = folders.FirstOrDefault(x => x.Path.ToLower() == rootPath);
 
-                        if (root2 != null)
+                        if (trimmedRoot != null)
                         {
                             var childFolders = folders.Where(x => x.ParentPath.ToLower() == rootPath).ToList();
 
                             if (childFolders.Count > 0)
                             {
-                                sfClientList.HasSubFolders = true;
+                                clientWithSubFolders.HasSubFolders = true;
 
                                 foreach (var childFolder in childFolders)
                                 {
                                     //Get the subFolder structure recursively
 
-                                    sfClientList.SubFolders.Add(GetSubStructure(childFolder, folders));
+                                    clientWithSubFolders.SubFolders.Add(GetSubStructure(childFolder, folders));
                                 }
                             }
                         }
@@ -629,7 +629,7 @@ namespace SollaRo.SharePoint.Api
                 }
             }
 
-            return sfClientList;
+            return clientWithSubFolders;
         }
 
         private static Client BuildLocalClientWithSubFoldersNoRoot(SharePointCrud spCrud,
@@ -639,7 +639,7 @@ namespace SollaRo.SharePoint.Api
             string mppFolderConfig)
         {
             //Set Root
-            var sfClientList = new Client
+            var clientWithSubFolders = new Client
             {
                 ID = client.ID,
                 Name = client.Name,
@@ -659,46 +659,46 @@ namespace SollaRo.SharePoint.Api
 
                 if (childFolders.Count > 0)
                 {
-                    sfClientList.HasSubFolders = true;
+                    clientWithSubFolders.HasSubFolders = true;
 
                     foreach (var childFolder in childFolders)
                     {
                         //Get the subFolder structure recursively
 
-                        sfClientList.SubFolders.Add(GetSubStructure(childFolder, folders));
+                        clientWithSubFolders.SubFolders.Add(GetSubStructure(childFolder, folders));
                     }
                 }
             }
 
-            return sfClientList;
+            return clientWithSubFolders;
         }
 
-        private static ClientSubFolder GetSubStructure(SharePointCrud.SearchResultFolder sf, List<SharePointCrud.SearchResultFolder> folders)
+        private static ClientSubFolder GetSubStructure(SharePointCrud.SearchResultFolder searchFolder, List<SharePointCrud.SearchResultFolder> folders)
         {
-            var r = new ClientSubFolder()
+            var subFolder = new ClientSubFolder()
             {
-                ID = sf.Id,
-                ServerRelativeUrl = sf.RelativePath,
-                Name = sf.Name,
-                ParentUrl = sf.ParentPath,
-                ParentRelativeUrl = sf.ParentRelativePath,
-                Url = sf.Path
+                ID = searchFolder.Id,
+                ServerRelativeUrl = searchFolder.RelativePath,
+                Name = searchFolder.Name,
+                ParentUrl = searchFolder.ParentPath,
+                ParentRelativeUrl = searchFolder.ParentRelativePath,
+                Url = searchFolder.Path
             };
 
-            var files2 = folders.Where(x => x.ParentPath.ToLower() == sf.Path.ToLower()).ToList();
+            var childFolders = folders.Where(x => x.ParentPath.ToLower() == searchFolder.Path.ToLower()).ToList();
 
-            if (files2.Count > 0)
+            if (childFolders.Count > 0)
             {
-                foreach (var sf2 in files2)
+                foreach (var childFolder in childFolders)
                 {
-                    var rtn = GetSubStructure(sf2, folders);
-                    if (r.SubFolders == null) 
-                        r.SubFolders = new List<ClientSubFolder>();
-                    r.SubFolders.Add(rtn);
+                    var childSubFolder = GetSubStructure(childFolder, folders);
+                    if (subFolder.SubFolders == null) 
+                        subFolder.SubFolders = new List<ClientSubFolder>();
+                    subFolder.SubFolders.Add(childSubFolder);
                 }
             }
 
-            return r;
+            return subFolder;
         }
 
         public static string GetServerRelativeUrl(string sharePointUrl)
@@ -732,18 +732,18 @@ namespace SollaRo.SharePoint.Api
                 xml.Add(GetClientSubFoldersStructure(client.SubFolders));
             }
              
-            var stringWriter = new StringBuilder();
+            var xmlText = new StringBuilder();
             var xmlWriterSettings = new XmlWriterSettings { NewLineChars = "\r\n", OmitXmlDeclaration = true };
 
-            using (var xw = XmlWriter.Create(stringWriter, xmlWriterSettings))
+            using (var xw = XmlWriter.Create(xmlText, xmlWriterSettings))
             {
                 xml.Save(xw);
             }
 
             //Take out the CRLF's for transmission
-            var r = new Regex(@">\s*<");
+            var tagGapRegex = new Regex(@">\s*<");
 
-            var xmlOut = r.Replace(stringWriter.ToString(), "><");
+            var xmlOut = tagGapRegex.Replace(xmlText.ToString(), "><");
             xmlOut = xmlOut.Replace("'", @"\'");
             
             return xmlOut;
@@ -771,9 +771,9 @@ namespace SollaRo.SharePoint.Api
             if (fld.SubFolders != null && fld.SubFolders.Count > 0)
             {
                 var xmlFolder = new XElement("SubFolders");
-                foreach (var fld1 in fld.SubFolders)
+                foreach (var childFolder in fld.SubFolders)
                 {
-                    xmlFolder.Add(GetSubFoldersTags(fld1));
+                    xmlFolder.Add(GetSubFoldersTags(childFolder));
                 }
                 xml.Add(xmlFolder);
             }
@@ -853,36 +853,36 @@ namespace SollaRo.SharePoint.Api
 
         private static Job GetCommonJob(ListItem job, bool useSpLists)
         {
-            var j = new Job();
+            var commonJob = new Job();
 
-            j.Name = job["JobName"].ToString();
-            if (job["DueDate"] != null) j.DueDate = job["DueDate"].ToString();
-            if (job["StartDate"] != null) j.StartDate = job["StartDate"].ToString();
+            commonJob.Name = job["JobName"].ToString();
+            if (job["DueDate"] != null) commonJob.DueDate = job["DueDate"].ToString();
+            if (job["StartDate"] != null) commonJob.StartDate = job["StartDate"].ToString();
 
             if (useSpLists)
             {
                 //(1) SharePoint Lists
-                j.ID = job["ID"].ToString();
+                commonJob.ID = job["ID"].ToString();
 
                 if (job["Client"] != null)
                 {
                     var jClient = job["Client"] as FieldLookupValue;
                     if (jClient != null)
                     {
-                        j.ClientName = jClient.LookupValue;
-                        j.ClientID = jClient.LookupId.ToString();
+                        commonJob.ClientName = jClient.LookupValue;
+                        commonJob.ClientID = jClient.LookupId.ToString();
                     }
                 }
             }
             else
             {
                 //(2) SD/KG
-                j.ID = job["JobID"].ToString();
-                if (job["Client"] != null) j.ClientName = job["Client"].ToString();
-                if (job["ClientID"] != null) j.ClientID = job["ClientID"].ToString();
+                commonJob.ID = job["JobID"].ToString();
+                if (job["Client"] != null) commonJob.ClientName = job["Client"].ToString();
+                if (job["ClientID"] != null) commonJob.ClientID = job["ClientID"].ToString();
             }
             
-            return j;
+            return commonJob;
         }
         
         #endregion OnePractice Specific
@@ -903,7 +903,7 @@ namespace SollaRo.SharePoint.Api
             var securityPass = spCrud.AuthenticateWithContext();
 
             //Get SP Contact using email and client
-            var cC = spCrud.GetListItems(contactsList.Id,
+            var clientContacts = spCrud.GetListItems(contactsList.Id,
                 "<View><Query><Where>" +
                     "<And><Eq><FieldRef Name='Email' /><Value Type='Text'>" + SecurityElement.Escape(email) + "</Value></Eq>" +
                     "<Eq><FieldRef Name='ClientID' /><Value Type='Text'>" + clientId + "</Value></Eq></And>" +
@@ -915,9 +915,9 @@ namespace SollaRo.SharePoint.Api
 
             //Sort by Email
             //SP Client Contact found?
-            foreach (var cC1 in cC.OrderBy(x => x.FieldValues["Email"]))
+            foreach (var clientContact in clientContacts.OrderBy(x => x.FieldValues["Email"]))
             {
-                spContacts.Add(GetCommonContact(cC1));
+                spContacts.Add(GetCommonContact(clientContact));
             }
 
             return spContacts;
@@ -957,7 +957,7 @@ namespace SollaRo.SharePoint.Api
 
             var newlyAddedContact = AddClientContact(mySpCrud, contactsList, newContact, clientId, newContactId);
 
-            var updateARequiredFields = new string[] { "Title" };
+            var updateContactRequiredFields = new string[] { "Title" };
 
             //Two stage addition of SD/KG ContactID, the ID inside this contact table.
             //Downloaded data has SD/KG contact ids
@@ -965,7 +965,7 @@ namespace SollaRo.SharePoint.Api
             var newId = Convert.ToInt32(newlyAddedContact.FieldValues["ID"]);
 
             newlyAddedContact["Title"] = newId; //Inside folder client contact id
-            var updatedListItem = mySpCrud.UpdateListItem(contactsList.Id, newId, newlyAddedContact, updateARequiredFields);
+            var updatedListItem = mySpCrud.UpdateListItem(contactsList.Id, newId, newlyAddedContact, updateContactRequiredFields);
 
             //Need to create a new Primary Contact and assign it to the client as the billing contact
             if (contactIsPrimary)
@@ -1005,12 +1005,12 @@ namespace SollaRo.SharePoint.Api
             //No checking possible: should be in the list
             if (spClient != null)
             {
-                var fv = string.Format("{0}/Lists/{1}/DispForm.aspx?ID={2}", spCrud.SharePointUrl, "Clients", spClient.Id);
-                var fU = new FieldUrlValue {Url = fv, Description = spClient.FieldValues["ClientName"].ToString()};
+                var clientFormUrl = string.Format("{0}/Lists/{1}/DispForm.aspx?ID={2}", spCrud.SharePointUrl, "Clients", spClient.Id);
+                var clientUrlValue = new FieldUrlValue {Url = clientFormUrl, Description = spClient.FieldValues["ClientName"].ToString()};
 
                 //Lookup to builtin SD/KG ClientID
                 newContact["ClientID"] = selectedClientId;
-                newContact["ClientName"] = fU;
+                newContact["ClientName"] = clientUrlValue;
 
                 //Use SharePoint List for Client ID
                 newContact["Client"] = spClient.Id;
@@ -1022,16 +1022,16 @@ namespace SollaRo.SharePoint.Api
         private static Contact GetCommonContact(ListItem contact)
         {
             //Note: ContactName and Email are built in fields for a contact(list) that not calculated but straight set in the item
-            var c = new Contact
+            var commonContact = new Contact
             {
                 ID = contact.FieldValues["ID"].ToString()
             };
 
-            if (contact.FieldValues["ContactName"] != null) c.Name = contact.FieldValues["ContactName"].ToString();
-            if (contact.FieldValues["Email"] != null) c.Email = contact.FieldValues["Email"].ToString();
-            if (contact.FieldValues["CompanyName"] != null) c.CompanyName = contact.FieldValues["CompanyName"].ToString();
+            if (contact.FieldValues["ContactName"] != null) commonContact.Name = contact.FieldValues["ContactName"].ToString();
+            if (contact.FieldValues["Email"] != null) commonContact.Email = contact.FieldValues["Email"].ToString();
+            if (contact.FieldValues["CompanyName"] != null) commonContact.CompanyName = contact.FieldValues["CompanyName"].ToString();
 
-            return c;
+            return commonContact;
         }
 
         #endregion OnePractice Specific
@@ -1081,7 +1081,7 @@ namespace SollaRo.SharePoint.Api
                     var retrievedResult = table.Execute(retrieveOperation);
 
                     // Create the CloudTable object that represents the service history table.
-                    var tableS = tableClient.GetTableReference("ServiceHistoryNonXPM");
+                    var serviceHistoryTable = tableClient.GetTableReference("ServiceHistoryNonXPM");
 
                     var service = new ServiceAccessNonXPMEntity()
                     {
@@ -1098,7 +1098,7 @@ namespace SollaRo.SharePoint.Api
                     var insertRow = TableOperation.Insert(service);
 
                     // Execute the insert operation.
-                    var sentem = tableS.Execute(insertRow);
+                    var insertResult = serviceHistoryTable.Execute(insertRow);
                 }
             }
                 catch(Exception ex)
@@ -1144,7 +1144,7 @@ namespace SollaRo.SharePoint.Api
                     var retrievedResult = table.Execute(retrieveOperation);
 
                     // Create the CloudTable object that represents the service history table.
-                    var tableS = tableClient.GetTableReference("ServiceHistoryNonXPM");
+                    var serviceHistoryTable = tableClient.GetTableReference("ServiceHistoryNonXPM");
 
                     var service = new ServiceAccessNonXPMEntity()
                     {
@@ -1161,7 +1161,7 @@ namespace SollaRo.SharePoint.Api
                     var insertRow = TableOperation.Insert(service);
 
                     // Execute the insert operation.
-                    var sentem = tableS.Execute(insertRow);
+                    var insertResult = serviceHistoryTable.Execute(insertRow);
                 }
             }
                 catch(Exception ex)
@@ -1238,7 +1238,7 @@ namespace SollaRo.SharePoint.Api
                     var insertRow = TableOperation.Insert(service);
 
                     // Execute the insert operation.
-                    var sentem = table.Execute(insertRow);
+                    var insertResult = table.Execute(insertRow);
                 }
             }
             catch (Exception ex)
@@ -1319,9 +1319,9 @@ namespace SollaRo.SharePoint.Api
 
 	    public static string GetFullUrlFromContext(ClientContext ctx)
 	    {
-		    var o = new Uri(ctx.Web.Url);
+		    var fullUri = new Uri(ctx.Web.Url);
 		    
-            return o.OriginalString;
+            return fullUri.OriginalString;
 	    }
 
 	    public static string GetBaseUrlFromContext(ClientContext ctx)
