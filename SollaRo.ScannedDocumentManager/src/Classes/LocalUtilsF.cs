@@ -88,7 +88,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
             // The fuzzy text has filler words and all digits and hyphens removed, but the exact
             // name and number checks below use searchDoc, which still has digits, so number
             // matching is not affected.
-            var theScanText2 = RemoveNonFuzzyChars(searchDoc);
+            var fuzzyText = RemoveNonFuzzyChars(searchDoc);
             // Business and company numbers are compared with every space removed from both sides,
             // so "12 345 678" in the scan matches a stored "12345678".
             var scanTextNoSpaces = searchDoc.Replace(" ", "");
@@ -165,7 +165,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                         // client name word that is only part of a longer word does not count. A
                         // word at the very start or end of the searched text has no space on one
                         // side and is missed.
-                        if (theScanText2.Contains(" " + thisClientNameWord + " "))
+                        if (fuzzyText.Contains(" " + thisClientNameWord + " "))
                         {
                             if (!fuzzyMatches.Contains(client))
                             {
@@ -301,13 +301,13 @@ namespace SollaRo.ScannedDocumentManager.Classes
                     }
 
                     // try first, other initial and last
-                    var name2 = client.FirstName + " " +
+                    var nameWithOtherInitial = client.FirstName + " " +
                                 client.OtherName.Substring(0, 1) + " " +
                                 client.LastName;
 
-                    if (FindNameWithEquivalents(name2.ToLower(), pdfText, allowAmpersands))
+                    if (FindNameWithEquivalents(nameWithOtherInitial.ToLower(), pdfText, allowAmpersands))
                     {
-                        matchedvalue = name2;
+                        matchedvalue = nameWithOtherInitial;
                         return client;
                     }
                 }
@@ -331,19 +331,19 @@ namespace SollaRo.ScannedDocumentManager.Classes
                             && pdfText.IndexOf(lastName, StringComparison.Ordinal) >= 0)
                         {
                             var firstNameStart = pdfText.IndexOf(firstName, StringComparison.Ordinal);
-                            var len = pdfText.IndexOf(lastName, StringComparison.Ordinal) + lastName.Length;
+                            var lastNameEnd = pdfText.IndexOf(lastName, StringComparison.Ordinal) + lastName.Length;
                             
                             // If the last name appears before the first name, the length is zero
                             // or less and the span check is skipped.
-                            if (len - firstNameStart > 0)
+                            if (lastNameEnd - firstNameStart > 0)
                             {
-                                var s = pdfText.Substring(firstNameStart, len - firstNameStart);
-                                s = s.Trim();
+                                var span = pdfText.Substring(firstNameStart, lastNameEnd - firstNameStart);
+                                span = span.Trim();
                                 // Splitting on single spaces only: a double space between the
                                 // names gives an empty middle word but still keeps the first and
                                 // last words. A line break between them leaves both names in one
                                 // word and fails the check.
-                                var words = s.Split(' ');
+                                var words = span.Split(' ');
                                 if (words.Length > 1)
                                 {
                                     var firstWordSpace = words[0].Trim();
@@ -379,15 +379,15 @@ namespace SollaRo.ScannedDocumentManager.Classes
                 // make simple ocr correction - 1 for l and i
                 if (clientName.Contains("1"))
                 {
-                    var name1 = clientName.Replace("1", "l");
-                    if (FindNameWithEquivalents(name1, pdfText, allowAmpersands))
+                    var nameWithL = clientName.Replace("1", "l");
+                    if (FindNameWithEquivalents(nameWithL, pdfText, allowAmpersands))
                     {
                         matchedvalue = client.Name;
                         return client;
                     }
 
-                    var name2 = clientName.Replace("1", "i");
-                    if (FindNameWithEquivalents(name2, pdfText, allowAmpersands))
+                    var nameWithI = clientName.Replace("1", "i");
+                    if (FindNameWithEquivalents(nameWithI, pdfText, allowAmpersands))
                     {
                         matchedvalue = client.Name;
                         return client;
