@@ -413,11 +413,11 @@ namespace SollaRo.ScannedDocumentManager.Classes
             // RemoveAscii removes non-ASCII characters, spaces, line breaks and full stops, so
             // names and numbers are compared with no spaces. Example: "A.B. Smith" becomes
             // "absmith".
-            var pdfText2 = RemoveAscii(pdfText).ToLower();
-            // pdfText3 is built the same way as pdfText2 and is used only for custom fields.
-            // Custom values are stripped the same way before the check, so a custom value that
-            // contains a space can match.
-            var pdfText3 = RemoveAscii(pdfText).ToLower();
+            var strippedPdfText = RemoveAscii(pdfText).ToLower();
+            // strippedPdfTextForCustomFields is built the same way as strippedPdfText and is used
+            // only for custom fields. Custom values are stripped the same way before the check, so
+            // a custom value that contains a space can match.
+            var strippedPdfTextForCustomFields = RemoveAscii(pdfText).ToLower();
 
             foreach (var client in clientsList.OrderBy(x => x.Name))
             {
@@ -428,7 +428,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                 // stops when they are compared.
                 var name = RemoveAscii(client.Name.ToLower());
 
-                if (FindNameWithEquivalents(name, pdfText2, allowAmpersands))
+                if (FindNameWithEquivalents(name, strippedPdfText, allowAmpersands))
                 {
                     findClientByField = "Client name with equivalency options - white space and ASCII removed";
                     findClientByValue = name;
@@ -452,7 +452,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                             var id = client.ID.ToLower().Replace(" ", "");
                             if (!string.IsNullOrEmpty(id))
                             {
-                                if (pdfText2.Contains(id))
+                                if (strippedPdfText.Contains(id))
                                 {
                                     findClientByField = "Client ID";
                                     findClientByValue = id;
@@ -466,7 +466,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                             var taxNumber = client.TaxNumber.ToLower().Replace(" ", "");
                             if (!string.IsNullOrEmpty(taxNumber))
                             {
-                                if (pdfText2.Contains(taxNumber))
+                                if (strippedPdfText.Contains(taxNumber))
                                 {
                                     findClientByField = "Tax Number";
                                     findClientByValue = taxNumber;
@@ -480,7 +480,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                             var businessNumber = client.BusinessNumber.ToLower().Replace(" ", "");
                             if (!string.IsNullOrEmpty(businessNumber))
                             {
-                                if (pdfText2.Contains(businessNumber))
+                                if (strippedPdfText.Contains(businessNumber))
                                 {
                                     findClientByField = "Business Number";
                                     findClientByValue = businessNumber;
@@ -494,7 +494,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                             var companyNumber = client.CompanyNumber.ToLower().Replace(" ", "");
                             if (!string.IsNullOrEmpty(companyNumber))
                             {
-                                if (pdfText2.Contains(companyNumber))
+                                if (strippedPdfText.Contains(companyNumber))
                                 {
                                     findClientByField = "Company Number";
                                     findClientByValue = companyNumber;
@@ -543,7 +543,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                                 // An element with empty text, or only spaces and full stops, is
                                 // skipped, because every string contains "".
                                 var customValue = RemoveAscii(childNode.InnerText).ToLower();
-                                if (customValue != "" && pdfText3.Contains(customValue))
+                                if (customValue != "" && strippedPdfTextForCustomFields.Contains(customValue))
                                 {
                                     // For custom fields the reported value is the fixed text
                                     // "Custom Field Value", not the text that matched.
