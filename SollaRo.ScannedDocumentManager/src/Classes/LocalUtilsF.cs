@@ -883,11 +883,11 @@ namespace SollaRo.ScannedDocumentManager.Classes
                         new FileStream(docUrl, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
 
-                        using (var p = new ExcelPackage())
+                        using (var package = new ExcelPackage())
                         {
-                            p.Load(fs);
-                            var ew = p.Workbook;
-                            var worksheets = ew.Worksheets;
+                            package.Load(fs);
+                            var workbook = package.Workbook;
+                            var worksheets = workbook.Worksheets;
                             foreach (var currentWorksheet in worksheets)
                             {
                                 // Empty sheets have no Dimension and are skipped, as are hidden
