@@ -1141,58 +1141,58 @@ namespace SollaRo.ScannedDocumentManager.Classes
                         var fields = csvParser.ReadFields();
                         // The log writes each comma in names, paths and URLs as %2c
                         for (var i = 0; i < 4; i++) fields[i] = fields[i].Replace("%2c", ",");
-                        var x = new LogItem();
+                        var logItem = new LogItem();
                         {
-                            x.OriginalFileName = fields[0];
-                            x.Path = fields[1];
-                            x.SavedAsFileNameOrErrorMessage = fields[2];
-                            x.SavedToUrl = fields[3];
-                            x.ShowButton = Visibility.Visible;
+                            logItem.OriginalFileName = fields[0];
+                            logItem.Path = fields[1];
+                            logItem.SavedAsFileNameOrErrorMessage = fields[2];
+                            logItem.SavedToUrl = fields[3];
+                            logItem.ShowButton = Visibility.Visible;
                             // Any saved URL containing "Not processed" is reduced to just that
                             // text and its button is hidden.
-                            if (x.SavedToUrl.IndexOf("Not processed", StringComparison.Ordinal) >= 0)
+                            if (logItem.SavedToUrl.IndexOf("Not processed", StringComparison.Ordinal) >= 0)
                             {
-                                x.SavedToUrl = "Not processed";
-                                x.ShowButton = Visibility.Collapsed;
+                                logItem.SavedToUrl = "Not processed";
+                                logItem.ShowButton = Visibility.Collapsed;
                             }
-                            if (x.SavedToUrl != "ERROR OCCURRED" && x.SavedToUrl != "Not processed")
+                            if (logItem.SavedToUrl != "ERROR OCCURRED" && logItem.SavedToUrl != "Not processed")
                             {
                                 // For a saved row the folder URL is everything before the last
                                 // "/", so the file name is left out.
-                                var uri = new Uri(x.SavedToUrl);
+                                var uri = new Uri(logItem.SavedToUrl);
                                 var sep = uri.OriginalString.LastIndexOf("/", StringComparison.Ordinal);
                                 var newUrl = uri.OriginalString.Substring(0, sep);
-                                x.SavedToUrlJustUrl = newUrl;
+                                logItem.SavedToUrlJustUrl = newUrl;
                             }
                             else
                             {
-                                x.SavedToUrlJustUrl = x.SavedToUrl;
+                                logItem.SavedToUrlJustUrl = logItem.SavedToUrl;
                                 // For error and unprocessed rows, the file name or error text is
                                 // added to the status text so the row can still show it.
-                                x.SavedToUrl = x.SavedToUrl + "/" + x.SavedAsFileNameOrErrorMessage;
+                                logItem.SavedToUrl = logItem.SavedToUrl + "/" + logItem.SavedAsFileNameOrErrorMessage;
                             }
 
 
 
-                            x.SavedDate = Convert.ToDateTime(fields[4]);
+                            logItem.SavedDate = Convert.ToDateTime(fields[4]);
 
                             // Rows with match details need at least seven fields, because the
                             // field at index 6 is read too. A row with exactly six fields throws
                             // and is dropped.
                             if (fields.Length > 5)
                             {
-                                x.MatchedField = fields[5].Replace("Match Field: ", "");
+                                logItem.MatchedField = fields[5].Replace("Match Field: ", "");
 
                                 // The match value is stored URL-encoded, so it is decoded for
                                 // display.
-                                x.MatchedOn = Microsoft.SharePoint.Client.Utilities.HttpUtility.UrlKeyValueDecode(fields[6].Replace("Match Value: ", ""));
+                                logItem.MatchedOn = Microsoft.SharePoint.Client.Utilities.HttpUtility.UrlKeyValueDecode(fields[6].Replace("Match Value: ", ""));
                             }
                             else
                             {
-                                x.ErrorMessage = fields[2];
+                                logItem.ErrorMessage = fields[2];
                             }
                         }
-                        items.Add(x);
+                        items.Add(logItem);
                     }
                     catch
                     {
