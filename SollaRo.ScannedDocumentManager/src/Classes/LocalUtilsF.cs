@@ -623,8 +623,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
 
                         if (option == "DateStamp")
                         {
-                            var dateFormat = GetUsersDateFormatFromRule();
-                            replaceString = replaceString.Replace("DateStamp", dateFormat);
+                            replaceString = replaceString.Replace("DateStamp", GetUsersDateFormatFromRule());
                         }
                     }
                 }
@@ -1161,8 +1160,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                                 // "/", so the file name is left out.
                                 var uri = new Uri(logItem.SavedToUrl);
                                 var sep = uri.OriginalString.LastIndexOf("/", StringComparison.Ordinal);
-                                var newUrl = uri.OriginalString.Substring(0, sep);
-                                logItem.SavedToUrlJustUrl = newUrl;
+                                logItem.SavedToUrlJustUrl = uri.OriginalString.Substring(0, sep);
                             }
                             else
                             {
@@ -1203,8 +1201,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
             }
 
             // Newest entries come first, whatever order they have in the file.
-            var orderedItems = items.OrderByDescending(x => x.SavedDate).ToList();
-            return orderedItems;
+            return items.OrderByDescending(x => x.SavedDate).ToList();
         }
 
         public static string GetPublisher(string application)
@@ -1212,9 +1209,8 @@ namespace SollaRo.ScannedDocumentManager.Classes
             // The application argument is not used; the company name comes from the running
             // program's file version information.
             var versionInfo = FileVersionInfo.GetVersionInfo(Assembly.GetEntryAssembly().Location);
-            var version = versionInfo.CompanyName;
 
-            return version;
+            return versionInfo.CompanyName;
         }
 
         private static string GetValue(RegistryKey key, string app, string value)
