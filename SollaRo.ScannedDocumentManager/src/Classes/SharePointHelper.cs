@@ -70,9 +70,9 @@ namespace SollaRo.ScannedDocumentManager.Classes
 
             // The variable holds the context's Web object; its Language property is read below to
             // choose the font set.
-            var cultureInfo = activeClientContext.Web;
-            activeClientContext.Load(cultureInfo);
-            activeClientContext.Load(cultureInfo.ThemeInfo);
+            var web = activeClientContext.Web;
+            activeClientContext.Load(web);
+            activeClientContext.Load(web.ThemeInfo);
             // First round trip: the web and its ThemeInfo must be loaded here because Language is
             // read in the font loop, and reading an unloaded property of a client object throws.
             activeClientContext.ExecuteQuery();
@@ -83,8 +83,8 @@ namespace SollaRo.ScannedDocumentManager.Classes
             // queues 89 requests that travel in one batch.
             for (int i = 0; i < colorThemes.Length; i++)
             {
-                string themeBackgroundImageUri = cultureInfo.ThemeInfo.ThemeBackgroundImageUri;
-                this.ThemeCollection.Add(colorThemes[i], cultureInfo.ThemeInfo.GetThemeShadeByName(colorThemes[i]));
+                string themeBackgroundImageUri = web.ThemeInfo.ThemeBackgroundImageUri;
+                this.ThemeCollection.Add(colorThemes[i], web.ThemeInfo.GetThemeShadeByName(colorThemes[i]));
             }
 
             // Font slot keys use lower-case, hyphenated names, unlike the colour keys, and must
@@ -97,7 +97,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                 // The web's Language, already loaded by the first round trip, is cast to int and
                 // passed as the language identifier, so the font returned is the one the theme
                 // defines for that language.
-                this.ThemeFontCollection.Add(fontThemes[i], cultureInfo.ThemeInfo.GetThemeFontByName(fontThemes[i], (int)cultureInfo.Language));
+                this.ThemeFontCollection.Add(fontThemes[i], web.ThemeInfo.GetThemeFontByName(fontThemes[i], (int)web.Language));
             }
 
             // Second round trip: sends all queued shade and font requests together and fills every
@@ -152,15 +152,15 @@ namespace SollaRo.ScannedDocumentManager.Classes
         /// </summary>
         public string ConvertRgbaHexColorToCssRgba(string themeColor)
         {
-            object obj = ColorConverter.ConvertFromString(themeColor);
+            object convertedColor = ColorConverter.ConvertFromString(themeColor);
 
-            if (obj != null)
+            if (convertedColor != null)
             {
-                Color c1 = (Color)obj;
+                Color color = (Color)convertedColor;
                 // Example: "#336699" has no alpha digits, so alpha is 255 and ScA is 1, giving
                 // "rgba(51, 102, 153, 1)"; "#80336699" gives ScA 128/255, printed as 0.5019608
                 // with a "." whatever the culture, as CSS needs.
-                return "rgba(" + c1.R.ToString() + ", " + c1.G.ToString() + ", " + c1.B.ToString() + ", " + c1.ScA.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
+                return "rgba(" + color.R.ToString() + ", " + color.G.ToString() + ", " + color.B.ToString() + ", " + color.ScA.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
             }
             return "";
 
