@@ -276,22 +276,22 @@ namespace SollaRo.ScannedDocumentManager.Classes
             if (Text.Length <= 0)
                 return;
 
-            // len is the typed length, taken before the text is replaced. For example, typing "Sm"
+            // The typed length is taken before the text is replaced. For example, typing "Sm"
             // when the first match is "Smith" sets the text to "Smith" and selects the last three
             // characters, so the next keystroke overwrites them.
-            var len = Text.Length;
+            var typedLength = Text.Length;
             _collView = CollectionViewSource.GetDefaultView(ItemsSource);
 
             foreach (var item in _collView)
             {
-                var len2 = item.ToString().Length;
+                var itemTextLength = item.ToString().Length;
                 // Only the first item left by the filter is used, and an empty view leaves the
                 // typed text as it is. Silencing keeps the rewrite from re-entering this handler
                 // and from recording the new selection.
                 SelectedItem = item;
                 SilenceEvents();
                 EditableTextBox.Text = item.ToString();
-                EditableTextBox.Select(len, len2 - len);
+                EditableTextBox.Select(typedLength, itemTextLength - typedLength);
                 UnSilenceEvents();
                 break;
             }
