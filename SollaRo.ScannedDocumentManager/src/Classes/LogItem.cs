@@ -68,8 +68,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
         /// </summary>
         private void OnPropertyChanged(string info)
         {
-            var propertyChanged = PropertyChanged;
-            propertyChanged?.Invoke(this, new PropertyChangedEventArgs(info));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(info));
         }
     }
 }
