@@ -88,7 +88,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
             // The fuzzy text has filler words and all digits and hyphens removed, but the exact
             // name and number checks below use searchDoc, which still has digits, so number
             // matching is not affected.
-            var theScanText2 = RemoveNonFuzzyChars(searchDoc);
+            var fuzzyText = RemoveNonFuzzyChars(searchDoc);
             // Business and company numbers are compared with every space removed from both sides,
             // so "12 345 678" in the scan matches a stored "12345678".
             var scanTextNoSpaces = searchDoc.Replace(" ", "");
@@ -165,7 +165,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                         // client name word that is only part of a longer word does not count. A
                         // word at the very start or end of the searched text has no space on one
                         // side and is missed.
-                        if (theScanText2.Contains(" " + thisClientNameWord + " "))
+                        if (fuzzyText.Contains(" " + thisClientNameWord + " "))
                         {
                             if (!fuzzyMatches.Contains(client))
                             {
@@ -301,13 +301,13 @@ namespace SollaRo.ScannedDocumentManager.Classes
                     }
 
                     // try first, other initial and last
-                    var name2 = client.FirstName + " " +
+                    var nameWithOtherInitial = client.FirstName + " " +
                                 client.OtherName.Substring(0, 1) + " " +
                                 client.LastName;
 
-                    if (FindNameWithEquivalents(name2.ToLower(), pdfText, allowAmpersands))
+                    if (FindNameWithEquivalents(nameWithOtherInitial.ToLower(), pdfText, allowAmpersands))
                     {
-                        matchedvalue = name2;
+                        matchedvalue = nameWithOtherInitial;
                         return client;
                     }
                 }
@@ -331,19 +331,19 @@ namespace SollaRo.ScannedDocumentManager.Classes
                             && pdfText.IndexOf(lastName, StringComparison.Ordinal) >= 0)
                         {
                             var firstNameStart = pdfText.IndexOf(firstName, StringComparison.Ordinal);
-                            var len = pdfText.IndexOf(lastName, StringComparison.Ordinal) + lastName.Length;
+                            var lastNameEnd = pdfText.IndexOf(lastName, StringComparison.Ordinal) + lastName.Length;
                             
                             // If the last name appears before the first name, the length is zero
                             // or less and the span check is skipped.
-                            if (len - firstNameStart > 0)
+                            if (lastNameEnd - firstNameStart > 0)
                             {
-                                var s = pdfText.Substring(firstNameStart, len - firstNameStart);
-                                s = s.Trim();
+                                var span = pdfText.Substring(firstNameStart, lastNameEnd - firstNameStart);
+                                span = span.Trim();
                                 // Splitting on single spaces only: a double space between the
                                 // names gives an empty middle word but still keeps the first and
                                 // last words. A line break between them leaves both names in one
                                 // word and fails the check.
-                                var words = s.Split(' ');
+                                var words = span.Split(' ');
                                 if (words.Length > 1)
                                 {
                                     var firstWordSpace = words[0].Trim();
@@ -379,15 +379,15 @@ namespace SollaRo.ScannedDocumentManager.Classes
                 // make simple ocr correction - 1 for l and i
                 if (clientName.Contains("1"))
                 {
-                    var name1 = clientName.Replace("1", "l");
-                    if (FindNameWithEquivalents(name1, pdfText, allowAmpersands))
+                    var nameWithL = clientName.Replace("1", "l");
+                    if (FindNameWithEquivalents(nameWithL, pdfText, allowAmpersands))
                     {
                         matchedvalue = client.Name;
                         return client;
                     }
 
-                    var name2 = clientName.Replace("1", "i");
-                    if (FindNameWithEquivalents(name2, pdfText, allowAmpersands))
+                    var nameWithI = clientName.Replace("1", "i");
+                    if (FindNameWithEquivalents(nameWithI, pdfText, allowAmpersands))
                     {
                         matchedvalue = client.Name;
                         return client;
@@ -413,11 +413,11 @@ namespace SollaRo.ScannedDocumentManager.Classes
             // RemoveAscii removes non-ASCII characters, spaces, line breaks and full stops, so
             // names and numbers are compared with no spaces. Example: "A.B. Smith" becomes
             // "absmith".
-            var pdfText2 = RemoveAscii(pdfText).ToLower();
-            // pdfText3 is built the same way as pdfText2 and is used only for custom fields.
-            // Custom values are stripped the same way before the check, so a custom value that
-            // contains a space can match.
-            var pdfText3 = RemoveAscii(pdfText).ToLower();
+            var strippedPdfText = RemoveAscii(pdfText).ToLower();
+            // strippedPdfTextForCustomFields is built the same way as strippedPdfText and is used
+            // only for custom fields. Custom values are stripped the same way before the check, so
+            // a custom value that contains a space can match.
+            var strippedPdfTextForCustomFields = RemoveAscii(pdfText).ToLower();
 
             foreach (var client in clientsList.OrderBy(x => x.Name))
             {
@@ -428,7 +428,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                 // stops when they are compared.
                 var name = RemoveAscii(client.Name.ToLower());
 
-                if (FindNameWithEquivalents(name, pdfText2, allowAmpersands))
+                if (FindNameWithEquivalents(name, strippedPdfText, allowAmpersands))
                 {
                     findClientByField = "Client name with equivalency options - white space and ASCII removed";
                     findClientByValue = name;
@@ -452,7 +452,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                             var id = client.ID.ToLower().Replace(" ", "");
                             if (!string.IsNullOrEmpty(id))
                             {
-                                if (pdfText2.Contains(id))
+                                if (strippedPdfText.Contains(id))
                                 {
                                     findClientByField = "Client ID";
                                     findClientByValue = id;
@@ -466,7 +466,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                             var taxNumber = client.TaxNumber.ToLower().Replace(" ", "");
                             if (!string.IsNullOrEmpty(taxNumber))
                             {
-                                if (pdfText2.Contains(taxNumber))
+                                if (strippedPdfText.Contains(taxNumber))
                                 {
                                     findClientByField = "Tax Number";
                                     findClientByValue = taxNumber;
@@ -480,7 +480,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                             var businessNumber = client.BusinessNumber.ToLower().Replace(" ", "");
                             if (!string.IsNullOrEmpty(businessNumber))
                             {
-                                if (pdfText2.Contains(businessNumber))
+                                if (strippedPdfText.Contains(businessNumber))
                                 {
                                     findClientByField = "Business Number";
                                     findClientByValue = businessNumber;
@@ -494,7 +494,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                             var companyNumber = client.CompanyNumber.ToLower().Replace(" ", "");
                             if (!string.IsNullOrEmpty(companyNumber))
                             {
-                                if (pdfText2.Contains(companyNumber))
+                                if (strippedPdfText.Contains(companyNumber))
                                 {
                                     findClientByField = "Company Number";
                                     findClientByValue = companyNumber;
@@ -543,7 +543,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
                                 // An element with empty text, or only spaces and full stops, is
                                 // skipped, because every string contains "".
                                 var customValue = RemoveAscii(childNode.InnerText).ToLower();
-                                if (customValue != "" && pdfText3.Contains(customValue))
+                                if (customValue != "" && strippedPdfTextForCustomFields.Contains(customValue))
                                 {
                                     // For custom fields the reported value is the fixed text
                                     // "Custom Field Value", not the text that matched.
@@ -623,8 +623,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
 
                         if (option == "DateStamp")
                         {
-                            var dateFormat = GetUsersDateFormatFromRule();
-                            replaceString = replaceString.Replace("DateStamp", dateFormat);
+                            replaceString = replaceString.Replace("DateStamp", GetUsersDateFormatFromRule());
                         }
                     }
                 }
@@ -883,11 +882,11 @@ namespace SollaRo.ScannedDocumentManager.Classes
                         new FileStream(docUrl, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
 
-                        using (var p = new ExcelPackage())
+                        using (var package = new ExcelPackage())
                         {
-                            p.Load(fs);
-                            var ew = p.Workbook;
-                            var worksheets = ew.Worksheets;
+                            package.Load(fs);
+                            var workbook = package.Workbook;
+                            var worksheets = workbook.Worksheets;
                             foreach (var currentWorksheet in worksheets)
                             {
                                 // Empty sheets have no Dimension and are skipped, as are hidden
@@ -1141,58 +1140,57 @@ namespace SollaRo.ScannedDocumentManager.Classes
                         var fields = csvParser.ReadFields();
                         // The log writes each comma in names, paths and URLs as %2c
                         for (var i = 0; i < 4; i++) fields[i] = fields[i].Replace("%2c", ",");
-                        var x = new LogItem();
+                        var logItem = new LogItem();
                         {
-                            x.OriginalFileName = fields[0];
-                            x.Path = fields[1];
-                            x.SavedAsFileNameOrErrorMessage = fields[2];
-                            x.SavedToUrl = fields[3];
-                            x.ShowButton = Visibility.Visible;
+                            logItem.OriginalFileName = fields[0];
+                            logItem.Path = fields[1];
+                            logItem.SavedAsFileNameOrErrorMessage = fields[2];
+                            logItem.SavedToUrl = fields[3];
+                            logItem.ShowButton = Visibility.Visible;
                             // Any saved URL containing "Not processed" is reduced to just that
                             // text and its button is hidden.
-                            if (x.SavedToUrl.IndexOf("Not processed", StringComparison.Ordinal) >= 0)
+                            if (logItem.SavedToUrl.IndexOf("Not processed", StringComparison.Ordinal) >= 0)
                             {
-                                x.SavedToUrl = "Not processed";
-                                x.ShowButton = Visibility.Collapsed;
+                                logItem.SavedToUrl = "Not processed";
+                                logItem.ShowButton = Visibility.Collapsed;
                             }
-                            if (x.SavedToUrl != "ERROR OCCURRED" && x.SavedToUrl != "Not processed")
+                            if (logItem.SavedToUrl != "ERROR OCCURRED" && logItem.SavedToUrl != "Not processed")
                             {
                                 // For a saved row the folder URL is everything before the last
                                 // "/", so the file name is left out.
-                                var uri = new Uri(x.SavedToUrl);
+                                var uri = new Uri(logItem.SavedToUrl);
                                 var sep = uri.OriginalString.LastIndexOf("/", StringComparison.Ordinal);
-                                var newUrl = uri.OriginalString.Substring(0, sep);
-                                x.SavedToUrlJustUrl = newUrl;
+                                logItem.SavedToUrlJustUrl = uri.OriginalString.Substring(0, sep);
                             }
                             else
                             {
-                                x.SavedToUrlJustUrl = x.SavedToUrl;
+                                logItem.SavedToUrlJustUrl = logItem.SavedToUrl;
                                 // For error and unprocessed rows, the file name or error text is
                                 // added to the status text so the row can still show it.
-                                x.SavedToUrl = x.SavedToUrl + "/" + x.SavedAsFileNameOrErrorMessage;
+                                logItem.SavedToUrl = logItem.SavedToUrl + "/" + logItem.SavedAsFileNameOrErrorMessage;
                             }
 
 
 
-                            x.SavedDate = Convert.ToDateTime(fields[4]);
+                            logItem.SavedDate = Convert.ToDateTime(fields[4]);
 
                             // Rows with match details need at least seven fields, because the
                             // field at index 6 is read too. A row with exactly six fields throws
                             // and is dropped.
                             if (fields.Length > 5)
                             {
-                                x.MatchedField = fields[5].Replace("Match Field: ", "");
+                                logItem.MatchedField = fields[5].Replace("Match Field: ", "");
 
                                 // The match value is stored URL-encoded, so it is decoded for
                                 // display.
-                                x.MatchedOn = Microsoft.SharePoint.Client.Utilities.HttpUtility.UrlKeyValueDecode(fields[6].Replace("Match Value: ", ""));
+                                logItem.MatchedOn = Microsoft.SharePoint.Client.Utilities.HttpUtility.UrlKeyValueDecode(fields[6].Replace("Match Value: ", ""));
                             }
                             else
                             {
-                                x.ErrorMessage = fields[2];
+                                logItem.ErrorMessage = fields[2];
                             }
                         }
-                        items.Add(x);
+                        items.Add(logItem);
                     }
                     catch
                     {
@@ -1203,8 +1201,7 @@ namespace SollaRo.ScannedDocumentManager.Classes
             }
 
             // Newest entries come first, whatever order they have in the file.
-            var orderedItems = items.OrderByDescending(x => x.SavedDate).ToList();
-            return orderedItems;
+            return items.OrderByDescending(x => x.SavedDate).ToList();
         }
 
         public static string GetPublisher(string application)
@@ -1212,9 +1209,8 @@ namespace SollaRo.ScannedDocumentManager.Classes
             // The application argument is not used; the company name comes from the running
             // program's file version information.
             var versionInfo = FileVersionInfo.GetVersionInfo(Assembly.GetEntryAssembly().Location);
-            var version = versionInfo.CompanyName;
 
-            return version;
+            return versionInfo.CompanyName;
         }
 
         private static string GetValue(RegistryKey key, string app, string value)
