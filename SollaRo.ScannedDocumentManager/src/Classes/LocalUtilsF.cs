@@ -663,8 +663,8 @@ namespace SollaRo.ScannedDocumentManager.Classes
 
                 if (AppSettingsF.AppendDateTimeStampToFileName == "True")
                 {
-                    // The parts are not zero-padded, so stamps can be ambiguous. Example: 1 Nov
-                    // 10:05:03 and 11 Jan 0:05:03 both give "20xx111053".
+                    // Month, day, hour, minute and second are zero-padded to two digits, so no two
+                    // times give the same stamp.
                     var yearDateStamp = $@"{DateTime.Now.Year}{DateTime.Now.Month:00}{DateTime.Now.Day:00}{DateTime.Now.Hour:00}{DateTime.Now.Minute:00}{DateTime.Now.Second:00}";
 
                     newFileName = newFileName + "_" + yearDateStamp;

@@ -1,6 +1,6 @@
 /*
- * Defines the three link states and an EventArgs that carries one of them, set once in the
- * constructor and read-only to handlers afterwards.
+ * Holds SharePointHelper and ThemeHelper, which reads a SharePoint site's theme shades and fonts;
+ * each colour accessor returns its shade as a CSS "rgba(R, G, B, A)" string.
  */
 using System;
 using System.Collections;
