@@ -178,7 +178,7 @@ namespace SollaRo.ScannedDocumentManager
             _clientContext = Utilities.LoginToSharePoint(false, AppSettingsF.SharePointAddress, AppSettingsF.SharePointUser, AppSettingsF.SharePointPassword);
             if (_clientContext != null)
             {
-                _loginExpires = DateTime.Now;
+                _loginTime = DateTime.Now;
                 _sharePointCrud = null;
                 SetLabelText(LabelLoggedInAs, AppSettingsF.SharePointUser);
             }
@@ -513,8 +513,8 @@ namespace SollaRo.ScannedDocumentManager
             {
                 string filepath = "";
                 // The context is rebuilt when none exists or more than 4 hours have passed since
-                // _loginExpires. Older Windows versions use the non-MFA login.
-                var hoursTimeSinceLogin = (DateTime.Now - _loginExpires).TotalHours;
+                // _loginTime. Older Windows versions use the non-MFA login.
+                var hoursTimeSinceLogin = (DateTime.Now - _loginTime).TotalHours;
                 if (_clientContext == null || hoursTimeSinceLogin > 4)
                 {
                     if (IsOldWindowsVersion())
@@ -758,7 +758,7 @@ namespace SollaRo.ScannedDocumentManager
             var ret = false;
             try
             {
-                var hoursTimeSinceLogin = (DateTime.Now - _loginExpires).TotalHours;
+                var hoursTimeSinceLogin = (DateTime.Now - _loginTime).TotalHours;
                 if (_clientContext == null || hoursTimeSinceLogin > 4)
                 {
                     if (IsOldWindowsVersion())
@@ -943,7 +943,7 @@ namespace SollaRo.ScannedDocumentManager
             var ret = false;
             try
             {
-                var hoursTimeSinceLogin = (DateTime.Now - _loginExpires).TotalHours;
+                var hoursTimeSinceLogin = (DateTime.Now - _loginTime).TotalHours;
                 if (_clientContext == null || hoursTimeSinceLogin > 4)
                 {
                     if (IsOldWindowsVersion())

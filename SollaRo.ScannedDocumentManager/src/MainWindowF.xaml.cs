@@ -195,7 +195,7 @@ namespace SollaRo.ScannedDocumentManager
         /// </summary>
         private static ClientContext _clientContext;
 
-        private DateTime _loginExpires;
+        private DateTime _loginTime;
 
         /// <summary>
         /// Ordinal, case-sensitive match: only the exact text "True" gives true. "true", "TRUE", an
