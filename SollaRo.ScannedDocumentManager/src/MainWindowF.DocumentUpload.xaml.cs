@@ -90,7 +90,7 @@ namespace SollaRo.ScannedDocumentManager
                 {
                     if (e.Name.StartsWith("~$")) return;
                     var file = new FileInfo(e.FullPath);
-                    var nFileSize = 0L;
+                    var lastFileSize = 0L;
 
                     // The outer loop waits until IsFileReady can open the file exclusively with a
                     // non-zero length. The inner loop keeps polling every 700 ms while the
@@ -99,11 +99,11 @@ namespace SollaRo.ScannedDocumentManager
                     // 700 ms, and one deleted or moved away meanwhile is no longer waited for.
                     while (!IsFileReady(e.FullPath))
                     {
-                        while (nFileSize < file.Length)
+                        while (lastFileSize < file.Length)
                         {
                             try
                             {
-                                nFileSize = file.Length;
+                                lastFileSize = file.Length;
                                 Thread.Sleep(700);
                                 file.Refresh();
                             }
@@ -146,11 +146,11 @@ namespace SollaRo.ScannedDocumentManager
         /// writer still holds the file, sleeps 500 ms before returning false, which paces the
         /// callers' polling loops.
         /// </summary>
-        public static bool IsFileReady(String sFilename)
+        public static bool IsFileReady(String fileName)
         {
             try
             {
-                using (FileStream inputStream = File.Open(sFilename, FileMode.Open, FileAccess.Read, FileShare.None))
+                using (FileStream inputStream = File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.None))
                 {
                     if (inputStream.Length > 0)
                     {
@@ -276,9 +276,9 @@ namespace SollaRo.ScannedDocumentManager
                             // _fileGotSavedToUrl is the URL the upload actually wrote to,
                             // including any timestamp suffix. The completed file name is taken
                             // from it so both sides use the same name.
-                            string matchedOnFileName = _fileGotSavedToUrl;
-                            _newlyUploadedFileName = Path.GetFileName(matchedOnFileName);
-                            MoveFileToCompleted(matchedOnField, matchedOnValue, doc, matchedOnFileName, _newlyUploadedFileName);
+                            string uploadLocation = _fileGotSavedToUrl;
+                            _newlyUploadedFileName = Path.GetFileName(uploadLocation);
+                            MoveFileToCompleted(matchedOnField, matchedOnValue, doc, uploadLocation, _newlyUploadedFileName);
                             _docsProcessed++;
                         }
                        
@@ -298,9 +298,9 @@ namespace SollaRo.ScannedDocumentManager
                 var fileToUrl = "DropOffLibrary";
                 if (ret)
                 {
-                    var matchedOnFileName = _fileGotSavedToUrl;
-                    _newlyUploadedFileName = Path.GetFileName(matchedOnFileName);
-                    MoveFileToCompleted(matchedOnField, matchedOnValue, doc, matchedOnFileName, _newlyUploadedFileName);
+                    var uploadLocation = _fileGotSavedToUrl;
+                    _newlyUploadedFileName = Path.GetFileName(uploadLocation);
+                    MoveFileToCompleted(matchedOnField, matchedOnValue, doc, uploadLocation, _newlyUploadedFileName);
                     _docsProcessed++;
                 }
                 else
@@ -358,7 +358,7 @@ namespace SollaRo.ScannedDocumentManager
                 var isAlreadyProcessing = false;
                 var mypath = doc.FullName;
                 // Scans already in ProcessedFilesList are skipped, compared by full path.
-                var isAlreadyHasRecord = ProcessedFilesList.FirstOrDefault(x => x.Path == mypath);
+                var existingRecord = ProcessedFilesList.FirstOrDefault(x => x.Path == mypath);
                 if (_manualPreviewWindows != null && _manualPreviewWindows.Count > 0)
                 {
                     foreach (var manualPreviewWindow in _manualPreviewWindows)
@@ -377,7 +377,7 @@ namespace SollaRo.ScannedDocumentManager
                 if (isAlreadyProcessing) continue;
 
                 // A file that was moved or deleted before it got here gets no preview window.
-                if (isAlreadyHasRecord == null && File.Exists(mypath))
+                if (existingRecord == null && File.Exists(mypath))
                 {
                     
                     var manualPreviewWindow = new ManualPreviewWindowF(true)
@@ -487,19 +487,19 @@ namespace SollaRo.ScannedDocumentManager
         /// Uploads the client document.
         /// </summary>
         /// <param name="matchedOnField">The matched on field.</param>
-        /// <param name="matchedonValue">The matchedon value.</param>
+        /// <param name="matchedOnValue">The matched on value.</param>
         /// <param name="doc">The document.</param>
         /// <param name="clientMatch">The client match.</param>
         /// <param name="pdfText"></param>
-        private bool UploadClientDocument(string matchedOnField, string matchedonValue, FileInfo doc, Client clientMatch, string pdfText)
+        private bool UploadClientDocument(string matchedOnField, string matchedOnValue, FileInfo doc, Client clientMatch, string pdfText)
         {
 
             //check if this file is already being processed!
             var mypath = doc.FullName;
-            string Extention = Path.GetExtension(mypath);
+            string extension = Path.GetExtension(mypath);
             // A path already in ProcessedFilesList is not uploaded again, and false is returned.
-            var isAlreadyHasRecord = ProcessedFilesList.FirstOrDefault(x => x.Path == mypath);
-            if (isAlreadyHasRecord != null)
+            var existingRecord = ProcessedFilesList.FirstOrDefault(x => x.Path == mypath);
+            if (existingRecord != null)
                 return false;
             // The target name comes from the rename rules, which get the text and the client name.
             // It is stored in _newlyUploadedFileName for the timestamp suffix and the activity
@@ -511,7 +511,7 @@ namespace SollaRo.ScannedDocumentManager
           
             try
             {
-                string filepath = "";
+                string loggedFilePath = "";
                 // The context is rebuilt when none exists or more than 4 hours have passed since
                 // _loginTime. Older Windows versions use the non-MFA login.
                 var hoursTimeSinceLogin = (DateTime.Now - _loginTime).TotalHours;
@@ -529,11 +529,11 @@ namespace SollaRo.ScannedDocumentManager
                 }
 
 
-                FolderCollection oSubFolders = _clientContext.Web.Folders;
-                _clientContext.Load(oSubFolders);
-                Folder oWebsiteRoot = Utilities.GetSharePointFolder(_clientContext, oSubFolders, "Documents");
+                FolderCollection webFolders = _clientContext.Web.Folders;
+                _clientContext.Load(webFolders);
+                Folder documentsRoot = Utilities.GetSharePointFolder(_clientContext, webFolders, "Documents");
 
-                Folder oWebsiteRoot2 = Utilities.GetSharePointFolder(_clientContext, oWebsiteRoot.Folders, "Clients");
+                Folder clientsRoot = Utilities.GetSharePointFolder(_clientContext, documentsRoot.Folders, "Clients");
 
 
                 Folder targetFolder;
@@ -560,7 +560,7 @@ namespace SollaRo.ScannedDocumentManager
                 }
                 else
                 {
-                    targetFolder = oWebsiteRoot2;
+                    targetFolder = clientsRoot;
                 }
 
                 if (targetFolder != null)
@@ -571,7 +571,7 @@ namespace SollaRo.ScannedDocumentManager
                     if (folder != null)
                     {
                         var filePath = folder.ServerRelativeUrl + "/" + newFileName;
-                        filepath = filePath;
+                        loggedFilePath = filePath;
 
 
                         //if file exists with same name and user selected to never overwrite existing files
@@ -579,8 +579,8 @@ namespace SollaRo.ScannedDocumentManager
                         if (SharePointCrud.FileExists(filePath) && AppSettingsF.UseCustomRenameRule == "False" && AppSettingsF.NeverOverwriteExistingFile == "True")
                         {
                             var fname = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                            string newFilename = fname + "_" + LocalUtilsF.GetTimeStamp() + Extention;
-                            newFileName = newFilename;
+                            string timestampedFileName = fname + "_" + LocalUtilsF.GetTimeStamp() + extension;
+                            newFileName = timestampedFileName;
                         }
 
                         // FileShare.ReadWrite lets the upload read the scan even while another
@@ -599,7 +599,7 @@ namespace SollaRo.ScannedDocumentManager
                         ret = true;
                         // The upload counts as a success before check-in; the check-in result is
                         // kept separately in _successfulCheckIn.
-                        _successfulCheckIn = CheckFileIn(_clientContext, folder, newFileName, matchedOnField, matchedonValue);
+                        _successfulCheckIn = CheckFileIn(_clientContext, folder, newFileName, matchedOnField, matchedOnValue);
                     }
 
 
@@ -616,8 +616,8 @@ namespace SollaRo.ScannedDocumentManager
 
                             foreach (var metadata in metadataEntries)
                             {
-                                var field = metadata.Substring(metadata.IndexOf("~", StringComparison.Ordinal) + 1);
-                                ColumnsToUpdate.Add(metadata.Substring(0, metadata.IndexOf("~")), field);   // Globalsettings
+                                var fieldValue = metadata.Substring(metadata.IndexOf("~", StringComparison.Ordinal) + 1);
+                                ColumnsToUpdate.Add(metadata.Substring(0, metadata.IndexOf("~")), fieldValue);   // Globalsettings
                             }
                         }
                     }
@@ -699,8 +699,8 @@ namespace SollaRo.ScannedDocumentManager
                     }
 
                     string ActivityApp = "SharePoint";
-                    // The log records filepath, which is the name before any timestamp suffix.
-                    Utilities2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, IpAddress, "Auto process: scan " + _newlyUploadedFileName + " for client " + clientMatch.Name + " to url " + filepath, ActivityApp, AppSettingsF.Skin, "");
+                    // The log records loggedFilePath, which is the name before any timestamp suffix.
+                    Utilities2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, IpAddress, "Auto process: scan " + _newlyUploadedFileName + " for client " + clientMatch.Name + " to url " + loggedFilePath, ActivityApp, AppSettingsF.Skin, "");
                 }
 
 
@@ -716,7 +716,7 @@ namespace SollaRo.ScannedDocumentManager
                     if (ex.Message.Contains("The file already exists"))
                     {
                         var fname = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                        string newFilename = fname + "_" + LocalUtilsF.GetTimeStamp() + Extention;
+                        string timestampedFileName = fname + "_" + LocalUtilsF.GetTimeStamp() + extension;
 
                         // folder is null when the failure happened before the client folder was
                         // resolved, so no retry is possible.
@@ -724,13 +724,13 @@ namespace SollaRo.ScannedDocumentManager
                         {
                             using (var fileStream = new FileStream(doc.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                             {
-                                _fileGotSavedToUrl = folder.ServerRelativeUrl + "/" + newFilename;
+                                _fileGotSavedToUrl = folder.ServerRelativeUrl + "/" + timestampedFileName;
                                 _clientContext.RequestTimeout = 999999999;
                                 Microsoft.SharePoint.Client.File.SaveBinaryDirect(_clientContext, _fileGotSavedToUrl, fileStream, false);
                                 
                             }
                             ret = true;
-                            _successfulCheckIn = CheckFileIn(_clientContext, folder, newFilename, matchedOnField, matchedonValue);
+                            _successfulCheckIn = CheckFileIn(_clientContext, folder, timestampedFileName, matchedOnField, matchedOnValue);
                         }
                     }
                 }
@@ -748,9 +748,9 @@ namespace SollaRo.ScannedDocumentManager
         {
             Folder folder = null;
             var mypath = doc.FullName;
-            string Extention = Path.GetExtension(mypath);
-            var isAlreadyHasRecord = ProcessedFilesList.FirstOrDefault(x => x.Path == mypath);
-            if (isAlreadyHasRecord != null)
+            string extension = Path.GetExtension(mypath);
+            var existingRecord = ProcessedFilesList.FirstOrDefault(x => x.Path == mypath);
+            if (existingRecord != null)
                 return false;
             // The rename rules get no client name here, so client-based naming parts do not apply.
             var newFileName = GetNewFileNameWithRules(doc.Name, pdfText, string.Empty, AllowAmpersands);
@@ -772,8 +772,8 @@ namespace SollaRo.ScannedDocumentManager
                 }
 
 
-                var oSubFolders = _clientContext.Web.Folders;
-                _clientContext.Load(oSubFolders);
+                var webFolders = _clientContext.Web.Folders;
+                _clientContext.Load(webFolders);
                 
                 // The target is taken as given by its server-relative URL. A null result skips the
                 // upload and returns false.
@@ -786,8 +786,8 @@ namespace SollaRo.ScannedDocumentManager
                     if (SharePointCrud.FileExists(filePath) && AppSettingsF.UseCustomRenameRule == "False" && AppSettingsF.NeverOverwriteExistingFile == "True")
                     {
                         var fname = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                        string newFilename = fname + "_" + LocalUtilsF.GetTimeStamp() + Extention;
-                        newFileName = newFilename;
+                        string timestampedFileName = fname + "_" + LocalUtilsF.GetTimeStamp() + extension;
+                        newFileName = timestampedFileName;
                     }
 
                     using (var fileStream = new FileStream(doc.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
@@ -815,8 +815,8 @@ namespace SollaRo.ScannedDocumentManager
 
                             foreach (var metadata in metadataEntries)
                             {
-                                var field = metadata.Substring(metadata.IndexOf("~", StringComparison.Ordinal) + 1);
-                                ColumnsToUpdate.Add(metadata.Substring(0, metadata.IndexOf("~")), field);   // Globalsettings
+                                var fieldValue = metadata.Substring(metadata.IndexOf("~", StringComparison.Ordinal) + 1);
+                                ColumnsToUpdate.Add(metadata.Substring(0, metadata.IndexOf("~")), fieldValue);   // Globalsettings
                             }
                         }
                     }
@@ -892,19 +892,19 @@ namespace SollaRo.ScannedDocumentManager
                     if (ex.Message.Contains("The file already exists"))
                     {
                         var fname = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                        string newFilename = fname + "_" + LocalUtilsF.GetTimeStamp() + Extention;
+                        string timestampedFileName = fname + "_" + LocalUtilsF.GetTimeStamp() + extension;
 
                         if (folder != null) //connected
                         {
                             using (var fileStream = new FileStream(doc.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                             {
-                                _fileGotSavedToUrl = folder.ServerRelativeUrl + "/" + newFilename;
+                                _fileGotSavedToUrl = folder.ServerRelativeUrl + "/" + timestampedFileName;
                                 _clientContext.RequestTimeout = 999999999;
                                 Microsoft.SharePoint.Client.File.SaveBinaryDirect(_clientContext, _fileGotSavedToUrl, fileStream, false);
 
                             }
                             ret = true;
-                            _successfulCheckIn = CheckFileIn(_clientContext, folder, newFilename, "Custom save target selected", "Custom save target selected");
+                            _successfulCheckIn = CheckFileIn(_clientContext, folder, timestampedFileName, "Custom save target selected", "Custom save target selected");
                         }
                     }
                 }
@@ -937,7 +937,7 @@ namespace SollaRo.ScannedDocumentManager
             {
                 changedFileName= newFileNameAfterError;
             }
-            string Extention = Path.GetExtension(changedFileName);
+            string extension = Path.GetExtension(changedFileName);
             var newFileName = changedFileName;
             _newlyUploadedFileName = newFileName;
             var ret = false;
@@ -981,11 +981,11 @@ namespace SollaRo.ScannedDocumentManager
                 if (ex.Message.Contains("The file already exists"))
                 {
                     var fname = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                    string newFilename = fname + "_" + LocalUtilsF.GetTimeStamp() + Extention;
+                    string timestampedFileName = fname + "_" + LocalUtilsF.GetTimeStamp() + extension;
                     // Each retry adds a new timestamp to the previous name's stem and calls this
                     // method again, so the retries only stop once a name is free or a different
                     // error occurs.
-                    ret = UploadDropOffLibraryDocument(doc, pdfText, newFilename);
+                    ret = UploadDropOffLibraryDocument(doc, pdfText, timestampedFileName);
 
                 }
                 else
