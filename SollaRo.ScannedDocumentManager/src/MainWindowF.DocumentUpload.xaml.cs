@@ -295,7 +295,6 @@ namespace SollaRo.ScannedDocumentManager
                 ret = customSaveTargetIsActive
                     ? UploadDocumentToCustomTargetFolder(doc, pdfText, Uri.UnescapeDataString(new Uri(AppSettingsF.CustomSaveDestinationFolderSelected).AbsolutePath), matchClient)
                     : UploadDropOffLibraryDocument(doc, pdfText);
-                var fileToUrl = "DropOffLibrary";
                 if (ret)
                 {
                     var uploadLocation = _fileGotSavedToUrl;
@@ -579,8 +578,7 @@ namespace SollaRo.ScannedDocumentManager
                         if (SharePointCrud.FileExists(filePath) && AppSettingsF.UseCustomRenameRule == "False" && AppSettingsF.NeverOverwriteExistingFile == "True")
                         {
                             var fname = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                            string timestampedFileName = fname + "_" + LocalUtilsF.GetTimeStamp() + extension;
-                            newFileName = timestampedFileName;
+                            newFileName = fname + "_" + LocalUtilsF.GetTimeStamp() + extension;
                         }
 
                         // FileShare.ReadWrite lets the upload read the scan even while another
@@ -698,9 +696,8 @@ namespace SollaRo.ScannedDocumentManager
                         SharePointCrud.CheckInFile(file.ServerRelativeUrl, "Metadata updated by Scans", CheckinType.MajorCheckIn);
                     }
 
-                    string ActivityApp = "SharePoint";
                     // The log records loggedFilePath, which is the name before any timestamp suffix.
-                    Utilities2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, IpAddress, "Auto process: scan " + _newlyUploadedFileName + " for client " + clientMatch.Name + " to url " + loggedFilePath, ActivityApp, AppSettingsF.Skin, "");
+                    Utilities2015.LogAppActivity("Scans", Application.Current.Properties["Version"].ToString(), AppSettingsF.MFAUser, AppSettingsF.SharePointAddress, IpAddress, "Auto process: scan " + _newlyUploadedFileName + " for client " + clientMatch.Name + " to url " + loggedFilePath, "SharePoint", AppSettingsF.Skin, "");
                 }
 
 
@@ -786,8 +783,7 @@ namespace SollaRo.ScannedDocumentManager
                     if (SharePointCrud.FileExists(filePath) && AppSettingsF.UseCustomRenameRule == "False" && AppSettingsF.NeverOverwriteExistingFile == "True")
                     {
                         var fname = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                        string timestampedFileName = fname + "_" + LocalUtilsF.GetTimeStamp() + extension;
-                        newFileName = timestampedFileName;
+                        newFileName = fname + "_" + LocalUtilsF.GetTimeStamp() + extension;
                     }
 
                     using (var fileStream = new FileStream(doc.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
@@ -938,8 +934,7 @@ namespace SollaRo.ScannedDocumentManager
                 changedFileName= newFileNameAfterError;
             }
             string extension = Path.GetExtension(changedFileName);
-            var newFileName = changedFileName;
-            _newlyUploadedFileName = newFileName;
+            _newlyUploadedFileName = changedFileName;
             var ret = false;
             try
             {
@@ -981,11 +976,10 @@ namespace SollaRo.ScannedDocumentManager
                 if (ex.Message.Contains("The file already exists"))
                 {
                     var fname = Path.GetFileNameWithoutExtension(_newlyUploadedFileName);
-                    string timestampedFileName = fname + "_" + LocalUtilsF.GetTimeStamp() + extension;
                     // Each retry adds a new timestamp to the previous name's stem and calls this
                     // method again, so the retries only stop once a name is free or a different
                     // error occurs.
-                    ret = UploadDropOffLibraryDocument(doc, pdfText, timestampedFileName);
+                    ret = UploadDropOffLibraryDocument(doc, pdfText, fname + "_" + LocalUtilsF.GetTimeStamp() + extension);
 
                 }
                 else
