@@ -975,8 +975,8 @@ namespace SollaRo.ScannedDocumentManager
             else
             {
                 _toggleApplyMetadata.TurnOn();
-                // 108 is the expanded height of the metadata row. Zero hides it.
-                RowMetadataControls.Height = new GridLength(108);
+                // METADATA_ROWHEIGHT is the expanded height of the metadata row. Zero hides it.
+                RowMetadataControls.Height = new GridLength(METADATA_ROWHEIGHT);
             }
         }
 

@@ -796,7 +796,7 @@ namespace SollaRo.ScannedDocumentManager
                 }
                 else
                 {
-                    ColumnProgressAnimation.Width = new GridLength(80, GridUnitType.Pixel);
+                    ColumnProgressAnimation.Width = new GridLength(PROGRESSCOLUMN_WIDTH, GridUnitType.Pixel);
                     ImageProgress.Visibility = Visibility.Visible;
                     ImageProgress.IsIndeterminate = true;
                     ImageProgress.Orientation = System.Windows.Controls.Orientation.Horizontal;

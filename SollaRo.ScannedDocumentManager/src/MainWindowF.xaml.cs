@@ -386,7 +386,7 @@ namespace SollaRo.ScannedDocumentManager
             IpAddress = GetIpAddress()?.ToString() ?? "No IP Address";
 
             _folderBrowserDialog = new Forms.FolderBrowserDialog();
-            _appendWordsToFileNameControl = new WordFindReplace("", "", false, 310, 260, 0);
+            _appendWordsToFileNameControl = new WordFindReplace("", "", false, WORD_WIDTHSHORT, WORD_WIDTHLONG, 0);
             _appendWordsToFileNameControl.AddAnotherWordFindReplaceHandlerEvent += AppendWordsToFileNameControl_AddAnotherWordFindReplaceHandlerEvent;
             _appendWordsToFileNameControl.WordFindReplaceChangedHandlerEvent += AppendWordsToFileNameControl_WordFindReplaceChangedHandlerEvent;
             _appendWordsToFileNameControl.MoveItemRankingHandlerEvent += WordFindReplace_MoveItemRankingHandlerEvent;
