@@ -154,8 +154,8 @@ namespace SollaRo.ScannedDocumentManager
                 // The pauses give the server time after the upload before the file is fetched; up
                 // to three attempts are made with growing waits of 1, 2 and 6 seconds each side.
                 Thread.Sleep(1000);
-                Microsoft.SharePoint.Client.File sharePointfile = context.Web.GetFileByServerRelativeUrl(folder.ServerRelativeUrl + "/" + newFileName);
-                context.Load(sharePointfile);
+                Microsoft.SharePoint.Client.File sharePointFile = context.Web.GetFileByServerRelativeUrl(folder.ServerRelativeUrl + "/" + newFileName);
+                context.Load(sharePointFile);
                 Thread.Sleep(1000);
                 try
                 {
@@ -164,15 +164,15 @@ namespace SollaRo.ScannedDocumentManager
                 catch (Exception)
                 {
                     Thread.Sleep(2000);
-                    sharePointfile = context.Web.GetFileByServerRelativeUrl(folder.ServerRelativeUrl + "/" + newFileName);
-                    context.Load(sharePointfile);
+                    sharePointFile = context.Web.GetFileByServerRelativeUrl(folder.ServerRelativeUrl + "/" + newFileName);
+                    context.Load(sharePointFile);
                     Thread.Sleep(2000);
                     try { context.ExecuteQuery(); }
                     catch
                     {
                         Thread.Sleep(6000);
-                        sharePointfile = context.Web.GetFileByServerRelativeUrl(folder.ServerRelativeUrl + "/" + newFileName);
-                        context.Load(sharePointfile);
+                        sharePointFile = context.Web.GetFileByServerRelativeUrl(folder.ServerRelativeUrl + "/" + newFileName);
+                        context.Load(sharePointFile);
                         Thread.Sleep(6000);
                         // A failure on the last attempt is ignored, so the next ExecuteQuery
                         // raises it and the outer catch reports failure.
@@ -180,21 +180,21 @@ namespace SollaRo.ScannedDocumentManager
                     }
                 }
 
-                ListItem listItem = sharePointfile.ListItemAllFields;
+                ListItem listItem = sharePointFile.ListItemAllFields;
                 context.Load(listItem);
                 context.ExecuteQuery();
 
                 // Get content type
-                ContentType spFileContentType = sharePointfile.ListItemAllFields.ContentType;
+                ContentType spFileContentType = sharePointFile.ListItemAllFields.ContentType;
                 context.Load(spFileContentType);
                 context.ExecuteQuery();
                 // Set metadata
-                sharePointfile.ListItemAllFields["Title"] = newFileName;
-                sharePointfile.ListItemAllFields.Update();
+                sharePointFile.ListItemAllFields["Title"] = newFileName;
+                sharePointFile.ListItemAllFields.Update();
                 try
                 {
                     // A failed check-in sets its message and returns false.
-                    sharePointfile.CheckIn("Checked in by SollaRo OnePractice Scans", CheckinType.MajorCheckIn);
+                    sharePointFile.CheckIn("Checked in by SollaRo OnePractice Scans", CheckinType.MajorCheckIn);
                     context.ExecuteQuery();
                 }
                 catch
@@ -255,7 +255,7 @@ namespace SollaRo.ScannedDocumentManager
                 string logFilePath = Path.Combine(AppSettingsF.ScanFolder, "SDMFileProcessLogs", _fileProcessLogName);
                 string separator = ",";
 
-                StreamWriter readWriter = new StreamWriter(logFilePath, true);
+                StreamWriter logWriter = new StreamWriter(logFilePath, true);
 
                 // Commas inside values are replaced by "%2c" because the log is a comma-separated
                 // file and each line must keep exactly seven fields for ParseCsv.
@@ -270,10 +270,10 @@ namespace SollaRo.ScannedDocumentManager
                 // Field order is original name, original path, new name, destination URL, date,
                 // match field, match value; error rows reuse the same seven columns so both kinds
                 // share one parser.
-                readWriter.Write(origFileName + separator + origFilePath + separator + modifiedFileName + separator + destinationPath + separator + processedDate + separator + "Match Field: " + matchFieldVal + separator + "Match Value: " + matchValueVal);
-                readWriter.Write("\r\n");
-                readWriter.Flush();
-                readWriter.Close();
+                logWriter.Write(origFileName + separator + origFilePath + separator + modifiedFileName + separator + destinationPath + separator + processedDate + separator + "Match Field: " + matchFieldVal + separator + "Match Value: " + matchValueVal);
+                logWriter.Write("\r\n");
+                logWriter.Flush();
+                logWriter.Close();
 
                 return true;
             }
@@ -305,7 +305,7 @@ namespace SollaRo.ScannedDocumentManager
                 string logFilePath = Path.Combine(AppSettingsF.ScanFolder, "SDMFileProcessLogs", _fileProcessLogName);
                 string separator = ",";
 
-                StreamWriter readWriter = new StreamWriter(logFilePath, true);
+                StreamWriter logWriter = new StreamWriter(logFilePath, true);
 
                 string origFileName = doc.Name.Replace(separator, "%2c");
                 string origFilePath = doc.FullName.Replace(separator, "%2c");
@@ -319,10 +319,10 @@ namespace SollaRo.ScannedDocumentManager
                 string matchFieldVal = "ERROR OCCURRED";
                 string matchValueVal = "ERROR OCCURRED";
 
-                readWriter.Write(origFileName + separator + origFilePath + separator + modifiedFileName + separator + destinationPath + separator + processedDate + separator + "Match Field: " + matchFieldVal + separator + "Match Value: " + matchValueVal);
-                readWriter.Write("\r\n");
-                readWriter.Flush();
-                readWriter.Close();
+                logWriter.Write(origFileName + separator + origFilePath + separator + modifiedFileName + separator + destinationPath + separator + processedDate + separator + "Match Field: " + matchFieldVal + separator + "Match Value: " + matchValueVal);
+                logWriter.Write("\r\n");
+                logWriter.Flush();
+                logWriter.Close();
 
                 return true;
             }
@@ -561,23 +561,23 @@ namespace SollaRo.ScannedDocumentManager
         public void ButtonShowItemDetails_OnClick(object sender, RoutedEventArgs e)
         {
             Button button = (Button)sender;
-            Grid g = ((FrameworkElement)button.Parent).Parent as Grid;
-            Border b = g.Parent as Border;
+            Grid grid = ((FrameworkElement)button.Parent).Parent as Grid;
+            Border border = grid.Parent as Border;
 
-            if (b != null)
+            if (border != null)
             {
                 // The row toggles between 38 and 90 pixels; the detail row is 0 when collapsed and
                 // 70 when shown, filling the extra height.
-                if (b.Height == 90)
+                if (border.Height == 90)
                 {
-                    b.Height = 38;
-                    if (g != null) g.RowDefinitions[1].Height = new GridLength(0);
+                    border.Height = 38;
+                    if (grid != null) grid.RowDefinitions[1].Height = new GridLength(0);
                     button.Content = "Show details";
                 }
                 else
                 {
-                    b.Height = 90;
-                    if (g != null) g.RowDefinitions[1].Height = new GridLength(70);
+                    border.Height = 90;
+                    if (grid != null) grid.RowDefinitions[1].Height = new GridLength(70);
                     button.Content = "Hide details";
                 }
 
@@ -611,9 +611,9 @@ namespace SollaRo.ScannedDocumentManager
         {
             //hide the help buttons
             var children = LocalUtilsF.FindVisualChildren<Border>(this);
-            foreach (var checkBox in children.Where(x => x.Name.StartsWith("ToolTip")))
+            foreach (var helpButton in children.Where(x => x.Name.StartsWith("ToolTip")))
             {
-                checkBox.Visibility = Visibility.Hidden;
+                helpButton.Visibility = Visibility.Hidden;
             }
         }
 
@@ -629,12 +629,12 @@ namespace SollaRo.ScannedDocumentManager
             if (sender is Border)
             {
                 Border caller = (Border)sender;
-                GeneralTransform gt = caller.TransformToVisual(LayoutRoot);
-                Point p = gt.Transform(new Point(0, 0));
+                GeneralTransform transform = caller.TransformToVisual(LayoutRoot);
+                Point position = transform.Transform(new Point(0, 0));
                 // The window is dimmed while a modal tip or dialog is open and restored in the
                 // Closed handlers.
                 Opacity = 0.7;
-                _wtfTipLive = new WtfTip(caller, p)
+                _wtfTipLive = new WtfTip(caller, position)
                 {
                     Owner = this,
                     ShowInTaskbar = false,
