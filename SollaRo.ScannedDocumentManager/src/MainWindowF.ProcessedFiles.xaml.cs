@@ -35,8 +35,7 @@ namespace SollaRo.ScannedDocumentManager
     {
         private string GetNewFileNameWithRules(string fileName, string pdfText, string clientName, bool allowAmpersands)
         {
-            string newFileName = LocalUtilsF.RenameFileWithOptions(fileName, pdfText, clientName, allowAmpersands);
-            return newFileName;
+            return LocalUtilsF.RenameFileWithOptions(fileName, pdfText, clientName, allowAmpersands);
         }
 
         public void MoveFileToScans(FileInfo doc)
@@ -336,8 +335,7 @@ namespace SollaRo.ScannedDocumentManager
         private void ImageConnectedToSharePoint_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // Both images open the Logs folder beside the executing assembly.
-            string jj = Assembly.GetExecutingAssembly().Location;
-            string dirName = Path.GetDirectoryName(jj);
+            string dirName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             if (dirName != null)
             {
                 dirName += @"\Logs";
@@ -347,8 +345,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void ImageLogs_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            string jj = Assembly.GetExecutingAssembly().Location;
-            string dirName = Path.GetDirectoryName(jj);
+            string dirName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             if (dirName != null)
             {
                 dirName += @"\Logs";
@@ -381,14 +378,12 @@ namespace SollaRo.ScannedDocumentManager
                 //check the status in the log and display that
                 if (File.Exists(AppSettingsF.ScanFolder + "/SDMFileProcessLogs/" + _fileProcessLogName))
                 {
-                    var count = 0;
                     var logItems = LocalUtilsF.ParseCsv(AppSettingsF.ScanFolder + "/SDMFileProcessLogs/" + _fileProcessLogName);
                     foreach (var item in logItems)
                     {
                         // Error rows are left out here because LoadFailedFiles shows them.
                         if (item.MatchedField.IndexOf("ERROR OCCURRED", StringComparison.Ordinal) > -1) continue; //EXCLUDE ERRORS - THEY'RE HANDLED BY LoadFailedFiles
                         ProcessedFilesList.Add(item);
-                        count++;
                     }
 
                     // An order value other than these three adds nothing to the list view though
@@ -436,8 +431,7 @@ namespace SollaRo.ScannedDocumentManager
             if (list.Any())
             {
                 FileInfo info = new FileInfo(list[0]);
-                var length = info.Length;
-                if (length > MAX_LOGFILESIZE)
+                if (info.Length > MAX_LOGFILESIZE)
                 {
                     // When the newest log is over MAX_LOGFILESIZE a new name is built from the
                     // version plus the number of matching logs, e.g. two existing logs give
@@ -454,8 +448,7 @@ namespace SollaRo.ScannedDocumentManager
             }
             // With no log yet only the name is returned; the file is first created by the
             // StreamWriter append in AddLogEntry or AddErrorLogEntry.
-            string fileName = "SDMFileProcessLog_" + Application.Current.Properties["Version"] + ".csv";
-            return fileName;
+            return "SDMFileProcessLog_" + Application.Current.Properties["Version"] + ".csv";
         }
 
         private void LoadFailedFiles()
@@ -477,7 +470,6 @@ namespace SollaRo.ScannedDocumentManager
                 //check the status in the log and display that
                 if (File.Exists(AppSettingsF.ScanFolder + "/SDMFileProcessLogs/" + _fileProcessLogName))
                 {
-                    int count = 0;
                     List<LogItem> logItems = LocalUtilsF.ParseCsv(AppSettingsF.ScanFolder + "/SDMFileProcessLogs/" + _fileProcessLogName);
                     String[] fileArray = Directory.GetFiles(AppSettingsF.ScanFolder + "/SDMUploadErrors");
                     foreach (string filePath in fileArray)
@@ -495,7 +487,6 @@ namespace SollaRo.ScannedDocumentManager
                                 {
                                     item.FileInfoItem = fileInfo;
                                     FailedFilesList.Add(item);
-                                    count++;
                                 }
                             }
                         }
@@ -554,8 +545,7 @@ namespace SollaRo.ScannedDocumentManager
 
             // A literal '%' in the path is escaped as "%25" so the browser does not read it as an
             // escape sequence.
-            var query = parentFolder.Replace("%", "%25");
-            System.Diagnostics.Process.Start(query);
+            System.Diagnostics.Process.Start(parentFolder.Replace("%", "%25"));
         }
 
         public void ButtonShowItemDetails_OnClick(object sender, RoutedEventArgs e)
@@ -588,8 +578,7 @@ namespace SollaRo.ScannedDocumentManager
         public void ButtonOpenFile_OnClick(object sender, RoutedEventArgs e)
         {
             var link = (((Button)sender).Tag.ToString());
-            var query = link.Replace("%", "%25");
-            System.Diagnostics.Process.Start(query);
+            System.Diagnostics.Process.Start(link.Replace("%", "%25"));
         }
 
         private void ButtonOpenFileLocationError_OnClick(object sender, RoutedEventArgs e)
