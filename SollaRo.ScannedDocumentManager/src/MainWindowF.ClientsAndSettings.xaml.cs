@@ -119,11 +119,11 @@ namespace SollaRo.ScannedDocumentManager
         }
 
 
-        private void SaveClientsToSettings(IEnumerable<Client> getClientsFromService)
+        private void SaveClientsToSettings(IEnumerable<Client> clients)
         {
             StringBuilder clientsXmlStringBuilder = new StringBuilder("<clients>");
 
-            foreach (Client client in getClientsFromService)
+            foreach (Client client in clients)
             {
                 clientsXmlStringBuilder.AppendFormat("<client><name>{0}</name><id>{1}</id><companynumber>{2}</companynumber><taxnumber>{3}</taxnumber><businessnumber>{4}</businessnumber><firstname>{5}</firstname><lastname>{6}</lastname><othername>{7}</othername><groups>{8}</groups><clientid>{9}</clientid><title>{10}</title>",
                     client.Name, client.ID, client.CompanyNumber, client.TaxNumber, client.BusinessNumber, client.FirstName, client.LastName, client.OtherName, client.GroupsList, client.ClientID, client.Title);
@@ -258,8 +258,8 @@ namespace SollaRo.ScannedDocumentManager
                     // The span runs from the stray bracket up to the next closing tag. Removing
                     // every '<' in that span turns the stray bracket into plain text.
                     string broken = working.Substring(firstOpenIndex, nextSlash - firstOpenIndex);
-                    string fixedtag = broken.Replace("<", "");
-                    AppSettingsF.ClientsList = AppSettingsF.ClientsList.Replace(broken, fixedtag);
+                    string fixedTag = broken.Replace("<", "");
+                    AppSettingsF.ClientsList = AppSettingsF.ClientsList.Replace(broken, fixedTag);
 
                 }
 
@@ -468,17 +468,17 @@ namespace SollaRo.ScannedDocumentManager
         private void ButtonSettingsImport_MouseDown(object sender, MouseButtonEventArgs e)
         {
            
-            System.Windows.Forms.OpenFileDialog od = new System.Windows.Forms.OpenFileDialog();
-            od.InitialDirectory = ".";
-            od.Filter = "Xml files (*.xml)|*.xml";
-            od.FilterIndex = 2;
-            od.RestoreDirectory = true;
-            if (od.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog();
+            openFileDialog.InitialDirectory = ".";
+            openFileDialog.Filter = "Xml files (*.xml)|*.xml";
+            openFileDialog.FilterIndex = 2;
+            openFileDialog.RestoreDirectory = true;
+            if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 try
                 {
                     XmlDocument xmlSettings = new XmlDocument();
-                    xmlSettings.Load(od.FileName);
+                    xmlSettings.Load(openFileDialog.FileName);
                     var scanFolder = xmlSettings.SelectSingleNode("/settings/scanfolder");
                     if (scanFolder != null)
                     {
@@ -613,8 +613,8 @@ namespace SollaRo.ScannedDocumentManager
             _dialogLive.Closed += _dialogLive_Closed;
 
 
-            var message = _dialogLive.ShowDialog();
-            if (message == true)
+            var dialogResult = _dialogLive.ShowDialog();
+            if (dialogResult == true)
             {
                 ShowErrorMessage(false, "");
                 // Order matters: LoadDefaultSettings sees the empty run mode left by Reset and
@@ -686,18 +686,18 @@ namespace SollaRo.ScannedDocumentManager
 
             xmlDoc.AppendChild(settingsParent);
 
-            System.Windows.Forms.SaveFileDialog saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
-            saveFileDialog1.Filter = "XML files (*.xml)|*.xml";
-            saveFileDialog1.FilterIndex = 0;
-            saveFileDialog1.RestoreDirectory = true;
+            System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
+            saveFileDialog.Filter = "XML files (*.xml)|*.xml";
+            saveFileDialog.FilterIndex = 0;
+            saveFileDialog.RestoreDirectory = true;
             // CreatePrompt asks before creating a file that does not exist yet.
-            saveFileDialog1.CreatePrompt = true;
-            saveFileDialog1.FileName = "SollaRoOnePracticeScansSettings";
-            saveFileDialog1.Title = "SollaRo OnePractice Scans Settings";
+            saveFileDialog.CreatePrompt = true;
+            saveFileDialog.FileName = "SollaRoOnePracticeScansSettings";
+            saveFileDialog.Title = "SollaRo OnePractice Scans Settings";
 
-            if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                xmlDoc.Save(saveFileDialog1.FileName);
+                xmlDoc.Save(saveFileDialog.FileName);
             }
         }
 
@@ -907,21 +907,21 @@ namespace SollaRo.ScannedDocumentManager
         /// </summary>
         private bool ProcessSettingsValid()
         {
-            bool re = true;
+            bool isValid = true;
             TextSettingsScansFolder.Style = (Style)FindResource("TextBoxStyle");
             if (TextSettingsScansFolder.Text == "")
             {
-                re = false;
+                isValid = false;
                 TextSettingsScansFolder.Style = (Style)FindResource("MissingTextBoxStyle");
             }
 
             if (!Directory.Exists(TextSettingsScansFolder.Text))
             {
-                re = false;
+                isValid = false;
                 TextSettingsScansFolder.Style = (Style)FindResource("MissingTextBoxStyle");
             }
 
-            return re;
+            return isValid;
         }
         
         private void ButtonSettingsProcessing_MouseDown(object sender, MouseButtonEventArgs e)
