@@ -99,8 +99,7 @@ namespace SollaRo.ScannedDocumentManager
 
                 try
                 {
-                    List<Client> getClientsFromService = Utilities2015.GetOnePracticeClients(_clientContext, "OnePractice Scans", "GetSharePointClients", IpAddress);
-                    SaveClientsToSettings(getClientsFromService);
+                    SaveClientsToSettings(Utilities2015.GetOnePracticeClients(_clientContext, "OnePractice Scans", "GetSharePointClients", IpAddress));
 
                     // The refresh stamp is written in the current culture, and
                     // CheckClientsListRefresh parses it with DateTime.TryParse, which also uses
@@ -381,7 +380,7 @@ namespace SollaRo.ScannedDocumentManager
             CheckBoxFuzzySearch.IsChecked = AppSettingsF.FuzzySearch;
 
             if (String.IsNullOrEmpty(AppSettingsF.ClientListRefreshFrequency))
-                AppSettingsF.ClientListRefreshFrequency = '0'.ToString();
+                AppSettingsF.ClientListRefreshFrequency = "0";
 
             // No run mode stored is treated as a first run. It starts in Manual mode, turns off
             // custom save targets and sets the document count to 8.
@@ -429,8 +428,7 @@ namespace SollaRo.ScannedDocumentManager
             }
             else if (String.IsNullOrEmpty(AppSettingsF.WordEquivalentsNew)) //otherwise if user has nothing, use defaults
             {
-                string defaultWordEquivalents = GetWordEquivalencyDefaults();
-                AppSettingsF.WordEquivalentsNew = defaultWordEquivalents;
+                AppSettingsF.WordEquivalentsNew = GetWordEquivalencyDefaults();
                 AppSettingsF.Save();
             }
 
