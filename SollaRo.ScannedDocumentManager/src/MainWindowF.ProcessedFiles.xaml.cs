@@ -35,8 +35,7 @@ namespace SollaRo.ScannedDocumentManager
     {
         private string GetNewFileNameWithRules(string fileName, string pdfText, string clientName, bool allowAmpersands)
         {
-            string newFileName = LocalUtilsF.RenameFileWithOptions(fileName, pdfText, clientName, allowAmpersands);
-            return newFileName;
+            return LocalUtilsF.RenameFileWithOptions(fileName, pdfText, clientName, allowAmpersands);
         }
 
         public void MoveFileToScans(FileInfo doc)
@@ -154,8 +153,8 @@ namespace SollaRo.ScannedDocumentManager
                 // The pauses give the server time after the upload before the file is fetched; up
                 // to three attempts are made with growing waits of 1, 2 and 6 seconds each side.
                 Thread.Sleep(1000);
-                Microsoft.SharePoint.Client.File sharePointfile = context.Web.GetFileByServerRelativeUrl(folder.ServerRelativeUrl + "/" + newFileName);
-                context.Load(sharePointfile);
+                Microsoft.SharePoint.Client.File sharePointFile = context.Web.GetFileByServerRelativeUrl(folder.ServerRelativeUrl + "/" + newFileName);
+                context.Load(sharePointFile);
                 Thread.Sleep(1000);
                 try
                 {
@@ -164,15 +163,15 @@ namespace SollaRo.ScannedDocumentManager
                 catch (Exception)
                 {
                     Thread.Sleep(2000);
-                    sharePointfile = context.Web.GetFileByServerRelativeUrl(folder.ServerRelativeUrl + "/" + newFileName);
-                    context.Load(sharePointfile);
+                    sharePointFile = context.Web.GetFileByServerRelativeUrl(folder.ServerRelativeUrl + "/" + newFileName);
+                    context.Load(sharePointFile);
                     Thread.Sleep(2000);
                     try { context.ExecuteQuery(); }
                     catch
                     {
                         Thread.Sleep(6000);
-                        sharePointfile = context.Web.GetFileByServerRelativeUrl(folder.ServerRelativeUrl + "/" + newFileName);
-                        context.Load(sharePointfile);
+                        sharePointFile = context.Web.GetFileByServerRelativeUrl(folder.ServerRelativeUrl + "/" + newFileName);
+                        context.Load(sharePointFile);
                         Thread.Sleep(6000);
                         // A failure on the last attempt is ignored, so the next ExecuteQuery
                         // raises it and the outer catch reports failure.
@@ -180,21 +179,21 @@ namespace SollaRo.ScannedDocumentManager
                     }
                 }
 
-                ListItem listItem = sharePointfile.ListItemAllFields;
+                ListItem listItem = sharePointFile.ListItemAllFields;
                 context.Load(listItem);
                 context.ExecuteQuery();
 
                 // Get content type
-                ContentType spFileContentType = sharePointfile.ListItemAllFields.ContentType;
+                ContentType spFileContentType = sharePointFile.ListItemAllFields.ContentType;
                 context.Load(spFileContentType);
                 context.ExecuteQuery();
                 // Set metadata
-                sharePointfile.ListItemAllFields["Title"] = newFileName;
-                sharePointfile.ListItemAllFields.Update();
+                sharePointFile.ListItemAllFields["Title"] = newFileName;
+                sharePointFile.ListItemAllFields.Update();
                 try
                 {
                     // A failed check-in sets its message and returns false.
-                    sharePointfile.CheckIn("Checked in by SollaRo OnePractice Scans", CheckinType.MajorCheckIn);
+                    sharePointFile.CheckIn("Checked in by SollaRo OnePractice Scans", CheckinType.MajorCheckIn);
                     context.ExecuteQuery();
                 }
                 catch
@@ -255,7 +254,7 @@ namespace SollaRo.ScannedDocumentManager
                 string logFilePath = Path.Combine(AppSettingsF.ScanFolder, "SDMFileProcessLogs", _fileProcessLogName);
                 string separator = ",";
 
-                StreamWriter readWriter = new StreamWriter(logFilePath, true);
+                StreamWriter logWriter = new StreamWriter(logFilePath, true);
 
                 // Commas inside values are replaced by "%2c" because the log is a comma-separated
                 // file and each line must keep exactly seven fields for ParseCsv.
@@ -270,10 +269,10 @@ namespace SollaRo.ScannedDocumentManager
                 // Field order is original name, original path, new name, destination URL, date,
                 // match field, match value; error rows reuse the same seven columns so both kinds
                 // share one parser.
-                readWriter.Write(origFileName + separator + origFilePath + separator + modifiedFileName + separator + destinationPath + separator + processedDate + separator + "Match Field: " + matchFieldVal + separator + "Match Value: " + matchValueVal);
-                readWriter.Write("\r\n");
-                readWriter.Flush();
-                readWriter.Close();
+                logWriter.Write(origFileName + separator + origFilePath + separator + modifiedFileName + separator + destinationPath + separator + processedDate + separator + "Match Field: " + matchFieldVal + separator + "Match Value: " + matchValueVal);
+                logWriter.Write("\r\n");
+                logWriter.Flush();
+                logWriter.Close();
 
                 return true;
             }
@@ -305,7 +304,7 @@ namespace SollaRo.ScannedDocumentManager
                 string logFilePath = Path.Combine(AppSettingsF.ScanFolder, "SDMFileProcessLogs", _fileProcessLogName);
                 string separator = ",";
 
-                StreamWriter readWriter = new StreamWriter(logFilePath, true);
+                StreamWriter logWriter = new StreamWriter(logFilePath, true);
 
                 string origFileName = doc.Name.Replace(separator, "%2c");
                 string origFilePath = doc.FullName.Replace(separator, "%2c");
@@ -319,10 +318,10 @@ namespace SollaRo.ScannedDocumentManager
                 string matchFieldVal = "ERROR OCCURRED";
                 string matchValueVal = "ERROR OCCURRED";
 
-                readWriter.Write(origFileName + separator + origFilePath + separator + modifiedFileName + separator + destinationPath + separator + processedDate + separator + "Match Field: " + matchFieldVal + separator + "Match Value: " + matchValueVal);
-                readWriter.Write("\r\n");
-                readWriter.Flush();
-                readWriter.Close();
+                logWriter.Write(origFileName + separator + origFilePath + separator + modifiedFileName + separator + destinationPath + separator + processedDate + separator + "Match Field: " + matchFieldVal + separator + "Match Value: " + matchValueVal);
+                logWriter.Write("\r\n");
+                logWriter.Flush();
+                logWriter.Close();
 
                 return true;
             }
@@ -336,8 +335,7 @@ namespace SollaRo.ScannedDocumentManager
         private void ImageConnectedToSharePoint_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // Both images open the Logs folder beside the executing assembly.
-            string jj = Assembly.GetExecutingAssembly().Location;
-            string dirName = Path.GetDirectoryName(jj);
+            string dirName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             if (dirName != null)
             {
                 dirName += @"\Logs";
@@ -347,8 +345,7 @@ namespace SollaRo.ScannedDocumentManager
 
         private void ImageLogs_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            string jj = Assembly.GetExecutingAssembly().Location;
-            string dirName = Path.GetDirectoryName(jj);
+            string dirName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             if (dirName != null)
             {
                 dirName += @"\Logs";
@@ -381,14 +378,12 @@ namespace SollaRo.ScannedDocumentManager
                 //check the status in the log and display that
                 if (File.Exists(AppSettingsF.ScanFolder + "/SDMFileProcessLogs/" + _fileProcessLogName))
                 {
-                    var count = 0;
                     var logItems = LocalUtilsF.ParseCsv(AppSettingsF.ScanFolder + "/SDMFileProcessLogs/" + _fileProcessLogName);
                     foreach (var item in logItems)
                     {
                         // Error rows are left out here because LoadFailedFiles shows them.
                         if (item.MatchedField.IndexOf("ERROR OCCURRED", StringComparison.Ordinal) > -1) continue; //EXCLUDE ERRORS - THEY'RE HANDLED BY LoadFailedFiles
                         ProcessedFilesList.Add(item);
-                        count++;
                     }
 
                     // An order value other than these three adds nothing to the list view though
@@ -436,8 +431,7 @@ namespace SollaRo.ScannedDocumentManager
             if (list.Any())
             {
                 FileInfo info = new FileInfo(list[0]);
-                var length = info.Length;
-                if (length > MAX_LOGFILESIZE)
+                if (info.Length > MAX_LOGFILESIZE)
                 {
                     // When the newest log is over MAX_LOGFILESIZE a new name is built from the
                     // version plus the number of matching logs, e.g. two existing logs give
@@ -454,8 +448,7 @@ namespace SollaRo.ScannedDocumentManager
             }
             // With no log yet only the name is returned; the file is first created by the
             // StreamWriter append in AddLogEntry or AddErrorLogEntry.
-            string fileName = "SDMFileProcessLog_" + Application.Current.Properties["Version"] + ".csv";
-            return fileName;
+            return "SDMFileProcessLog_" + Application.Current.Properties["Version"] + ".csv";
         }
 
         private void LoadFailedFiles()
@@ -477,7 +470,6 @@ namespace SollaRo.ScannedDocumentManager
                 //check the status in the log and display that
                 if (File.Exists(AppSettingsF.ScanFolder + "/SDMFileProcessLogs/" + _fileProcessLogName))
                 {
-                    int count = 0;
                     List<LogItem> logItems = LocalUtilsF.ParseCsv(AppSettingsF.ScanFolder + "/SDMFileProcessLogs/" + _fileProcessLogName);
                     String[] fileArray = Directory.GetFiles(AppSettingsF.ScanFolder + "/SDMUploadErrors");
                     foreach (string filePath in fileArray)
@@ -495,7 +487,6 @@ namespace SollaRo.ScannedDocumentManager
                                 {
                                     item.FileInfoItem = fileInfo;
                                     FailedFilesList.Add(item);
-                                    count++;
                                 }
                             }
                         }
@@ -554,30 +545,29 @@ namespace SollaRo.ScannedDocumentManager
 
             // A literal '%' in the path is escaped as "%25" so the browser does not read it as an
             // escape sequence.
-            var query = parentFolder.Replace("%", "%25");
-            System.Diagnostics.Process.Start(query);
+            System.Diagnostics.Process.Start(parentFolder.Replace("%", "%25"));
         }
 
         public void ButtonShowItemDetails_OnClick(object sender, RoutedEventArgs e)
         {
             Button button = (Button)sender;
-            Grid g = ((FrameworkElement)button.Parent).Parent as Grid;
-            Border b = g.Parent as Border;
+            Grid grid = ((FrameworkElement)button.Parent).Parent as Grid;
+            Border border = grid.Parent as Border;
 
-            if (b != null)
+            if (border != null)
             {
                 // The row toggles between 38 and 90 pixels; the detail row is 0 when collapsed and
                 // 70 when shown, filling the extra height.
-                if (b.Height == 90)
+                if (border.Height == 90)
                 {
-                    b.Height = 38;
-                    if (g != null) g.RowDefinitions[1].Height = new GridLength(0);
+                    border.Height = 38;
+                    if (grid != null) grid.RowDefinitions[1].Height = new GridLength(0);
                     button.Content = "Show details";
                 }
                 else
                 {
-                    b.Height = 90;
-                    if (g != null) g.RowDefinitions[1].Height = new GridLength(70);
+                    border.Height = 90;
+                    if (grid != null) grid.RowDefinitions[1].Height = new GridLength(70);
                     button.Content = "Hide details";
                 }
 
@@ -588,8 +578,7 @@ namespace SollaRo.ScannedDocumentManager
         public void ButtonOpenFile_OnClick(object sender, RoutedEventArgs e)
         {
             var link = (((Button)sender).Tag.ToString());
-            var query = link.Replace("%", "%25");
-            System.Diagnostics.Process.Start(query);
+            System.Diagnostics.Process.Start(link.Replace("%", "%25"));
         }
 
         private void ButtonOpenFileLocationError_OnClick(object sender, RoutedEventArgs e)
@@ -611,9 +600,9 @@ namespace SollaRo.ScannedDocumentManager
         {
             //hide the help buttons
             var children = LocalUtilsF.FindVisualChildren<Border>(this);
-            foreach (var checkBox in children.Where(x => x.Name.StartsWith("ToolTip")))
+            foreach (var helpButton in children.Where(x => x.Name.StartsWith("ToolTip")))
             {
-                checkBox.Visibility = Visibility.Hidden;
+                helpButton.Visibility = Visibility.Hidden;
             }
         }
 
@@ -629,12 +618,12 @@ namespace SollaRo.ScannedDocumentManager
             if (sender is Border)
             {
                 Border caller = (Border)sender;
-                GeneralTransform gt = caller.TransformToVisual(LayoutRoot);
-                Point p = gt.Transform(new Point(0, 0));
+                GeneralTransform transform = caller.TransformToVisual(LayoutRoot);
+                Point position = transform.Transform(new Point(0, 0));
                 // The window is dimmed while a modal tip or dialog is open and restored in the
                 // Closed handlers.
                 Opacity = 0.7;
-                _wtfTipLive = new WtfTip(caller, p)
+                _wtfTipLive = new WtfTip(caller, position)
                 {
                     Owner = this,
                     ShowInTaskbar = false,
@@ -796,7 +785,7 @@ namespace SollaRo.ScannedDocumentManager
                 }
                 else
                 {
-                    ColumnProgressAnimation.Width = new GridLength(80, GridUnitType.Pixel);
+                    ColumnProgressAnimation.Width = new GridLength(PROGRESSCOLUMN_WIDTH, GridUnitType.Pixel);
                     ImageProgress.Visibility = Visibility.Visible;
                     ImageProgress.IsIndeterminate = true;
                     ImageProgress.Orientation = System.Windows.Controls.Orientation.Horizontal;

@@ -195,7 +195,7 @@ namespace SollaRo.ScannedDocumentManager
         /// </summary>
         private static ClientContext _clientContext;
 
-        private DateTime _loginExpires;
+        private DateTime _loginTime;
 
         /// <summary>
         /// Ordinal, case-sensitive match: only the exact text "True" gives true. "true", "TRUE", an
@@ -386,7 +386,7 @@ namespace SollaRo.ScannedDocumentManager
             IpAddress = GetIpAddress()?.ToString() ?? "No IP Address";
 
             _folderBrowserDialog = new Forms.FolderBrowserDialog();
-            _appendWordsToFileNameControl = new WordFindReplace("", "", false, 310, 260, 0);
+            _appendWordsToFileNameControl = new WordFindReplace("", "", false, WORD_WIDTHSHORT, WORD_WIDTHLONG, 0);
             _appendWordsToFileNameControl.AddAnotherWordFindReplaceHandlerEvent += AppendWordsToFileNameControl_AddAnotherWordFindReplaceHandlerEvent;
             _appendWordsToFileNameControl.WordFindReplaceChangedHandlerEvent += AppendWordsToFileNameControl_WordFindReplaceChangedHandlerEvent;
             _appendWordsToFileNameControl.MoveItemRankingHandlerEvent += WordFindReplace_MoveItemRankingHandlerEvent;
