@@ -36,8 +36,8 @@ namespace SollaRo.ScannedDocumentManager
             // dispatcher and waits for the UI thread to run it before returning.
             if (!ImageProgress.Dispatcher.CheckAccess())
             {
-                ShowConnectedToSharePointAndProcessingCallback d = new ShowConnectedToSharePointAndProcessingCallback(ShowConnectedToSharePointAndProcessing);
-                this.Dispatcher.Invoke(d, new object[] { connected });
+                ShowConnectedToSharePointAndProcessingCallback callback = new ShowConnectedToSharePointAndProcessingCallback(ShowConnectedToSharePointAndProcessing);
+                this.Dispatcher.Invoke(callback, new object[] { connected });
             }
             else
             {

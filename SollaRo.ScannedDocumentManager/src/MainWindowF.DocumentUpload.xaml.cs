@@ -331,8 +331,8 @@ namespace SollaRo.ScannedDocumentManager
             // preview windows are WPF objects.
             if (!(ListViewSuccessDocuments.Dispatcher.CheckAccess()))
             {
-                var d = new SetManualDisplayCallback(ProcessManualDisplay);
-                Dispatcher.Invoke(d, new object[] { filesToProcess });
+                var callback = new SetManualDisplayCallback(ProcessManualDisplay);
+                Dispatcher.Invoke(callback, new object[] { filesToProcess });
                 return;
             }
            
@@ -468,8 +468,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!(TextBoxCurrentRuleShow.Dispatcher.CheckAccess()))
             {
-                var d = new ShowManualWindowFrameCallback(ShowManualWindowFrame);
-                await Dispatcher.BeginInvoke(d);
+                var callback = new ShowManualWindowFrameCallback(ShowManualWindowFrame);
+                await Dispatcher.BeginInvoke(callback);
                 return;
             }
 

@@ -107,8 +107,8 @@ namespace SollaRo.ScannedDocumentManager
             // returned here.
             if (!ImageProgress.Dispatcher.CheckAccess())
             {
-                MoveFileToCompletedCallback d = MoveFileToCompleted;
-                return (bool)Dispatcher.Invoke(d, new object[] { matchField, matchValue, doc, uploadLocation, newFileName });
+                MoveFileToCompletedCallback callback = MoveFileToCompleted;
+                return (bool)Dispatcher.Invoke(callback, new object[] { matchField, matchValue, doc, uploadLocation, newFileName });
             }
 
             // The log is written before the move; LoadSuccessFiles then reads the new row.
@@ -219,8 +219,8 @@ namespace SollaRo.ScannedDocumentManager
             //make this thread safe
             if (!ListViewSuccessDocuments.Dispatcher.CheckAccess())
             {
-                AddLogEntryCallback d = AddLogEntry;
-                Dispatcher.Invoke(d, new object[] { matchField, matchValue, doc, uploadLocation, newFileName });
+                AddLogEntryCallback callback = AddLogEntry;
+                Dispatcher.Invoke(callback, new object[] { matchField, matchValue, doc, uploadLocation, newFileName });
                 return true;
             }
 
@@ -289,8 +289,8 @@ namespace SollaRo.ScannedDocumentManager
             {
                 // As in AddLogEntry, the off-thread branch returns true whatever the UI-thread
                 // call returned.
-                AddErrorLogEntryCallback d = AddErrorLogEntry;
-                Dispatcher.Invoke(d, new object[] { doc, errorMessage });
+                AddErrorLogEntryCallback callback = AddErrorLogEntry;
+                Dispatcher.Invoke(callback, new object[] { doc, errorMessage });
                 return true;
             }
 
@@ -511,8 +511,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!ImageProgress.Dispatcher.CheckAccess())
             {
-                AddListViewItemCallback d = AddListViewItem;
-                Dispatcher.Invoke(d, new object[] { listView, file });
+                AddListViewItemCallback callback = AddListViewItem;
+                Dispatcher.Invoke(callback, new object[] { listView, file });
             }
             else
             {
@@ -727,8 +727,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!BorderConnection.Dispatcher.CheckAccess())
             {
-                OpenConnectionCallback d = OpenConnection;
-                Dispatcher.Invoke(d, showImportButton);
+                OpenConnectionCallback callback = OpenConnection;
+                Dispatcher.Invoke(callback, showImportButton);
             }
             else
             {
@@ -767,8 +767,8 @@ namespace SollaRo.ScannedDocumentManager
             //make this thread safe
             if (!ImageProgress.Dispatcher.CheckAccess())
             {
-                ShowMessageCallback d = ShowMessage;
-                Dispatcher.Invoke(d, new object[] { text, showProgressBar });
+                ShowMessageCallback callback = ShowMessage;
+                Dispatcher.Invoke(callback, new object[] { text, showProgressBar });
             }
             else
             {
@@ -797,8 +797,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!cbo.Dispatcher.CheckAccess())
             {
-                SetFilteredListContextCallback d = SetFilteredListContext;
-                Dispatcher.Invoke(d, new object[] { cbo, list });
+                SetFilteredListContextCallback callback = SetFilteredListContext;
+                Dispatcher.Invoke(callback, new object[] { cbo, list });
             }
             else
             {
@@ -813,8 +813,8 @@ namespace SollaRo.ScannedDocumentManager
             //make this thread safe
             if (!cbo.Dispatcher.CheckAccess())
             {
-                SetComboBoxContextCallback d = SetComboBoxContext;
-                Dispatcher.Invoke(d, new object[] { cbo, list });
+                SetComboBoxContextCallback callback = SetComboBoxContext;
+                Dispatcher.Invoke(callback, new object[] { cbo, list });
             }
             else
             {

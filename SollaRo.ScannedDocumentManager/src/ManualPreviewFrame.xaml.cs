@@ -222,8 +222,8 @@ namespace SollaRo.ScannedDocumentManager
 
             if (!TabManualWindows.Dispatcher.CheckAccess())
             {
-                LoadTabItemCallback d = new LoadTabItemCallback(LoadTabItem);
-                this.Dispatcher.Invoke(d, new object[] { window });
+                LoadTabItemCallback callback = new LoadTabItemCallback(LoadTabItem);
+                this.Dispatcher.Invoke(callback, new object[] { window });
             }
             else
             {
@@ -445,8 +445,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!ImageProgress.Dispatcher.CheckAccess())
             {
-                ShowProgressBarCallback d = new ShowProgressBarCallback(ShowProgressBar);
-                this.Dispatcher.BeginInvoke(d, new object[] { show });
+                ShowProgressBarCallback callback = new ShowProgressBarCallback(ShowProgressBar);
+                this.Dispatcher.BeginInvoke(callback, new object[] { show });
             }
             else
             {
@@ -462,8 +462,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!ImageProgress.Dispatcher.CheckAccess())
             {
-                SetTabStyleProcessingCallback d = new SetTabStyleProcessingCallback(SetTabStyleProcessing);
-                this.Dispatcher.BeginInvoke(d, new object[] { tbItem });
+                SetTabStyleProcessingCallback callback = new SetTabStyleProcessingCallback(SetTabStyleProcessing);
+                this.Dispatcher.BeginInvoke(callback, new object[] { tbItem });
             }
             else
             {
@@ -476,8 +476,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!tbItem.Dispatcher.CheckAccess())
             {
-                SetTabTextCallback d = new SetTabTextCallback(SetTabText);
-                this.Dispatcher.BeginInvoke(d, new object[] { tbItem, text });
+                SetTabTextCallback callback = new SetTabTextCallback(SetTabText);
+                this.Dispatcher.BeginInvoke(callback, new object[] { tbItem, text });
             }
             else
             {
@@ -496,8 +496,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!ImageProgress.Dispatcher.CheckAccess())
             {
-                SetRowHeightCallback d = new SetRowHeightCallback(SetRowHeight);
-                this.Dispatcher.BeginInvoke(d, new object[] { row, height });
+                SetRowHeightCallback callback = new SetRowHeightCallback(SetRowHeight);
+                this.Dispatcher.BeginInvoke(callback, new object[] { row, height });
             }
             else
             {
@@ -510,8 +510,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!ImageProgress.Dispatcher.CheckAccess())
             {
-                SetPanelMarginCallback d = new SetPanelMarginCallback(SetPanelMargin);
-                this.Dispatcher.BeginInvoke(d, new object[] { panel, margin });
+                SetPanelMarginCallback callback = new SetPanelMarginCallback(SetPanelMargin);
+                this.Dispatcher.BeginInvoke(callback, new object[] { panel, margin });
             }
             else
             {
@@ -549,8 +549,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!label.Dispatcher.CheckAccess())
             {
-                SetLabelTextCallback d = new SetLabelTextCallback(SetLabelText);
-                this.Dispatcher.Invoke(d, new object[] { label, content });
+                SetLabelTextCallback callback = new SetLabelTextCallback(SetLabelText);
+                this.Dispatcher.Invoke(callback, new object[] { label, content });
             }
             else
             {
@@ -563,8 +563,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!this.Dispatcher.CheckAccess())
             {
-                CloseWindowCallback d = new CloseWindowCallback(CloseWindow);
-                this.Dispatcher.BeginInvoke(d);
+                CloseWindowCallback callback = new CloseWindowCallback(CloseWindow);
+                this.Dispatcher.BeginInvoke(callback);
             }
             else
             {

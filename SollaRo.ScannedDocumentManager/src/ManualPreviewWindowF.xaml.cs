@@ -384,8 +384,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!TreeViewSubfolders.Dispatcher.CheckAccess())
             {
-                SetSubFoldersTreeDataCallback d = SetSubFoldersTreeData;
-                Dispatcher.BeginInvoke(d, new object[] { clientWithFolders });
+                SetSubFoldersTreeDataCallback callback = SetSubFoldersTreeData;
+                Dispatcher.BeginInvoke(callback, new object[] { clientWithFolders });
             }
             else
             {
@@ -688,8 +688,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!LabelNoSubfolders.Dispatcher.CheckAccess())
             {
-                ShowSubFoldersButtonCallback d = ShowSubFoldersButton;
-                Dispatcher.Invoke(d, new object[] { });
+                ShowSubFoldersButtonCallback callback = ShowSubFoldersButton;
+                Dispatcher.Invoke(callback, new object[] { });
 
             }
             else
@@ -725,8 +725,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!LabelNoSubfolders.Dispatcher.CheckAccess())
             {
-                ShowSubfoldersCallback d = ShowSubfolders;
-                Dispatcher.Invoke(d, new object[] { show });
+                ShowSubfoldersCallback callback = ShowSubfolders;
+                Dispatcher.Invoke(callback, new object[] { show });
 
             }
             else
@@ -1954,8 +1954,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!GridMain.Dispatcher.CheckAccess())
             {
-                FreezeUiCallback f = FreezeUi;
-                Dispatcher.Invoke(f, new object[] { freezeMe });
+                FreezeUiCallback callback = FreezeUi;
+                Dispatcher.Invoke(callback, new object[] { freezeMe });
             }
             else
             {
@@ -1972,8 +1972,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!cbo.Dispatcher.CheckAccess())
             {
-                SetComboBoxIndexCallback d = SetComboBoxIndex;
-                Dispatcher.Invoke(d, new object[] { cbo, index });
+                SetComboBoxIndexCallback callback = SetComboBoxIndex;
+                Dispatcher.Invoke(callback, new object[] { cbo, index });
             }
             else
             {
@@ -1986,8 +1986,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!cbo.Dispatcher.CheckAccess())
             {
-                SetComboBoxItemSourceCallback d = SetComboBoxItemSource;
-                Dispatcher.Invoke(d, new object[] { cbo, list });
+                SetComboBoxItemSourceCallback callback = SetComboBoxItemSource;
+                Dispatcher.Invoke(callback, new object[] { cbo, list });
             }
             else
             {
@@ -2004,8 +2004,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!label.Dispatcher.CheckAccess())
             {
-                SetRealLabelCallback d = SetRealLabel;
-                Dispatcher.Invoke(d, new object[] { label, message, background, foreground });
+                SetRealLabelCallback callback = SetRealLabel;
+                Dispatcher.Invoke(callback, new object[] { label, message, background, foreground });
             }
             else
             {
@@ -2025,8 +2025,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!label.Dispatcher.CheckAccess())
             {
-                SetTextBlockCallback d = SetTextBlock;
-                Dispatcher.Invoke(d, new object[] { label, message });
+                SetTextBlockCallback callback = SetTextBlock;
+                Dispatcher.Invoke(callback, new object[] { label, message });
             }
             else
             {
@@ -2045,8 +2045,8 @@ namespace SollaRo.ScannedDocumentManager
             if (!textbox.Dispatcher.CheckAccess())
             {
 
-                SetTextBoxSampleFileNameCallback d = SetTextBoxSampleFileName;
-                Dispatcher.Invoke(d, new object[] { textbox, filename });
+                SetTextBoxSampleFileNameCallback callback = SetTextBoxSampleFileName;
+                Dispatcher.Invoke(callback, new object[] { textbox, filename });
             }
             else
             {
@@ -2070,8 +2070,8 @@ namespace SollaRo.ScannedDocumentManager
             if (!grid.Dispatcher.CheckAccess())
             {
 
-                ShowGridCallback d = ShowGrid;
-                Dispatcher.Invoke(d, new object[] { grid, show });
+                ShowGridCallback callback = ShowGrid;
+                Dispatcher.Invoke(callback, new object[] { grid, show });
             }
             else
             {
@@ -2094,8 +2094,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!button.Dispatcher.CheckAccess())
             {
-                SetButtonStyleCallback d = SetButtonStyle;
-                Dispatcher.BeginInvoke(d, new object[] { button, style });
+                SetButtonStyleCallback callback = SetButtonStyle;
+                Dispatcher.BeginInvoke(callback, new object[] { button, style });
             }
             else
             {
@@ -2112,8 +2112,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!LabelMessage.Dispatcher.CheckAccess())
             {
-                SetProgressNonAsyncLabelCallback d = UpdateProcessingNonAsync;
-                Dispatcher.BeginInvoke(d, new object[] { text, isError });
+                SetProgressNonAsyncLabelCallback callback = UpdateProcessingNonAsync;
+                Dispatcher.BeginInvoke(callback, new object[] { text, isError });
             }
             else
             {
@@ -2131,8 +2131,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!LabelMessage.Dispatcher.CheckAccess())
             {
-                SetProgressLabelCallback d = UpdateProcessing;
-                await Dispatcher.BeginInvoke(d, new object[] { text, isError });
+                SetProgressLabelCallback callback = UpdateProcessing;
+                await Dispatcher.BeginInvoke(callback, new object[] { text, isError });
             }
             else
             {
@@ -2150,8 +2150,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!LabelMessage.Dispatcher.CheckAccess())
             {
-                UpdateProcessingOnSaveCallback d = UpdateProcessingOnSave;
-                await Dispatcher.BeginInvoke(d, new object[] { text, isError });
+                UpdateProcessingOnSaveCallback callback = UpdateProcessingOnSave;
+                await Dispatcher.BeginInvoke(callback, new object[] { text, isError });
             }
             else
             {
@@ -2170,8 +2170,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!LabelMessage.Dispatcher.CheckAccess())
             {
-                CloseAllGridsCallback d = CloseAllGrids;
-                await Dispatcher.BeginInvoke(d);
+                CloseAllGridsCallback callback = CloseAllGrids;
+                await Dispatcher.BeginInvoke(callback);
             }
             else
             {
@@ -2191,8 +2191,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!LabelMessage.Dispatcher.CheckAccess())
             {
-                ShowProgressBarCallback d = ShowProgressBar;
-                Dispatcher.BeginInvoke(d, new object[] { show });
+                ShowProgressBarCallback callback = ShowProgressBar;
+                Dispatcher.BeginInvoke(callback, new object[] { show });
             }
             else
             {
@@ -2210,8 +2210,8 @@ namespace SollaRo.ScannedDocumentManager
         {
             if (!LabelMessage.Dispatcher.CheckAccess())
             {
-                ShowTreeviewCallback d = ShowTreeview;
-                Dispatcher.BeginInvoke(d, new object[] { show });
+                ShowTreeviewCallback callback = ShowTreeview;
+                Dispatcher.BeginInvoke(callback, new object[] { show });
             }
             else
             {

@@ -332,8 +332,8 @@ namespace SollaRo.ScannedDocumentManager.Controls
         {
             if (!ComboResults.Dispatcher.CheckAccess())
             {
-                SetMessageCallback cb = SetMessage;
-                Dispatcher.Invoke(cb, text);
+                SetMessageCallback callback = SetMessage;
+                Dispatcher.Invoke(callback, text);
             }
             else
             {
@@ -346,8 +346,8 @@ namespace SollaRo.ScannedDocumentManager.Controls
         {
             if (!ComboResults.Dispatcher.CheckAccess())
             {
-                SetSearchBoxCallback cb = SetSearchBox;
-                Dispatcher.Invoke(cb, clientMatch);
+                SetSearchBoxCallback callback = SetSearchBox;
+                Dispatcher.Invoke(callback, clientMatch);
             }
             else
             {
@@ -383,8 +383,8 @@ namespace SollaRo.ScannedDocumentManager.Controls
         {
             if (!ComboResults.Dispatcher.CheckAccess())
             {
-                ResetComboCallback cb = ResetCombo;
-                Dispatcher.Invoke(cb);
+                ResetComboCallback callback = ResetCombo;
+                Dispatcher.Invoke(callback);
             }
             else
             {
