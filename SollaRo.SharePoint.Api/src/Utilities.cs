@@ -652,7 +652,7 @@ namespace SollaRo.SharePoint.Api
                 using (FileStream fs = new FileStream(fileOnDisk.FullName, FileMode.Open, FileAccess.Read))
                 {
                     // File name must be less than 128 chars long.
-                    var myNewFile = folderToCopyTo.ServerRelativeUrl + "/" + fileNameToCopyTo;
+                    var newFileUrl = folderToCopyTo.ServerRelativeUrl + "/" + fileNameToCopyTo;
 
                     if (fileNameToCopyTo.Length > 127)
                     {
@@ -664,12 +664,12 @@ namespace SollaRo.SharePoint.Api
 
                         fileNameToCopyTo = newFileName;
 
-                        myNewFile = folderToCopyTo.ServerRelativeUrl + "/" + newFileName;
+                        newFileUrl = folderToCopyTo.ServerRelativeUrl + "/" + newFileName;
 
                         LogFileError("File Name has been concatenated as it was over 128 characters long.", "Original: " + originalFileName + " -->> NewFileName: " + newFileName, LogFilePath, fileOnDisk.Name);
                     }
 
-                    Microsoft.SharePoint.Client.File.SaveBinaryDirect(context, myNewFile, fs, false);
+                    Microsoft.SharePoint.Client.File.SaveBinaryDirect(context, newFileUrl, fs, false);
                 }
 
                 // Automatically check in all files
