@@ -243,8 +243,6 @@ namespace SollaRo.ScannedDocumentManager.Controls
             }
         }
 
-        private delegate bool StateChecker();
- 
         private void TextBox_KeyUp(object sender, KeyEventArgs e)
         {
             // Down moves focus into the results and selects the first item. That selection fills
